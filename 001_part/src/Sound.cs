@@ -1,0 +1,246 @@
+using System;
+using System.IO;
+using System.Runtime.InteropServices;
+
+namespace JalreLor
+{
+	public class Sound
+    {
+        private WMPLib.WindowsMediaPlayerClass m_pPlayer;
+        private MusicHeaderInfo m_HeaderInfo;
+        private Int32 m_iState;
+        private bool m_bEnded;
+
+        private FileStream m_pFSOccupation;
+        
+        [return: MarshalAs(UnmanagedType.U1)]
+        public bool Open(string _fname)
+        {
+            if (_fname == null)
+            {
+                return false;
+            }
+
+            WMPLib.WindowsMediaPlayerClass pPlayer = m_pPlayer;
+
+            if (pPlayer == null)
+            {
+                return false;
+            }
+            
+            pPlayer.URL = _fname;
+
+            WMPLib.IWMPMedia pMedia = m_pPlayer.currentMedia;
+
+            string sempty = string.Empty;
+            pMedia.setItemInfo(sempty, sempty);
+            
+            if (!m_HeaderInfo.BuildHeader(_fname, false))
+            {
+                Close();
+                return false;
+            }
+
+            if (m_HeaderInfo.isVBR)
+            {
+                m_HeaderInfo.vbrDuration = m_pPlayer.currentMedia.duration;
+
+                int temp = 0;
+                if(int.TryParse(m_pPlayer.currentMedia.getItemInfo("Bitrate"), out temp))
+                {
+                    m_HeaderInfo.vbrAverage = temp / 1000;
+                }
+            }
+
+            m_iState = (int)State.STATE_STOPPED;
+            m_bEnded = false;
+
+            m_pFSOccupation = File.OpenRead(_fname);
+            return true;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public bool Close()
+        {
+            WMPLib.WindowsMediaPlayerClass pPlayer = m_pPlayer;
+            if(pPlayer == null)
+            {
+                return false;
+            }
+
+            m_iState = (int)State.STATE_ERROR;
+            m_bEnded = false;
+            
+            pPlayer.close();
+
+            FileStream pFileStream = m_pFSOccupation;
+
+            pFileStream?.Close();
+            m_pFSOccupation = null;
+            return true;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public bool Play() 
+        {
+            WMPLib.WindowsMediaPlayerClass pPlayer = m_pPlayer;
+            if (pPlayer == null) return false;
+            if (pPlayer.controls == null) return false;
+            if (m_iState == (int)State.STATE_ERROR) return false;
+            m_iState = (int)State.STATE_RUNNING;
+            m_pPlayer.controls.play();
+            return true;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public bool Stop() 
+        {
+            WMPLib.WindowsMediaPlayerClass pPlayer = m_pPlayer;
+            if (pPlayer == null) return false;
+            if (pPlayer.controls == null) return false;
+            m_iState = (int)State.STATE_STOPPED;
+            m_bEnded = false;
+            m_pPlayer.controls.stop();
+            return true;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public bool IsPlaying() 
+        {
+            switch (m_iState)
+            {
+                case (int)State.STATE_RUNNING:
+                case (int)State.STATE_ENDED:
+                   
+                    return true;
+            }
+            return false;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public bool Pause() 
+        {
+            WMPLib.WindowsMediaPlayerClass pPlayer = m_pPlayer;
+            if (pPlayer == null) return false;
+            if (pPlayer.controls == null) return false;
+            if (m_iState == (int)State.STATE_ERROR) return false;
+            m_iState = (int)State.STATE_PAUSED;
+            m_pPlayer.controls.pause();
+            return true;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public bool Resume() 
+        { 
+            return Play(); 
+        }
+        
+        public int SetVolume(int _value) 
+        {
+            int oldValue = m_pPlayer.volume;
+
+            if (_value > 100)
+            {
+                _value = 100;
+            }
+            else if (_value < 0)
+            {
+                _value = 0;
+            }
+
+            m_pPlayer.volume = _value; 
+            return oldValue;
+        }
+        
+        [return: MarshalAs(UnmanagedType.U1)]
+        public bool Mute([MarshalAs(UnmanagedType.U1)] bool _state) 
+        {
+            WMPLib.WindowsMediaPlayerClass pPlayer = m_pPlayer;
+            if (pPlayer == null) return false; 
+            pPlayer.mute = _state; 
+            return true;
+        }
+        
+        public int GetLength() 
+        {
+            WMPLib.WindowsMediaPlayerClass pPlayer = m_pPlayer;
+
+            if( pPlayer == null) return 0; 
+            if (pPlayer.currentMedia == null) return 0;
+            if (m_iState == (int)State.STATE_ERROR) return 0;
+
+            return (int)(m_pPlayer.currentMedia.duration * 1000.0);
+        }
+
+        public int GetPosition() 
+        {
+            WMPLib.WindowsMediaPlayerClass pPlayer = m_pPlayer;
+
+            if (pPlayer == null) return 0;
+            if (m_iState == (int)State.STATE_ERROR) return 0;
+            if (m_bEnded) return GetLength();
+
+            return (int)(pPlayer.currentPosition * 1000.0);
+        }
+        
+        [return: MarshalAs(UnmanagedType.U1)]
+        public bool Seek(int _time) 
+        {
+            WMPLib.WindowsMediaPlayerClass pPlayer = m_pPlayer;
+            if (pPlayer == null) return false;
+            if (m_iState == (int)State.STATE_ERROR) return false;
+
+            pPlayer.currentPosition = ((double)_time) / 1000.0;
+            m_bEnded = false;
+            return true;
+        }
+
+        public MusicHeaderInfo GetInfo() 
+        {
+            return m_HeaderInfo; 
+        }
+
+        public int GetState() { return m_iState; }
+
+        private void __wmp_PlayStateChange(int _state)
+        {
+            if (_state == (int)WMPLib.WMPPlayState.wmppsPlaying)
+            {
+                if (m_iState == (int)State.STATE_PAUSED)
+                {
+                    Pause();
+                }
+            }
+            else if (_state == (int)WMPLib.WMPPlayState.wmppsMediaEnded)
+            {
+                m_bEnded = true;
+                m_iState = (int)State.STATE_ENDED;
+            }
+        }
+
+        private bool Stereo
+        {
+            [return: MarshalAs(UnmanagedType.U1)]
+            get
+            {
+                return m_HeaderInfo.isStereo;
+            }
+        }
+    }
+
+    public enum FileType
+    {
+        FILETYPE_UNKNOWN = 0x0,
+        FILETYPE_WAV_PCM = 0x1,
+        FILETYPE_MP3 = 0x2
+    }
+
+    public enum State
+    {
+        STATE_ERROR = -1,   //!< Error
+        STATE_STOPPED = 0,  //!< Stopped
+        STATE_PAUSED = 1,   //!< Paused
+        STATE_RUNNING = 2,  //!< Playing
+        STATE_ENDED = 3,    //!< Ended
+    }
+}

@@ -1,0 +1,318 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+using System.Text;
+using System.Reflection;
+
+using DDJString;
+
+namespace DDJContents
+{
+    [DefaultMember("Item")]
+    public class ID3FrameList : List<ID3FrameItem>, IDisposable
+    {
+        public int majorVer;
+        public int minorVer;
+        public int revision;
+        public ID3FrameList(int majVer, int minVer, int rev)
+        {
+            majorVer = majVer;
+            minorVer = minVer;
+            revision = rev;
+        }
+
+
+        public ID3FrameList()
+        {
+            majorVer = 2;
+            minorVer = 3;
+            revision = 0;
+        }
+
+        private void Reserved()
+        {
+        }
+
+
+        public byte[] GetItemBuffer(int index)
+        {
+            if (index >= Count)
+            {
+                return null;
+            }
+            var current = this[index];
+            var data = current.data;
+            if (data == null)
+            {
+                return null;
+            }
+            byte[] array;
+            uint frameSize;
+            uint dataOffset = 0u;
+            switch (majorVer)
+            {
+                case 1:
+                    array = new byte[128];
+                    break;
+                case 2:
+                    frameSize = (uint)(((current.subTag != null) ? 8 : 0) + data.Length + 1);
+                    if (current.subTag == null)
+                    {
+                        using (var bytestring = new ByteString(data))
+                        {
+                            if (bytestring.TrimEnd(0).GetLength() == 0)
+                            {
+                                return null;
+                            }
+                        }
+                    }
+                    switch (minorVer)
+                    {
+                        case 2:
+                            {
+                                array = new byte[frameSize + 6u];
+                                Array.Copy(current.frameID, 0, array, 0, 3);
+                                array[3] = (byte)(frameSize >> 16);
+                                array[4] = (byte)(frameSize >> 8);
+                                array[5] = (byte)frameSize;
+                                array[6] = current.charCode;
+                                var offset = 7u;
+                                var subTag = current.subTag;
+                                if (subTag != null)
+                                {
+                                    Array.Copy(subTag, 0, array, 7, 8);
+                                    offset = 15u;
+                                }
+                                var payload = current.data;
+                                if (payload != null)
+                                {
+                                    Array.Copy(payload, 0, array, (int)offset, payload.Length);
+                                }
+                                return array;
+                            }
+                        case 3:
+                        case 4:
+                            {
+                                array = new byte[frameSize + 10u];
+                                Array.Copy(current.frameID, 0, array, 0, 4);
+                                switch (minorVer)
+                                {
+                                    case 3:
+                                        array[4] = (byte)(frameSize >> 24);
+                                        array[5] = (byte)(frameSize >> 16);
+                                        array[6] = (byte)(frameSize >> 8);
+                                        array[7] = (byte)frameSize;
+                                        break;
+                                    case 4:
+                                        array[4] = (byte)(frameSize >> 21 & 127u);
+                                        array[5] = (byte)(frameSize >> 14 & 127u);
+                                        array[6] = (byte)(frameSize >> 7 & 127u);
+                                        array[7] = (byte)((byte)frameSize & 127u);
+                                        break;
+                                }
+                                array[8] = current.statusFlag;
+                                array[9] = current.formatFlag;
+                                array[10] = current.charCode;
+                                dataOffset = 11u;
+                                var subTag = current.subTag;
+                                if (subTag != null)
+                                {
+                                    Array.Copy(subTag, 0, array, 11, 8);
+                                    dataOffset = 19u;
+                                }
+                                var payload = current.data;
+                                if (payload != null)
+                                {
+                                    Array.Copy(payload, 0, array, (int)dataOffset, payload.Length);
+                                }
+                                return array;
+                            }
+                    }
+                    return null;
+                default:
+                    return null;
+            }
+            return array;
+        }
+
+
+        public byte[] TagToFrameID(TagValue tv)
+        {
+            switch (majorVer)
+            {
+                case 1:
+                    switch (tv)
+                    {
+                        case TagValue.SONGNAME:
+                            return Encoding.ASCII.GetBytes("NAME");
+                        case TagValue.ARTISTNAME:
+                            return Encoding.ASCII.GetBytes("ARTIST");
+                        case TagValue.ALBUMNAME:
+                            return Encoding.ASCII.GetBytes("ALBUM");
+                        case TagValue.GENRE:
+                            return Encoding.ASCII.GetBytes("GENRE");
+                        case TagValue.YEAR:
+                            return Encoding.ASCII.GetBytes("YEAR");
+                        case TagValue.YEARMON:
+                        case TagValue.BPM:
+                            break;
+                        case TagValue.TRACKNO:
+                            return Encoding.ASCII.GetBytes("TRACK");
+                        case TagValue.COMMENT:
+                            return Encoding.ASCII.GetBytes("COMMENT");
+                    }
+                    break;
+                case 2:
+                    switch (minorVer)
+                    {
+                        case 2:
+                            switch (tv)
+                            {
+                                case TagValue.SONGNAME:
+                                    return Encoding.ASCII.GetBytes("TT2");
+                                case TagValue.ARTISTNAME:
+                                    return Encoding.ASCII.GetBytes("TP1");
+                                case TagValue.ALBUMNAME:
+                                    return Encoding.ASCII.GetBytes("TAL");
+                                case TagValue.GENRE:
+                                    return Encoding.ASCII.GetBytes("TCO");
+                                case TagValue.YEAR:
+                                    return Encoding.ASCII.GetBytes("TYE");
+                                case TagValue.YEARMON:
+                                    break;
+                                case TagValue.BPM:
+                                    return Encoding.ASCII.GetBytes("TBP");
+                                case TagValue.TRACKNO:
+                                    return Encoding.ASCII.GetBytes("TRC");
+                                case TagValue.COMMENT:
+                                    return Encoding.ASCII.GetBytes("COM");
+                                case TagValue.AENC:
+                                    return Encoding.ASCII.GetBytes("CRA");
+                                case TagValue.TXXX:
+                                    return Encoding.ASCII.GetBytes("TXX");
+                            }
+                            break;
+                        case 3:
+                            switch (tv)
+                            {
+                                case TagValue.SONGNAME:
+                                    return Encoding.ASCII.GetBytes("TIT2");
+                                case TagValue.ARTISTNAME:
+                                    return Encoding.ASCII.GetBytes("TPE1");
+                                case TagValue.ALBUMNAME:
+                                    return Encoding.ASCII.GetBytes("TALB");
+                                case TagValue.GENRE:
+                                    return Encoding.ASCII.GetBytes("TCON");
+                                case TagValue.YEAR:
+                                    return Encoding.ASCII.GetBytes("TYER");
+                                case TagValue.YEARMON:
+                                    break;
+                                case TagValue.BPM:
+                                    return Encoding.ASCII.GetBytes("TBPM");
+                                case TagValue.TRACKNO:
+                                    return Encoding.ASCII.GetBytes("TRCK");
+                                case TagValue.COMMENT:
+                                    return Encoding.ASCII.GetBytes("COMM");
+                                case TagValue.AENC:
+                                    return Encoding.ASCII.GetBytes("AENC");
+                                case TagValue.TXXX:
+                                    return Encoding.ASCII.GetBytes("TXXX");
+                            }
+                            break;
+                        case 4:
+                            switch (tv)
+                            {
+                                case TagValue.SONGNAME:
+                                    return Encoding.ASCII.GetBytes("TIT2");
+                                case TagValue.ARTISTNAME:
+                                    return Encoding.ASCII.GetBytes("TPE1");
+                                case TagValue.ALBUMNAME:
+                                    return Encoding.ASCII.GetBytes("TALB");
+                                case TagValue.GENRE:
+                                    return Encoding.ASCII.GetBytes("TCON");
+                                case TagValue.YEAR:
+                                    break;
+                                case TagValue.YEARMON:
+                                    return Encoding.ASCII.GetBytes("TDRC");
+                                case TagValue.BPM:
+                                    return Encoding.ASCII.GetBytes("TBPM");
+                                case TagValue.TRACKNO:
+                                    return Encoding.ASCII.GetBytes("TRCK");
+                                case TagValue.COMMENT:
+                                    return Encoding.ASCII.GetBytes("COMM");
+                                case TagValue.AENC:
+                                    return Encoding.ASCII.GetBytes("AENC");
+                                case TagValue.TXXX:
+                                    return Encoding.ASCII.GetBytes("TXXX");
+                            }
+                            break;
+                    }
+                    break;
+            }
+            return null;
+        }
+
+
+        public byte[] TagToSubTag(TagValue tv)
+        {
+            if (majorVer != 2)
+            {
+                return null;
+            }
+            switch (tv)
+            {
+                case TagValue.VERSION:
+                    return new byte[]
+                    {
+                        68,
+                        68,
+                        74,
+                        47,
+                        86,
+                        69,
+                        82,
+                        0
+                    };
+                case TagValue.UUID:
+                    return new byte[]
+                    {
+                        68,
+                        68,
+                        74,
+                        47,
+                        68,
+                        85,
+                        82,
+                        0
+                    };
+                case TagValue.LEFTAUDIO:
+                    return Encoding.ASCII.GetBytes("DDJ/L1AT");
+                case TagValue.RIGHTAUDIO:
+                    return Encoding.ASCII.GetBytes("DDJ/L2AT");
+                case TagValue.LEFTBEAT:
+                    return Encoding.ASCII.GetBytes("DDJ/L1BT");
+                case TagValue.RIGHTBEAT:
+                    return Encoding.ASCII.GetBytes("DDJ/L2BT");
+                case TagValue.CUECURRENT:
+                    return Encoding.ASCII.GetBytes("DDJ/CUET");
+                case TagValue.LEFTAUDIOPREVIEW:
+                    return Encoding.ASCII.GetBytes("DDJ/L1AP");
+                case TagValue.RIGHTAUDIOPREVIEW:
+                    return Encoding.ASCII.GetBytes("DDJ/L2AP");
+                case TagValue.SAMPLINGTUPLE:
+                    return Encoding.ASCII.GetBytes("DDJ/STUP");
+                default:
+                    return null;
+            }
+        }
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        {
+        }
+
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+    }
+}

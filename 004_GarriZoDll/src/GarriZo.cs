@@ -1,0 +1,1495 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using System.Threading;
+using System.Windows.Forms;
+using BrameVo;
+
+namespace GarriZo
+{
+	[DefaultMember("Item")]
+	public partial class FileManager : List<string>, IDisposable
+	{
+		public uint dirDepthMax;
+
+		public EventHandler enumEnd;
+
+		public EventHandler copyEnd;
+
+		public EventHandler restoreEnd;
+
+		public EventHandler getFileCountEnd;
+
+		public bool copyOverwrite;
+
+		public FFLogList ffLogList;
+
+		public uint getFilesDirDepthMax;
+
+		private bool enumFilesStart;
+
+		private bool enumFilesCancel;
+
+		private string enumFilesRoot;
+
+		private string enumFilesSearch;
+
+		private bool copyAllStart;
+
+		private bool copyAllCancel;
+
+		private string newPath;
+
+		private bool restoreStart;
+
+		private bool restoreCancel;
+
+		private bool restoreMove;
+
+		private string restorePath;
+
+		private string tempPath;
+
+		private string newDrv;
+
+		private bool getFilesCountStart;
+
+		private bool getFilesCountCancel;
+
+		private string getFilesCountRoot;
+
+		private string getFilesCountSearch;
+
+		private uint filesCount;
+
+		private uint folderCountTotal;
+
+		private uint folderCountFiles;
+
+		public FileManager()
+		{
+			this.dirDepthMax = 0u;
+			this.copyOverwrite = false;
+			this.getFilesDirDepthMax = 0u;
+			this.AddEvent();
+		}
+
+		private void Cleanup()
+		{
+			this.RemoveEvent();
+		}
+
+		private void EnumFilesFunc(string rootPath, string[] searchPatternList)
+		{
+			Thread.Sleep(1);
+			if (!this.enumFilesCancel)
+			{
+				try
+				{
+					if (Directory.Exists(rootPath))
+					{
+						DirectoryInfo directoryInfo = new DirectoryInfo(rootPath);
+						uint num = 0u;
+						string[] array = searchPatternList;
+						for (int i = 0; i < array.Length; i++)
+						{
+							string text = array[i].Trim();
+							if (text != null)
+							{
+								if (text != "")
+								{
+									FileInfo[] files = directoryInfo.GetFiles(text);
+									for (int j = 0; j < files.Length; j++)
+									{
+										FileInfo fileInfo = files[j];
+										if (FileManager.IsBELVELIOPathLength(fileInfo.FullName) && !fileInfo.Name.Substring(0, 1).Equals("."))
+										{
+											base.Add(fileInfo.FullName);
+											num = 1u;
+										}
+									}
+								}
+							}
+						}
+						this.folderCountFiles += num;
+						this.folderCountTotal += 1u;
+						if (this.dirDepthMax == 0u || (uint)FileManager.GetDirDepth(rootPath) < this.dirDepthMax)
+						{
+							DirectoryInfo[] directories = directoryInfo.GetDirectories();
+							for (int k = 0; k < directories.Length; k++)
+							{
+								DirectoryInfo directoryInfo2 = directories[k];
+								if (!FileManager.IsSystemDir(directoryInfo2) && !directoryInfo2.Name.Substring(0, 1).Equals(".") && FileManager.IsBELVELIODirPathLength(directoryInfo2.FullName))
+								{
+									this.EnumFilesFunc(directoryInfo2.FullName, searchPatternList);
+								}
+							}
+						}
+					}
+				}
+				catch (UnauthorizedAccessException ex)
+				{
+					string text2 = "EnumFilesFunc\n 1";
+					text2 += ex.Message;
+					ApplicationLog.Trace._WriteLine(text2);
+				}
+			}
+		}
+
+		private void EnumFilesFunc(string rootPath)
+		{
+			Thread.Sleep(1);
+			if (!this.enumFilesCancel)
+			{
+				try
+				{
+					DirectoryInfo directoryInfo = new DirectoryInfo(rootPath);
+					FileInfo[] files = directoryInfo.GetFiles();
+					for (int i = 0; i < files.Length; i++)
+					{
+						FileInfo fileInfo = files[i];
+						if (FileManager.IsBELVELIOPathLength(fileInfo.FullName) && !fileInfo.Name.Substring(0, 1).Equals("."))
+						{
+							base.Add(fileInfo.FullName);
+						}
+					}
+					if (this.dirDepthMax == 0u || (uint)FileManager.GetDirDepth(rootPath) < this.dirDepthMax)
+					{
+						DirectoryInfo[] directories = directoryInfo.GetDirectories();
+						for (int j = 0; j < directories.Length; j++)
+						{
+							DirectoryInfo directoryInfo2 = directories[j];
+							if (!FileManager.IsSystemDir(directoryInfo2) && !directoryInfo2.Name.Substring(0, 1).Equals(".") && FileManager.IsBELVELIODirPathLength(directoryInfo2.FullName))
+							{
+								this.EnumFilesFunc(directoryInfo2.FullName);
+							}
+						}
+					}
+				}
+				catch (UnauthorizedAccessException ex)
+				{
+					string text = "EnumFilesFunc 2\n";
+					text += ex.Message;
+					ApplicationLog.Trace._WriteLine(text);
+				}
+			}
+		}
+
+		public static string[] EnumFilesFunc(string rootPath, string[] searchPatternList, ushort maxDirectory)
+		{
+			string[] array = null;
+			Thread.Sleep(1);
+			array = new string[0];
+			try
+			{
+				if (searchPatternList.Length == 0)
+				{
+					string[] files = Directory.GetFiles(rootPath);
+					if (files != null)
+					{
+						for (int i = 0; i < files.Length; i++)
+						{
+							if (FileManager.IsBELVELIOPathLength(files[i]) && !files[i].Substring(0, 1).Equals("."))
+							{
+								Array.Resize<string>(ref array, array.Length + 1);
+								Array.Copy(files, i, array, array.Length - 1, 1);
+							}
+						}
+					}
+				}
+				for (int j = 0; j < searchPatternList.Length; j++)
+				{
+					string text = searchPatternList[j].Trim();
+					if (text != null)
+					{
+						if (text != "")
+						{
+							string[] directories = Directory.GetFiles(rootPath, text);
+							if (directories != null)
+							{
+								for (int k = 0; k < directories.Length; k++)
+								{
+									if (FileManager.IsBELVELIOPathLength(directories[k]) && !directories[k].Substring(0, 1).Equals("."))
+									{
+										Array.Resize<string>(ref array, array.Length + 1);
+										Array.Copy(directories, k, array, array.Length - 1, 1);
+									}
+								}
+							}
+						}
+					}
+				}
+				if (maxDirectory == 0 || (uint)FileManager.GetDirDepth(rootPath) < (uint)maxDirectory)
+				{
+					string[] directories2 = Directory.GetDirectories(rootPath);
+					for (int l = 0; l < directories2.Length; l++)
+					{
+						if (!FileManager.IsSystemDir(directories2[l]))
+						{
+							if (!directories2[l].Substring(0, 1).Equals("."))
+							{
+								if (FileManager.IsBELVELIODirPathLength(directories2[l]))
+								{
+									string[] array2 = FileManager.EnumFilesFunc(directories2[l], searchPatternList, maxDirectory);
+									if (array2 != null)
+									{
+										ushort num = (ushort)array.Length;
+										Array.Resize<string>(ref array, array2.Length + (int)num);
+										Array.Copy(array2, 0, array, (int)num, array2.Length);
+									}
+								}
+							}
+						}
+					}
+				}
+				return array;
+			}
+			catch (UnauthorizedAccessException ex)
+			{
+				string text2 = "FileManager::EnumFilesFunc";
+				text2 += ex.Message;
+				ApplicationLog.Trace._WriteLine(text2);
+			}
+			return array;
+		}
+
+		public void EnumFiles(string rootPath, string sPattern)
+		{
+			try
+			{
+				try
+				{
+					this.enumFilesStart = true;
+					this.enumFilesCancel = false;
+					this.folderCountTotal = 0u;
+					this.folderCountFiles = 0u;
+					if (sPattern == null)
+					{
+						this.EnumFilesFunc(rootPath);
+					}
+					else
+					{
+						if (sPattern == "")
+						{
+							this.EnumFilesFunc(rootPath);
+						}
+						else
+						{
+							string[] array = sPattern.Split(new char[]
+							{
+								'|'
+							});
+							if (array.Length != 0)
+							{
+								this.EnumFilesFunc(rootPath, array);
+							}
+							else
+							{
+								this.EnumFilesFunc(rootPath);
+							}
+						}
+					}
+				}
+				catch (Exception e)
+				{
+					global::Module1.dd(e, "GarriZo.dll" + " [FileManager::EnumFiles]");
+				}
+			}
+			finally
+			{
+				this.enumFilesStart = false;
+			}
+		}
+
+		public static string[] EnumFiles(string rootPath, string sPattern, ushort maxDirectory)
+		{
+			try
+			{
+				if (sPattern == null)
+				{
+					return FileManager.EnumFilesFunc(rootPath, new string[0], maxDirectory);
+				}
+				if (sPattern == "")
+				{
+					return FileManager.EnumFilesFunc(rootPath, new string[0], maxDirectory);
+				}
+				return FileManager.EnumFilesFunc(rootPath, sPattern.Split(new char[]
+				{
+					'|'
+				}), maxDirectory);
+			}
+			catch (Exception e)
+			{
+				global::Module1.dd(e, "GarriZo.dll" + " [FileManager::EnumFiles]");
+			}
+			return null;
+		}
+
+		public static ushort GetDirDepth(string path)
+		{
+			try
+			{
+				ushort num = 1;
+				DirectoryInfo directoryInfo = new DirectoryInfo(path);
+				string text = (!directoryInfo.Exists) ? Path.GetDirectoryName(path) : path;
+				while (text != directoryInfo.Root.ToString())
+				{
+					text = Path.GetDirectoryName(text);
+					num += 1;
+				}
+				return num;
+			}
+			catch (UnauthorizedAccessException ex)
+			{
+				string text2 = "GetDirDepth\n";
+				text2 = text2 + path + "\n" + ex.Message;
+				ApplicationLog.Trace._WriteLine(text2);
+			}
+			return 65535;
+		}
+
+		public static bool IsSystemDir(DirectoryInfo dirInfo)
+		{
+			try
+			{
+				return dirInfo.FullName != dirInfo.Root.FullName && (dirInfo.Attributes & FileAttributes.System) == FileAttributes.System;
+			}
+			catch (UnauthorizedAccessException ex)
+			{
+				string text = "IsSystemDir 2\n";
+				text = text + dirInfo.FullName + "\n" + ex.Message;
+				ApplicationLog.Trace._WriteLine(text);
+			}
+			return false;
+		}
+
+		public static bool IsSystemDir(string path)
+		{
+			try
+			{
+				DirectoryInfo directoryInfo = new DirectoryInfo(path);
+				if (directoryInfo.FullName == directoryInfo.Root.FullName)
+				{
+					return false;
+				}
+				return (directoryInfo.Attributes & FileAttributes.System) == FileAttributes.System;
+			}
+			catch (UnauthorizedAccessException ex)
+			{
+				string text = "IsSystemDir 1\n";
+				text = text + path + "\n" + ex.Message;
+				ApplicationLog.Trace._WriteLine(text);
+			}
+			return false;
+		}
+
+		public static string GetDirectoryWithOutPathRoot(string path)
+		{
+			try
+			{
+				DirectoryInfo directoryInfo = new DirectoryInfo(path);
+				string text = (!directoryInfo.Exists) ? Path.GetDirectoryName(path) : path;
+				string text2 = directoryInfo.Root.ToString();
+				return (text2 == "") ? text : text.Substring(text2.Length, text.Length - text2.Length);
+			}
+			catch (UnauthorizedAccessException ex)
+			{
+				string text3 = "GetDirectoryWithOutPathRoot\n";
+				text3 = text3 + path + "\n" + ex.Message;
+				ApplicationLog.Trace._WriteLine(text3);
+			}
+			return "";
+		}
+
+		public static string GetFileWithOutPathRoot(string path)
+		{
+			try
+			{
+				DirectoryInfo directoryInfo = new DirectoryInfo(path);
+				if (directoryInfo.Exists)
+				{
+					return "";
+				}
+				string text = directoryInfo.Root.ToString();
+				return (text == "") ? path : path.Substring(text.Length, path.Length - text.Length);
+			}
+			catch (UnauthorizedAccessException ex)
+			{
+				string text2 = "GetFileWithOutPathRoot\n";
+				text2 = text2 + path + "\n" + ex.Message;
+				ApplicationLog.Trace._WriteLine(text2);
+			}
+			return "";
+		}
+
+		public static bool IsBELVELIOPathLength(string path)
+		{
+			try
+			{
+				int num = FileManager.GetDirectoryWithOutPathRoot(Path.GetDirectoryName(path)).ToCharArray().Length;
+				int num2 = Path.GetFileName(path).ToCharArray().Length;
+				int num3 = path.ToCharArray().Length;
+				return num <= 238 && num2 <= 255 && num3 <= 249;
+			}
+			catch (UnauthorizedAccessException ex)
+			{
+				string text = "IsBELVELIOPathLength\n";
+				text = text + path + "\n" + ex.Message;
+				ApplicationLog.Trace._WriteLine(text);
+			}
+			return false;
+		}
+
+		public static bool IsBELVELIODirPathLength(string path)
+		{
+			try
+			{
+				return Path.GetDirectoryName(path).ToCharArray().Length < 238;
+			}
+			catch (UnauthorizedAccessException ex)
+			{
+				string text = "IsBELVELIODirPathLength\n";
+				text = text + path + "\n" + ex.Message;
+				ApplicationLog.Trace._WriteLine(text);
+			}
+			return false;
+		}
+
+		public static long GetDirFreeSpace(string path)
+		{
+			try
+			{
+				return (!Directory.Exists(path)) ? 0L : new DriveInfo(Directory.GetDirectoryRoot(path)).TotalFreeSpace;
+			}
+			catch (UnauthorizedAccessException ex)
+			{
+				string text = "GetDirFreeSpace\n";
+				text = text + path + "\n" + ex.Message;
+				ApplicationLog.Trace._WriteLine(text);
+			}
+			return 0L;
+		}
+
+		public static void RemoveReadonlyAttribute(DirectoryInfo infoDir)
+		{
+			try
+			{
+				if ((infoDir.Attributes & FileAttributes.ReadOnly) != 0)
+				{
+					infoDir.Attributes = FileAttributes.Normal;
+				}
+				FileInfo[] files = infoDir.GetFiles();
+				for (int i = 0; i < files.Length; i++)
+				{
+					FileInfo fileInfo = files[i];
+					if ((fileInfo.Attributes & FileAttributes.ReadOnly) != 0)
+					{
+						fileInfo.Attributes = FileAttributes.Normal;
+					}
+				}
+				DirectoryInfo[] directories = infoDir.GetDirectories();
+				for (int j = 0; j < directories.Length; j++)
+				{
+					FileManager.RemoveReadonlyAttribute(directories[j]);
+				}
+			}
+			catch (UnauthorizedAccessException ex)
+			{
+				string text = "RemoveReadonlyAttribute\n";
+				text = text + infoDir.FullName + "\n" + ex.Message;
+				ApplicationLog.Trace._WriteLine(text);
+			}
+		}
+
+		public void EnumFilesAsync(string rootPath, string sPattern)
+		{
+			try
+			{
+				Thread thread = new Thread(new ParameterizedThreadStart(this.EnumFilesDoWork));
+				this.enumFilesStart = true;
+				this.enumFilesCancel = false;
+				this.enumFilesRoot = rootPath;
+				this.enumFilesSearch = sPattern;
+				this.folderCountTotal = 0u;
+				this.folderCountFiles = 0u;
+				thread.Start();
+			}
+			catch (Exception e)
+			{
+				global::Module1.dd(e, "GarriZo.dll" + " [FileManager::EnumFiles]");
+			}
+		}
+
+		public string[] GetArrayList()
+		{
+			if (base.Count == 0)
+			{
+				return null;
+			}
+			string[] array = new string[base.Count];
+			int i = 0;
+			if (0 < array.Length)
+			{
+				do
+				{
+					array[i] = base[i];
+					i++;
+				}
+				while (i < array.Length);
+			}
+			return array;
+		}
+
+		public string[] GetFileNameArrayList()
+		{
+			if (base.Count == 0)
+			{
+				return null;
+			}
+			string[] array = new string[base.Count];
+			int i = 0;
+			if (0 < array.Length)
+			{
+				do
+				{
+					array[i] = Path.GetFileName(base[i]);
+					i++;
+				}
+				while (i < array.Length);
+			}
+			return array;
+		}
+
+		public void AddRange(List<string> items)
+		{
+			if (items != null)
+			{
+				int i = 0;
+				if (0 < items.Count)
+				{
+					do
+					{
+						base.Add(items[i]);
+						i++;
+					}
+					while (i < items.Count);
+				}
+			}
+		}
+
+		public void AddRange(string[] items)
+		{
+			if (items != null)
+			{
+				int i = 0;
+				if (0 < items.Length)
+				{
+					do
+					{
+						base.Add(items[i]);
+						i++;
+					}
+					while (i < items.Length);
+				}
+			}
+		}
+
+		public void DeleteFile(int index)
+		{
+			if (index < base.Count)
+			{
+				try
+				{
+					if (!File.Exists(base[index]))
+					{
+						base.Remove(base[index]);
+					}
+					else
+					{
+						File.Delete(base[index]);
+						if (!File.Exists(base[index]))
+						{
+							base.Remove(base[index]);
+						}
+					}
+				}
+				catch (UnauthorizedAccessException ex)
+				{
+					string text = "DeleteFile\n";
+					text = text + base[index] + "\n" + ex.Message;
+					ApplicationLog.Trace._WriteLine(text);
+				}
+			}
+		}
+
+		public bool DeleteFileAll()
+		{
+			List<string> list = new List<string>();
+			int i = 0;
+			while (i < base.Count)
+			{
+				try
+				{
+					if (File.Exists(base[i]))
+					{
+						File.Delete(base[i]);
+						if (File.Exists(base[i]))
+						{
+							list.Add(base[i]);
+						}
+					}
+				}
+				catch (UnauthorizedAccessException ex)
+				{
+					string text = "DeleteFileAll\n";
+					text = text + base[i] + "\n" + ex.Message;
+					ApplicationLog.Trace._WriteLine(text);
+				}
+				i++;
+			}
+			base.Clear();
+			int j = 0;
+			if (0 < list.Count)
+			{
+				do
+				{
+					base.Add(list[j]);
+					j++;
+				}
+				while (j < list.Count);
+			}
+			return base.Count <= 0;
+		}
+
+		public void CancelEnumFiles()
+		{
+			this.enumFilesCancel = true;
+		}
+
+		public bool IsSearch()
+		{
+			return this.enumFilesStart;
+		}
+
+		public bool IsCancel()
+		{
+			return this.enumFilesCancel;
+		}
+
+		public bool CopyAll(string newDir)
+		{
+			bool result;
+			try
+			{
+				this.ffLogList = new FFLogList();
+				if (newDir == "")
+				{
+					this.ffLogList.AddResult("copy", FFResult.FFR_INVALID_PATH);
+					result = false;
+				}
+				else
+				{
+					if (Directory.Exists(newDir))
+					{
+						this.ffLogList.AddResult("copy", FFResult.FFR_CREATE_DIR_FAILED);
+						result = false;
+					}
+					else
+					{
+						this.copyAllStart = true;
+						this.copyAllCancel = false;
+						for (int i = 0; i < base.Count; i++)
+						{
+							this.Copy(newDir, i);
+						}
+						result = true;
+					}
+				}
+			}
+			catch (UnauthorizedAccessException ex)
+			{
+				this.ffLogList.AddResult("copy", FFResult.FFR_ACCESS_EXCEPTION);
+				string msg = "CopyAll\n" + ex.Message;
+				global::Module1.dc(ex, msg);
+				result = false;
+			}
+			finally
+			{
+				this.copyAllStart = false;
+			}
+			return result;
+		}
+
+		public bool CopyAllAsync(string newDir)
+		{
+			bool result;
+			try
+			{
+				this.ffLogList = new FFLogList();
+				if (newDir == "")
+				{
+					this.ffLogList.AddResult("copy", FFResult.FFR_INVALID_PATH);
+					result = false;
+				}
+				else
+				{
+					if (Directory.Exists(newDir))
+					{
+						this.ffLogList.AddResult("copy", FFResult.FFR_CREATE_DIR_FAILED);
+						result = false;
+					}
+					else
+					{
+						Thread thread = new Thread(new ParameterizedThreadStart(this.CopyDoWork));
+						this.copyAllCancel = false;
+						this.copyAllStart = true;
+						this.newPath = newDir;
+						thread.Start();
+					}
+				}
+			}
+			catch (UnauthorizedAccessException ex)
+			{
+				this.ffLogList.AddResult("copy", FFResult.FFR_ACCESS_EXCEPTION);
+				string text = "CopyAllAsync\n";
+				text += ex.Message;
+				ApplicationLog.Trace._WriteLine(text);
+			}
+			result = false;
+			return result;
+		}
+
+		public bool IsCopyAll()
+		{
+			return this.copyAllStart;
+		}
+
+		public bool IsCopyAllCancel()
+		{
+			return this.copyAllCancel;
+		}
+
+		public void CancelCopyAll()
+		{
+			this.copyAllCancel = true;
+		}
+
+		public long CalcAllFileSize()
+		{
+			ulong num = 0uL;
+			for (int i = 0; i < base.Count; i++)
+			{
+				try
+				{
+					if (File.Exists(base[i]))
+					{
+						FileInfo fileInfo = new FileInfo(base[i]);
+						num += (ulong)fileInfo.Length;
+					}
+				}
+				catch (UnauthorizedAccessException)
+				{
+					string msg = "FileName : " + base[i] + "\n";
+					ApplicationLog.Trace._WriteLine(msg);
+				}
+			}
+			return (long)num;
+		}
+
+		public bool RestoreAsync(string restoreRoot, string drvLetter)
+		{
+			bool result = false;
+			try
+			{
+				if (drvLetter == null)
+				{
+					this.ffLogList.AddResult("restore", FFResult.FFR_INVALID_PATH);
+					result = false;
+				}
+				else
+				{
+					if (drvLetter == "")
+					{
+						this.ffLogList.AddResult("restore", FFResult.FFR_INVALID_PATH);
+						result = false;
+					}
+					else
+					{
+						if (FileManager.GetDirFreeSpace(drvLetter) < this.GetTotalFileSize())
+						{
+							this.ffLogList.AddResult("restore", FFResult.FFR_NO_FREE_SPACE);
+							result = false;
+						}
+						else
+						{
+							int num = 0;
+							this.tempPath = Path.Combine(drvLetter, "dr");
+							while (Directory.Exists(this.tempPath))
+							{
+								if (num > 999)
+								{
+									this.ffLogList.AddResult("restore", FFResult.FFR_CREATE_DIR_FAILED);
+									return false;
+								}
+								this.tempPath = Path.Combine(drvLetter, "dr" + num.ToString());
+								num++;
+							}
+							this.restoreCancel = false;
+							this.restoreStart = true;
+							this.restoreMove = false;
+							this.newDrv = drvLetter;
+							this.restorePath = restoreRoot;
+							this.CopyAllAsync(this.tempPath);
+						}
+					}
+				}
+			}
+			catch (UnauthorizedAccessException ex)
+			{
+				this.ffLogList.AddResult("restore", FFResult.FFR_ACCESS_EXCEPTION);
+				string text = "RestoreAsync\n";
+				text += ex.Message;
+				ApplicationLog.Trace._WriteLine(text);
+			}
+			return result;
+		}
+
+		public bool IsRestore()
+		{
+			return this.restoreStart;
+		}
+
+		public bool IsRestoreMove()
+		{
+			return this.restoreMove;
+		}
+
+		public bool IsRestoreCancel()
+		{
+			return this.restoreCancel;
+		}
+
+		public void CancelRestore()
+		{
+			this.restoreCancel = true;
+			this.copyAllCancel = true;
+		}
+
+		public long GetTotalFileSize()
+		{
+			long num = 0L;
+			for (int i = 0; i < base.Count; i++)
+			{
+				try
+				{
+					FileInfo fileInfo = new FileInfo(base[i]);
+					if (fileInfo.Exists)
+					{
+						num += fileInfo.Length;
+					}
+				}
+				catch (UnauthorizedAccessException)
+				{
+					string msg = "GarriZo.dll" + " [FileManager::GetTotalSize]";
+					ApplicationLog.Trace._WriteLine(msg);
+				}
+			}
+			return num;
+		}
+
+		public uint GetFilesCount(string rootPath, string sPattern)
+		{
+			this.getFilesCountStart = true;
+			this.filesCount = 0u;
+			this.getFilesCountRoot = rootPath;
+			this.getFilesCountSearch = sPattern;
+			try
+			{
+				if (!FileManager.IsSystemDir(this.getFilesCountRoot) && !this.getFilesCountRoot.Substring(0, 1).Equals("."))
+				{
+					if (this.getFilesCountSearch == null)
+					{
+						this.filesCount = this.GetFilesCountFunc(this.getFilesCountRoot);
+					}
+					else
+					{
+						if (this.getFilesCountSearch == "")
+						{
+							this.filesCount = this.GetFilesCountFunc(this.getFilesCountRoot);
+						}
+						else
+						{
+							string[] array = this.getFilesCountSearch.Split(new char[]
+							{
+								'|'
+							});
+							if (array.Length != 0)
+							{
+								this.filesCount = this.GetFilesCountFunc(this.getFilesCountRoot, array);
+							}
+							else
+							{
+								this.filesCount = this.GetFilesCountFunc(this.getFilesCountRoot);
+							}
+						}
+					}
+				}
+			}
+			catch (Exception e)
+			{
+				global::Module1.dd(e, "GarriZo.dll" + " [FileManager::GetFilesCount]");
+			}
+			finally
+			{
+				this.getFilesCountStart = false;
+			}
+			return this.filesCount;
+		}
+
+		public void GetFilesCountAsync(string rootPath, string sPattern)
+		{
+			try
+			{
+				Thread thread = new Thread(new ParameterizedThreadStart(this.GetFilesCountDoWork));
+				this.filesCount = 0u;
+				this.getFilesCountStart = true;
+				this.getFilesCountCancel = false;
+				this.getFilesCountRoot = rootPath;
+				this.getFilesCountSearch = sPattern;
+				thread.Start();
+			}
+			catch (Exception e)
+			{
+				global::Module1.dd(e, "GarriZo.dll" + " [FileManager::GetFilesCountAsync]");
+			}
+		}
+
+		public bool IsGetFilesCount()
+		{
+			return this.getFilesCountStart;
+		}
+
+		public bool IsGetFilesCountCancel()
+		{
+			return this.getFilesCountCancel;
+		}
+
+		public void CancelGetFilesCount()
+		{
+			this.getFilesCountCancel = true;
+		}
+
+		public uint GetFileCountResult()
+		{
+			return this.filesCount;
+		}
+
+		public uint GetFolderCountTotal()
+		{
+			return this.folderCountTotal;
+		}
+
+		public uint GetFolderCountFiles()
+		{
+			return this.folderCountFiles;
+		}
+
+		private void AddEvent()
+		{
+			this.enumEnd = (EventHandler)Delegate.Combine(this.enumEnd, new EventHandler(this.CheckEnumEndEvent));
+			this.copyEnd = (EventHandler)Delegate.Combine(this.copyEnd, new EventHandler(this.CheckCopyAllEndEvent));
+			this.restoreEnd = (EventHandler)Delegate.Combine(this.restoreEnd, new EventHandler(this.CheckRestoreEndEvent));
+		}
+
+		private void RemoveEvent()
+		{
+			this.enumEnd = (EventHandler)Delegate.Remove(this.enumEnd, new EventHandler(this.CheckEnumEndEvent));
+			this.copyEnd = (EventHandler)Delegate.Remove(this.copyEnd, new EventHandler(this.CheckCopyAllEndEvent));
+			this.restoreEnd = (EventHandler)Delegate.Remove(this.restoreEnd, new EventHandler(this.CheckRestoreEndEvent));
+		}
+
+		private void EnumFilesDoWork(object obj)
+		{
+			this.enumFilesStart = true;
+			this.enumFilesCancel = false;
+			if (!(this.enumFilesRoot == ""))
+			{
+				if (this.enumFilesSearch == null)
+				{
+					this.EnumFilesFunc(this.enumFilesRoot);
+				}
+				else
+				{
+					if (this.enumFilesSearch == "")
+					{
+						this.EnumFilesFunc(this.enumFilesRoot);
+					}
+					else
+					{
+						string[] array = this.enumFilesSearch.Split(new char[]
+						{
+							'|'
+						});
+						if (array.Length != 0)
+						{
+							this.EnumFilesFunc(this.enumFilesRoot, array);
+						}
+						else
+						{
+							this.EnumFilesFunc(this.enumFilesRoot);
+						}
+					}
+				}
+				if (this.enumFilesCancel)
+				{
+					base.Clear();
+				}
+				this.enumFilesStart = false;
+				if (this.enumEnd != null)
+				{
+					this.enumEnd(obj, new EventArgs());
+				}
+			}
+		}
+
+		private void CheckEnumEndEvent(object sender, EventArgs e)
+		{
+			if (this.IsCancel())
+			{
+				base.Clear();
+			}
+			this.enumFilesStart = false;
+		}
+
+		private void CopyDoWork(object obj)
+		{
+			this.copyAllStart = true;
+			this.copyAllCancel = false;
+			if (!(this.enumFilesRoot == ""))
+			{
+				for (int i = 0; i < base.Count; i++)
+				{
+					this.Copy(this.newPath, i);
+				}
+				this.copyAllStart = false;
+				if (this.copyEnd != null)
+				{
+					this.copyEnd(obj, new EventArgs());
+				}
+			}
+		}
+
+		private void Copy(string newDir, int index)
+		{
+			Thread.Sleep(1);
+			if (!this.copyAllCancel && index < base.Count)
+			{
+				try
+				{
+					if (!new DirectoryInfo(base[index]).Exists)
+					{
+						string destPath = Path.Combine(newDir, FileManager.GetFileWithOutPathRoot(base[index]));
+						string directoryName = Path.GetDirectoryName(destPath);
+						if (!Directory.Exists(directoryName))
+						{
+							string pathRoot = Path.GetPathRoot(destPath);
+							if (pathRoot == "")
+							{
+								return;
+							}
+							List<string> list = new List<string>();
+							while (directoryName != pathRoot && directoryName != "")
+							{
+								list.Add(directoryName);
+								directoryName = Path.GetDirectoryName(directoryName);
+							}
+							int num = list.Count;
+							while (num > 0)
+							{
+								int num2 = num - 1;
+								if (!Directory.Exists(list[num2]))
+								{
+									Directory.CreateDirectory(list[num2]);
+								}
+								num = num2;
+							}
+						}
+						File.Copy(base[index], destPath, this.copyOverwrite);
+					}
+				}
+				catch (UnauthorizedAccessException ex)
+				{
+					this.FileAccessExceptionMSG(ex.ToString(), "GarriZo.dll" + "::Copy");
+					this.ffLogList.AddResult(base[index], FFResult.FFR_COPY_FAILED);
+				}
+				catch (ArgumentNullException ex2)
+				{
+					this.FileAccessExceptionMSG(ex2.ToString(), "GarriZo.dll" + "::Copy");
+					this.ffLogList.AddResult(base[index], FFResult.FFR_COPY_FAILED);
+				}
+				catch (ArgumentException ex3)
+				{
+					this.FileAccessExceptionMSG(ex3.ToString(), "GarriZo.dll" + "::Copy");
+					this.ffLogList.AddResult(base[index], FFResult.FFR_COPY_FAILED);
+				}
+				catch (PathTooLongException ex4)
+				{
+					this.FileAccessExceptionMSG(ex4.ToString(), "GarriZo.dll" + "::Copy");
+					this.ffLogList.AddResult(base[index], FFResult.FFR_COPY_FAILED);
+				}
+				catch (DirectoryNotFoundException ex5)
+				{
+					this.FileAccessExceptionMSG(ex5.ToString(), "GarriZo.dll" + "::Copy");
+					this.ffLogList.AddResult(base[index], FFResult.FFR_COPY_FAILED);
+				}
+				catch (FileNotFoundException ex6)
+				{
+					this.FileAccessExceptionMSG(ex6.ToString(), "GarriZo.dll" + "::Copy");
+					this.ffLogList.AddResult(base[index], FFResult.FFR_COPY_FAILED);
+				}
+				catch (IOException ex7)
+				{
+					this.FileAccessExceptionMSG(ex7.ToString(), "GarriZo.dll" + "::Copy");
+					this.ffLogList.AddResult(base[index], FFResult.FFR_COPY_FAILED);
+				}
+				catch (NotSupportedException ex8)
+				{
+					this.FileAccessExceptionMSG(ex8.ToString(), "GarriZo.dll" + "::Copy");
+					this.ffLogList.AddResult(base[index], FFResult.FFR_COPY_FAILED);
+				}
+			}
+		}
+
+		private void RestoreDoWork(object obj)
+		{
+			this.restoreStart = true;
+			if (!this.IsRestoreCancel())
+			{
+				this.restoreMove = true;
+				int i = 0;
+				if (0 < base.Count)
+				{
+					do
+					{
+						this.Move(this.tempPath, this.newDrv, i);
+						i++;
+					}
+					while (i < base.Count);
+				}
+				this.restoreStart = false;
+				if (this.restoreEnd != null)
+				{
+					this.restoreEnd(obj, new EventArgs());
+				}
+			}
+		}
+
+		private void Move(string oldDir, string newDir, int index)
+		{
+			string text = null;
+			Thread.Sleep(1);
+			if (index < base.Count)
+			{
+				try
+				{
+					text = Path.Combine(oldDir, FileManager.GetFileWithOutPathRoot(base[index]));
+					string path = Path.Combine(newDir, base[index].Substring(this.restorePath.Length).TrimStart(new char[]
+					{
+						'\\'
+					}));
+					if (!new DirectoryInfo(text).Exists)
+					{
+						string directoryName = Path.GetDirectoryName(path);
+						if (!Directory.Exists(directoryName))
+						{
+							string pathRoot = Path.GetPathRoot(path);
+							if (pathRoot == "")
+							{
+								return;
+							}
+							List<string> list = new List<string>();
+							while (directoryName != pathRoot && directoryName != "")
+							{
+								list.Add(directoryName);
+								directoryName = Path.GetDirectoryName(directoryName);
+							}
+							int num = list.Count;
+							while (num > 0)
+							{
+								int num2 = num - 1;
+								if (!Directory.Exists(list[num2]))
+								{
+									Directory.CreateDirectory(list[num2]);
+								}
+								num = num2;
+							}
+						}
+						if (File.Exists(path))
+						{
+							File.Delete(path);
+						}
+						File.Move(text, path);
+					}
+				}
+				catch (UnauthorizedAccessException ex)
+				{
+					this.FileAccessExceptionMSG(ex.ToString(), "GarriZo.dll" + "::Move");
+					this.ffLogList.AddResult(text, FFResult.FFR_MOVE_FAILED);
+				}
+				catch (ArgumentNullException ex2)
+				{
+					this.FileAccessExceptionMSG(ex2.ToString(), "GarriZo.dll" + "::Move");
+					this.ffLogList.AddResult(text, FFResult.FFR_MOVE_FAILED);
+				}
+				catch (ArgumentException ex3)
+				{
+					this.FileAccessExceptionMSG(ex3.ToString(), "GarriZo.dll" + "::Move");
+					this.ffLogList.AddResult(text, FFResult.FFR_MOVE_FAILED);
+				}
+				catch (PathTooLongException ex4)
+				{
+					this.FileAccessExceptionMSG(ex4.ToString(), "GarriZo.dll" + "::Move");
+					this.ffLogList.AddResult(text, FFResult.FFR_MOVE_FAILED);
+				}
+				catch (DirectoryNotFoundException ex5)
+				{
+					this.FileAccessExceptionMSG(ex5.ToString(), "GarriZo.dll" + "::Move");
+					this.ffLogList.AddResult(text, FFResult.FFR_MOVE_FAILED);
+				}
+				catch (FileNotFoundException ex6)
+				{
+					this.FileAccessExceptionMSG(ex6.ToString(), "GarriZo.dll" + "::Move");
+					this.ffLogList.AddResult(text, FFResult.FFR_MOVE_FAILED);
+				}
+				catch (IOException ex7)
+				{
+					this.FileAccessExceptionMSG(ex7.ToString(), "GarriZo.dll" + "::Move");
+					this.ffLogList.AddResult(text, FFResult.FFR_MOVE_FAILED);
+				}
+				catch (NotSupportedException ex8)
+				{
+					this.FileAccessExceptionMSG(ex8.ToString(), "GarriZo.dll" + "::Move");
+					this.ffLogList.AddResult(text, FFResult.FFR_MOVE_FAILED);
+				}
+			}
+		}
+
+		private void CheckRestoreEndEvent(object sender, EventArgs e)
+		{
+			try
+			{
+				if (Directory.Exists(this.tempPath))
+				{
+					FileManager.RemoveReadonlyAttribute(new DirectoryInfo(this.tempPath));
+					Directory.Delete(this.tempPath, true);
+				}
+			}
+			catch (UnauthorizedAccessException ex)
+			{
+				string text = "CheckRestoreEndEvent\n";
+				text += ex.Message;
+				ApplicationLog.Trace._WriteLine(text);
+			}
+			this.restoreStart = false;
+		}
+
+		private void GetFilesCountDoWork(object obj)
+		{
+			this.filesCount = 0u;
+			this.getFilesCountStart = true;
+			this.getFilesCountCancel = false;
+			try
+			{
+				if (!FileManager.IsSystemDir(this.getFilesCountRoot) && !this.getFilesCountRoot.Substring(0, 1).Equals("."))
+				{
+					if (this.getFilesCountSearch == null)
+					{
+						this.filesCount = this.GetFilesCountFunc(this.getFilesCountRoot);
+					}
+					else
+					{
+						if (this.getFilesCountSearch == "")
+						{
+							this.filesCount = this.GetFilesCountFunc(this.getFilesCountRoot);
+						}
+						else
+						{
+							string[] array = this.getFilesCountSearch.Split(new char[]
+							{
+								'|'
+							});
+							if (array.Length != 0)
+							{
+								this.filesCount = this.GetFilesCountFunc(this.getFilesCountRoot, array);
+							}
+							else
+							{
+								this.filesCount = this.GetFilesCountFunc(this.getFilesCountRoot);
+							}
+						}
+					}
+				}
+			}
+			catch (Exception e)
+			{
+				global::Module1.dd(e, "GarriZo.dll" + " [FileManager::GetFilesCountDoWork]");
+			}
+			finally
+			{
+				this.getFilesCountStart = false;
+				if (this.getFileCountEnd != null)
+				{
+					this.getFileCountEnd(obj, new EventArgs());
+				}
+			}
+		}
+
+		private uint GetFilesCountFunc(string rootPath, string[] searchPatternList)
+		{
+			uint num = 0u;
+			if (this.getFilesCountCancel)
+			{
+				return 0u;
+			}
+			try
+			{
+				if (!Directory.Exists(rootPath))
+				{
+					return 0u;
+				}
+				Thread.Sleep(1);
+				DirectoryInfo directoryInfo = new DirectoryInfo(rootPath);
+				string[] array = searchPatternList;
+				for (int i = 0; i < array.Length; i++)
+				{
+					string text = array[i].Trim();
+					if (text != null)
+					{
+						if (text != "")
+						{
+							FileInfo[] files = directoryInfo.GetFiles(text);
+							for (int j = 0; j < files.Length; j++)
+							{
+								FileInfo fileInfo = files[j];
+								if (!fileInfo.Name.Substring(0, 1).Equals("."))
+								{
+									num += (uint)(FileManager.IsBELVELIOPathLength(fileInfo.FullName) ? 1 : 0);
+								}
+							}
+						}
+					}
+				}
+				FileInfo[] files2 = directoryInfo.GetFiles();
+				for (int k = 0; k < files2.Length; k++)
+				{
+					FileInfo fileInfo2 = files2[k];
+					if (!fileInfo2.Name.Substring(0, 1).Equals("."))
+					{
+						num += (uint)(FileManager.IsBELVELIOPathLength(fileInfo2.FullName) ? 1 : 0);
+					}
+				}
+				if (this.getFilesDirDepthMax != 0u && (uint)FileManager.GetDirDepth(rootPath) >= this.getFilesDirDepthMax)
+				{
+					return num;
+				}
+				DirectoryInfo[] directories = directoryInfo.GetDirectories();
+				for (int l = 0; l < directories.Length; l++)
+				{
+					DirectoryInfo dirInfo = directories[l];
+					if (!FileManager.IsSystemDir(dirInfo))
+					{
+						if (!dirInfo.Name.Substring(0, 1).Equals("."))
+						{
+							if (!FileManager.IsBELVELIODirPathLength(dirInfo.FullName))
+							{
+								return num;
+							}
+							num += this.GetFilesCountFunc(dirInfo.FullName);
+						}
+					}
+				}
+			}
+			catch (UnauthorizedAccessException ex)
+			{
+				string text2 = "GetFilesCountFunc 2\n";
+				text2 += ex.Message;
+				ApplicationLog.Trace._WriteLine(text2);
+			}
+			return num;
+		}
+
+		private uint GetFilesCountFunc(string rootPath)
+		{
+			uint num = 0u;
+			if (this.getFilesCountCancel)
+			{
+				return 0u;
+			}
+			try
+			{
+				Thread.Sleep(1);
+				DirectoryInfo directoryInfo = new DirectoryInfo(rootPath);
+				FileInfo[] files = directoryInfo.GetFiles();
+				for (int i = 0; i < files.Length; i++)
+				{
+					FileInfo fileInfo = files[i];
+					if (!fileInfo.Name.Substring(0, 1).Equals("."))
+					{
+						num += (uint)(FileManager.IsBELVELIOPathLength(fileInfo.FullName) ? 1 : 0);
+					}
+				}
+				if (this.getFilesDirDepthMax != 0u && (uint)FileManager.GetDirDepth(rootPath) >= this.getFilesDirDepthMax)
+				{
+					return num;
+				}
+				DirectoryInfo[] directories = directoryInfo.GetDirectories();
+				for (int j = 0; j < directories.Length; j++)
+				{
+					DirectoryInfo directoryInfo2 = directories[j];
+					if (!FileManager.IsSystemDir(directoryInfo2.FullName))
+					{
+						if (!directoryInfo2.Name.Substring(0, 1).Equals("."))
+						{
+							if (!FileManager.IsBELVELIODirPathLength(directoryInfo2.FullName))
+							{
+								return num;
+							}
+							num += this.GetFilesCountFunc(directoryInfo2.FullName);
+						}
+					}
+				}
+			}
+			catch (UnauthorizedAccessException ex)
+			{
+				string text = "GetFilesCountFunc 1\n";
+				text += ex.Message;
+				ApplicationLog.Trace._WriteLine(text);
+			}
+			return num;
+		}
+
+		private void FileAccessExceptionMSG(string msg, string title)
+		{
+			string str = title + "\n";
+			str += msg;
+			ApplicationLog.Trace._WriteLine(str);
+		}
+
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		{
+			if (disposing)
+			{
+				this.Cleanup();
+			}
+		}
+
+		public void Dispose()
+		{
+			this.Dispose(true);
+			GC.SuppressFinalize(this);
+		}
+	}
+}

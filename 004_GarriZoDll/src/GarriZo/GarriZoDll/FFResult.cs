@@ -1,0 +1,13 @@
+namespace GarriZo
+{
+	public enum FFResult : int
+	{
+		FFR_NO_FREE_SPACE = 6,
+		FFR_ACCESS_EXCEPTION = 5,
+		FFR_CREATE_DIR_FAILED = 4,
+		FFR_INVALID_PATH = 3,
+		FFR_DELETE_FAILED = 2,
+		FFR_MOVE_FAILED = 1,
+		FFR_COPY_FAILED = 0,
+	}
+}

@@ -1,0 +1,350 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using Microsoft.VisualBasic;
+using System.ServiceProcess;
+using System.Resources;
+using System.Xml.Serialization;
+using System.Media;
+using DDJDevice;
+using NorreZo;
+using BrameVo;
+using DDJString;
+using GarriZo;
+using DDJProgressDlg;
+using DDJID3TagEditDlg;
+using GarvoNix;
+using LanveRex;
+using GarvoNixPrinter;
+using DDJDatabase;
+using DDJContents;
+using DDJFileNameListDlg;
+using DDJAutoBPM;
+using JalreLor;
+
+namespace RENNORIO
+{
+    /*! \brief  RENNORIOメインクラス\n
+     * ・対象デバイス選択戒述\n
+     * ・コンテンツリストView表示戒述\n
+     * ・プレイリストChange、リストView表示戒述\n
+     * ・再生コントリール戒述\n
+     * ・LED、LCD表示戒述\n
+     */
+    public partial class MMAN : Form
+    {
+        /*! \brief プログレスBar
+         */
+        private static ProgressDlg     progressDlg = null;
+        /*! \brief ID3TAG編集クラス
+         */
+        private static ID3TagEditDlg   iD3TagDlg   = null;
+
+        /*
+         *  UpdateCurDevice用関数Delegate
+         */
+        private delegate int        PfmUpdateCurDevDelegate();
+        /*
+         *  UpdateCheckDevice用関数Delegate
+         */
+        private delegate void       CheckDeviceDelegate();
+        /*
+         *  UpdateAddContentsEnum用関数Delegate
+         */
+        private delegate bool       PfmAddContentsEnumDelegate(Database dB, ContentsManager mngr, string driveDest);
+        /*
+         *  UpdateAddContentsEnumEx用関数Delegate
+         */
+        private delegate bool       PfmAddContentsEnumExDelegate(Database dB, ContentsManager mngr, string driveDest);
+        /*
+         *  PfmAnalyzeUpdateBPM用関数Delegate
+         */
+        private delegate bool       PfmAnalyzeUpdateBPMDelegate(AutoBPMLib aBPM);
+        /*
+         *  PfmReturnAutoBPMCount用関数Delegate
+         */
+        private delegate int        PfmReturnAutoBPMCountDelegate();
+        /*
+         *  PfmAddTransportedPlayList用関数Delegate
+         */
+        private delegate bool       PfmAddTransportedPlayListDelegate(Database dB, PlayList listSrc, string driveDest,
+            string fileName, string category);
+        /*
+         *  PfmAddImportedPlayListDelegate用関数Delegate
+         */
+        private delegate bool       PfmAddImportedPlayListDelegate(PlayList list, PlayListImporter importer, string fileName);
+        private delegate void       SetProgressMaxDelegate(int max);
+        private delegate void       SetProgressMessageDelegate(string message);
+        private delegate void       SetProgressMinDelegate(int min);
+        private delegate void       SetProgressOwnerDelegate(MMAN owner);
+        private delegate void       SetProgressStyleDelegate(ProgressBarStyle style);
+        private delegate void       SetProgressTitleDelegate(string title);
+        /*
+         *  SetProgressDelegate用関数Delegate
+         */
+        private delegate void       SetProgressValueDelegate(int val);
+        /*
+         *  PfmReturnAutoImportContentCount用関数Delegate
+         */
+        private delegate int        PfmReturnImportContentCountDelegate(PlayListImporter importer);
+        /*
+         *  PfmReturnTransportContentCount用関数Delegate
+         */
+        private delegate int        PfmReturnTransportContentCountDelegate(PlayList listSrc);
+        /*
+         *  PfmUpdateRelation用関数Delegate
+         */
+        private delegate int        UpdateRelationDelegate(Database dB, string driveDest);
+        /*
+         *  PfmPrintOut用関数Delegate
+         */
+        private delegate int        PrintOutDelegate(PlayList list);
+        /*
+         *  FileCopyBackup用関数Delegate
+         */
+        private delegate int        PfmCopyBackupFilesDelegate(string pathDrive, string pathDest);
+        /*
+         *  FileCopyRestore用関数Delegate
+         */
+        private delegate int        PfmCopyRestoreFilesDelegate(string pathDrive, string pathSrc);
+        /*
+         *  ExportTempPLWithCheck用関数Dlegate
+         */
+        private delegate int        PfmExportTempPLDelNotExistDelegate();
+        /*
+         *  ExportTempPLWithoutCheck用関数Dlegate
+         */
+        private delegate bool       PfmExportTempPLExportDelegate();
+        /*
+         *  PfmImportTempPLWithCheck用関数Dlegate
+         */
+        private delegate bool       PfmImportTempPLImportDelegate();
+        /*
+         *  PfmImportTempPLReturnCount用関数Dlegate
+         */
+        private delegate int        PfmImportTempPLReturnCountDelegate();
+        /*
+         *  DeleteProgress用関数Dlegate
+         */
+        private delegate void       DeleteProgressDelegate();
+        /*
+         *  CloseProgress用関数Dlegate
+         */
+        private delegate void       CloseProgressDelegate();
+        private delegate int        EnumFilesAsyncDelegate(int dirDepth, string[] paths, string key);
+
+        /*! \brief 関連付きコンテンツ削除時、コンテンツリストから該当行を削除する\n
+         * 引数：row 削除対象の行\n
+         * 返数：bool型、コンテンツリストから削除した場合true\n
+         */
+        [return: MarshalAsAttribute(UnmanagedType.U1)]
+        private bool PfmDeleteContentWithRelDelete(System.Data.DataRow row)
+        {
+            bool retDel = false;
+            int delCode = (int)row["MT_DB_ID"];
+            foreach (DataRow rowTmp in dataSetContent.Tables["ContentList"].Rows)
+            {
+                if((int)rowTmp["MT_DB_ID"] == delCode)
+                {
+                    rowTmp.Delete();
+                    dataSetContent.Tables["ContentList"].AcceptChanges();
+                    retDel = true;
+                    break;
+                }
+            }
+
+            row.Delete();
+
+            return retDel;
+        }
+        
+        /*! \brief 関連付きコンテンツ削除後の処理\n
+         * 引数：numContentOld 削除前のコンテンツ数\n
+         * 返数：bool型、コンテンツ数が変化した場合true\n
+         */
+        [return: MarshalAsAttribute(UnmanagedType.U1)] 
+        private bool DeleteContentWithRelationPost(int numContentOld)
+        {
+            bool isButtonEnable = false;
+
+            if (numContentOld != dataSetContent.Tables["ContentList"].Rows.Count)
+            {
+                HandleDeletedContent();
+                UpdateContentLabelPanel(true);
+                SaveDatabase(this.database, this.selectedDevice.DrivePath);
+
+                int cellsRowCount = dataGridContent.Rows.Count;
+                // 削除後にSelectedなRowがない場合、最終行をCursorPosにする。
+
+                if (this.dataGridContent.SelectedRows.Count == 0 && cellsRowCount > 0)
+                {
+                    DataGridViewRow row = this.dataGridContent.Rows[cellsRowCount - 1];
+                    row.Selected = true;
+                    this.dataGridContent.CurrentCell = row.Cells[" "];
+                }
+                isButtonEnable = true;
+            }
+
+
+            this.UpdateButtonEnableState();
+
+            return isButtonEnable;
+        }
+
+        /*! \brief 関連付きコンテンツ削除の確認メッセージを表示する\n
+         * 引数：listRelated 関連するプレイリスト\n
+         * 返数：DialogResult型、選択結果\n
+         */
+        public DialogResult ShowDeleteRelationMessage(List<int> listRelated)
+        {
+            DialogResult dialogResult = DialogResult.None;
+            if(dataGridContent.SelectedRows.Count >1)
+            {
+                if(listRelated.Count > 0)
+                {
+                    dialogResult = DDJMessageDialog.YesNoCancel(
+                        this,
+                        DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.CONFIRM_DELETE_SONGLIST));
+                }
+                else
+                {
+                    dialogResult = DialogResult.OK;
+                }
+            }
+            else if(dataGridContent.SelectedRows.Count ==1)
+            {
+                if(listRelated.Count > 0)
+                {
+                    dialogResult = DDJMessageDialog.OKCancel(
+                        this,
+                        DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.CONFIRM_DELETE_SONG));
+                }
+                else
+                {
+                    dialogResult = DialogResult.OK;
+                }
+            }
+
+            return dialogResult;
+        }
+
+        /*! \brief プレイヤーウィンドウ エアスクラッチ用FnキーDownイベント処理\n
+         * \param (sender) object型、使用しない\n
+         * \param (e) KeyEventArgs型、キーイベント詳細情報\n
+         * \return なし\n
+         */
+        private void MMAN_KeyDown(
+            object sender, 
+            System.Windows.Forms.KeyEventArgs e)
+        {
+
+            if(e.KeyCode == Keys.F1)
+            {
+                MouseEventArgs emMouse = 
+                    new MouseEventArgs(MouseButtons.Left, 0, 0, 0, 0);
+
+                playerPanel.label_tap_MouseDown(this, emMouse);
+            }
+        }
+
+        /*! \brief プレイヤーウィンドウ エアスクラッチ用FnキーUpイベント処理\n
+         * \param (sender) object型、使用しない\n
+         * \param (e) KeyEventArgs型、キーイベント詳細情報\n
+         * \return なし\n
+         */
+        private void MMAN_KeyUp(
+            object sender, 
+            System.Windows.Forms.KeyEventArgs e)
+        {
+            if(e.KeyCode == Keys.F1)
+            {
+                MouseEventArgs emMouse = 
+                    new MouseEventArgs(MouseButtons.Left, 0, 0, 0, 0);
+
+                playerPanel.label_tap_MouseUp(this, emMouse);
+            }
+
+        }
+
+        /*! \brief メニュー Export Contents to CSV File押下時の処理\n
+         * 引数：なし\n
+         * 返数：なし\n
+         */
+        private void exportContentsToCSVFileToolStripMenuItem_Click(
+            object sender, 
+            System.EventArgs e)
+        {
+            string[] saveFileName;
+            saveFileName =
+                ShowFileSaveDialog(
+                "Save Contents to CSV File", "CSV Files(*.csv)|*.csv",
+                0);
+
+            if(saveFileName != null)
+            {
+                contentMngrWhole.SaveCsv(saveFileName[0]);
+            }
+        }
+
+
+        /*! \brief ドラッグしたらスクロールするのを防ぐ\n
+         * \n
+         */
+        private void dataGridPlayListItem_MouseCaptureChanged(
+            object sender, 
+            System.EventArgs e)
+        {
+            DataGridView dataGridView = (DataGridView)sender;
+            if(dataGridView.ScrollBars ==ScrollBars.Both ||
+                dataGridView.ScrollBars ==ScrollBars.Vertical)
+            {
+                dataGridView.Refresh();
+            }
+        }
+
+        /*! \brief 終了処理\n
+         *\n
+         */
+        protected override void Dispose(
+            [MarshalAsAttribute(UnmanagedType.U1)] bool disposing)
+        {
+            if (disposing)
+            {
+                try
+                {
+                    EjectWithoutMessage();
+                }
+                finally
+                {
+                    base.Dispose(true);
+                }
+            }
+            else
+            {
+                base.Dispose(false);
+            }
+        }
+    }
+
+    /*! \brief 複数件同一削除ロジック用の選択された値を格納する列挙型
+     */
+    public enum SelectedType : int
+    {
+        /*! \brief 未選択値*/
+        SELECTED_NONE      = 0,
+        /*! \brief YES選択値*/
+        SELECTED_YES       = 1,
+        /*! \brief YES(ALL)選択値*/
+        SELECTED_YES_TO_ALL = 2,
+        /*! \brief NO選択値*/
+        SELECTED_NO        = 3,
+        /*! \brief NO(ALL)選択値*/
+        SELECTED_NO_TO_ALL = 4,
+        /*! \brief CANCEL選択値*/
+        SELECTED_CANCEL    = 5
+    }
+}
