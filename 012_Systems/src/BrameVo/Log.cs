@@ -183,6 +183,18 @@ namespace BrameVo
             return GetElapsedTime(startDateTime);
         }
         /// <summary>
+        /// 経過時間
+        /// </summary>
+        /// <returns>Time Delay</returns>
+        public String GetElapsedTime(DateTime dateTime)
+        {
+            if (traceFlag)
+            {
+                return (DateTime.Now - dateTime).ToString();
+            }
+            return "";
+        }
+        /// <summary>
         /// TICK時間
         /// </summary>
         /// <returns>Time Tick</returns>
