@@ -25,6 +25,7 @@ using DDJContents;
 using DDJFileNameListDlg;
 using DDJAutoBPM;
 using JalreLor;
+using DDJMessageDialog = BrameVo.BELVELIOMessageDialog;
 
 namespace RENNORIO
 {

@@ -18,6 +18,7 @@ using GarriZo;
 using NorreZo;
 using LanveRex;
 using GarvoNixPrinter;
+using DDJMessageDialog = BrameVo.BELVELIOMessageDialog;
 
 namespace RENNORIO
 {

@@ -23,6 +23,7 @@ using JalreLor;
 using DDJProgressDlg;
 using DDJFileNameListDlg;
 using DDJAutoBPM;
+using DDJMessageDialog = BrameVo.BELVELIOMessageDialog;
 
 namespace RENNORIO
 {

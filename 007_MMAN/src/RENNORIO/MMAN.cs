@@ -10,19 +10,19 @@ using System.Runtime.InteropServices;
 using System.Security.Permissions;
 using System.Data;
 using System.Web.UI.Design.WebControls;
-using BELVELIOContents;
-using BELVELIODatabase;
+using DDJContents;
+using DDJDatabase;
 using NorreZo;
-using BELVELIODevice;
+using DDJDevice;
 using LanveRex;
 using RENNORIO;
 using BrameVo;
 using GarvoNixPrinter;
-using BELVELIOString;
+using DDJString;
 using GarvoNix;
 using JalreLor;
-using BELVELIOFileNameListDlg;
-using BELVELIOAutoBPM;
+using DDJFileNameListDlg;
+using DDJAutoBPM;
 using GarriZo;
 
 namespace RENNORIO

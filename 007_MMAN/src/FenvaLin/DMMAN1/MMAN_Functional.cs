@@ -706,7 +706,7 @@ namespace RENNORIO {
             MSG_RENNORIO retError;
 
             try {
-                if(GarriZo.FileManager.IsDDJPathLength(pathDest) && GarriZo.FileManager.GetDirDepth(pathDest) <= 9) {
+                if(GarriZo.FileManager.IsBELVELIOPathLength(pathDest) && GarriZo.FileManager.GetDirDepth(pathDest) <= 9) {
                     if( mngr.AddList(pathDest) ) {   // Add the content to 'mngr', then register it in the database.
                         tmpCont = mngr.GetLast();
                         MTDBID = dB.AddContent(tmpCont);

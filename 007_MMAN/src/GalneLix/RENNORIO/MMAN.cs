@@ -10,7 +10,7 @@ namespace RENNORIO
 			}
 			if (dataViewPlayList.Table.Rows.Count >= 1000)
 			{
-				BrameVo.DDJMessageDialog.Error(this, BrameVo.DLG_RENNORIO.ReturnMSG(BrameVo.MSG_RENNORIO.PLAYLIST_COUNT_OVER));
+				BrameVo.BELVELIOMessageDialog.Error(this, BrameVo.DLG_RENNORIO.ReturnMSG(BrameVo.MSG_RENNORIO.PLAYLIST_COUNT_OVER));
 				return false;
 			}
 			System.Collections.Generic.List<DDJString.ByteString> categories = new System.Collections.Generic.List<DDJString.ByteString>();
@@ -109,7 +109,7 @@ namespace RENNORIO
 					{
 						if (contentMngrWhole.Count >= 50000)
 						{
-							BrameVo.DDJMessageDialog.Error(progressDlg, BrameVo.DLG_RENNORIO.ReturnMSG(BrameVo.MSG_RENNORIO.CONTENT_COUNT_OVER));
+							BrameVo.BELVELIOMessageDialog.Error(progressDlg, BrameVo.DLG_RENNORIO.ReturnMSG(BrameVo.MSG_RENNORIO.CONTENT_COUNT_OVER));
 							break;
 						}
 					}
@@ -131,7 +131,7 @@ namespace RENNORIO
 			}
 			catch (System.Exception ex)
 			{
-				BrameVo.DDJMessageDialog.Error(this, ex.Message);
+				BrameVo.BELVELIOMessageDialog.Error(this, ex.Message);
 			}
 			if (!progressAborting)
 			{
@@ -173,7 +173,7 @@ namespace RENNORIO
 					{
 						if (mngrDest.Count >= 50000)
 						{
-							BrameVo.DDJMessageDialog.Error(progressDlg, BrameVo.DLG_RENNORIO.ReturnMSG(BrameVo.MSG_RENNORIO.CONTENT_COUNT_OVER));
+							BrameVo.BELVELIOMessageDialog.Error(progressDlg, BrameVo.DLG_RENNORIO.ReturnMSG(BrameVo.MSG_RENNORIO.CONTENT_COUNT_OVER));
 							break;
 						}
 					}
@@ -195,7 +195,7 @@ namespace RENNORIO
 			}
 			catch (System.Exception ex)
 			{
-				BrameVo.DDJMessageDialog.Error(this, ex.Message);
+				BrameVo.BELVELIOMessageDialog.Error(this, ex.Message);
 			}
 			if (!progressAborting)
 			{
@@ -497,7 +497,7 @@ namespace RENNORIO
 			dataGridContent.Columns[lastSortColumn].HeaderCell.SortGlyphDirection = sortOrder;
 			if (dataGridContent.Rows.Count == 0)
 			{
-				BrameVo.DDJMessageDialog.Info(this, "No Match");
+				BrameVo.BELVELIOMessageDialog.Info(this, "No Match");
 			}
 			rowDeleting = false;
 			rowSorting = false;
@@ -565,7 +565,7 @@ namespace RENNORIO
 			}
 			catch (System.Exception ex)
 			{
-				BrameVo.DDJMessageDialog.Error(this, ex.Message);
+				BrameVo.BELVELIOMessageDialog.Error(this, ex.Message);
 				return false;
 			}
 		}

@@ -20,6 +20,7 @@ using DDJString;
 using BrameVo;
 
 using DDJAutoBPM;
+using DDJMessageDialog = BrameVo.BELVELIOMessageDialog;
 
 namespace RENNORIO
 {

@@ -16,6 +16,7 @@ using System.IO;
 using System.Collections.Generic;
 using Microsoft.VisualBasic;
 using JalreLor;
+using DDJMessageDialog = BrameVo.BELVELIOMessageDialog;
 
 namespace RENNORIO
 {
@@ -31,7 +32,7 @@ namespace RENNORIO
 			Content content;
 			try
 			{
-				if (FileManager.IsDDJPathLength(pathDest) && FileManager.GetDirDepth(pathDest) <= 9)
+				if (FileManager.IsBELVELIOPathLength(pathDest) && FileManager.GetDirDepth(pathDest) <= 9)
 				{
 					if (mngr.AddList(pathDest))
 					{

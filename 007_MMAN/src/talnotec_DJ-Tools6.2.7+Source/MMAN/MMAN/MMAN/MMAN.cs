@@ -23,6 +23,7 @@ namespace RENNORIO
     using System.Runtime.CompilerServices;
     using System.Threading;
     using System.Windows.Forms;
+    using DDJMessageDialog = BrameVo.BELVELIOMessageDialog;
 
     public partial class MMAN : Form
     {
