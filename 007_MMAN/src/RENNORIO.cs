@@ -138,6 +138,137 @@ namespace RENNORIO
         private delegate void       CloseProgressDelegate();
         private delegate int        EnumFilesAsyncDelegate(int dirDepth, string[] paths, string key);
 
+        /*
+         *  関数Delegateのインスタンス(コンストラクタで同名のメソッドに結び付ける)
+         */
+        private PfmUpdateCurDevDelegate                 pfmUpdateCurDevDelegate;
+        private CheckDeviceDelegate                     checkDeviceDelegate;
+        private PfmAddContentsEnumDelegate              pfmAddContentsEnumDelegate;
+        private PfmAddContentsEnumExDelegate            pfmAddContentsEnumExDelegate;
+        private PfmAnalyzeUpdateBPMDelegate             pfmAnalyzeUpdateBPMDelegate;
+        private PfmReturnAutoBPMCountDelegate           pfmReturnAutoBPMCountDelegate;
+        private PfmAddTransportedPlayListDelegate       pfmAddTransportedPlayListDelegate;
+        private PfmAddImportedPlayListDelegate          pfmAddImportedPlayListDelegate;
+        private SetProgressMaxDelegate                  setProgressMaxDelegate;
+        private SetProgressMessageDelegate              setProgressMessageDelegate;
+        private SetProgressMinDelegate                  setProgressMinDelegate;
+        private SetProgressStyleDelegate                setProgressStyleDelegate;
+        private SetProgressValueDelegate                setProgressValueDelegate;
+        private PfmReturnImportContentCountDelegate     pfmReturnImportContentCountDelegate;
+        private PfmReturnTransportContentCountDelegate  pfmReturnTransportContentCountDelegate;
+        private UpdateRelationDelegate                  updateRelationDelegate;
+        private PrintOutDelegate                        printOutDelegate;
+        private PfmCopyBackupFilesDelegate              pfmCopyBackupFilesDelegate;
+        private PfmCopyRestoreFilesDelegate             pfmCopyRestoreFilesDelegate;
+        private PfmExportTempPLDelNotExistDelegate      pfmExportTempPLDelNotExistDelegate;
+        private PfmExportTempPLExportDelegate           pfmExportTempPLExportDelegate;
+        private PfmImportTempPLImportDelegate           pfmImportTempPLImportDelegate;
+        private PfmImportTempPLReturnCountDelegate      pfmImportTempPLReturnCountDelegate;
+        private CloseProgressDelegate                   closeProgressDelegate;
+        private EnumFilesAsyncDelegate                  enumFilesAsyncDelegate;
+
+        /*! \brief 編集中セルのテキストボックス用イベント
+         */
+        private EventHandler            eventValidTextChanged;
+        private KeyPressEventHandler    eventValidKeyPress;
+        private EventHandler            eventFileNameTextChanged;
+        private KeyPressEventHandler    eventFileNameKeyPress;
+        private EventHandler            eventNumberTextChanged;
+        private KeyPressEventHandler    eventNumberKeyPress;
+
+        /*! \brief 設定ファイル
+         */
+        private Config                  config;
+        /*! \brief データベース
+         */
+        private Database                database            = null;
+        /*! \brief デバイス管理、選択中のデバイス
+         */
+        private DeviceManager           deviceManager       = new DeviceManager();
+        private Device                  selectedDevice      = null;
+        private DriveInfo[]             drives;
+        /*! \brief 全コンテンツ、プレイリストのコンテンツ
+         */
+        private ContentsManager         contentMngrWhole    = new ContentsManager();
+        private ContentsManager         contentMngrPlayList = new ContentsManager();
+        /*! \brief 選択中のプレイリスト、全プレイリスト情報
+         */
+        private PlayList                playList            = null;
+        private PlayListInfoManager     playListMngrWhole   = new PlayListInfoManager();
+        private List<PlayListInfo>      listPLInfo          = new List<PlayListInfo>();
+        /*! \brief プレイヤーパネル
+         */
+        private PlayerPanel             playerPanel;
+        /*! \brief 再生中のコンテンツ
+         */
+        private Content                 contentPlayTrack    = null;
+        private Content                 contentModifying    = null;
+        private string                  namePlayTrack       = "";
+        private int                     indexPlayTrack      = -1;
+        private int                     lastPlayTrack       = -1;
+        private DataRowView             viewPlayTrack       = null;
+        private DataRow                 rowPlayTrackContent = null;
+        /*! \brief ファイル列挙、印刷
+         */
+        private FileManager             fileManager         = new FileManager();
+        private PlayListPrinter         printer             = null;
+        private List<string>            m_PathsLastAdded    = new List<string>();
+        private List<int>               m_IDsLastAdded      = new List<int>();
+        private int                     sumEnumFiles        = 0;
+        private int                     sumEnumFolders      = 0;
+        /*! \brief エラー情報
+         */
+        private List<MMANErrorCode>     errorMsgCodes       = new List<MMANErrorCode>();
+        private int                     errorMsgBorder      = 0;
+        /*! \brief プログレス
+         */
+        private int                     progressMax         = 0;
+        private int                     progressCurVal      = 0;
+        private bool                    progressAborting    = false;
+        private bool                    progressAbortHook   = false;
+        private bool                    progressAbortHookLoop = false;
+        private bool                    allowCloseProgress  = false;
+        /*! \brief スレッド
+         */
+        private System.Threading.Thread threadDeviceWatch   = null;
+        private System.Threading.Thread threadDelNotExist   = null;
+        private System.Threading.Thread threadRefreshAALDB  = null;
+        private bool                    deviceThreadRunning = false;
+        private bool                    notExistThreadRunning = false;
+        private bool                    refAALDBThreadRunning = false;
+        private bool                    retRefAALDB         = false;
+        /*! \brief 処理中フラグ
+         */
+        private bool                    databaseUpdating    = false;
+        private bool                    createDBAddAllFiles = false;
+        private bool                    createDBClearing    = false;
+        private bool                    playListMaintaining = false;
+        private bool                    exportPLSucceed     = false;
+        private bool                    playListImporting   = false;
+        private bool                    playListModifying   = false;
+        private bool                    playListSorting     = false;
+        private bool                    pLItemUpdating      = false;
+        private bool                    BPMAnalyzing        = false;
+        private int                     lastID3DlgBPM       = 0;
+        /*! \brief プレイリストタブ、プレイリスト名の編集
+         */
+        private TYPE_PLAYLIST_TAB       selectedPLTab       = TYPE_PLAYLIST_TAB.TAB_PLAYLIST;
+        private Label                   lastLabelTab;
+        private string                  lastPLName          = "";
+        private string                  validText           = "";
+        private string                  selectedComboPLOld  = "";
+        private int                     selectedCellOldPLID = 0;
+        private DataGridViewCell        selectedCellOldDevice = null;
+        private Control                 editBoxDGPlayList   = null;
+        private string                  sortKeyPlayList     = "";
+        /*! \brief ドラッグ元
+         */
+        private DataGridView            dragParent          = null;
+        /*! \brief ウィンドウ位置、サイズ
+         */
+        private System.Drawing.Point    formPoint;
+        private System.Drawing.Size     formSize;
+
         /*! \brief 関連付きコンテンツ削除時、コンテンツリストから該当行を削除する\n
          * 引数：row 削除対象の行\n
          * 返数：bool型、コンテンツリストから削除した場合true\n
@@ -347,5 +478,42 @@ namespace RENNORIO
         SELECTED_NO_TO_ALL = 4,
         /*! \brief CANCEL選択値*/
         SELECTED_CANCEL    = 5
+    }
+
+    /*! \brief プレイリストタブの種類を格納する列挙型(同じタブに複数の名前がある)
+     */
+    public enum TYPE_PLAYLIST_TAB : int
+    {
+        /*! \brief プレイリストタブ*/
+        TAB_PLAYLIST                = 0,
+        TYPE_PLAYLIST               = TAB_PLAYLIST,
+        PLAY_LIST                   = TAB_PLAYLIST,
+        PLAYLIST                    = TAB_PLAYLIST,
+        PLAYLIST_TAB                = TAB_PLAYLIST,
+        PLAYLISTITEM_TAB            = TAB_PLAYLIST,
+        PLT_MY_MUSIC                = TAB_PLAYLIST,
+        TAB_PN_PLAYLIST_ALL         = TAB_PLAYLIST,
+        /*! \brief お気に入りタブ*/
+        TAB_AAL                     = 1,
+        TYPE_FAVORITE               = TAB_AAL,
+        MY_FAVORITE                 = TAB_AAL,
+        FAVORITES                   = TAB_AAL,
+        PLT_FAVORITES               = TAB_AAL,
+        TAB_PN_PLAYLIST_FAVORITES   = TAB_AAL,
+        /*! \brief トップ40タブ*/
+        TAB_SMART_LIST              = 2,
+        TYPE_TOP40                  = TAB_SMART_LIST,
+        RANKINGE_TOP40              = TAB_SMART_LIST,
+        TOP40                       = TAB_SMART_LIST,
+        PLT_TOP40                   = TAB_SMART_LIST,
+        TAB_PN_PLAYLIST_LAST_ADDED  = TAB_SMART_LIST
+    }
+
+    /*! \brief ファイルダイアログの種類(FilterIndexの値)
+     */
+    public static class TYPE_FILE_DIALOG_TYPE
+    {
+        /*! \brief 有効な音楽ファイルの追加*/
+        public const int TYPE_ADD_VALID = 1;
     }
 }

@@ -26,7 +26,12 @@ namespace RENNORIO {
     public enum TYPE_SEEK_VALID_FILE_RET : int {    //Status of a found item(return of method SeekValidFile)
         FOLDER = 0x01,                              // This item is folder.
         VALID_FILE = 0x00,                          // This item is a valid music file.
-        INVALID_FILE = 0x02                         // This item is a invalid file.
+        INVALID_FILE = 0x02,                        // This item is a invalid file.
+        SVFR__FCA = FOLDER,                         // Same as FOLDER (a folder to add).
+        SVFR__NOT_FCA = VALID_FILE,                 // Same as VALID_FILE (a music file to add).
+        SVFR__NON_EXIST = INVALID_FILE,             // Same as INVALID_FILE (nothing to add).
+        SVFR_INVALID_DIRECTORY = FOLDER,            // Same as FOLDER.
+        SVFR_TIME_GOOD = VALID_FILE                 // Same as VALID_FILE.
     }
 
     partial class MMAN : Form {

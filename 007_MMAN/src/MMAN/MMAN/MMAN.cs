@@ -28,6 +28,20 @@ namespace RENNORIO
 	///
 	public partial class MMAN : Form
 	{
+		// data sets and views of the lists
+		private DataSet dataSetDevice = new DataSet();
+		private DataSet dataSetContent = new DataSet();
+		private DataSet dataSetPlayList = new DataSet();
+		private DataSet dataSetPlayListItem = new DataSet();
+		private DataView dataViewDevice;
+		private DataView dataViewContent;
+		private DataView dataViewPlayList;
+		private DataView dataViewPlayListItem;
+		// device icons (active / normal)
+		private Image imageDNHD_0 = Properties.Resources.DNHD_0;
+		private Image imageDNHD_1 = Properties.Resources.DNHD_1;
+		private Image imageUSBHD_0 = Properties.Resources.USBHD_0;
+		private Image imageUSBHD_1 = Properties.Resources.USBHD_1;
 
 		//===========================================================================
 		// prepare data set

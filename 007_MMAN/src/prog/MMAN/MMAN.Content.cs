@@ -29,6 +29,23 @@ namespace RENNORIO
 	//====================
 	public partial class MMAN
 	{
+		// Content list state
+		private Control		editBoxDGContent	= null;
+		private bool		cellEditing			= false;
+		private bool		cellLoading			= false;
+		private bool		rowDeleting			= false;
+		private bool		rowSorting			= false;
+		private bool		contentAdding		= false;
+		private bool		sameDriveProcessing	= false;
+		private string		lastSortColumn		= "Title";
+		private SortOrder	orderContent		= SortOrder.Ascending;
+		private string		sortKeyContent		= "Title ASC";
+		private int			numWholeContent		= 0;
+		private DataTable	dispTable			= null;
+		// Play state icons of the content list
+		private Image		imageContentPlay	= Properties.Resources.ContentPlay;
+		private Image		imageContentStop	= Properties.Resources.ContentStop;
+
 		// Write content attributes to the row, returns true when something was different
 		public bool UpdateContentRow( DataRow row, DDJContents.Content content, bool save )
 		{

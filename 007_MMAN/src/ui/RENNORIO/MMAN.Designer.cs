@@ -26,6 +26,11 @@ namespace RENNORIO
 {
     public partial class MMAN : System.Windows.Forms.Form
     {
+        /// <summary>
+        /// Required designer variable.
+        /// </summary>
+        private System.ComponentModel.IContainer components = null;
+
        private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
@@ -1854,5 +1859,139 @@ namespace RENNORIO
             this.PerformLayout();
 
         }
+
+        private System.Windows.Forms.SplitContainer splitContainer1;
+        private System.Windows.Forms.SplitContainer splitContainer2;
+        private System.Windows.Forms.PictureBox pictureBox1;
+        private System.Windows.Forms.Panel panel2;
+        private System.Windows.Forms.Button buttonDatabaseCreate;
+        private System.Windows.Forms.ImageList imageListDatabaseCreate;
+        private System.Windows.Forms.Button buttonDatabaseUpdate;
+        private System.Windows.Forms.ImageList imageListDatabaseUpdate;
+        private System.Windows.Forms.Label label3;
+        private System.Windows.Forms.Panel panel5;
+        private System.Windows.Forms.Panel panel6;
+        private System.Windows.Forms.Label numSongLabel;
+        private System.Windows.Forms.Label blankAreaLabel;
+        private System.Windows.Forms.PictureBox pictureSelectedDevice;
+        private System.Windows.Forms.Label deviceNameLabel;
+        private System.Windows.Forms.DataGridView dataGridDevice;
+        private System.Windows.Forms.ContextMenuStrip contextDevice;
+        private System.Windows.Forms.ToolStripMenuItem createCToolStripMenuItem2;
+        private System.Windows.Forms.ToolStripMenuItem updateUToolStripMenuItem1;
+        private System.Windows.Forms.ToolStripMenuItem addFileToDatabaseAToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem addFolderToDatabaseFToolStripMenuItem1;
+        private System.Windows.Forms.ToolStripMenuItem backupBToolStripMenuItem1;
+        private System.Windows.Forms.ToolStripMenuItem restoreRToolStripMenuItem1;
+        private System.Windows.Forms.Panel panelFavoritesTop40;
+        private System.Windows.Forms.Panel panel4;
+        private System.Windows.Forms.Button buttonPLItemUp;
+        private System.Windows.Forms.ImageList imageListPLItemUp;
+        private System.Windows.Forms.Button buttonPLItemDown;
+        private System.Windows.Forms.ImageList imageListPLItemDown;
+        private System.Windows.Forms.Button buttonPLItemAddToPL;
+        private System.Windows.Forms.ImageList imageListPLItemAddToPL;
+        private System.Windows.Forms.Button buttonPLItemSave;
+        private System.Windows.Forms.ImageList imageListPLItemSave;
+        private System.Windows.Forms.Button buttonPLItemPrint;
+        private System.Windows.Forms.ImageList imageListPLItemPrint;
+        private System.Windows.Forms.Button buttonPLItemDelete;
+        private System.Windows.Forms.ImageList imageListPlayListDelete;
+        private System.Windows.Forms.Label labelSumTrack;
+        private System.Windows.Forms.Label labelSumTime;
+        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.Panel panelPlayListWhole;
+        private System.Windows.Forms.SplitContainer splitContainer3;
+        private System.Windows.Forms.Panel panel3;
+        private System.Windows.Forms.Button buttonPlayListDelete;
+        private System.Windows.Forms.Button buttonPlayListExport;
+        private System.Windows.Forms.ImageList imageListPlayListExport;
+        private System.Windows.Forms.Button buttonPlayListImport;
+        private System.Windows.Forms.ImageList imageListPlayListImport;
+        private System.Windows.Forms.Button buttonPlayListCreate;
+        private System.Windows.Forms.ImageList imageListPlayListCreate;
+        private System.Windows.Forms.Label label2;
+        private System.Windows.Forms.ComboBox comboPlayListSearch;
+        private System.Windows.Forms.DataGridView dataGridPlayList;
+        private System.Windows.Forms.ContextMenuStrip contextPlayList;
+        private System.Windows.Forms.ToolStripMenuItem createPlayListCToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem importPlayListIToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem transportToDeviceToolStripMenuItem1;
+        private System.Windows.Forms.ToolStripMenuItem deleteDToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem editInfoEToolStripMenuItem1;
+        private System.Windows.Forms.DataGridView dataGridPlayListItem;
+        private System.Windows.Forms.ContextMenuStrip contextPlayListItem;
+        private System.Windows.Forms.ToolStripMenuItem deleteDToolStripMenuItem1;
+        private System.Windows.Forms.ToolStripMenuItem printRToolStripMenuItem;
+        private System.Windows.Forms.Label labelTabTop40;
+        private System.Windows.Forms.ImageList imageListTabTop40;
+        private System.Windows.Forms.Label labelTabMyFavorite;
+        private System.Windows.Forms.ImageList imageListTabMyFavorite;
+        private System.Windows.Forms.Label labelTabPlayList;
+        private System.Windows.Forms.ImageList imageListTabPlayList;
+        private System.Windows.Forms.PictureBox pictureBox2;
+        private System.Windows.Forms.Panel panel1;
+        private System.Windows.Forms.Button buttonSearchClear;
+        private System.Windows.Forms.ImageList imageListSearchClear;
+        private System.Windows.Forms.Button buttonSearchExec;
+        private System.Windows.Forms.ImageList imageListSearchExec;
+        private System.Windows.Forms.ComboBox comboSearchKey2;
+        private System.Windows.Forms.ComboBox comboSearchKey1;
+        private System.Windows.Forms.ComboBox comboSearchType;
+        private System.Windows.Forms.Label labelSearchSecondKey;
+        private System.Windows.Forms.Label labelSearchFirstKey;
+        private System.Windows.Forms.TextBox textSearchKey1;
+        private System.Windows.Forms.Label labelSearchSecondTitle;
+        private System.Windows.Forms.TextBox textSearchKey2;
+        private System.Windows.Forms.Label labelSearchFirstTitle;
+        private System.Windows.Forms.DataGridView dataGridContent;
+        private System.Windows.Forms.ContextMenuStrip contextContent;
+        private System.Windows.Forms.ToolStripMenuItem addFileToDatabaseToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem addFolderToDatabaseFToolStripMenuItem2;
+        private System.Windows.Forms.ToolStripMenuItem deleteDToolStripMenuItem3;
+        private System.Windows.Forms.ToolStripMenuItem addToPlayListPToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem transportToDeviceTToolStripMenuItem1;
+        private System.Windows.Forms.ToolStripMenuItem editID3TagEToolStripMenuItem1;
+        private System.Windows.Forms.ToolStripMenuItem autoBPMToolStripMenuItem1;
+        private System.Windows.Forms.MenuStrip mainMenu;
+        private System.Windows.Forms.ToolStripMenuItem fileFToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem addFileToToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem addFolderToDatabaseToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem addToPlayListToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem transportToDeviceToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem backupBToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem restoreRToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem editID3TagToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem autoBPMToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem exportContentsToCSVFileToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem exitXToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem editEToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem deleteDToolStripMenuItem2;
+        private System.Windows.Forms.ToolStripMenuItem selectAllAToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem viewVToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem createCToolStripMenuItem1;
+        private System.Windows.Forms.ToolStripMenuItem importIToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem transportToDeviceTToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem editInfoEToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem printPToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem DatabaseToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem CreateToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem UpdateToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem playModeToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem singlePlayToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem ContinuousToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem HelpToolStripMenuItem1;
+        private System.Windows.Forms.ToolStripMenuItem versionToolStripMenuItem;
+        private System.Windows.Forms.ImageList imageListLBAddDevice;
+        private System.Windows.Forms.ImageList imageListLBTransAudio;
+        private System.Windows.Forms.ImageList imageListLBTransAudio2;
+        private System.Windows.Forms.ImageList imageListLBCreatePlayList;
+        private System.Windows.Forms.ImageList imageListLBImportPlayList;
+        private System.Windows.Forms.Button buttonLBAddDevice;
+        private System.Windows.Forms.Button buttonLBTransAudio;
+        private System.Windows.Forms.Button buttonLBTransAudio2;
+        private System.Windows.Forms.Button buttonLBCreatePlayList;
+        private System.Windows.Forms.Button buttonLBImportPlayList;
+        private System.Windows.Forms.Timer timerPLAutoScroll;
     }
 }
