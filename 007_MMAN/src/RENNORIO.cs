@@ -269,6 +269,145 @@ namespace RENNORIO
         private System.Drawing.Point    formPoint;
         private System.Drawing.Size     formSize;
 
+        /*! \brief コンストラクタ\n
+         * 画面部品、関数Delegate、編集用イベント、設定、プレイヤーパネル、一覧のデータを準備する\n
+         */
+        public MMAN()
+        {
+            InitializeComponent();
+
+            // 関数Delegate
+            pfmUpdateCurDevDelegate                 = PfmUpdateCurDev;
+            checkDeviceDelegate                     = CheckDevice;
+            pfmAddContentsEnumDelegate              = PfmAddContentsEnum;
+            pfmAddContentsEnumExDelegate            = PfmAddContentsEnumEx;
+            pfmAnalyzeUpdateBPMDelegate             = PfmAnalyzeUpdateBPM;
+            pfmReturnAutoBPMCountDelegate           = PfmReturnAutoBPMCount;
+            pfmAddTransportedPlayListDelegate       = PfmAddTransportedPlayList;
+            pfmAddImportedPlayListDelegate          = PfmAddImportedPlayList;
+            setProgressMaxDelegate                  = SetProgressMax;
+            setProgressMessageDelegate              = SetProgressMessage;
+            setProgressMinDelegate                  = SetProgressMin;
+            setProgressStyleDelegate                = SetProgressStyle;
+            setProgressValueDelegate                = SetProgressValue;
+            pfmReturnImportContentCountDelegate     = PfmReturnImportContentCount;
+            pfmReturnTransportContentCountDelegate  = PfmReturnTransportContentCount;
+            updateRelationDelegate                  = UpdateRelation;
+            printOutDelegate                        = PrintOut;
+            pfmCopyBackupFilesDelegate              = PfmCopyBackupFiles;
+            pfmCopyRestoreFilesDelegate             = PfmCopyRestoreFiles;
+            pfmExportTempPLDelNotExistDelegate      = PfmExportTempPLDelNotExist;
+            pfmExportTempPLExportDelegate           = PfmExportTempPLExport;
+            pfmImportTempPLImportDelegate           = PfmImportTempPLImport;
+            pfmImportTempPLReturnCountDelegate      = PfmImportTempPLReturnCount;
+            closeProgressDelegate                   = CloseProgress;
+            enumFilesAsyncDelegate                  = EnumFilesAsync;
+
+            // 編集中セルのテキストボックス用イベント
+            eventValidTextChanged       = textValidOnlyType_TextChanged;
+            eventValidKeyPress          = textValidOnlyType_KeyPress;
+            eventFileNameTextChanged    = textFileNameOnlyType_TextChanged;
+            eventFileNameKeyPress       = textFileNameOnlyType_KeyPress;
+            eventNumberTextChanged      = textNumberOnlyType_TextChanged;
+            eventNumberKeyPress         = textNumberOnlyType_KeyPress;
+
+            // 設定の読み込み(無ければ既定値)
+            config = new Config();
+            config.Load(typeof(ConfigParams));
+
+            // プレイヤーパネル
+            playerPanel = new PlayerPanel();
+            this.splitContainer1.Panel2.Controls.Add(playerPanel);
+            PreparePlayerPanel();
+
+            // タブ
+            lastLabelTab = labelTabPlayList;
+
+            // デバイスのドラッグ開始位置
+            this.dataGridDevice.MouseDown += dataGridDevice_MouseDownForDrag;
+
+            // 一覧のデータ
+            PrepareDataSet();
+            PrepareDataGridDevice();
+            AttachButtonWrapper();
+        }
+
+        /*! \brief 起動時の処理\n
+         * ウィンドウの位置とサイズ、一覧を設定し、デバイス監視を開始して、前回のデバイスとプレイリストを選ぶ\n
+         */
+        private void MMAN_Load(object sender, EventArgs e)
+        {
+            ConfigParams configParams = (ConfigParams)config.configParams;
+            if (!configParams.FormSize.IsEmpty)
+            {
+                this.StartPosition = FormStartPosition.Manual;
+                this.Location = configParams.FormPoint;
+                this.Size = configParams.FormSize;
+            }
+            formPoint = this.Location;
+            formSize = this.Size;
+
+            AttachDataSourceDevice();
+            AttachDataSourceContent();
+            AttachDataSourcePlayList();
+            AttachDataSourcePlayListItem();
+
+            // 前回のデバイス(選択の変更でデータベースを読み込む)
+            SetConfigParamsDGVSelDev();
+            if (dataGridDevice.CurrentRow != null)
+            {
+                dataGridDevice.CurrentRow.Selected = true;
+            }
+            // 前回のプレイリスト
+            SetConfigParamsDGVSelPL();
+
+            // デバイス監視
+            deviceThreadRunning = true;
+            threadDeviceWatch = new System.Threading.Thread(CheckDeviceDoWork);
+            threadDeviceWatch.IsBackground = true;
+            threadDeviceWatch.Start();
+
+            UpdateButtonEnableState();
+        }
+
+        /*! \brief 保存する設定値(列幅、選択中のデバイスとプレイリスト、ウィンドウの位置とサイズ)\n
+         */
+        public ConfigParams GetConfigParams()
+        {
+            ConfigParams configParams = (ConfigParams)config.configParams;
+            if (DetachDataSourceContent())
+            {
+                AttachDataSourceContent();
+            }
+            if (DetachDataSourcePlayList())
+            {
+                AttachDataSourcePlayList();
+            }
+            if (DetachDataSourcePlayListItem())
+            {
+                AttachDataSourcePlayListItem();
+            }
+            configParams.SelectDevice = (selectedDevice != null) ? selectedDevice.DrivePath : "";
+            configParams.SelectPlayList = (dataGridPlayList.CurrentRow != null && dataGridPlayList.CurrentRow.Cells["Name"].Value is string)
+                ? (string)dataGridPlayList.CurrentRow.Cells["Name"].Value : "";
+            configParams.FormPoint = formPoint;
+            configParams.FormSize = formSize;
+            return configParams;
+        }
+
+        /*! \brief 確認なしで選択中のデバイスを切り離す(データベースを閉じる)\n
+         */
+        private void EjectWithoutMessage()
+        {
+            deviceThreadRunning = false;
+            if (database != null)
+            {
+                database.Dispose();
+                database = null;
+            }
+            selectedDevice = null;
+        }
+
         /*! \brief 関連付きコンテンツ削除時、コンテンツリストから該当行を削除する\n
          * 引数：row 削除対象の行\n
          * 返数：bool型、コンテンツリストから削除した場合true\n

@@ -98,6 +98,34 @@ namespace RENNORIO
             mouseDownPoint = Point.Empty;
         }
 
+        // デバイスのドライブをドラッグする(コンテンツ一覧、他のデバイスへドロップ)
+        private void dataGridDevice_MouseMove( object sender, MouseEventArgs e )
+        {
+            if ( ( e.Button & MouseButtons.Left ) != MouseButtons.Left || mouseDownPoint == Point.Empty )
+            {
+                return;
+            }
+            Size dragSize = SystemInformation.DragSize;
+            Rectangle dragRect = new Rectangle( mouseDownPoint.X - dragSize.Width / 2, mouseDownPoint.Y - dragSize.Height / 2, dragSize.Width, dragSize.Height );
+            if ( dragRect.Contains( e.X, e.Y ) || dataGridDevice.CurrentRow == null )
+            {
+                return;
+            }
+            DataObject data = new DataObject();
+            data.SetData( DataFormats.FileDrop, false, new string[] { (string)dataGridDevice.CurrentRow.Cells["Path"].Value } );
+
+            mouseDownPoint = Point.Empty;
+            dragParent = dataGridDevice;
+            dataGridDevice.DoDragDrop( data, DragDropEffects.Copy | DragDropEffects.Move );
+            dragParent = null;
+        }
+
+        // マウスダウン時のＸ・Ｙ座標を記憶(ドラッグ開始の判定)
+        private void dataGridDevice_MouseDownForDrag( object sender, MouseEventArgs e )
+        {
+            mouseDownPoint = ( e.Button == MouseButtons.Left ) ? new Point( e.X, e.Y ) : Point.Empty;
+        }
+
         private void dataGridDevice_QueryContinueDrag
 			( Object sender, System.Windows.Forms.QueryContinueDragEventArgs e )
 		{

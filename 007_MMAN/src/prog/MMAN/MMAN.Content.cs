@@ -392,6 +392,35 @@ namespace RENNORIO
 			mouseDownPoint = Point.Empty;
 		}
 
+		// Start dragging the selected contents (to the playlist items or to a device)
+		private void dataGridContent_MouseMove( Object sender, MouseEventArgs e )
+		{
+			if( ( e.Button & MouseButtons.Left ) != MouseButtons.Left || mouseDownPoint == Point.Empty )
+				return;
+
+			Size dragSize = SystemInformation.DragSize;
+			Rectangle dragRect = new Rectangle( mouseDownPoint.X - dragSize.Width / 2, mouseDownPoint.Y - dragSize.Height / 2, dragSize.Width, dragSize.Height );
+			if( dragRect.Contains( e.X, e.Y ) || dataGridContent.SelectedRows.Count == 0 || selectedDevice == null )
+				return;
+
+			List<string> paths = new List<string>();
+			foreach( DataGridViewRow row in dataGridContent.SelectedRows )
+			{
+				Content content = contentMngrWhole.GetContentByMT_DB_ID( ( ushort )( int )row.Cells["MT_DB_ID"].Value );
+				if( content != null )
+					paths.Add( Path.GetFullPath( Path.Combine( selectedDevice.DrivePath, Path.Combine( content.pathName, content.fileName ) ) ) );
+			}
+
+			DataObject data = new DataObject();
+			data.SetData( typeof( DataGridViewSelectedRowCollection ), dataGridContent.SelectedRows );
+			data.SetData( DataFormats.FileDrop, false, paths.ToArray() );
+
+			mouseDownPoint = Point.Empty;
+			dragParent = dataGridContent;
+			dataGridContent.DoDragDrop( data, DragDropEffects.Move | DragDropEffects.Copy );
+			dragParent = null;
+		}
+
 		private void dataGridContent_QueryContinueDrag( Object sender, QueryContinueDragEventArgs e )
 		{
 			// Right mouse button pressed

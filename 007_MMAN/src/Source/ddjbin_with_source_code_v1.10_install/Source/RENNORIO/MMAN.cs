@@ -853,6 +853,29 @@ namespace RENNORIO
 			mouseDownPoint = Point.Empty;
 		}
 
+		// Start dragging the selected playlist items (to move them in the list)
+		private void dataGridPlayListItem_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e)
+		{
+			if ((e.Button & MouseButtons.Left) != MouseButtons.Left || mouseDownPoint == Point.Empty)
+			{
+				return;
+			}
+			Size dragSize = SystemInformation.DragSize;
+			Rectangle dragRect = new Rectangle(mouseDownPoint.X - dragSize.Width / 2, mouseDownPoint.Y - dragSize.Height / 2, dragSize.Width, dragSize.Height);
+			if (dragRect.Contains(e.X, e.Y) || dataGridPlayListItem.SelectedRows.Count == 0)
+			{
+				return;
+			}
+			DataObject data = new DataObject();
+			data.SetData(typeof(DataGridViewSelectedRowCollection), dataGridPlayListItem.SelectedRows);
+
+			mouseDownPoint = Point.Empty;
+			dragParent = dataGridPlayListItem;
+			dataGridPlayListItem.DoDragDrop(data, DragDropEffects.Move);
+			dragParent = null;
+			timerPLAutoScroll.Stop();
+		}
+
 		private void dataGridPlayListItem_QueryContinueDrag(object sender, System.Windows.Forms.QueryContinueDragEventArgs e)
 		{
 			// If the right mouse button is pressed, cancel the drag.
