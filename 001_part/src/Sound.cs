@@ -12,6 +12,13 @@ namespace JalreLor
         private bool m_bEnded;
 
         private FileStream m_pFSOccupation;
+
+        public Sound()
+        {
+            m_pPlayer = new WMPLib.WindowsMediaPlayerClass();
+            m_HeaderInfo = new MusicHeaderInfo();
+            m_pPlayer.PlayStateChange += __wmp_PlayStateChange;
+        }
         
         [return: MarshalAs(UnmanagedType.U1)]
         public bool Open(string _fname)
