@@ -270,7 +270,7 @@ namespace WMPLib
                             long next = s.Position + size + (size & 1);
                             if (id == 0x20746D66u && size >= 16)
                             {
-                                br.ReadUInt32();
+                                br.ReadBytes(8);                // format, channels, samples per second
                                 byteRate = br.ReadUInt32();
                             }
                             else if (id == 0x61746164u)
