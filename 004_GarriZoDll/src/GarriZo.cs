@@ -1163,6 +1163,22 @@ namespace GarriZo
 			}
 		}
 
+		private void CheckCopyAllEndEvent(object sender, EventArgs e)
+		{
+			this.copyAllStart = false;
+			if (this.restoreStart)
+			{
+				if (this.IsRestoreCancel())
+				{
+					this.CheckRestoreEndEvent(sender, e);
+				}
+				else
+				{
+					new Thread(new ParameterizedThreadStart(this.RestoreDoWork)).Start(sender);
+				}
+			}
+		}
+
 		private void RestoreDoWork(object obj)
 		{
 			this.restoreStart = true;

@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+
+namespace GarriZo
+{
+	public class FFLogList : List<KeyValuePair<string, FFResult>>
+	{
+		public void AddResult(string path, FFResult result)
+		{
+			base.Add(new KeyValuePair<string, FFResult>(path, result));
+		}
+	}
+}

@@ -1,0 +1,37 @@
+using System;
+
+/// <summary>
+/// 例外トレース（GarriZo・DDJContents 共通、グローバル名前空間）
+/// </summary>
+public static class Module1
+{
+    /// <summary>
+    /// 例外のトレース出力
+    /// </summary>
+    /// <param name="e">例外</param>
+    /// <param name="msg">メッセージ</param>
+    public static void dd(Exception e, String msg)
+    {
+        BrameVo.ApplicationLog.Trace._WriteLine("  " + msg + "\n  " + e.Message);
+    }
+
+    /// <summary>
+    /// アクセス拒否のトレース出力（メッセージに例外の内容を含む）
+    /// </summary>
+    /// <param name="e">例外</param>
+    /// <param name="msg">メッセージ</param>
+    public static void dc(Exception e, String msg)
+    {
+        BrameVo.ApplicationLog.Trace._WriteLine(msg);
+    }
+
+    /// <summary>
+    /// 例外のトレース出力
+    /// </summary>
+    /// <param name="e">例外</param>
+    /// <param name="msg">メッセージ</param>
+    public static void dn(Exception e, String msg)
+    {
+        BrameVo.ApplicationLog.Trace._WriteLine("  " + msg + "\n  " + e.Message);
+    }
+}
