@@ -143,22 +143,22 @@ namespace DDJContents
                 case 1:
                     switch (tv)
                     {
-                        case TagValue.SONGNAME:
+                        case TagValue.TAG_TITLE:
                             return Encoding.ASCII.GetBytes("NAME");
-                        case TagValue.ARTISTNAME:
+                        case TagValue.TAG_ARTIST:
                             return Encoding.ASCII.GetBytes("ARTIST");
-                        case TagValue.ALBUMNAME:
+                        case TagValue.TAG_ALBUM:
                             return Encoding.ASCII.GetBytes("ALBUM");
-                        case TagValue.GENRE:
+                        case TagValue.TAG_GENRE:
                             return Encoding.ASCII.GetBytes("GENRE");
-                        case TagValue.YEAR:
+                        case TagValue.TAG_YEAR:
                             return Encoding.ASCII.GetBytes("YEAR");
-                        case TagValue.YEARMON:
-                        case TagValue.BPM:
+                        case TagValue.TAG_RECYEAR:
+                        case TagValue.TAG_BPM:
                             break;
-                        case TagValue.TRACKNO:
+                        case TagValue.TAG_TRACK:
                             return Encoding.ASCII.GetBytes("TRACK");
-                        case TagValue.COMMENT:
+                        case TagValue.TAG_COMMENT:
                             return Encoding.ASCII.GetBytes("COMMENT");
                     }
                     break;
@@ -168,81 +168,81 @@ namespace DDJContents
                         case 2:
                             switch (tv)
                             {
-                                case TagValue.SONGNAME:
+                                case TagValue.TAG_TITLE:
                                     return Encoding.ASCII.GetBytes("TT2");
-                                case TagValue.ARTISTNAME:
+                                case TagValue.TAG_ARTIST:
                                     return Encoding.ASCII.GetBytes("TP1");
-                                case TagValue.ALBUMNAME:
+                                case TagValue.TAG_ALBUM:
                                     return Encoding.ASCII.GetBytes("TAL");
-                                case TagValue.GENRE:
+                                case TagValue.TAG_GENRE:
                                     return Encoding.ASCII.GetBytes("TCO");
-                                case TagValue.YEAR:
+                                case TagValue.TAG_YEAR:
                                     return Encoding.ASCII.GetBytes("TYE");
-                                case TagValue.YEARMON:
+                                case TagValue.TAG_RECYEAR:
                                     break;
-                                case TagValue.BPM:
+                                case TagValue.TAG_BPM:
                                     return Encoding.ASCII.GetBytes("TBP");
-                                case TagValue.TRACKNO:
+                                case TagValue.TAG_TRACK:
                                     return Encoding.ASCII.GetBytes("TRC");
-                                case TagValue.COMMENT:
+                                case TagValue.TAG_COMMENT:
                                     return Encoding.ASCII.GetBytes("COM");
-                                case TagValue.AENC:
+                                case TagValue.TAG_AENC:
                                     return Encoding.ASCII.GetBytes("CRA");
-                                case TagValue.TXXX:
+                                case TagValue.TAG_EXTEND:
                                     return Encoding.ASCII.GetBytes("TXX");
                             }
                             break;
                         case 3:
                             switch (tv)
                             {
-                                case TagValue.SONGNAME:
+                                case TagValue.TAG_TITLE:
                                     return Encoding.ASCII.GetBytes("TIT2");
-                                case TagValue.ARTISTNAME:
+                                case TagValue.TAG_ARTIST:
                                     return Encoding.ASCII.GetBytes("TPE1");
-                                case TagValue.ALBUMNAME:
+                                case TagValue.TAG_ALBUM:
                                     return Encoding.ASCII.GetBytes("TALB");
-                                case TagValue.GENRE:
+                                case TagValue.TAG_GENRE:
                                     return Encoding.ASCII.GetBytes("TCON");
-                                case TagValue.YEAR:
+                                case TagValue.TAG_YEAR:
                                     return Encoding.ASCII.GetBytes("TYER");
-                                case TagValue.YEARMON:
+                                case TagValue.TAG_RECYEAR:
                                     break;
-                                case TagValue.BPM:
+                                case TagValue.TAG_BPM:
                                     return Encoding.ASCII.GetBytes("TBPM");
-                                case TagValue.TRACKNO:
+                                case TagValue.TAG_TRACK:
                                     return Encoding.ASCII.GetBytes("TRCK");
-                                case TagValue.COMMENT:
+                                case TagValue.TAG_COMMENT:
                                     return Encoding.ASCII.GetBytes("COMM");
-                                case TagValue.AENC:
+                                case TagValue.TAG_AENC:
                                     return Encoding.ASCII.GetBytes("AENC");
-                                case TagValue.TXXX:
+                                case TagValue.TAG_EXTEND:
                                     return Encoding.ASCII.GetBytes("TXXX");
                             }
                             break;
                         case 4:
                             switch (tv)
                             {
-                                case TagValue.SONGNAME:
+                                case TagValue.TAG_TITLE:
                                     return Encoding.ASCII.GetBytes("TIT2");
-                                case TagValue.ARTISTNAME:
+                                case TagValue.TAG_ARTIST:
                                     return Encoding.ASCII.GetBytes("TPE1");
-                                case TagValue.ALBUMNAME:
+                                case TagValue.TAG_ALBUM:
                                     return Encoding.ASCII.GetBytes("TALB");
-                                case TagValue.GENRE:
+                                case TagValue.TAG_GENRE:
                                     return Encoding.ASCII.GetBytes("TCON");
-                                case TagValue.YEAR:
+                                case TagValue.TAG_YEAR:
                                     break;
-                                case TagValue.YEARMON:
+                                case TagValue.TAG_RECYEAR:
                                     return Encoding.ASCII.GetBytes("TDRC");
-                                case TagValue.BPM:
+                                case TagValue.TAG_BPM:
                                     return Encoding.ASCII.GetBytes("TBPM");
-                                case TagValue.TRACKNO:
+                                case TagValue.TAG_TRACK:
                                     return Encoding.ASCII.GetBytes("TRCK");
-                                case TagValue.COMMENT:
+                                case TagValue.TAG_COMMENT:
                                     return Encoding.ASCII.GetBytes("COMM");
-                                case TagValue.AENC:
+                                case TagValue.TAG_AENC:
                                     return Encoding.ASCII.GetBytes("AENC");
-                                case TagValue.TXXX:
+                                case TagValue.TAG_EXTEND:
                                     return Encoding.ASCII.GetBytes("TXXX");
                             }
                             break;
@@ -261,7 +261,7 @@ namespace DDJContents
             }
             switch (tv)
             {
-                case TagValue.VERSION:
+                case TagValue.TAG_VERINFO:
                     return new byte[]
                     {
                         68,
@@ -273,7 +273,7 @@ namespace DDJContents
                         82,
                         0
                     };
-                case TagValue.UUID:
+                case TagValue.TAG_DURATION:
                     return new byte[]
                     {
                         68,
@@ -285,21 +285,21 @@ namespace DDJContents
                         82,
                         0
                     };
-                case TagValue.LEFTAUDIO:
+                case TagValue.TAG_A1TIME:
                     return Encoding.ASCII.GetBytes("DDJ/L1AT");
-                case TagValue.RIGHTAUDIO:
+                case TagValue.TAG_A2TIME:
                     return Encoding.ASCII.GetBytes("DDJ/L2AT");
-                case TagValue.LEFTBEAT:
+                case TagValue.TAG_B1TIME:
                     return Encoding.ASCII.GetBytes("DDJ/L1BT");
-                case TagValue.RIGHTBEAT:
+                case TagValue.TAG_B2TIME:
                     return Encoding.ASCII.GetBytes("DDJ/L2BT");
-                case TagValue.CUECURRENT:
+                case TagValue.TAG_CUETIME:
                     return Encoding.ASCII.GetBytes("DDJ/CUET");
-                case TagValue.LEFTAUDIOPREVIEW:
+                case TagValue.TAG_PBPMA1:
                     return Encoding.ASCII.GetBytes("DDJ/L1AP");
-                case TagValue.RIGHTAUDIOPREVIEW:
+                case TagValue.TAG_PBPMA2:
                     return Encoding.ASCII.GetBytes("DDJ/L2AP");
-                case TagValue.SAMPLINGTUPLE:
+                case TagValue.TAG_SETUPINFO:
                     return Encoding.ASCII.GetBytes("DDJ/STUP");
                 default:
                     return null;

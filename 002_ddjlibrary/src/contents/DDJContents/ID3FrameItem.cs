@@ -303,7 +303,7 @@ namespace DDJContents
 
 			s = "DDJ/STUP";
 			if (BytesComp(st, System.Text.Encoding.ASCII.GetBytes(s)))
-				return DDJContents.TagValue.TAG_STUP;
+				return DDJContents.TagValue.TAG_SETUPINFO;
 
 			return DDJContents.TagValue.TAG_NONE;
 		}

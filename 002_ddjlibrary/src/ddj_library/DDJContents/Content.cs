@@ -62,8 +62,8 @@ public partial class Content: IDisposable
     pathName = "";
     fileNameOrg = "";
     pathNameOrg = "";
-    mediaType = MediaType.NONE;
-    tagType = TagType.NONE;
+    mediaType = MediaType.MT_FAIL;
+    tagType = TagType.TT_NONE;
 
     loaded = null;
     saved = null;
@@ -433,7 +433,7 @@ public partial class Content: IDisposable
     }
 
     System.Text.Encoding enc = System.Text.Encoding.Default;
-    if (this.tagType == TagType.ID3V2)
+    if (this.tagType == TagType.TT_ID3)
     {
       // IDv2ならエンコードタイプを取得する
       if (id3Tag != null)
@@ -736,7 +736,7 @@ public partial class Content: IDisposable
       id3Tag = new ID3Tag();
 
       id3Tag.CreateTag(2, (byte)3, 0);
-      tagType = TagType.ID3V2;
+      tagType = TagType.TT_ID3;
     }
 
     if (id3Tag.GetMajorVer() == 1)
@@ -765,7 +765,7 @@ public partial class Content: IDisposable
       riffTag.id3Tag = new ID3Tag();
 
       riffTag.id3Tag.CreateTag(2, (byte)3, 0);
-      tagType = TagType.RIFF_ID3;
+      tagType = TagType.TT_RIFF;
     }
 
     if (riffTag.id3Tag.GetMajorVer() == 1)
