@@ -16,6 +16,20 @@ namespace DDJDatabase
 	{
 		public List<CTItem> table;
 
+		/// <summary>
+		/// コンストラクタ（空きアイテムで埋める）
+		/// </summary>
+		/// <param name="_itemMax"></param>
+		public CTTable(int _itemMax)
+		{
+			this.itemMax = _itemMax;
+			this.table = new List<CTItem>(this.itemMax);
+			for (int ii = 0; ii < this.itemMax; ii++)
+			{
+				this.table.Add(new CTItem());
+			}
+		}
+
 		#region テーブルデータロード・セーブ
 		/// <summary>
 		/// ファイルからのデータ読み込み処理

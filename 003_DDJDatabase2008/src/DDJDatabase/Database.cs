@@ -1068,12 +1068,12 @@ namespace DDJDatabase
 
 		private bool CanAddContent(Content _content)
 		{
-			errCode = MSG_RENNORIO.DB_OK;
+			errCode = MSG_RENNORIO.NONE;
 
 			// データベース登録前チェック
 			if( !masterTable.CanAdd( ) )
 			{
-				errCode = MSG_RENNORIO.DB_ERROR ;
+				errCode = MSG_RENNORIO.MT_ERROR ;
 				return false;
 			}
 			ByteString str = new ByteString(239);
@@ -1083,7 +1083,7 @@ namespace DDJDatabase
 			{
 				if( !pathNameTable.CanAdd( ) )
 				{
-					errCode = MSG_RENNORIO.DB_PATH_DEOVER ;
+					errCode = MSG_RENNORIO.PT_ERROR ;
 					return false;
 				}
 			}
@@ -1091,7 +1091,7 @@ namespace DDJDatabase
 			{
 				if( !recYearTable.CanAdd( ) )
 				{
-					errCode = MSG_RENNORIO.DB_RECYEAR_DEOVER ;
+					errCode = MSG_RENNORIO.RY_ERROR ;
 					return false;
 				}
 			}
@@ -1099,7 +1099,7 @@ namespace DDJDatabase
 			{
 				if( !bpmTable.CanAdd( ) )
 				{
-					errCode = MSG_RENNORIO.DB_BPM_DEOVER ;
+					errCode = MSG_RENNORIO.BM_ERROR ;
 					return false;
 				}
 			}
@@ -1108,17 +1108,17 @@ namespace DDJDatabase
 		
 		private bool CanAddPlayList()
 		{
-			errCode = MSG_RENNORIO.DB_OK;
+			errCode = MSG_RENNORIO.NONE;
 
 			// データベース登録前チェック
 			if( !playListTable.CanAdd( ) )
 			{
-				errCode = MSG_RENNORIO.DB_PLAYLIST_DEOVER ;
+				errCode = MSG_RENNORIO.PL_ERROR ;
 				return false;
 			}
 			if( !categoryTable.CanAdd( ) )
 			{
-				errCode = MSG_RENNORIO.DB_CATEGORY_DEOVER ;
+				errCode = MSG_RENNORIO.CT_ERROR ;
 				return false;
 			}
 			return true;

@@ -15,6 +15,20 @@ namespace DDJDatabase
 	{
 		public List<IntItem> table;
 
+		/// <summary>
+		/// コンストラクタ（空きアイテムで埋める）
+		/// </summary>
+		/// <param name="_itemMax"></param>
+		public IntTable(int _itemMax)
+		{
+			this.itemMax = _itemMax;
+			this.table = new List<IntItem>(this.itemMax);
+			for (int ii = 0; ii < this.itemMax; ii++)
+			{
+				this.table.Add(new IntItem());
+			}
+		}
+
 		#region テーブルデータロード・セーブ
 		/// <summary>
 		/// ファイルからのデータ読み込み処理

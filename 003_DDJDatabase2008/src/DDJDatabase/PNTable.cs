@@ -16,6 +16,20 @@ namespace DDJDatabase
 	{
 		public List<PNItem> table;
 
+		/// <summary>
+		/// コンストラクタ（空きアイテムで埋める）
+		/// </summary>
+		/// <param name="_itemMax"></param>
+		public PNTable(int _itemMax)
+		{
+			this.itemMax = _itemMax;
+			this.table = new List<PNItem>(this.itemMax);
+			for (int ii = 0; ii < this.itemMax; ii++)
+			{
+				this.table.Add(new PNItem());
+			}
+		}
+
 		#region テーブルデータロード・セーブ
 		/// <summary>
 		/// ファイルからのデータ読み込み処理

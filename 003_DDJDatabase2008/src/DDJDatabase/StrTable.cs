@@ -16,6 +16,22 @@ namespace DDJDatabase{
 		public List<StrItem> table;
 		public int strLenMax;
 
+		/// <summary>
+		/// コンストラクタ（空きアイテムで埋める）
+		/// </summary>
+		/// <param name="_itemMax"></param>
+		/// <param name="_strLenMax"></param>
+		public StrTable(int _itemMax, int _strLenMax)
+		{
+			this.itemMax = _itemMax;
+			this.strLenMax = _strLenMax;
+			this.table = new List<StrItem>(this.itemMax);
+			for (int ii = 0; ii < this.itemMax; ii++)
+			{
+				this.table.Add(new StrItem(this.strLenMax));
+			}
+		}
+
 		#region テーブルデータロード・セーブ
 		/// <summary>
 		/// ファイルからのデータ読み込み処理

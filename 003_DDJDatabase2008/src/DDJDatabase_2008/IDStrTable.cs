@@ -15,6 +15,20 @@ namespace DDJDatabase
 		public List<IDStrItem> table;
 		public int strLenMax;		//!< 最大文字列長
 
+		//!  [IDStrTable] コンストラクタ
+		//! Param:	(int)_itemMax	: アイテム数最大値
+		//!			(int)_strLenMax	: 最大文字列長
+		public IDStrTable(int _itemMax, int _strLenMax)
+		{
+			int i;										// ループカウンタ
+			itemMax = _itemMax;
+			strLenMax = _strLenMax;
+			table = new List<IDStrItem>(itemMax);
+			for (i = 0; i < itemMax; ++i) {
+				table.Add(new IDStrItem(strLenMax));	// 空きアイテムで埋める
+			}
+		}
+
 		//!===========================================================
 		//! [IDStrTable] 指定テーブルのロード処理
 		//! Param:	(ref class)_br	: バイナリリーダークラス

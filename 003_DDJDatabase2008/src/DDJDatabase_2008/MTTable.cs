@@ -12,6 +12,18 @@ namespace DDJDatabase
 	{
 		public List<MTItem> table;		//!< 楽曲情報のデータ格納領域
 
+		//!  [MTTable] コンストラクタ
+		//! Param:	(int)_itemMax	: アイテム数最大値
+		public MTTable(int _itemMax)
+		{
+			int i;										// ループカウンタ
+			itemMax = _itemMax;
+			table = new List<MTItem>(itemMax);
+			for (i = 0; i < itemMax; ++i) {
+				table.Add(new MTItem());				// 空きアイテムで埋める
+			}
+		}
+
 		//!===========================================================
 		//! [MTTable] 楽曲情報テーブルのロード処理
 		//! Param:	(ref class)_br	: バイナリリーダークラス

@@ -14,5 +14,23 @@ namespace BrameVo
         {
             return (uint)((((uint)_val1) << 16) + ((uint)_val2));
         }
+
+        /// <summary>
+        /// バイト列の先頭 _length バイトを 4 バイトずつ（上位バイトから）まとめて累算する（足りない分は 0）
+        /// </summary>
+        public static uint CreateCheckSum(byte[] _val, int _length)
+        {
+            uint sum = 0;
+            byte[] work = new byte[4];
+            for (int i = 0; i < _length; i += 4)
+            {
+                for (int j = 0; j < 4; j++)
+                {
+                    work[j] = (i + j < _length && i + j < _val.Length) ? _val[i + j] : (byte)0;
+                }
+                sum += CreateCheckSum(work[0], work[1], work[2], work[3]);
+            }
+            return sum;
+        }
     }
 }
