@@ -100,8 +100,8 @@ namespace LanveRex
                 }
                 else
                 {
-                    BrameVo.DLG_LanveRex.ReturnMSG(BrameVo.MSG_LanveRex.MSG7);
-                    BrameVo.BELVELIOMessageDialog.Error(BrameVo.DLG_LanveRex.ReturnMSG(BrameVo.MSG_LanveRex.MSG7));
+                    BrameVo.DLG_LanveRex.ReturnMSG(BrameVo.MSG_LanveRex.FILETYPE_ERROR2);
+                    BrameVo.BELVELIOMessageDialog.Error(BrameVo.DLG_LanveRex.ReturnMSG(BrameVo.MSG_LanveRex.FILETYPE_ERROR2));
                     return null;
                 }
 
@@ -146,7 +146,7 @@ namespace LanveRex
                 BrameVo.ApplicationLog.Trace._WriteLine(
                     string.Format("{0} >> {1}", System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name + "::" + System.Reflection.MethodBase.GetCurrentMethod().Name, ex.Message));
 
-                BrameVo.BELVELIOMessageDialog.Exception(BrameVo.DLG_LanveRex.ReturnMSG(BrameVo.MSG_LanveRex.MSG6));
+                BrameVo.BELVELIOMessageDialog.Exception(BrameVo.DLG_LanveRex.ReturnMSG(BrameVo.MSG_LanveRex.PATH_ERROR));
 
                 if (pathList != null)
                 {
@@ -394,7 +394,7 @@ namespace LanveRex
             {
                 if (fileName.Length > 30)
                 {
-                    BrameVo.BELVELIOMessageDialog.Error(BrameVo.DLG_LanveRex.ReturnMSG(BrameVo.MSG_LanveRex.MSG8));
+                    BrameVo.BELVELIOMessageDialog.Error(BrameVo.DLG_LanveRex.ReturnMSG(BrameVo.MSG_LanveRex.FILE_LENGTH_ERROR));
                     f = new RenameDlg(fileName);
                     if (f.ShowDialog() == DialogResult.Cancel)
                     {
@@ -404,7 +404,7 @@ namespace LanveRex
                 }
                 else if (!BrameVo.CodeChecker.IsFileNameCodeOnly(fileName))
                 {
-                    BrameVo.BELVELIOMessageDialog.Error(BrameVo.DLG_LanveRex.ReturnMSG(BrameVo.MSG_LanveRex.MSG1));
+                    BrameVo.BELVELIOMessageDialog.Error(BrameVo.DLG_LanveRex.ReturnMSG(BrameVo.MSG_LanveRex.FILE_NAME_ERROR));
                     f = new RenameDlg(fileName);
                     if (f.ShowDialog() == DialogResult.Cancel)
                     {

@@ -114,7 +114,7 @@ namespace LanveRex
                 BrameVo.ApplicationLog.Trace._WriteLine(
                     string.Format("{0} >> {1}", System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name + "::" + System.Reflection.MethodBase.GetCurrentMethod().Name, ex.Message));
 
-                BrameVo.BELVELIOMessageDialog.Exception(BrameVo.DLG_LanveRex.ReturnMSG(BrameVo.MSG_LanveRex.MSG6));
+                BrameVo.BELVELIOMessageDialog.Exception(BrameVo.DLG_LanveRex.ReturnMSG(BrameVo.MSG_LanveRex.PATH_ERROR));
                 return false;
             }
             catch (System.IO.FileNotFoundException ex)
@@ -122,7 +122,7 @@ namespace LanveRex
                 BrameVo.ApplicationLog.Trace._WriteLine(
                     string.Format("{0} >> {1}", System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name + "::" + System.Reflection.MethodBase.GetCurrentMethod().Name, ex.Message));
 
-                BrameVo.BELVELIOMessageDialog.Exception(BrameVo.DLG_LanveRex.ReturnMSG(BrameVo.MSG_LanveRex.MSG2));
+                BrameVo.BELVELIOMessageDialog.Exception(BrameVo.DLG_LanveRex.ReturnMSG(BrameVo.MSG_LanveRex.FILE_NOTFOUND));
                 return false;
             }
             catch (Exception ex)
