@@ -27,7 +27,7 @@ namespace DDJFileNameListDlg
             item.fileName = _fileName;
             item.pathName = _pathName;
 
-            if (MSG_RENNORIO.IDS_COMMON_ERROR_SOUND_CONTENTS != (MSG_RENNORIO)_errCode1)
+            if (MSG_RENNORIO.CONT_INVALID_FILE != (MSG_RENNORIO)_errCode1)
             {
                 item.errReason = DLG_RENNORIO.ReturnMSG((MSG_RENNORIO)_errCode1);
             }
@@ -56,29 +56,29 @@ namespace DDJFileNameListDlg
         {
             switch (_errCode)
             {
-                case ContentTypeErrorEnum.CONTENTS_ERROR_FILE_NOT_EXIST:
+                case ContentTypeErrorEnum.CTE_FILE_EXISTS:
                     return "The file does not exist.";
-                case ContentTypeErrorEnum.CONTENTS_ERROR_OPEN_FILE:
+                case ContentTypeErrorEnum.CTE_FILE_OPEN:
                     return "Failed to open the file.";
-                case ContentTypeErrorEnum.CONTENTS_ERROR_FILE_NULL:
+                case ContentTypeErrorEnum.CTE_NULL_DATA:
                     return "The file is NULL.";
-                case ContentTypeErrorEnum.CONTENTS_ERROR_NO_DATA_REGION:
+                case ContentTypeErrorEnum.CTE_INVALID_BUFFER:
                     return "There are not enough data regions.";
-                case ContentTypeErrorEnum.CONTENTS_ERROR_INVALID_EXTENSION:
+                case ContentTypeErrorEnum.CTE_INVALID_EXTENTION:
                     return "The file extension does not match with its contents.";
-                case ContentTypeErrorEnum.CONTENTS_ERROR_NOT_SUPPORT_FORMAT:
+                case ContentTypeErrorEnum.CTE_NOSUPORTED_MEDIA:
                     return "This file is not supported.";
-                case ContentTypeErrorEnum.CONTENTS_ERROR_MP3_NOT_44KHZ:
+                case ContentTypeErrorEnum.CTE_INVALID_FREQUENCY:
                     return "Sampling rate of the file is not 44.1KHz.";
-                case ContentTypeErrorEnum.CONTENTS_ERROR_BIT_RATE_OUT_OF_RANGE:
+                case ContentTypeErrorEnum.CTE_INVALID_BITRATE:
                     return "The file is beyond the limits of bit rate.";
-                case ContentTypeErrorEnum.CONTENTS_ERROR_WAV_NOT_STEREO:
+                case ContentTypeErrorEnum.CTE_INVALID_CHANEL:
                     return "The file is not a stereo format.";
-                case ContentTypeErrorEnum.CONTENTS_ERROR_WAV_NOT_16BIT:
+                case ContentTypeErrorEnum.CTE_INVALID_BITDEPTH:
                     return "The file is not 16bit Wave format.";
-                case ContentTypeErrorEnum.CONTENTS_ERROR_MPEG_ENCRYPTED:
+                case ContentTypeErrorEnum.CTE_AENCORD:
                     return "The file is encrypted MP3.";
-                case ContentTypeErrorEnum.CONTENTS_ERROR_ZERO_SIZED_FRAME:
+                case ContentTypeErrorEnum.CTE_BLANK_TAG:
                     return "A zero-sized frame is found.";
                 default:
                     return "A fatal error occurred. : " + _errCode.ToString();

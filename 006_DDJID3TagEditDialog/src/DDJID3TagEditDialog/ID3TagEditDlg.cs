@@ -11,6 +11,7 @@ using System.Xml.Schema;
 using DDJString;
 using BrameVo;
 using DDJContents;
+using DDJMessageDialog = BrameVo.BELVELIOMessageDialog;
 
 namespace DDJID3TagEditDlg
 {
@@ -415,7 +416,7 @@ namespace DDJID3TagEditDlg
                 FileInfo fi = new FileInfo(Path.Combine(drv, Path.Combine(cont.pathName, cont.fileName)));
                 if (fileCheckFlag && fi.IsReadOnly)
                 {
-                    DDJMessageDialog.Warning(DLG_DDJID3TagEditDialog.ReturnMSG(MSG_DDJID3TagEditDialog.ReadOnlyFile));
+                    DDJMessageDialog.Warning(DLG_DDJID3TagEditDialog.ReturnMSG(MSG_DDJID3TagEditDialog.READONLY));
                 }
 
                 content = cont;

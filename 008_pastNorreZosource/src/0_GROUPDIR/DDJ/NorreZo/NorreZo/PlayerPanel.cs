@@ -311,7 +311,7 @@ namespace NorreZo {
             }
             catch (Exception ex2) {
                 ex = ex2;
-                BrameVo.DDJMessageDialog.Exception(ex.Message);
+                BrameVo.BELVELIOMessageDialog.Exception(ex.Message);
             }
         }
 
@@ -371,7 +371,7 @@ namespace NorreZo {
                 return result;
             }
             catch (Exception ex) {
-                BrameVo.DDJMessageDialog.Exception(ex.Message);
+                BrameVo.BELVELIOMessageDialog.Exception(ex.Message);
             }
             return 0;
         }
@@ -383,7 +383,7 @@ namespace NorreZo {
                 return result;
             }
             catch (Exception ex) {
-                BrameVo.DDJMessageDialog.Exception(ex.Message);
+                BrameVo.BELVELIOMessageDialog.Exception(ex.Message);
             }
             return 0.0;
         }
@@ -1191,7 +1191,7 @@ namespace NorreZo {
                 return result;
             }
             catch (Exception ex) {
-                BrameVo.DDJMessageDialog.Exception(ex.Message);
+                BrameVo.BELVELIOMessageDialog.Exception(ex.Message);
             }
             return Rectangle.Empty;
         }
@@ -1206,7 +1206,7 @@ namespace NorreZo {
                 return result;
             }
             catch (Exception ex) {
-                BrameVo.DDJMessageDialog.Exception(ex.Message);
+                BrameVo.BELVELIOMessageDialog.Exception(ex.Message);
             }
             return 0.0;
         }
@@ -1228,7 +1228,7 @@ namespace NorreZo {
                 return result;
             }
             catch (Exception ex) {
-                BrameVo.DDJMessageDialog.Exception(ex.Message);
+                BrameVo.BELVELIOMessageDialog.Exception(ex.Message);
             }
             return 0.0;
         }
@@ -1265,7 +1265,7 @@ namespace NorreZo {
                 }
             }
             catch (Exception ex) {
-                BrameVo.DDJMessageDialog.Exception(ex.Message);
+                BrameVo.BELVELIOMessageDialog.Exception(ex.Message);
             }
         }
 
@@ -1291,7 +1291,7 @@ namespace NorreZo {
                 }
             }
             catch (Exception ex) {
-                BrameVo.DDJMessageDialog.Exception(ex.Message);
+                BrameVo.BELVELIOMessageDialog.Exception(ex.Message);
             }
         }
 
@@ -1314,7 +1314,7 @@ namespace NorreZo {
                 }
             }
             catch (Exception ex) {
-                BrameVo.DDJMessageDialog.Exception(ex.Message);
+                BrameVo.BELVELIOMessageDialog.Exception(ex.Message);
             }
         }
 
@@ -1354,7 +1354,7 @@ namespace NorreZo {
                 }
             }
             catch (Exception ex) {
-                BrameVo.DDJMessageDialog.Exception(ex.Message);
+                BrameVo.BELVELIOMessageDialog.Exception(ex.Message);
             }
         }
 
@@ -1400,7 +1400,7 @@ namespace NorreZo {
             }
             catch (Exception ex2) {
                 ex = ex2;
-                BrameVo.DDJMessageDialog.Exception(ex.Message);
+                BrameVo.BELVELIOMessageDialog.Exception(ex.Message);
             }
         }
 
@@ -1410,7 +1410,7 @@ namespace NorreZo {
                 this.rectLabelTrack = new Rectangle(2, 2, 0, this.label_track.Height - 4);
             }
             catch (Exception ex) {
-                BrameVo.DDJMessageDialog.Exception(ex.Message);
+                BrameVo.BELVELIOMessageDialog.Exception(ex.Message);
             }
         }
 
@@ -1422,7 +1422,7 @@ namespace NorreZo {
                 this.SetVolume(50);
             }
             catch (Exception ex) {
-                BrameVo.DDJMessageDialog.Exception(ex.Message);
+                BrameVo.BELVELIOMessageDialog.Exception(ex.Message);
             }
         }
 
@@ -1446,7 +1446,7 @@ namespace NorreZo {
             }
             catch (Exception ex2) {
                 ex = ex2;
-                BrameVo.DDJMessageDialog.Exception(ex.Message);
+                BrameVo.BELVELIOMessageDialog.Exception(ex.Message);
             }
         }
 
@@ -1477,7 +1477,7 @@ namespace NorreZo {
             }
             catch (Exception ex2) {
                 ex = ex2;
-                BrameVo.DDJMessageDialog.Exception(ex.Message);
+                BrameVo.BELVELIOMessageDialog.Exception(ex.Message);
             }
         }
 
@@ -1517,7 +1517,7 @@ namespace NorreZo {
                 this.setBitRate();
             }
             catch (Exception ex) {
-                BrameVo.DDJMessageDialog.Exception(ex.Message);
+                BrameVo.BELVELIOMessageDialog.Exception(ex.Message);
             }
         }
 
@@ -1545,7 +1545,7 @@ namespace NorreZo {
                 }
             }
             catch (Exception ex) {
-                BrameVo.DDJMessageDialog.Exception(ex.Message);
+                BrameVo.BELVELIOMessageDialog.Exception(ex.Message);
             }
         }
 
@@ -1567,7 +1567,7 @@ namespace NorreZo {
                 this.label_currentTime_frame.Text = num5.ToString("00");
             }
             catch (Exception ex) {
-                BrameVo.DDJMessageDialog.Exception(ex.Message);
+                BrameVo.BELVELIOMessageDialog.Exception(ex.Message);
             }
         }
 
@@ -1596,7 +1596,7 @@ namespace NorreZo {
             }
             catch (Exception ex2) {
                 ex = ex2;
-                BrameVo.DDJMessageDialog.Exception(ex.Message);
+                BrameVo.BELVELIOMessageDialog.Exception(ex.Message);
             }
         }
 
@@ -1617,7 +1617,7 @@ namespace NorreZo {
                 this.drawLabelTrack();
             }
             catch (Exception ex) {
-                BrameVo.DDJMessageDialog.Exception(ex.Message);
+                BrameVo.BELVELIOMessageDialog.Exception(ex.Message);
             }
         }
 
@@ -1631,7 +1631,7 @@ namespace NorreZo {
                 }
             }
             catch (Exception ex) {
-                BrameVo.DDJMessageDialog.Exception(ex.Message);
+                BrameVo.BELVELIOMessageDialog.Exception(ex.Message);
             }
         }
 
@@ -1660,7 +1660,7 @@ namespace NorreZo {
                 this.initPanelBpm();
             }
             catch (Exception ex) {
-                BrameVo.DDJMessageDialog.Exception(ex.Message);
+                BrameVo.BELVELIOMessageDialog.Exception(ex.Message);
             }
         }
 
@@ -1688,7 +1688,7 @@ namespace NorreZo {
                 }
             }
             catch (Exception ex) {
-                BrameVo.DDJMessageDialog.Exception(ex.Message);
+                BrameVo.BELVELIOMessageDialog.Exception(ex.Message);
             }
         }
 
@@ -1701,7 +1701,7 @@ namespace NorreZo {
                 }
             }
             catch (Exception ex) {
-                BrameVo.DDJMessageDialog.Exception(ex.Message);
+                BrameVo.BELVELIOMessageDialog.Exception(ex.Message);
             }
         }
 
@@ -1723,7 +1723,7 @@ namespace NorreZo {
                 return this.ddj.GetLength();
             }
             catch (Exception ex) {
-                BrameVo.DDJMessageDialog.Exception(ex.Message);
+                BrameVo.BELVELIOMessageDialog.Exception(ex.Message);
             }
             return 0;
         }
@@ -1770,7 +1770,7 @@ namespace NorreZo {
             else {
                 if (this.IsPlaying() && this.GetPosition() >= this.GetLength() && this.GetState() == 3) {
                     PlayModeType mode = this.playMode;
-                    if (mode != PlayModeType.PLAY_MODE_ALLOFF) {
+                    if (mode != PlayModeType.PLAY_MODE_SINGLE) {
                         if (mode != PlayModeType.PLAY_MODE_CONTINUOUS) {
                             return;
                         }
