@@ -1,0 +1,35 @@
+using System;
+using System.Reflection;
+using System.Windows.Forms;
+
+namespace RENNORIO.Tests.Dialogs
+{
+    // Closes any message box the code under test shows (a modal box would hang the test) and keeps its text.
+    internal sealed class MessageBoxCatcher : IDisposable
+    {
+        private readonly Timer timer = new Timer { Interval = 50 };
+        public string Text = "";
+
+        public MessageBoxCatcher()
+        {
+            timer.Tick += delegate
+            {
+                foreach (Form form in Application.OpenForms)
+                {
+                    if (form.GetType().Name != "MessageBoxForm")
+                        continue;
+                    FieldInfo field = form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+                    Text += (field != null ? field.GetValue(form) : form.Text) + "\n";
+                    form.Close();
+                    break;
+                }
+            };
+            timer.Start();
+        }
+
+        public void Dispose()
+        {
+            timer.Dispose();
+        }
+    }
+}
