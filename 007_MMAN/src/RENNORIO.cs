@@ -479,7 +479,7 @@ namespace RENNORIO
                 {
                     dialogResult = DDJMessageDialog.YesNoCancel(
                         this,
-                        DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.CONFIRM_DELETE_SONGLIST));
+                        DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.CONT_DEL_REL_S));
                 }
                 else
                 {
@@ -492,7 +492,7 @@ namespace RENNORIO
                 {
                     dialogResult = DDJMessageDialog.OKCancel(
                         this,
-                        DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.CONFIRM_DELETE_SONG));
+                        DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.CONT_DEL_REL));
                 }
                 else
                 {

@@ -249,7 +249,7 @@ namespace RENNORIO
 
                             DDJMessageDialog.Warning(
                                 this,
-                                DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.MSG_USB_REMOVED)
+                                DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.DEVICE_LOST)
                                 );
                             // 選択デバイスが取り外された場合 playListModifying に false を
                             // 設定する
@@ -439,7 +439,7 @@ namespace RENNORIO
                     pictureSelectedDevice.Image = imageUSBHD_0;
                 }
 
-                DDJMessageDialog.Error(this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.MES_CANT_FIND_DB));
+                DDJMessageDialog.Error(this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.DB_NOT_EXIST));
                 return false;
             }
 
@@ -547,7 +547,7 @@ namespace RENNORIO
             {
                 // 空きがないときはエラー表示
                 DDJMessageDialog.Error(
-                    this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.MSG_NO_SPACE));
+                    this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.BKUP_BLANK_AREA));
 
                 fileManager = new FileManager();
             }
@@ -654,7 +654,7 @@ namespace RENNORIO
                                 if (GetDirectorySize(new DirectoryInfo(pathBK)) <= infoDestDrive.AvailableFreeSpace)
                                 {
                                     if (DDJMessageDialog.OKCancel(
-                                        this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.MES_RESTORE)) == DialogResult.OK)
+                                        this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.RSTR_PERFORM)) == DialogResult.OK)
                                     {
                                         arg = new object[2];
                                         arg[0] = pathDir;
@@ -691,17 +691,17 @@ namespace RENNORIO
                                 }
                                 else
                                 {
-                                    DDJMessageDialog.Error(this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.MSG_NO_SPACE_DEV));
+                                    DDJMessageDialog.Error(this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.RSTR_BLANK_AREA));
                                 }
                             }
                             else
                             {
-                                DDJMessageDialog.Error(this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.MSG_INVALID_RESTORE));
+                                DDJMessageDialog.Error(this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.RSTR_ROOT_FOLDER));
                             }
                     }
                     else
                     {
-                        DDJMessageDialog.Error(this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.MES_NO_DBFILE));
+                        DDJMessageDialog.Error(this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.RSTR_FAULT_FOLDER));
                     }
                 }
 
@@ -1071,7 +1071,7 @@ namespace RENNORIO
 
             if( content.RecYearN >= 0 )
             {
-                data[9] = Math.Max(0, Math.Min(9999, content.RecYearN ));
+                data[9] = Math.Max(0, Math.Min(9999, (int)content.RecYearN ));
             }
             else
             {

@@ -52,7 +52,7 @@ namespace RENNORIO
         {
             DialogResult diaResult;
 
-            diaResult = DDJMessageDialog.OKCancel(this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.DB_UPDATE_INFORM));
+            diaResult = DDJMessageDialog.OKCancel(this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.DB_UPDATE));
             if (diaResult == DialogResult.OK)
             {
                 databaseUpdating = true;
@@ -201,7 +201,7 @@ namespace RENNORIO
                 return -1;
             }
 
-            while (printer.Status != PrintState.STATE_FINISHED)
+            while (printer.Status != PrintState.End)
             {
                 if (progressAborting)
                 {
@@ -213,7 +213,7 @@ namespace RENNORIO
                     Application.DoEvents();
                 }
 
-                if (printer.Status == PrintState.STATE_ERROR)
+                if (printer.Status == PrintState.Error)
                 {
                     DDJMessageDialog.Error(progressDlg, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.PRINT_ERROR));
                     break;
@@ -503,9 +503,9 @@ namespace RENNORIO
                     Boolean notUpdate;
                     switch ((int)playerPanel.GetState())
                     {
-                        case (int)State.STATE_PAUSE:
-                        case (int)State.STATE_IDLE:
-                        case (int)State.STATE_STOP:
+                        case (int)State.STATE_PAUSED:
+                        case (int)State.STATE_ENDED:
+                        case (int)State.STATE_STOPPED:
                             {
                                 notUpdate = false;
                                 break;
@@ -619,7 +619,7 @@ namespace RENNORIO
                     }
                     else
                     {
-                        ErrorCode(path, MSG_RENNORIO.DB_EDIT_ID3_FILE, ContentTypeErrorEnum.TYPE_ERROR_NONE, 750);
+                        ErrorCode(path, MSG_RENNORIO.CONT_NOT_EXIST, ContentTypeErrorEnum.CTE_SUCCESS, 750);
                     }
                 }
             }
@@ -666,11 +666,11 @@ namespace RENNORIO
                         content.Bpm = (int)((bpm + 0.05) * 10.0);
                         contentModifying = content;
 
-                        switch (playerPanel.GetState())
+                        switch ((State)playerPanel.GetState())
                         {
-                            case State.STATE_PAUSE:
-                            case State.STATE_IDLE:
-                            case State.STATE_STOP:
+                            case State.STATE_PAUSED:
+                            case State.STATE_ENDED:
+                            case State.STATE_STOPPED:
                                 {
                                     playing = false;
                                     break;
@@ -693,13 +693,13 @@ namespace RENNORIO
                     else
                     {
                         error = true;
-                        ErrorCode(path, MSG_RENNORIO.DB_EDIT_ID3_FILE, ContentTypeErrorEnum.TYPE_ERROR_NONE, 750);
+                        ErrorCode(path, MSG_RENNORIO.CONT_NOT_EXIST, ContentTypeErrorEnum.CTE_SUCCESS, 750);
                     }
                 }
                 else
                 {
                     error = true;
-                    ErrorCode(path, MSG_RENNORIO.DB_EDIT_ID3_BPM, ContentTypeErrorEnum.TYPE_ERROR_NONE, 730);
+                    ErrorCode(path, MSG_RENNORIO.AUTO_BPM_WRONG, ContentTypeErrorEnum.CTE_SUCCESS, 730);
                 }
             }
             catch (Exception e)
@@ -863,12 +863,12 @@ namespace RENNORIO
             database.GetGenreTable(genreTable);
             lastID3DlgBPM = content.Bpm;
 
-            state = playerPanel.GetState();
+            state = (State)playerPanel.GetState();
             switch (state)
             {
-                case State.STATE_PAUSE:
-                case State.STATE_IDLE:
-                case State.STATE_STOP:
+                case State.STATE_PAUSED:
+                case State.STATE_ENDED:
+                case State.STATE_STOPPED:
                     {
                         rel = 0;
                         break;

@@ -74,7 +74,7 @@ namespace RENNORIO
                     this.SaveDatabase(this.database, this.selectedDevice.DrivePath);
 
                     State playerPanelState = (State)playerPanel.GetState();
-                    if (playerPanelState != State.PLAY && playerPanelState != State.ONE_SHOT_PLAY && playerPanelState != State.BACK_PLAY)
+                    if (playerPanelState != State.STATE_RUNNING && playerPanelState != State.STATE_RUNNING && playerPanelState != State.STATE_RUNNING)
                     {
                         contentPlayTrack.Save(this.selectedDevice.DrivePath);
                     }
@@ -431,14 +431,14 @@ namespace RENNORIO
         {
             this.singlePlayToolStripMenuItem.Checked = true;
             this.ContinuousToolStripMenuItem.Checked = false;
-            this.playerPanel.SetPlayMode(PlayModeType.SINGLE_PLAY);
+            this.playerPanel.SetPlayMode(PlayModeType.PLAY_MODE_SINGLE);
         }
 
         private void ContinuousToolStripMenuItem_Click(object sender, EventArgs e)
         {
             this.singlePlayToolStripMenuItem.Checked = false;
             this.ContinuousToolStripMenuItem.Checked = true;
-            this.playerPanel.SetPlayMode(PlayModeType.CONTINUOUS_PLAY);
+            this.playerPanel.SetPlayMode(PlayModeType.PLAY_MODE_CONTINUOUS);
         }
 
         private void menuHelpVersion_Click(object sender, EventArgs e)
@@ -601,7 +601,7 @@ namespace RENNORIO
 
             DataRowView nextSelectedRowView = (DataRowView)this.dataGridPlayList.SelectedRows[0].DataBoundItem;
 
-            if (BELVELIOMessageDialog.OKCancel(this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.DELETE_PLAYLIST_CONFIRM)) == DialogResult.OK)
+            if (BELVELIOMessageDialog.OKCancel(this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.PL_DELETE)) == DialogResult.OK)
             {
                 if (this.HandleDeletingPlayList(nextSelectedRowView.Row, dataGridPlayList.SelectedRows[0].Index))
                     nextSelectedRowView.Delete();
@@ -720,12 +720,12 @@ namespace RENNORIO
 
                 if (!File.Exists(pathDatabase) && drive.AvailableFreeSpace < 1048576 * 10)
                 {
-                    BELVELIOMessageDialog.Error(this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.CREATE_DATABSE_NOTENOUGH));
+                    BELVELIOMessageDialog.Error(this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.DB_CREATE_BLANK_AREA));
                     return;
                 }
 
                 tempPLFull = drivePath;
-                DialogResult result = BELVELIOMessageDialog.YesNoCancel(this, (DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.CONVERT_CONFIRM)));
+                DialogResult result = BELVELIOMessageDialog.YesNoCancel(this, (DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.DB_CREATE_ADD_ALL)));
 
                 if (!this.deviceManager.Select(drivePath).Exist)
                 {
@@ -790,7 +790,7 @@ namespace RENNORIO
             }
             catch (IOException)
             {
-                BELVELIOMessageDialog.Error(this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.CREATE_DATABSE_NOTENOUGH));
+                BELVELIOMessageDialog.Error(this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.DB_CREATE_BLANK_AREA));
                 if (this.createDBClearing)
                 {
                     this.rowSorting = true;
@@ -879,7 +879,7 @@ namespace RENNORIO
         private bool PfmCreateDatabaseConfirm()
         {
             int num0;
-            if (BELVELIOMessageDialog.OKCancel(this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.CLEAR_DEVICE_CONFIRM)) == DialogResult.OK)
+            if (BELVELIOMessageDialog.OKCancel(this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.DB_CREATE_WARNING)) == DialogResult.OK)
             {
                 num0 = 1;
             }

@@ -58,7 +58,7 @@ namespace RENNORIO
                 }
                 contentPlayTrack = oldTrack;
                 ResetPlayerPanel();
-                BELVELIOMessageDialog.Error(this, DLG_BELVELIOContents.ReturnMSG(MSG_BELVELIOContents.MI_E6_DEVICE_FILE_ACCESS) + "\n\n" + contentPath);
+                BELVELIOMessageDialog.Error(this, DLG_BELVELIOContents.ReturnMSG(MSG_BELVELIOContents.USER_AUTHORIT) + "\n\n" + contentPath);
             }
             return false;
         }
@@ -348,13 +348,13 @@ namespace RENNORIO
                 switch (selectedPLTab)
                 {
                     case TYPE_PLAYLIST_TAB.PLT_MY_MUSIC:            /* マイ・ミュージック */
-                        BELVELIOMessageDialog.Error(this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.MI_E18_PARTYMIX_INCLUDE));
+                        BELVELIOMessageDialog.Error(this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.PL_ITEM_OVER_MAX_99));
                         break;
                     case TYPE_PLAYLIST_TAB.PLT_FAVORITES:           /* お気に入り */
-                        BELVELIOMessageDialog.Error(this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.MI_E18_PARTYMIX_INCLUDE));
+                        BELVELIOMessageDialog.Error(this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.PL_ITEM_OVER_MAX_99));
                         break;
                     case TYPE_PLAYLIST_TAB.PLT_TOP40:               /* トップ40 */
-                        BELVELIOMessageDialog.Error(this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.MI_E19_FAVORITE_MAX));
+                        BELVELIOMessageDialog.Error(this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.PL_ITEM_OVER_MAX_40));
                         break;
                 }
                 return false;
@@ -706,7 +706,7 @@ namespace RENNORIO
                     bool ret = PfmDeleteNotExistContent(rows[count], false);
                     if (ret)
                     {
-                        ErrorCode(path, MSG_RENNORIO.MI_E14_DATA_FILE_NONE, 0, 900);
+                        ErrorCode(path, MSG_RENNORIO.CONT_NOT_EXIST, 0, 900);
                     }
                     dataDeleted = ret || dataDeleted;
                     if (!OperateProgressAbortHook(MSG_RENNORIO.MI_52_LOAD_FILE_INFO))
@@ -805,7 +805,7 @@ namespace RENNORIO
             {
                 if (message)
                 {
-                    BELVELIOMessageDialog.Error(this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.MI_E14_DATA_FILE_NONE));
+                    BELVELIOMessageDialog.Error(this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.CONT_NOT_EXIST));
                     ret = true;
                 }
                 else
@@ -857,7 +857,7 @@ namespace RENNORIO
                             !displayAlert && sumEnumFolders >= 5000)
                         {
                             displayAlert = true;
-                            if (BELVELIOMessageDialog.OKCancel(this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.MI_49_FOLDER_MISCELLANEOUS)) == DialogResult.Cancel)
+                            if (BELVELIOMessageDialog.OKCancel(this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.FOLDER_CANCEL)) == DialogResult.Cancel)
                             {
                                 buttonProgressDlgAbort_Click(null, null);
                             }
@@ -868,7 +868,7 @@ namespace RENNORIO
                 }
                 else if (contentAdding)
                 {
-                    BELVELIOMessageDialog.Error(this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.MI_E30_NO_MUSIC_SEARCH));
+                    BELVELIOMessageDialog.Error(this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.CONT_NO_VALID_FILE));
                 }
             }
             else

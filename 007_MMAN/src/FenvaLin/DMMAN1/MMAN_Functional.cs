@@ -399,7 +399,7 @@ namespace RENNORIO {
 
             JalreLor.State playerState = (JalreLor.State)this.playerPanel.GetState();
             bool modifyOther = (contentCurID != contentTrackID);
-            bool save = (playerState != JalreLor.State.PLAYING && playerState != JalreLor.State.FASTBWR && playerState != JalreLor.State.FASTFWD);
+            bool save = (playerState != JalreLor.State.STATE_RUNNING && playerState != JalreLor.State.STATE_RUNNING && playerState != JalreLor.State.STATE_RUNNING);
             if (contentCurID == contentModifyStateID || immediate || modify) {
                 if (modifyOther || save) {
                     ret = content.Save(this.selectedDevice.DrivePath);
@@ -505,10 +505,10 @@ namespace RENNORIO {
                                     }
                                 }
                             } else {    // [controlled error] MD_031
-                                ErrorCode(pathSrc , MSG_RENNORIO.NOT_FREESPACE , 0, 700);
+                                ErrorCode(pathSrc , MSG_RENNORIO.TRANS_BLANK_AREA , 0, 700);
                             }
                         } else {
-                            ErrorCode(pathSrc, MSG_RENNORIO.INVALID_FILEPATH, 0, 750); //The file is not existed. // [controlled error] MD_048
+                            ErrorCode(pathSrc, MSG_RENNORIO.REG_CONT_NOT_EXIST, 0, 750); //The file is not existed. // [controlled error] MD_048
                         }
                     } else {
                         pathDest = pathSrc;
@@ -518,11 +518,11 @@ namespace RENNORIO {
                                 if(IsAlreadyAdded(mngr, Path.Combine(pathShort, fileShort)) == null) {
                                     pathDest = PfmCopyAddContAddition(dB, mngr, pathSrc);
                                 } else {
-                                    ErrorCode(pathOrg, MSG_RENNORIO.ALREADY_CONTENTLIST, 0, 200); // [controlled error] MD_027
+                                    ErrorCode(pathOrg, MSG_RENNORIO.CONT_ADD_ALREADY, 0, 200); // [controlled error] MD_027
                                 }
                             } else {
                                 ApplicationLog.Trace.WriteLine("path empty check: " + pathSrc + "    drive<" + shortPath + "> path<" + pathShort + "> file<" + fileShort + ">");
-                                ErrorCode(pathOrg , MSG_RENNORIO.INVALID_HEADER , 0, 900); // [ setting error ] MD_056
+                                ErrorCode(pathOrg , MSG_RENNORIO.CONT_FAULT , 0, 900); // [ setting error ] MD_056
                             }
                             if(pathDest != null && pathsAdded != null) {
                                 pathsAdded.Add(pathSrc);
@@ -530,7 +530,7 @@ namespace RENNORIO {
                         }
                     }
                 } else {
-                    ErrorCode(pathSrc, MSG_RENNORIO.OVER_CONTENT_NUM, 0, 850); // [controlled error] MD_028
+                    ErrorCode(pathSrc, MSG_RENNORIO.CONT_OVER_MAX, 0, 850); // [controlled error] MD_028
                 }
             } catch( DBFatalException exp ) {
                 throw exp;
@@ -572,10 +572,10 @@ namespace RENNORIO {
                             pathReturn = PfmCopyAddContDeleteFailedFile(false , pathDest);
                         }
                     } else {
-                        ErrorCode(pathSrc, MSG_RENNORIO.ALREADY_CONTENTLIST, 0, 200); // [controlled error] MD_027
+                        ErrorCode(pathSrc, MSG_RENNORIO.CONT_ADD_ALREADY, 0, 200); // [controlled error] MD_027
                     }
                 } else {
-                    ErrorCode(pathSrc, MSG_RENNORIO.COPY_TO_SAME, 0, 400); // [controlled error] MD_015
+                    ErrorCode(pathSrc, MSG_RENNORIO.CONT_FAULT, 0, 400); // [controlled error] MD_015
                 }
             } catch( DBFatalException exp ) {
                 PfmCopyAddContDeleteFailedFile( fileNotCreated , pathDest );
@@ -649,7 +649,7 @@ namespace RENNORIO {
                         pathDest = null;
                     }
                 } else {
-                    ErrorCode(pathSrc, MSG_RENNORIO.OVER_CONTENT_NUM, 0, 850); // [controlled error] MD_028
+                    ErrorCode(pathSrc, MSG_RENNORIO.CONT_OVER_MAX, 0, 850); // [controlled error] MD_028
                 }
             } catch( DBFatalException exp ) {
                 throw exp;
@@ -724,11 +724,11 @@ namespace RENNORIO {
                         } else if( MTDBID == 0xFFFE ) { // [controlled error,log] MD_002
                             mngr.Remove(mngr.GetLast());    // Delete the added content of 'mngr'.
                             retError = dB.GetErrorCode();
-                            if(retError==MSG_RENNORIO.COMPLETED) {  // The system's dB.AddContent   was judged to be an error for some reason in spite of it.
+                            if(retError==MSG_RENNORIO.NONE) {  // The system's dB.AddContent   was judged to be an error for some reason in spite of it.
                                 if(this.fileManager.Count > 1) {    // It is same contents already and registered it is.
-                                    ErrorCode(pathSrc, MSG_RENNORIO.ALREADY_NAME_EXIST, 0, 100);
+                                    ErrorCode(pathSrc, MSG_RENNORIO.CONT_ADD_ALREADY, 0, 100);
                                 } else {    //This content may be added already.
-                                    ErrorCode(pathSrc, MSG_RENNORIO.ALREADY_ADDED , 0, 50); // [controlled error] MD_008
+                                    ErrorCode(pathSrc, MSG_RENNORIO.CONT_ADD_ALREADY , 0, 50); // [controlled error] MD_008
                                 }
                             } else {
                                 ErrorCode(pathSrc, retError , 0, 450);
@@ -737,7 +737,7 @@ namespace RENNORIO {
                             ThrowTerminateAppFatalError(pathSrc);
                         }
                     } else {
-                        ErrorCode(pathSrc, MSG_RENNORIO.ILLEGAL_CONTENT, mngr.ContentTypeErrorCode, 500); // [controlled error,log]
+                        ErrorCode(pathSrc, MSG_RENNORIO.CONT_INVALID_FILE, mngr.ContentTypeErrorCode, 500); // [controlled error,log]
                     }
                 }
             } catch( DBFatalException exp ) {

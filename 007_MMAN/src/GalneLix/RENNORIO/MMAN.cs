@@ -1,3 +1,4 @@
+using DDJDatabase;
 namespace RENNORIO
 {
 	public partial class MMAN : System.Windows.Forms.Form
@@ -10,7 +11,7 @@ namespace RENNORIO
 			}
 			if (dataViewPlayList.Table.Rows.Count >= 1000)
 			{
-				BrameVo.BELVELIOMessageDialog.Error(this, BrameVo.DLG_RENNORIO.ReturnMSG(BrameVo.MSG_RENNORIO.PLAYLIST_COUNT_OVER));
+				BrameVo.BELVELIOMessageDialog.Error(this, BrameVo.DLG_RENNORIO.ReturnMSG(BrameVo.MSG_RENNORIO.PL_OVER_MAX));
 				return false;
 			}
 			System.Collections.Generic.List<DDJString.ByteString> categories = new System.Collections.Generic.List<DDJString.ByteString>();
@@ -109,7 +110,7 @@ namespace RENNORIO
 					{
 						if (contentMngrWhole.Count >= 50000)
 						{
-							BrameVo.BELVELIOMessageDialog.Error(progressDlg, BrameVo.DLG_RENNORIO.ReturnMSG(BrameVo.MSG_RENNORIO.CONTENT_COUNT_OVER));
+							BrameVo.BELVELIOMessageDialog.Error(progressDlg, BrameVo.DLG_RENNORIO.ReturnMSG(BrameVo.MSG_RENNORIO.CONT_OVER_MAX));
 							break;
 						}
 					}
@@ -173,7 +174,7 @@ namespace RENNORIO
 					{
 						if (mngrDest.Count >= 50000)
 						{
-							BrameVo.BELVELIOMessageDialog.Error(progressDlg, BrameVo.DLG_RENNORIO.ReturnMSG(BrameVo.MSG_RENNORIO.CONTENT_COUNT_OVER));
+							BrameVo.BELVELIOMessageDialog.Error(progressDlg, BrameVo.DLG_RENNORIO.ReturnMSG(BrameVo.MSG_RENNORIO.CONT_OVER_MAX));
 							break;
 						}
 					}
@@ -638,7 +639,7 @@ namespace RENNORIO
 			if (content != null)
 			{
 				RewriteContentDifferent(rowPlayTrackContent, content, false);
-				SetPlayingIcon(GetRowByIcon(), null);
+				SetPlayingIcon(GetRowByIcon(), (System.Data.DataRowView)null);
 			}
 			contentPlayTrack = null;
 			viewPlayTrack = null;

@@ -175,7 +175,7 @@ namespace RENNORIO
 						Thread.Sleep(100);
 					}  // for
 				}  // while
-			} catch (DBFatalException ex) {
+			} catch (Database.DBFatalException ex) {
 				throw ex;
 			} catch (Exception ex) {
 				Utility.ApplicationLog.Trace.WriteLine(ex.Message);

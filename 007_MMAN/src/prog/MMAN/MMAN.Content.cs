@@ -78,7 +78,7 @@ namespace RENNORIO
 
 			int		year;
 			if( 0 <= content.RecYearN )
-				year = Math.Max( 0, Math.Min( 9999, content.RecYearN ) );
+				year = Math.Max( 0, Math.Min( 9999, (int)content.RecYearN ) );
 			else
 				year = content.RecYearN;
 			row["Year"] = year;

@@ -60,6 +60,9 @@ namespace BrameVo
 		DB_CREATE_PL_I_ABORT,
 		DB_CREATE_WARNING,
 		REG_CONT_NOT_EXIST,
+		ERR_PLAYLIST_REGIST_BROKEN,
+		MI_52_LOAD_FILE_INFO,
+		MI_53_SEARCH_FILE,
 		
 		LAST = 65535
     
@@ -244,6 +247,15 @@ namespace BrameVo
 				
 				case MSG_RENNORIO.REG_CONT_NOT_EXIST:
 					return "The file does not exist.";
+
+				case MSG_RENNORIO.ERR_PLAYLIST_REGIST_BROKEN:
+					return "The playlist could not be saved.\nThe playlist file has been deleted.";
+
+				case MSG_RENNORIO.MI_52_LOAD_FILE_INFO:
+					return "Stop loading the music file information?";
+
+				case MSG_RENNORIO.MI_53_SEARCH_FILE:
+					return "Stop searching for music files?";
 
 			}
 			return "";

@@ -47,12 +47,12 @@ namespace RENNORIO
 							case 65534:
 								if (fileManager.Count > 1)
 								{
-									ErrorCode(pathSrc, MSG_RENNORIO.ERR_UNHANDLE_TERMIN, ContentTypeErrorEnum.Success, 350);
+									ErrorCode(pathSrc, MSG_RENNORIO.CONT_ADD_ALREADY, ContentTypeErrorEnum.CTE_SUCCESS, 350);
 									return false;
 								}
 								else
 								{
-									ErrorCode(pathSrc, MSG_RENNORIO.ERR_UNHANDLE_TERMIN2, ContentTypeErrorEnum.Success, 340);
+									ErrorCode(pathSrc, MSG_RENNORIO.CONT_ADD_ALREADY, ContentTypeErrorEnum.CTE_SUCCESS, 340);
 									return false;
 								}
 							default:
@@ -64,7 +64,7 @@ namespace RENNORIO
 								return true;
 						}
 					}
-					ErrorCode(pathSrc, MSG_RENNORIO.ERR_UNSUPPORTED_FILE, mngr.ContentTypeErrorCode, 500);
+					ErrorCode(pathSrc, MSG_RENNORIO.CONT_INVALID_FILE, mngr.ContentTypeErrorCode, 500);
 				}
 			}
 			catch (DBFatalException exc)
@@ -96,7 +96,7 @@ namespace RENNORIO
 				state = (JalreLor.State)playerPanel.GetState();
 
 				//Player play, stop, pause and current content is same
-				if (state == JalreLor.State.PLAYING || state == JalreLor.State.PAUSED || state == JalreLor.State.STOPSYNC)
+				if (state == JalreLor.State.STATE_RUNNING || state == JalreLor.State.STATE_PAUSED || state == JalreLor.State.STATE_STOPPED)
 				{
 					//Content(param) is same Content playing -> skip Contents Load
 					if (content == contentPlayTrack)
@@ -710,7 +710,7 @@ namespace RENNORIO
 		public void DeleteNotExistPlayListRow()
 		{
 			int index = dataGridPlayList.SelectedRows[0].Index;
-			DDJMessageDialog.Error(this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.ERR_PLAYLIST_FILE_NOT_FOUND));
+			DDJMessageDialog.Error(this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.PL_NOT_EXIST));
 			//must modifying false, set because.on next method(SavePlayListItem -> SavePlayList) occur playlistmodifying case.
 			playListModifying = false;
 			DataRowView rowView = (DataRowView)dataGridPlayList.SelectedRows[0].DataBoundItem;
@@ -736,7 +736,7 @@ namespace RENNORIO
 			{
 				//MODIFYING STRING
 				case TYPE_PLAYLIST_TAB.PLAYLIST:
-					retVal = DDJMessageDialog.OKCancel(this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.STR_SAVE_PLAYLIST));
+					retVal = DDJMessageDialog.OKCancel(this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.PL_NOT_SAVED));
 					break;
 				case TYPE_PLAYLIST_TAB.FAVORITES:
 				case TYPE_PLAYLIST_TAB.TOP40:

@@ -13,7 +13,6 @@ namespace RENNORIO
     using JalreLor;
     using BrameVo;
     using Microsoft.VisualBasic.CompilerServices;
-    using Microsoft.VisualBasic.FileIO;
     using System;
     using System.Collections;
     using System.Collections.Generic;
@@ -173,7 +172,7 @@ namespace RENNORIO
                 this.CreateSystemFolder(driveDest, false);
                 for (i = 0; i < this.fileManager.Count; i++)
                 {
-                    if (!this.OperateProgressAbortHook(MSG_RENNORIO.PROGRESS_ADDITION_STOP))
+                    if (!this.OperateProgressAbortHook(MSG_RENNORIO.DB_CREATE_CONT_ABORT))
                     {
                         this.playListMaintaining = false;
                         break;
@@ -192,7 +191,7 @@ namespace RENNORIO
                     }
                     else if (mngr.Count >= 0xc350)
                     {
-                        DDJMessageDialog.Error(progressDlg, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.PROGRESS_OVER_ADD_LIMIT));
+                        DDJMessageDialog.Error(progressDlg, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.CONT_OVER_MAX));
                         break;
                     }
                 }
@@ -226,7 +225,7 @@ namespace RENNORIO
                 this.CreateSystemFolder(driveDest, false);
                 for (i = 0; i < this.fileManager.Count; i++)
                 {
-                    if (!this.OperateProgressAbortHook(MSG_RENNORIO.PROGRESS_ADDITION_STOP))
+                    if (!this.OperateProgressAbortHook(MSG_RENNORIO.DB_CREATE_CONT_ABORT))
                     {
                         this.playListMaintaining = false;
                         break;
@@ -245,7 +244,7 @@ namespace RENNORIO
                     }
                     else if (mngr.Count >= 0xc350)
                     {
-                        DDJMessageDialog.Error(progressDlg, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.PROGRESS_OVER_ADD_LIMIT));
+                        DDJMessageDialog.Error(progressDlg, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.CONT_OVER_MAX));
                         break;
                     }
                 }
@@ -369,7 +368,7 @@ namespace RENNORIO
             bool flag = false;
             if (fileName != null)
             {
-                enumerator = this.dataGridPlayList.Rows.GetEnumerator();
+                enumerator = ((IEnumerable)this.dataGridPlayList.Rows).GetEnumerator();
                 while (enumerator.MoveNext())
                 {
                     current = (DataGridViewRow)enumerator.Current;
@@ -390,7 +389,7 @@ namespace RENNORIO
             DataGridViewRow current;
             if (fileName != null)
             {
-                enumerator = this.dataGridPlayList.Rows.GetEnumerator();
+                enumerator = ((IEnumerable)this.dataGridPlayList.Rows).GetEnumerator();
                 while (enumerator.MoveNext())
                 {
                     current = (DataGridViewRow)enumerator.Current;
@@ -432,7 +431,7 @@ namespace RENNORIO
                 while (enumerator.MoveNext())
                 {
                     current = (PlayListInfo)enumerator.Current;
-                    if (!this.OperateProgressAbortHook(MSG_RENNORIO.PROGRESS_IMPORT_STOP))
+                    if (!this.OperateProgressAbortHook(MSG_RENNORIO.DB_CREATE_PL_I_ABORT))
                     {
                         this.SaveDatabase(this.database, drivePath);
                         return false;
@@ -444,7 +443,7 @@ namespace RENNORIO
                     current = list.Import(drivePath, current, this.contentMngrWhole);
                     this.PfmAddPlayListRow(this.database, this.PfmAddPlayList(this.database, current.fileName.GetString(), current.category.GetString()));
                 }
-                if (!this.OperateProgressAbortHook(MSG_RENNORIO.PROGRESS_IMPORT_STOP))
+                if (!this.OperateProgressAbortHook(MSG_RENNORIO.DB_CREATE_PL_I_ABORT))
                 {
                     this.SaveDatabase(this.database, drivePath);
                     return false;
@@ -454,7 +453,7 @@ namespace RENNORIO
                 list = new PlayList(0x63);
                 info.fileName.SetString("Favorites");
                 info = list.Import(drivePath, info, this.contentMngrWhole);
-                if (!this.OperateProgressAbortHook(MSG_RENNORIO.PROGRESS_IMPORT_STOP))
+                if (!this.OperateProgressAbortHook(MSG_RENNORIO.DB_CREATE_PL_I_ABORT))
                 {
                     this.SaveDatabase(this.database, drivePath);
                     return false;
@@ -507,7 +506,7 @@ namespace RENNORIO
             object[] objArray2;
             object[] args = new object[0];
             objArray2 = new object[0];
-            DialogResult result = DDJMessageDialog.YesNoCancel(this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.PREFERENCES_NO_PLAYLIST_BACKUP));
+            DialogResult result = DDJMessageDialog.YesNoCancel(this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.DB_CREATE_MAINTAIN_PL));
             if (result != DialogResult.Yes)
             {
                 if (result == DialogResult.No)
@@ -551,7 +550,7 @@ namespace RENNORIO
                 while (enumerator.MoveNext())
                 {
                     info2 = (PlayListInfo)enumerator.Current;
-                    if (!this.OperateProgressAbortHook(MSG_RENNORIO.PROGRESS_EXPORT_STOP))
+                    if (!this.OperateProgressAbortHook(MSG_RENNORIO.DB_CREATE_PL_E_ABORT))
                     {
                         this.createDBAddAllFiles = false;
                         return false;
@@ -563,7 +562,7 @@ namespace RENNORIO
                     list.Export(drivePath, info2, this.contentMngrWhole);
                     this.listPLInfo.Add(info2);
                 }
-                if (!this.OperateProgressAbortHook(MSG_RENNORIO.PROGRESS_EXPORT_STOP))
+                if (!this.OperateProgressAbortHook(MSG_RENNORIO.DB_CREATE_PL_E_ABORT))
                 {
                     this.createDBAddAllFiles = false;
                     return false;
@@ -573,7 +572,7 @@ namespace RENNORIO
                 list = new PlayList(0x63);
                 info.fileName.SetString("Favorites");
                 list.Export(drivePath, info, this.contentMngrWhole);
-                if (!this.OperateProgressAbortHook(MSG_RENNORIO.PROGRESS_EXPORT_STOP))
+                if (!this.OperateProgressAbortHook(MSG_RENNORIO.DB_CREATE_PL_E_ABORT))
                 {
                     this.createDBAddAllFiles = false;
                     return false;
@@ -608,7 +607,7 @@ namespace RENNORIO
             if (this.progressAbortHookLoop)
             {
                 this.progressAbortHookLoop = false;
-                DialogResult result = DDJMessageDialog.YesNoCancel(this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.PROGRESS_EXPORT_STOP));
+                DialogResult result = DDJMessageDialog.YesNoCancel(this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.DB_CREATE_PL_E_ABORT));
                 if ((result == DialogResult.Yes) || (result == DialogResult.No))
                 {
                     if (result == DialogResult.Yes)
@@ -672,11 +671,11 @@ namespace RENNORIO
                                 {
                                     case TYPE_PLAYLIST_TAB.TAB_PN_PLAYLIST_ALL:
                                     case TYPE_PLAYLIST_TAB.TAB_PN_PLAYLIST_LAST_ADDED:
-                                        DDJMessageDialog.Error(this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.IMPORT_PL_OVER_PL_LIMIT4));
+                                        DDJMessageDialog.Error(this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.PL_ITEM_OVER_MAX_99));
                                         break;
 
                                     case TYPE_PLAYLIST_TAB.TAB_PN_PLAYLIST_FAVORITES:
-                                        DDJMessageDialog.Error(this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.IMPORT_PL_OVER_PL_LIMIT5));
+                                        DDJMessageDialog.Error(this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.PL_ITEM_OVER_MAX_99));
                                         break;
                                 }
                             }
@@ -685,12 +684,12 @@ namespace RENNORIO
                     }
                     else
                     {
-                        DDJMessageDialog.Error(this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.PROGRESS_OVER_ADD_LIMIT));
+                        DDJMessageDialog.Error(this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.CONT_OVER_MAX));
                     }
                 }
                 else
                 {
-                    DDJMessageDialog.Error(this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.IMPORT_PL_OVER_PL_LIMIT2));
+                    DDJMessageDialog.Error(this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.PL_OVER_MAX));
                 }
             }
             return flag;
@@ -720,18 +719,18 @@ namespace RENNORIO
                         this.AttachDataSourceContent();
                         if (importer.NotExistFileCount > 0)
                         {
-                            DDJMessageDialog.Error(this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.IMPORT_PL_CONTENT_INVALIDE));
+                            DDJMessageDialog.Error(this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.PL_IMP_NOT_EXIST));
                         }
                     }
                     else
                     {
-                        DDJMessageDialog.Error(this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.IMPORT_PL_ALREADY_PL_NAME));
+                        DDJMessageDialog.Error(this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.PL_EXIST));
                     }
                 }
             }
             else
             {
-                DDJMessageDialog.Error(this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.PREFERENCES_NO_AVAILABLE_SPACE));
+                DDJMessageDialog.Error(this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.PL_IMP_BLANK_AREA));
             }
             return flag;
         }
@@ -802,11 +801,11 @@ namespace RENNORIO
                         this.progressAbortHook = false;
                         return this.OperateProgressDialog("Transport PlayList", "", this.pfmReturnTransportContentCountDelegate, objArray2, this.pfmAddTransportedPlayListDelegate, objArray, null, null);
                     }
-                    DDJMessageDialog.Error(this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.TRANS_PL_ALREADY_PL_NAME));
+                    DDJMessageDialog.Error(this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.PL_TRANS_ALREADY));
                 }
                 else
                 {
-                    DDJMessageDialog.Error(this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.TRANS_PL_LITTLE_STORAGE));
+                    DDJMessageDialog.Error(this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.TRANS_BLANK_AREA));
                 }
             }
             else
