@@ -347,10 +347,11 @@ namespace RENNORIO
             formPoint = this.Location;
             formSize = this.Size;
 
-            AttachDataSourceDevice();
+            // デバイスの選択で一覧を更新するので、デバイスは最後
             AttachDataSourceContent();
             AttachDataSourcePlayList();
             AttachDataSourcePlayListItem();
+            AttachDataSourceDevice();
 
             // 前回のデバイス(選択の変更でデータベースを読み込む)
             SetConfigParamsDGVSelDev();
