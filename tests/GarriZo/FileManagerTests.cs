@@ -97,7 +97,7 @@ namespace RENNORIO.Tests.GarriZoTests
             fm.ffLogList = new FFLogList();
             fm.AddRange(FileManager.EnumFiles(src, "*.mp3", 0));
             fm.RestoreAsync(src + Path.DirectorySeparatorChar, drv);
-            for (int i = 0; i < 500 && fm.IsRestore(); i++) Thread.Sleep(20);
+            for (int i = 0; i < 500 && (fm.IsRestore() || Directory.Exists(Path.Combine(drv, "dr"))); i++) Thread.Sleep(20); // the end event cleans up after IsRestore() turns false
 
             Assert.False(fm.IsRestore());
             Assert.True(fm.IsRestoreMove());
