@@ -9,6 +9,7 @@ using System.Resources;
 using System.Reflection;
 
 using BrameVo;
+using DDJMessageDialog = BrameVo.BELVELIOMessageDialog;
 using DDJContents;
 
 namespace GarvoNixPrinter
@@ -133,7 +134,7 @@ namespace GarvoNixPrinter
 
                     if (i == paperSizes.Count && setUpPageSettings.PaperSize.Kind != PaperKind.A4)
                     {
-                        DDJMessageDialog.Warning(DLG_GarvoNixPrinter.ReturnMSG(MSG_GarvoNixPrinter.PaperSizeError));
+                        DDJMessageDialog.Warning(DLG_GarvoNixPrinter.ReturnMSG(MSG_GarvoNixPrinter.NOT_SUPPORTED));
                         return false;
                     }
 

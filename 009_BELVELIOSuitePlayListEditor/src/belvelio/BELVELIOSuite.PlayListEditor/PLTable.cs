@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
-using BELVELIOContents;
+using DDJContents;
 using BrameVo;
-using BELVELIODatabase;
+using DDJDatabase;
 
 namespace GarvoNix
 {

@@ -1,7 +1,7 @@
 using System;
-using BELVELIOString;
-using BELVELIOContents;
-using BELVELIODatabase;
+using DDJString;
+using DDJContents;
+using DDJDatabase;
 using BrameVo;
 using GarvoNix;
 
