@@ -1243,7 +1243,7 @@ namespace NorreZo {
                 imageIndex = 1;
             }
             label.ImageIndex = imageIndex;
-            label.Invalidate(label.Region);
+            label.Invalidate();
         }
 
         private void labelButtonPaint(object sender, PaintEventArgs e) {
@@ -1581,7 +1581,7 @@ namespace NorreZo {
             try {
                 label.Left = 3;
                 label.Text = "";
-                label.Invalidate(label.Region);
+                label.Invalidate();
                 label.Text = @string;
                 if (label.Width > panel.Width) {
                     label2.Text = label.Text;
@@ -2144,7 +2144,7 @@ namespace NorreZo {
                     this.label_mute.ImageIndex = 4;
                 }
             }
-            label.Invalidate(label.Region);
+            label.Invalidate();
         }
 
         private void label_play_EnabledChanged(object sender, EventArgs e) {
