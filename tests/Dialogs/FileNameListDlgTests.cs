@@ -10,6 +10,7 @@ using Xunit;
 
 namespace RENNORIO.Tests.Dialogs
 {
+    [Collection("Dialogs")]
     public class FileNameListDlgTests
     {
         [Fact]

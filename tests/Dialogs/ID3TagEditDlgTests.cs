@@ -8,6 +8,7 @@ using Xunit;
 
 namespace RENNORIO.Tests.Dialogs
 {
+    [Collection("Dialogs")]
     public class ID3TagEditDlgTests
     {
         // an MPEG-1 Layer III file (128 kbps, 44.1 kHz, stereo) with an ID3v2.3 tag
@@ -53,7 +54,7 @@ namespace RENNORIO.Tests.Dialogs
                 Assert.False(dlg.buttonOK.Enabled);
 
                 dlg.Controls["textBoxTitle"].Text = "New title";
-                dlg.Controls["textBoxRecYear"].Text = "1800";           // before 1901: refused
+                dlg.Controls["textBoxRecYear"].Text = "1800";           // before 1901: refused, no year kept
                 dlg.Controls["maskedTextBoxBPM"].Text = "700.0";        // above 599.9: held at 599.9
                 Assert.True(dlg.buttonOK.Enabled);
                 dlg.buttonOK.PerformClick();
@@ -63,7 +64,7 @@ namespace RENNORIO.Tests.Dialogs
                 var read = new Content("", "a.mp3");
                 Assert.True(read.Load(dir));
                 Assert.Equal("New title", read.MusicName.GetString());
-                Assert.Equal(1999, read.RecYearN);
+                Assert.Equal(-1, read.RecYearN);
                 Assert.Equal(5999, read.Bpm);
             }
             finally

@@ -1,9 +1,16 @@
 using System;
 using System.Reflection;
 using System.Windows.Forms;
+using Xunit;
 
 namespace RENNORIO.Tests.Dialogs
 {
+    // Application.OpenForms is shared by every test thread: the dialog tests run alone, after the others.
+    [CollectionDefinition("Dialogs", DisableParallelization = true)]
+    public class DialogsCollection
+    {
+    }
+
     // Closes any message box the code under test shows (a modal box would hang the test) and keeps its text.
     internal sealed class MessageBoxCatcher : IDisposable
     {

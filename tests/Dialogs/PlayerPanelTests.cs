@@ -12,6 +12,7 @@ using Xunit;
 
 namespace RENNORIO.Tests.Dialogs
 {
+    [Collection("Dialogs")]
     public class PlayerPanelTests
     {
         [Fact]
