@@ -1,7 +1,5 @@
 using System;
 
-using JalreLor;
-
 namespace NorreZo {
     // open / Play / Close: the player's own operations on JalreLor.Sound.
     // mState (setLabelCurrentState): 0 playing, 1 paused, 2 opened and stopped, 3 nothing opened.
@@ -16,13 +14,10 @@ namespace NorreZo {
                     return;
                 }
                 this.opened = true;
-                this.mute(this.isMute);
                 this.setPanelInfo();
                 this.setLabelCurrentState(2);
                 this.setLabelCurrentTime(0);
-                if (this.label_currentIndex_value.Visible) {
-                    this.setLabelCurrentIndex(this.mTrackNo);
-                }
+                this.setLabelCurrentIndex(this.mTrackNo);
                 this.setLabelTrack(0);
                 double bpm = 0.0;
                 if (this.mBpm > 0) {
@@ -43,7 +38,7 @@ namespace NorreZo {
             }
         }
 
-        // Pauses while playing; otherwise plays (resumes when paused).
+        // Pauses while playing; otherwise plays (from where it was paused).
         public void Play() {
             try {
                 if (!this.opened) {
@@ -55,14 +50,6 @@ namespace NorreZo {
                         return;
                     }
                     this.setLabelCurrentState(1);
-                }
-                else if (this.GetState() == (int)State.STATE_PAUSED) {
-                    if (!this.ddj.Resume()) {
-                        BrameVo.BELVELIOMessageDialog.Error(BrameVo.DLG_NorreZo.ReturnMSG(BrameVo.MSG_NorreZo.RESUME_FAILED));
-                        return;
-                    }
-                    this.allowAutoDrawTrack = true;
-                    this.setLabelCurrentState(0);
                 }
                 else {
                     if (!this.ddj.Play()) {
@@ -90,10 +77,10 @@ namespace NorreZo {
                 if (!this.ddj.Close()) {
                     BrameVo.BELVELIOMessageDialog.Error(BrameVo.DLG_NorreZo.ReturnMSG(BrameVo.MSG_NorreZo.CLOSE_FAILED));
                 }
-                this.acceptBpm = false;
                 this.initPanelInfo();
                 this.initPanelDisplay();
                 this.initPanelContentInfo();
+                this.initPanelBpm();
                 this.setLabelTrack(0);
             }
             catch (Exception ex) {
