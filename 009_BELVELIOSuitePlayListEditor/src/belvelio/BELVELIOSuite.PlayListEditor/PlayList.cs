@@ -107,8 +107,8 @@ namespace GarvoNix
 	/// </remarks>
 	public class PlayList : IDisposable
 	{
-		public static string plPath   = "RALRALIX_DJ\\PLAYLISTS\\";
-		public static string tempPath = "RALRALIX_DJ\\TEMP\\";
+		public static string plPath   = System.IO.Path.Combine("RALRALIX_DJ", "PLAYLISTS") + System.IO.Path.DirectorySeparatorChar;
+		public static string tempPath = System.IO.Path.Combine("RALRALIX_DJ", "TEMP") + System.IO.Path.DirectorySeparatorChar;
 
 		private int version; 
 		private int type;
@@ -238,8 +238,8 @@ namespace GarvoNix
 			System.IO.FileStream	fs   = null;
 			System.IO.BinaryReader  br = null;
 
-			this.fileName = _drive + plPath + _plInfo.fileName.GetString() + ".dpf";
-			this.tempFileName = _drive + tempPath + _plInfo.fileName.GetString() + ".tmp";
+			this.fileName = System.IO.Path.Combine(_drive, plPath + _plInfo.fileName.GetString() + ".dpf");
+			this.tempFileName = System.IO.Path.Combine(_drive, tempPath + _plInfo.fileName.GetString() + ".tmp");
 			byte[] tmp = null;
 			ByteString strTemp = null;
 			Exception err = null;
@@ -304,8 +304,8 @@ namespace GarvoNix
 			System.IO.FileStream	fs   = null;
 			System.IO.BinaryWriter  bw = null;
 
-			this.fileName = _drive + plPath + _plInfo.fileName.GetString() + ".dpf";
-			this.tempFileName = _drive + tempPath + _plInfo.fileName.GetString() + ".tmp";
+			this.fileName = System.IO.Path.Combine(_drive, plPath + _plInfo.fileName.GetString() + ".dpf");
+			this.tempFileName = System.IO.Path.Combine(_drive, tempPath + _plInfo.fileName.GetString() + ".tmp");
 			byte[] tmp = null;
 			Exception err = null;
 
