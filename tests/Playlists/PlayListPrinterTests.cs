@@ -22,11 +22,10 @@ namespace RENNORIO.Tests.Playlists
             }
         }
 
-        // Mono takes page settings from an installed printer only (CUPS); without one Init would stop at its error dialog
-        [SkippableFact]
+        // Mono takes page settings from an installed printer only (CUPS, set up by .ci/run)
+        [Fact]
         public void TwoItemPlayListPrintsOnePageAndEndsAtEnd()
         {
-            Skip.IfNot(new PrinterSettings().IsValid, "no printer installed");
             ContentsManager cm = new ContentsManager();
             cm.Add(new Content("MUSIC", "ONE.MP3"));
             cm.Add(new Content("MUSIC", "TWO.MP3"));
