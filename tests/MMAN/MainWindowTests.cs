@@ -8,6 +8,7 @@ using Xunit;
 
 namespace RENNORIO.Tests.MainWindow
 {
+    [Collection("Dialogs")]
     public class MainWindowTests
     {
         private static void Run(string command, string args)
