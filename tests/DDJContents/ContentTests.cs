@@ -16,14 +16,14 @@ namespace RENNORIO.Tests.DDJContentsTests
         public void Dispose() { Directory.Delete(dir, true); }
 
         // MPEG1 Layer III, 128 kbps, 44.1 kHz, stereo: 417-byte frames
-        private static byte[] Mpeg(int frames)
+        internal static byte[] Mpeg(int frames)
         {
             var b = new byte[417 * frames];
             for (int i = 0; i < frames; i++) { b[i * 417] = 0xFF; b[i * 417 + 1] = 0xFB; b[i * 417 + 2] = 0x90; }
             return b;
         }
 
-        private static byte[] Id3v23(params string[] idText)
+        internal static byte[] Id3v23(params string[] idText)
         {
             var frames = new MemoryStream();
             for (int i = 0; i < idText.Length; i += 2)

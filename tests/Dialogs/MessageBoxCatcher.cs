@@ -16,6 +16,7 @@ namespace RENNORIO.Tests.Dialogs
     {
         private readonly Timer timer = new Timer { Interval = 50 };
         public string Text = "";
+        public DialogResult Answer = DialogResult.None;   // None: close the box; else press this button
 
         public MessageBoxCatcher()
         {
@@ -27,7 +28,8 @@ namespace RENNORIO.Tests.Dialogs
                         continue;
                     FieldInfo field = form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
                     Text += (field != null ? field.GetValue(form) : form.Text) + "\n";
-                    form.Close();
+                    if (Answer == DialogResult.None) form.Close();
+                    else form.DialogResult = Answer;
                     break;
                 }
             };

@@ -1,0 +1,120 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using RENNORIO.Tests.Dialogs;
+using RENNORIO.Tests.MainWindow;
+using Xunit;
+using static RENNORIO.Tests.DDJContentsTests.ContentTests;
+
+namespace RENNORIO.Tests.Job11
+{
+    [Collection("Dialogs")]
+    public class DeviceDatabaseTests
+    {
+        private static T Field<T>(MMAN window, string name)
+        {
+            return (T)typeof(MMAN).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(window);
+        }
+
+        private static void Select(DataGridView devices, string path)
+        {
+            foreach (DataGridViewRow row in devices.Rows)
+            {
+                if (path.Equals(row.Cells["Path"].Value as string))
+                    devices.CurrentCell = row.Cells["Name"];
+            }
+            Application.DoEvents();
+        }
+
+        private static List<string> Titles(DataGridView contents)
+        {
+            var titles = new List<string>();
+            foreach (DataGridViewRow row in contents.Rows)
+                titles.Add(row.Cells["Title"].Value + "/" + row.Cells["Artist"].Value + "/" + row.Cells["BPM"].Value);
+            titles.Sort();
+            return titles;
+        }
+
+        // Database > Create registers every music file of the drive, Update follows files added and removed outside, and selecting the drive again loads it
+        [Fact]
+        public void CreateRegistersTheDriveUpdateFollowsItAndSelectingLoadsIt()
+        {
+            string id = Guid.NewGuid().ToString("N");
+            string root = Path.Combine(Path.GetTempPath(), "rennorio-job11-" + id);
+            string folder = Path.Combine(root, "src"), other = Path.Combine(root, "other"), settings = Path.Combine(root, "cfg");
+            string mountPoint = Path.Combine(root, "mnt"), otherMount = Path.Combine(root, "mnt2");
+            string oldSettings = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+            foreach (string d in new[] { Path.Combine(folder, "sub", "deep"), other, mountPoint, otherMount })
+                Directory.CreateDirectory(d);
+            File.WriteAllBytes(Path.Combine(folder, "one.mp3"), Concat(Id3v23("TIT2", "One", "TPE1", "Band", "TBPM", "128"), Mpeg(200)));
+            File.WriteAllBytes(Path.Combine(folder, "sub", "deep", "two.mp3"), Concat(Id3v23("TIT2", "Two", "TPE1", "Duo", "TBPM", "90"), Mpeg(200)));
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", settings);
+            MainWindowTests.Run("mount", "--bind " + folder + " " + mountPoint);
+            MainWindowTests.Run("mount", "--bind " + other + " " + otherMount);
+            var catcher = new MessageBoxCatcher();
+            string errorList = "";
+            var closer = new Timer { Interval = 50 };   // the list of files that failed (DDJFileNameListDlg) is modal too
+            closer.Tick += delegate
+            {
+                foreach (Form form in Application.OpenForms)
+                    if (form is DDJFileNameListDlg.FileNameListDlg) { errorList += form.Text + ";"; form.Close(); break; }
+            };
+            closer.Start();
+            MMAN window = null;
+            try
+            {
+                window = new MMAN();
+                window.Show();
+                Application.DoEvents();
+                var devices = Field<DataGridView>(window, "dataGridDevice");
+                var contents = Field<DataGridView>(window, "dataGridContent");
+                var menu = Field<ToolStripMenuItem>(window, "CreateToolStripMenuItem");
+                Select(devices, mountPoint);
+
+                catcher.Answer = DialogResult.Yes;   // register all of the music files
+                menu.PerformClick();
+                Assert.True(File.Exists(Path.Combine(mountPoint, "RALRALIX_DJ", "DDJ_DTBS.ddb")), catcher.Text);
+                Assert.Equal(2, Directory.GetFiles(folder, "*.mp3", SearchOption.AllDirectories).Length);   // registered where they are, not copied
+                Assert.Equal("", errorList);
+                Assert.Equal(new List<string> { "ONE/BAND/128", "TWO/DUO/90" }, Titles(contents));
+                Assert.Equal("2 Songs", Field<Label>(window, "numSongLabel").Text);
+
+                File.WriteAllBytes(Path.Combine(folder, "sub", "three.mp3"), Concat(Id3v23("TIT2", "Three", "TPE1", "Trio"), Mpeg(200)));
+                File.Delete(Path.Combine(folder, "one.mp3"));
+                catcher.Answer = DialogResult.OK;
+                Field<ToolStripMenuItem>(window, "UpdateToolStripMenuItem").PerformClick();
+                Assert.Equal(new List<string> { "THREE/TRIO/-1", "TWO/DUO/90" }, Titles(contents));
+                Assert.Equal("", errorList);
+
+                Select(devices, otherMount);
+                Assert.Empty(contents.Rows);
+                Select(devices, mountPoint);
+                Assert.Equal(new List<string> { "THREE/TRIO/-1", "TWO/DUO/90" }, Titles(contents));
+            }
+            finally
+            {
+                if (window != null)
+                {
+                    window.Close();
+                    window.Dispose();
+                }
+                catcher.Dispose();
+                closer.Dispose();
+                MainWindowTests.Run("umount", mountPoint);
+                MainWindowTests.Run("umount", otherMount);
+                Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", oldSettings);
+                Directory.Delete(root, true);
+            }
+        }
+
+        private static byte[] Concat(byte[] a, byte[] b)
+        {
+            var all = new byte[a.Length + b.Length];
+            a.CopyTo(all, 0);
+            b.CopyTo(all, a.Length);
+            return all;
+        }
+    }
+}
