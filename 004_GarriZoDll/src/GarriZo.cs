@@ -386,13 +386,28 @@ namespace GarriZo
 			return false;
 		}
 
+		// the root of a path: the drive holding it (on Linux its mount point, not "/"), as DirectoryInfo.Root is on Windows
+		public static string GetDriveRoot(string path)
+		{
+			string root = Path.GetPathRoot(path);
+			foreach (DriveInfo drive in DriveInfo.GetDrives())
+			{
+				string name = drive.Name.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+				if (name.Length > root.Length && (path + Path.DirectorySeparatorChar).StartsWith(name, StringComparison.OrdinalIgnoreCase))
+				{
+					root = (path.Length < name.Length) ? path : name;
+				}
+			}
+			return root;
+		}
+
 		public static string GetDirectoryWithOutPathRoot(string path)
 		{
 			try
 			{
 				DirectoryInfo directoryInfo = new DirectoryInfo(path);
 				string text = (!directoryInfo.Exists) ? Path.GetDirectoryName(path) : path;
-				string text2 = directoryInfo.Root.ToString();
+				string text2 = GetDriveRoot(text);
 				return (text2 == "") ? text : text.Substring(text2.Length, text.Length - text2.Length);
 			}
 			catch (UnauthorizedAccessException ex)
@@ -413,7 +428,7 @@ namespace GarriZo
 				{
 					return "";
 				}
-				string text = directoryInfo.Root.ToString();
+				string text = GetDriveRoot(path);
 				return (text == "") ? path : path.Substring(text.Length, path.Length - text.Length);
 			}
 			catch (UnauthorizedAccessException ex)

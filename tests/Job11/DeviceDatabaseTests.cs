@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using RENNORIO.Tests.Dialogs;
@@ -59,7 +61,7 @@ namespace RENNORIO.Tests.Job11
             closer.Tick += delegate
             {
                 foreach (Form form in Application.OpenForms)
-                    if (form is DDJFileNameListDlg.FileNameListDlg) { errorList += form.Text + ";"; form.Close(); break; }
+                    if (form is DDJFileNameListDlg.FileNameListDlg) { foreach (DataGridViewRow r in ((DataGridView)form.GetType().GetField("dataGridView1", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form)).Rows) foreach (DataGridViewCell c in r.Cells) errorList += c.Value + "|"; errorList += ";"; form.Close(); break; }
             };
             closer.Start();
             MMAN window = null;
@@ -77,7 +79,7 @@ namespace RENNORIO.Tests.Job11
                 menu.PerformClick();
                 Assert.True(File.Exists(Path.Combine(mountPoint, "RALRALIX_DJ", "DDJ_DTBS.ddb")), catcher.Text);
                 Assert.Equal(2, Directory.GetFiles(folder, "*.mp3", SearchOption.AllDirectories).Length);   // registered where they are, not copied
-                Assert.Equal("", errorList);
+                Assert.True(errorList == "", errorList);
                 Assert.Equal(new List<string> { "ONE/BAND/128", "TWO/DUO/90" }, Titles(contents));
                 Assert.Equal("2 Songs", Field<Label>(window, "numSongLabel").Text);
 
@@ -86,7 +88,7 @@ namespace RENNORIO.Tests.Job11
                 catcher.Answer = DialogResult.OK;
                 Field<ToolStripMenuItem>(window, "UpdateToolStripMenuItem").PerformClick();
                 Assert.Equal(new List<string> { "THREE/TRIO/-1", "TWO/DUO/90" }, Titles(contents));
-                Assert.Equal("", errorList);
+                Assert.True(errorList.EndsWith("|one.mp3|" + BrameVo.DLG_RENNORIO.ReturnMSG(BrameVo.MSG_RENNORIO.CONT_NOT_EXIST) + "|;") && !errorList.Contains("two.mp3"), errorList);   // the file gone is reported
 
                 Select(devices, otherMount);
                 Assert.Empty(contents.Rows);
@@ -104,6 +106,57 @@ namespace RENNORIO.Tests.Job11
                 closer.Dispose();
                 MainWindowTests.Run("umount", mountPoint);
                 MainWindowTests.Run("umount", otherMount);
+                Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", oldSettings);
+                Directory.Delete(root, true);
+            }
+        }
+
+        // On a drive with less than 10 MB free Create refuses (DB_CREATE_BLANK_AREA) and writes nothing; the selected drive unmounted leaves the list with a warning
+        [Fact]
+        public void CreateOnAFullDriveChangesNothingAndTheSelectedDriveLostIsWarned()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "rennorio-job11-" + Guid.NewGuid().ToString("N"));
+            string image = Path.Combine(root, "small.img"), mountPoint = Path.Combine(root, "mnt"), settings = Path.Combine(root, "cfg");
+            string oldSettings = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+            Directory.CreateDirectory(mountPoint);
+            using (FileStream f = File.Create(image)) f.SetLength(14 << 20);
+            MainWindowTests.Run("mkfs.ext2", "-q -F -m 0 " + image);
+            MainWindowTests.Run("mount", "-o loop " + image + " " + mountPoint);
+            File.WriteAllBytes(Path.Combine(mountPoint, "fill.bin"), new byte[6 << 20]);   // 14 MB drive, under 10 MB free
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", settings);
+            var catcher = new MessageBoxCatcher { Answer = DialogResult.Yes };
+            MMAN window = null;
+            try
+            {
+                window = new MMAN();
+                window.Show();
+                Application.DoEvents();
+                var devices = Field<DataGridView>(window, "dataGridDevice");
+                Select(devices, mountPoint);
+                Field<ToolStripMenuItem>(window, "CreateToolStripMenuItem").PerformClick();
+                Assert.Equal(BrameVo.DLG_RENNORIO.ReturnMSG(BrameVo.MSG_RENNORIO.DB_CREATE_BLANK_AREA) + "\n", catcher.Text);
+                Assert.Equal(new[] { Path.Combine(mountPoint, "fill.bin") }, Directory.GetFileSystemEntries(mountPoint, "*", SearchOption.AllDirectories).Where(e => !e.Contains("lost+found")).ToArray());
+
+                catcher.Text = "";
+                MainWindowTests.Run("umount", mountPoint);
+                Stopwatch watch = Stopwatch.StartNew();
+                while (MainWindowTests.Listed(devices, mountPoint) && watch.ElapsedMilliseconds < 15000)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(50);
+                }
+                Assert.False(MainWindowTests.Listed(devices, mountPoint));
+                Assert.Equal(BrameVo.DLG_RENNORIO.ReturnMSG(BrameVo.MSG_RENNORIO.DEVICE_LOST) + "\n", catcher.Text);
+            }
+            finally
+            {
+                if (window != null)
+                {
+                    window.Close();
+                    window.Dispose();
+                }
+                catcher.Dispose();
+                if (Array.Exists(DriveInfo.GetDrives(), d => d.Name == mountPoint)) MainWindowTests.Run("umount", mountPoint);
                 Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", oldSettings);
                 Directory.Delete(root, true);
             }
