@@ -376,6 +376,7 @@ namespace RENNORIO
 
             selectedDevice
                 = deviceManager.Select((string)dataGridDevice.SelectedRows[0].Cells["Path"].Value);
+            database = new Database();
 
             RefreshAllArea(true);
             Application.DoEvents();
