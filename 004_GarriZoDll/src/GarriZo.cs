@@ -393,7 +393,9 @@ namespace GarriZo
 				DirectoryInfo directoryInfo = new DirectoryInfo(path);
 				string text = (!directoryInfo.Exists) ? Path.GetDirectoryName(path) : path;
 				string text2 = directoryInfo.Root.ToString();
-				return (text2 == "") ? text : text.Substring(text2.Length, text.Length - text2.Length);
+				foreach (DriveInfo drive in DriveInfo.GetDrives())   // Linux: a drive's root is its mount point, not "/"
+					if ((text + "/").StartsWith(drive.Name.TrimEnd('/') + "/") && drive.Name.Length > text2.Length) text2 = drive.Name;
+				return (text2 == "") ? text : text.Substring(text2.Length, text.Length - text2.Length).TrimStart('/');
 			}
 			catch (UnauthorizedAccessException ex)
 			{

@@ -16,6 +16,8 @@ namespace RENNORIO.Tests.Dialogs
     {
         private readonly Timer timer = new Timer { Interval = 50 };
         public string Text = "";
+        public string Answer;   // the button to press (e.g. "Yes") instead of closing the box
+
 
         public MessageBoxCatcher()
         {
@@ -23,11 +25,17 @@ namespace RENNORIO.Tests.Dialogs
             {
                 foreach (Form form in Application.OpenForms)
                 {
-                    if (form.GetType().Name != "MessageBoxForm")
+                    var list = form as DDJFileNameListDlg.FileNameListDlg;   // the list of files that failed: its reasons go to Text
+                    for (int i = 0; list != null && i < list.GetErrFNListDB().GetItemCnt(); i++)
+                        Text += list.GetErrFNListDB().Get(i).pathName + "/" + list.GetErrFNListDB().Get(i).fileName + ": " + list.GetErrFNListDB().Get(i).errReason + "\n";
+                    if (form.GetType().Name != "MessageBoxForm" && list == null)
                         continue;
                     FieldInfo field = form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
-                    Text += (field != null ? field.GetValue(form) : form.Text) + "\n";
-                    form.Close();
+                    Text += list != null ? "" : (field != null ? field.GetValue(form) : form.Text) + "\n";
+                    Button answer = null;
+                    foreach (Control c in form.Controls)
+                        if (c is Button && Answer != null && c.Text.Replace("&", "") == Answer) answer = (Button)c;
+                    if (answer != null) answer.PerformClick(); else form.Close();
                     break;
                 }
             };

@@ -20,7 +20,7 @@ namespace RENNORIO.Tests.MMANLibs
         }
 
         // 20 s click track: a decaying 1 kHz burst on every beat, from 0.13 s on
-        private string WriteClickTrack(double bpm, int channels, int bits)
+        internal static string WriteClickTrack(string dir, double bpm, int channels, int bits)
         {
             const int rate = 44100;
             int frames = rate * 20, bytes = bits / 8;
@@ -53,8 +53,8 @@ namespace RENNORIO.Tests.MMANLibs
         public void ClickTracksGiveTheirTempoNotHalfOrDouble()
         {
             AutoBPMLib lib = new AutoBPMLib();
-            Assert.InRange(lib.Analyze(WriteClickTrack(96, 1, 16)), 95.0, 97.0);
-            Assert.InRange(lib.Analyze(WriteClickTrack(128, 2, 24)), 127.0, 129.0);
+            Assert.InRange(lib.Analyze(WriteClickTrack(dir, 96, 1, 16)), 95.0, 97.0);
+            Assert.InRange(lib.Analyze(WriteClickTrack(dir, 128, 2, 24)), 127.0, 129.0);
         }
 
         [Fact]

@@ -226,6 +226,7 @@ public partial class Content: IDisposable
 
       errorCode = 110;
       shortPath = FileManager.GetDirectoryWithOutPathRoot(sb.ToString());
+      root = sb.ToString().Substring(0, sb.Length - shortPath.Length);   // the drive's root (Linux: its mount point)
 
       errorCode = 111;
 

@@ -458,7 +458,7 @@ namespace RENNORIO {
             try {
                 drive = new DriveInfo(driveDest);
                 fileInfo = new FileInfo(pathSrc);
-                outdoor = !Path.GetPathRoot(pathSrc).Equals(driveDest, StringComparison.OrdinalIgnoreCase);
+                outdoor = !DDJContents.Content.GetShortPath(pathSrc, ref pathShort, ref fileShort).TrimEnd('/').Equals(driveDest.TrimEnd('/'), StringComparison.OrdinalIgnoreCase);
                 contentNum = dB.GetNextContentID();
                 pathOrg = pathSrc;
                 if (CheckValidFile(pathSrc) != TYPE_SEEK_VALID_FILE_RET.VALID_FILE) {   // It include when there is no directory.
