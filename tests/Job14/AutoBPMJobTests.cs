@@ -29,7 +29,7 @@ namespace RENNORIO.Tests.Job14
         {
             using (Database db = new Database())
             {
-                db.Load(Path.Combine(device, "RALRALIX_DJ", "BELVELIO_DTBS.ddb"));
+                db.Load(Path.Combine(device, "RALRALIX_DJ", "DDJ_DTBS.ddb"));
                 ContentsManager contents = new ContentsManager();
                 db.GetContents(contents);
                 foreach (Content c in contents)
@@ -38,7 +38,7 @@ namespace RENNORIO.Tests.Job14
             return int.MinValue;
         }
 
-        // Database > Create on a mounted folder, then Edit > Select All and File > AutoBPM: the click track gets its
+        // Database > Create on a mounted folder, the next start loads it, then Edit > Select All and File > AutoBPM: the click track gets its
         // tempo in the grid, the file's tag and the database; a silent file and a file gone from the device are
         // listed with their messages and keep their BPM
         [Fact]
@@ -62,13 +62,17 @@ namespace RENNORIO.Tests.Job14
             MMAN window = null;
             try
             {
-                window = new MMAN();
-                window.Show();
-                Application.DoEvents();
-                var devices = Field<DataGridView>(window, "dataGridDevice");
-                devices.CurrentCell = Row(devices, "Path", device).Cells["Path"];
-                Application.DoEvents();
-                Field<ToolStripMenuItem>(window, "CreateToolStripMenuItem").PerformClick();
+                for (int start = 0; start < 2; start++)   // the database made at the first start is loaded at the second
+                {
+                    if (window != null) window.Close();
+                    window = new MMAN();
+                    window.Show();
+                    Application.DoEvents();
+                    var devices = Field<DataGridView>(window, "dataGridDevice");
+                    devices.CurrentCell = Row(devices, "Path", device).Cells["Path"];
+                    Application.DoEvents();
+                    if (start == 0) Field<ToolStripMenuItem>(window, "CreateToolStripMenuItem").PerformClick();
+                }
                 var contents = Field<DataGridView>(window, "dataGridContent");
                 Assert.Equal(3, contents.Rows.Count);
                 int before = BpmInDatabase(device, "silent.wav");
