@@ -643,6 +643,11 @@ namespace RENNORIO
 				editBoxDGContent.TextChanged += eventNumberTextChanged;
 				editBoxDGContent.KeyPress += eventNumberKeyPress;
 			}
+			else
+			{
+				editBoxDGContent.TextChanged += eventValidTextChanged;
+				editBoxDGContent.KeyPress += eventValidKeyPress;
+			}
 		}
 
 		// Required for some special cases to enable valid text checks
