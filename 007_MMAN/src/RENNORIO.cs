@@ -326,9 +326,6 @@ namespace RENNORIO
             // デバイスのドラッグ開始位置
             this.dataGridDevice.MouseDown += dataGridDevice_MouseDownForDrag;
 
-            // デバイスのデータベース(デバイスの選択で読み込む)
-            database = new Database();
-
             // 一覧のデータ
             PrepareDataSet();
             PrepareDataGridDevice();
