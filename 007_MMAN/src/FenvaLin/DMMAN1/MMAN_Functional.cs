@@ -401,7 +401,7 @@ namespace RENNORIO {
             bool modifyOther = (contentCurID != contentTrackID);
             bool save = (playerState != JalreLor.State.STATE_RUNNING && playerState != JalreLor.State.STATE_RUNNING && playerState != JalreLor.State.STATE_RUNNING);
             if (contentCurID == contentModifyStateID || immediate || modify) {
-                if (modifyOther || save) {
+                if (content != null && (modifyOther || save)) {
                     ret = content.Save(this.selectedDevice.DrivePath);
                     if (contentCurID == contentTrackID) {
                         this.contentModifying = null;

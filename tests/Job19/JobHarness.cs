@@ -1,0 +1,107 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using RENNORIO.Tests.JalreLorTests;
+
+namespace RENNORIO.Tests.Job19
+{
+    // The main window on a bind-mounted folder holding WAV files, its database made through Database > Create (Yes: add all files).
+    // Message boxes are answered Yes where they ask, else closed; their texts are kept.
+    internal sealed class JobHarness : IDisposable
+    {
+        private readonly string id = Guid.NewGuid().ToString("N");
+        private readonly string oldSettings = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+        private readonly Timer timer = new Timer { Interval = 50 };
+        public readonly string Folder, MountPoint, Settings;
+        public readonly MMAN Window;
+        public string Messages = "";
+
+        public static void Run(string command, string args)
+        {
+            using (Process p = Process.Start(new ProcessStartInfo(command, args) { UseShellExecute = false }))
+                p.WaitForExit();
+        }
+
+        public JobHarness(params string[] wavNames)
+        {
+            Folder = Path.Combine(Path.GetTempPath(), "rennorio-dev-" + id);
+            MountPoint = Path.Combine(Path.GetTempPath(), "rennorio-mnt-" + id);
+            Settings = Path.Combine(Path.GetTempPath(), "rennorio-cfg-" + id);
+            Directory.CreateDirectory(Folder);
+            Directory.CreateDirectory(MountPoint);
+            for (int i = 0; i < wavNames.Length; i++)
+                File.WriteAllBytes(Path.Combine(Folder, wavNames[i]), MusicHeaderInfoTests.Wav(1, 2, 44100, 16, 176400 * (i + 2)));
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Settings);
+            Run("mount", "--bind " + Folder + " " + MountPoint);
+            timer.Tick += delegate
+            {
+                foreach (Form form in Application.OpenForms)
+                {
+                    if (form.GetType().Name != "MessageBoxForm")
+                        continue;
+                    FieldInfo field = form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+                    Messages += (field != null ? field.GetValue(form) : form.Text) + "\n";
+                    foreach (Control c in form.Controls)
+                        if (c is Button && c.Text.Replace("&", "") == "Yes") { ((Button)c).PerformClick(); return; }
+                    form.Close();
+                    return;
+                }
+            };
+            timer.Start();
+            Window = new MMAN();
+            Window.Show();
+            Application.DoEvents();
+            DataGridView devices = Grid("dataGridDevice");
+            foreach (DataGridViewRow row in devices.Rows)
+                if (MountPoint.Equals(row.Cells["Path"].Value as string))
+                    devices.CurrentCell = row.Cells["Path"];
+            Application.DoEvents();
+            Click("CreateToolStripMenuItem");
+        }
+
+        public T Field<T>(string name)
+        {
+            return (T)typeof(MMAN).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(Window);
+        }
+
+        public DataGridView Grid(string name)
+        {
+            return Field<DataGridView>(name);
+        }
+
+        public void Click(string menuItem)
+        {
+            Field<ToolStripMenuItem>(menuItem).PerformClick();
+            Application.DoEvents();
+        }
+
+        // a left double-click on a row: the grid makes it current, then raises the event
+        public void DoubleClick(DataGridView grid, int rowIndex)
+        {
+            grid.CurrentCell = grid.Rows[rowIndex].Cells[grid.CurrentCell != null ? grid.CurrentCell.ColumnIndex : 0];
+            typeof(DataGridView).GetMethod("OnCellMouseDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(grid, new object[] { new DataGridViewCellMouseEventArgs(0, rowIndex, 1, 1, new MouseEventArgs(MouseButtons.Left, 2, 1, 1, 0)) });
+            Application.DoEvents();
+        }
+
+        public void Dispose()
+        {
+            try
+            {
+                Window.Close();
+                Window.Dispose();
+            }
+            finally
+            {
+                timer.Dispose();
+                if (Array.Exists(DriveInfo.GetDrives(), d => d.Name == MountPoint)) Run("umount", MountPoint);
+                Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", oldSettings);
+                Directory.Delete(MountPoint);
+                Directory.Delete(Folder, true);
+                if (Directory.Exists(Settings)) Directory.Delete(Settings, true);
+            }
+        }
+    }
+}
