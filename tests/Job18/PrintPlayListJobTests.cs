@@ -28,12 +28,12 @@ namespace RENNORIO.Tests.Job18
 
                 string[] after = Directory.GetFiles(pdfs);
                 Stopwatch watch = Stopwatch.StartNew();
-                while (after.Length == before.Length && watch.ElapsedMilliseconds < 30000)
+                while (after.Length <= before.Length && watch.ElapsedMilliseconds < 30000)
                 {
                     Thread.Sleep(200);
                     after = Directory.GetFiles(pdfs);
                 }
-                Assert.Equal(before.Length + 1, after.Length);
+                Assert.True(after.Length > before.Length);     // other runs may print at the same time
                 Assert.Equal(BrameVo.DLG_RENNORIO.ReturnMSG(BrameVo.MSG_RENNORIO.DB_CREATE_ADD_ALL) + "\n", h.Messages);
                 foreach (string file in after)
                     if (Array.IndexOf(before, file) < 0) File.Delete(file);
