@@ -77,15 +77,6 @@ namespace RENNORIO.Tests.Job19
             Application.DoEvents();
         }
 
-        // a left double-click on a row: the grid makes it current, then raises the event
-        public void DoubleClick(DataGridView grid, int rowIndex)
-        {
-            grid.CurrentCell = grid.Rows[rowIndex].Cells[grid.CurrentCell != null ? grid.CurrentCell.ColumnIndex : 0];
-            typeof(DataGridView).GetMethod("OnCellMouseDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic)
-                .Invoke(grid, new object[] { new DataGridViewCellMouseEventArgs(0, rowIndex, 1, 1, new MouseEventArgs(MouseButtons.Left, 2, 1, 1, 0)) });
-            Application.DoEvents();
-        }
-
         public void Dispose()
         {
             try
