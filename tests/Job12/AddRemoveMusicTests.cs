@@ -1,0 +1,236 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DDJFileNameListDlg;
+using Xunit;
+
+namespace RENNORIO.Tests.Job12
+{
+    [Collection("Dialogs")]
+    public class AddRemoveMusicTests
+    {
+        private const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+
+        private static void Run(string command, string args)
+        {
+            using (Process p = Process.Start(new ProcessStartInfo(command, args) { UseShellExecute = false }))
+            {
+                p.WaitForExit();
+                Assert.True(p.ExitCode == 0, command + " " + args);
+            }
+        }
+
+        private static T Field<T>(object o, string name)
+        {
+            Type type = o.GetType();
+            while (type.GetField(name, Any) == null)
+                type = type.BaseType;
+            return (T)type.GetField(name, Any).GetValue(o);
+        }
+
+        private static void Click(Form form, string text)
+        {
+            foreach (Control c in form.Controls)
+            {
+                if (c is Button && c.Text.Replace("&", "") == text)
+                {
+                    ((Button)c).PerformClick();
+                    return;
+                }
+            }
+        }
+
+        // Answers the dialogs the window opens, as its user would: message boxes with the queued button
+        // (else Yes/OK), file dialogs with the queued paths, the folder dialog with the queued folder.
+        private sealed class User : IDisposable
+        {
+            private readonly Timer timer = new Timer { Interval = 50 };
+            public readonly Queue<string> Buttons = new Queue<string>();
+            public readonly Queue<string> Paths = new Queue<string>();
+            public readonly List<string> Messages = new List<string>();
+            public readonly List<string> Errors = new List<string>();
+            public bool SaveErrorList;
+            private readonly HashSet<Form> answered = new HashSet<Form>();
+
+            public User()
+            {
+                timer.Tick += delegate
+                {
+                    foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
+                    {
+                        if (!form.Visible || !answered.Add(form))
+                            continue;
+                        // answered after this tick: a dialog opened by the answer must not block the timer
+                        form.BeginInvoke((MethodInvoker)delegate { Answer(form); });
+                        break;
+                    }
+                };
+                timer.Start();
+            }
+
+            private void Answer(Form form)
+            {
+                string type = form.GetType().Name;
+                if (type == "MessageBoxForm")
+                {
+                    FieldInfo text = form.GetType().GetField("msgbox_text", Any);
+                    Messages.Add((string)text.GetValue(form));
+                    string answer = Buttons.Count > 0 ? Buttons.Dequeue() : null;
+                    foreach (string b in new[] { answer, "Yes", "OK" })
+                        if (b != null && form.Visible) Click(form, b);
+                    if (form.Visible) form.Close();
+                }
+                else if (type == "FileDeleteDialog")
+                    Click(form, Buttons.Count > 0 ? Buttons.Dequeue() : "Yes");
+                else if (form is FileNameListDlg)
+                {
+                    foreach (DataGridViewRow row in ((DataGridView)form.Controls["dataGridView1"]).Rows)
+                        Errors.Add(row.Cells[2].Value + ": " + row.Cells[3].Value);
+                    if (SaveErrorList)
+                    {
+                        SaveErrorList = false;
+                        ((Button)form.Controls["logSaveBtn"]).PerformClick();
+                    }
+                    ((Button)form.Controls["okBtn"]).PerformClick();
+                }
+                else if (type == "DialogForm")
+                {
+                    object dialog = Field<object>(form, "owner");
+                    if (Paths.Count == 0)
+                        Field<Button>(dialog, "cancelButton").PerformClick();
+                    else if (dialog is FolderBrowserDialog)
+                    {
+                        ((FolderBrowserDialog)dialog).SelectedPath = Paths.Dequeue();
+                        Field<Button>(dialog, "okButton").PerformClick();
+                    }
+                    else if (dialog is FileDialog)
+                    {
+                        Field<ComboBox>(dialog, "fileNameComboBox").Text = Paths.Dequeue();
+                        Field<Button>(dialog, "openSaveButton").PerformClick();
+                    }
+                }
+            }
+
+            public void Dispose()
+            {
+                timer.Dispose();
+            }
+        }
+
+        private static byte[] Wav(int rate)
+        {
+            return JalreLorTests.MusicHeaderInfoTests.Wav(1, 2, rate, 16, rate * 4);
+        }
+
+        private static List<string> Titles(DataGridView grid)
+        {
+            return grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells["FileNameFull"].Value).OrderBy(t => t).ToList();
+        }
+
+        private static void Menu(MMAN window, string item)
+        {
+            Field<ToolStripMenuItem>(window, item).PerformClick();
+            Application.DoEvents();
+        }
+
+        private static bool WaitFor(Func<bool> done)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (!done() && watch.ElapsedMilliseconds < 15000)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(50);
+            }
+            return done();
+        }
+
+        // Files and a folder from outside are copied into the device and listed; a file that can't be registered
+        // comes back in the error list, whose Save writes the log; the listed contents export to CSV; Select All
+        // and Delete take them out of the list.
+        [Fact]
+        public void AddListExportAndDeleteMusicThroughTheMenus()
+        {
+            string id = Guid.NewGuid().ToString("N");
+            string folder = Path.Combine(Path.GetTempPath(), "rennorio-dev-" + id);
+            string mountPoint = Path.Combine(Path.GetTempPath(), "rennorio-mnt-" + id);
+            string music = Path.Combine(Path.GetTempPath(), "rennorio-music-" + id);
+            string settings = Path.Combine(Path.GetTempPath(), "rennorio-cfg-" + id);
+            string oldSettings = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+            Directory.CreateDirectory(folder);
+            Directory.CreateDirectory(mountPoint);
+            Directory.CreateDirectory(Path.Combine(music, "more"));
+            File.WriteAllBytes(Path.Combine(music, "one.wav"), Wav(44100));
+            File.WriteAllText(Path.Combine(music, "text.mp3"), "not music");
+            File.WriteAllBytes(Path.Combine(music, "more", "two.wav"), Wav(44100));
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", settings);
+            Run("mount", "--bind " + folder + " " + mountPoint);
+            var user = new User();
+            MMAN window = null;
+            try
+            {
+                window = new MMAN();
+                window.Show();
+                Application.DoEvents();
+                var devices = Field<DataGridView>(window, "dataGridDevice");
+                var contents = Field<DataGridView>(window, "dataGridContent");
+                DataGridViewRow device = devices.Rows.Cast<DataGridViewRow>().First(r => mountPoint.Equals(r.Cells["Path"].Value));
+                devices.CurrentCell = device.Cells["Path"];
+                Application.DoEvents();
+                user.Buttons.Enqueue("Yes");    // a new database of the (empty) device's music
+                Field<Button>(window, "buttonDatabaseCreate").PerformClick();
+                Application.DoEvents();
+                Assert.True(WaitFor(() => Directory.Exists(Path.Combine(mountPoint, "RALRALIX_DJ")) && Directory.GetFiles(Path.Combine(mountPoint, "RALRALIX_DJ"), "*.ddb").Length > 0), string.Join("|", user.Messages));
+                Assert.Empty(Titles(contents));
+
+                string log = Path.Combine(mountPoint, "RALRALIX_DJ", "DB_ERR_" + DateTime.Today.ToString("yyMMdd") + "01.csv");
+                user.Paths.Enqueue("\"" + Path.Combine(music, "one.wav") + "\" \"" + Path.Combine(music, "text.mp3") + "\"");
+                user.Paths.Enqueue(log);
+                user.SaveErrorList = true;
+                Menu(window, "addFileToToolStripMenuItem");
+                Assert.Equal(new[] { "one.wav" }, Titles(contents));
+                Assert.True(File.Exists(Path.Combine(mountPoint, "RALRALIX_DJ", "CONTENTS", "CONT0000", "one.wav")));
+                Assert.Equal(new[] { "text.mp3: This file is not supported." }, user.Errors);
+                Assert.Equal(2, File.ReadAllLines(log).Length);
+
+                user.Paths.Enqueue(Path.Combine(music, "more"));
+                Menu(window, "addFolderToDatabaseToolStripMenuItem");
+                Assert.Equal(new[] { "one.wav", "two.wav" }, Titles(contents));
+
+                string csv = Path.Combine(music, "list.csv");
+                user.Paths.Enqueue(csv);
+                Menu(window, "exportContentsToCSVFileToolStripMenuItem");
+                Assert.Equal(new[]
+                {
+                    "\"No.\",\"Title\",\"Artist\",\"Album\",\"Genre\",\"Time\",\"Year\",\"BPM\",\"FileName\"",
+                    "\"1\",\"\",\"\",\"\",\"\",\"00:00:01\",,,\"one.wav\"",
+                    "\"2\",\"\",\"\",\"\",\"\",\"00:00:01\",,,\"two.wav\"",
+                }, File.ReadAllLines(csv));
+
+                Menu(window, "selectAllAToolStripMenuItem");
+                Assert.Equal(2, contents.SelectedRows.Count);
+                user.Buttons.Enqueue("Yes to All");
+                Menu(window, "deleteDToolStripMenuItem2");
+                Assert.Empty(Titles(contents));
+            }
+            finally
+            {
+                if (window != null)
+                {
+                    window.Close();
+                    window.Dispose();
+                }
+                user.Dispose();
+                if (Array.Exists(DriveInfo.GetDrives(), d => d.Name == mountPoint)) Run("umount", mountPoint);
+                Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", oldSettings);
+                Directory.Delete(mountPoint);
+                Directory.Delete(folder, true);
+                Directory.Delete(music, true);
+                if (Directory.Exists(settings)) Directory.Delete(settings, true);
+            }
+        }
+    }
+}
