@@ -148,6 +148,26 @@ namespace RENNORIO.Tests.Job12
             return done();
         }
 
+        // A drop onto the content or device grid adds only when one of the dropped paths is a folder or an MP3/WAV
+        [Fact]
+        public void DropIsTakenOnlyWithAFolderOrAMusicFileAmongThePaths()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "rennorio-drop-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                var window = (MMAN)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(MMAN));
+                string text = Path.Combine(dir, "notes.txt");
+                Assert.Equal(TYPE_SEEK_VALID_FILE_RET.SVFR__NON_EXIST, window.SeekValidFile(new List<string> { text }));
+                Assert.Equal(TYPE_SEEK_VALID_FILE_RET.SVFR__NOT_FCA, window.SeekValidFile(new List<string> { text, Path.Combine(dir, "A.MP3") }));
+                Assert.Equal(TYPE_SEEK_VALID_FILE_RET.SVFR__FCA, window.SeekValidFile(new List<string> { dir, Path.Combine(dir, "b.wav") }));
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
         // Files and a folder from outside are copied into the device and listed; a file that can't be registered
         // comes back in the error list, whose Save writes the log; the listed contents export to CSV; Select All
         // and Delete take them out of the list.
