@@ -392,7 +392,7 @@ namespace GarriZo
 			{
 				DirectoryInfo directoryInfo = new DirectoryInfo(path);
 				string text = (!directoryInfo.Exists) ? Path.GetDirectoryName(path) : path;
-				string text2 = directoryInfo.Root.ToString();
+				string text2 = FileManager.GetDriveRoot(text, directoryInfo.Root.ToString());
 				return (text2 == "") ? text : text.Substring(text2.Length, text.Length - text2.Length);
 			}
 			catch (UnauthorizedAccessException ex)
@@ -404,6 +404,20 @@ namespace GarriZo
 			return "";
 		}
 
+		// パスのあるドライブのルート: Linux ではドライブはマウントポイント（"/mnt/dev1"）で、そのパスまでがルート
+		public static string GetDriveRoot(string path, string root)
+		{
+			foreach (DriveInfo drive in DriveInfo.GetDrives())
+			{
+				string name = drive.Name.TrimEnd(Path.DirectorySeparatorChar);
+				if (name.Length >= root.Length && (path == name || path.StartsWith(name + Path.DirectorySeparatorChar)))
+				{
+					root = (path == name) ? name : name + Path.DirectorySeparatorChar;
+				}
+			}
+			return root;
+		}
+
 		public static string GetFileWithOutPathRoot(string path)
 		{
 			try
@@ -413,7 +427,7 @@ namespace GarriZo
 				{
 					return "";
 				}
-				string text = directoryInfo.Root.ToString();
+				string text = FileManager.GetDriveRoot(path, directoryInfo.Root.ToString());
 				return (text == "") ? path : path.Substring(text.Length, path.Length - text.Length);
 			}
 			catch (UnauthorizedAccessException ex)
@@ -1214,7 +1228,7 @@ namespace GarriZo
 					text = Path.Combine(oldDir, FileManager.GetFileWithOutPathRoot(base[index]));
 					string path = Path.Combine(newDir, base[index].Substring(this.restorePath.Length).TrimStart(new char[]
 					{
-						'\\'
+						Path.DirectorySeparatorChar
 					}));
 					if (!new DirectoryInfo(text).Exists)
 					{

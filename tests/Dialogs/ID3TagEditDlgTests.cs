@@ -12,7 +12,7 @@ namespace RENNORIO.Tests.Dialogs
     public class ID3TagEditDlgTests
     {
         // an MPEG-1 Layer III file (128 kbps, 44.1 kHz, stereo) with an ID3v2.3 tag
-        private static byte[] Mp3(string title, string year)
+        internal static byte[] Mp3(string title, string year)
         {
             var ms = new MemoryStream();
             var frames = new MemoryStream();

@@ -16,6 +16,7 @@ namespace RENNORIO.Tests.Dialogs
     {
         private readonly Timer timer = new Timer { Interval = 50 };
         public string Text = "";
+        public bool Accept;   // answer a question box with OK (closing it answers Cancel)
 
         public MessageBoxCatcher()
         {
@@ -27,7 +28,7 @@ namespace RENNORIO.Tests.Dialogs
                         continue;
                     FieldInfo field = form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
                     Text += (field != null ? field.GetValue(form) : form.Text) + "\n";
-                    form.Close();
+                    if (Accept) form.DialogResult = DialogResult.OK; else form.Close();
                     break;
                 }
             };

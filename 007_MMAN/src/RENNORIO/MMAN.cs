@@ -187,7 +187,7 @@ namespace RENNORIO
         [return: MarshalAs(UnmanagedType.U1)]
         public bool SaveDatabase(Database dB, String drivePath)
         {
-            string pathDB = Path.Combine(Path.Combine(drivePath, "RALRALIX_DJ"), "BELVELIO_DTBS.ddb");
+            string pathDB = Path.Combine(Path.Combine(drivePath, "RALRALIX_DJ"), "DDJ_DTBS.ddb");
             try
             {
                 dB.Save(pathDB);
@@ -207,7 +207,7 @@ namespace RENNORIO
         [return: MarshalAs(UnmanagedType.U1)]
         public bool LoadDatabase(Database dB, string drivePath)
         {
-            string pathDB = Path.Combine(Path.Combine(drivePath, "RALRALIX_DJ"), "BELVELIO_DTBS.ddb");
+            string pathDB = Path.Combine(Path.Combine(drivePath, "RALRALIX_DJ"), "DDJ_DTBS.ddb");
             try
             {
                 if (File.Exists(pathDB))
@@ -716,7 +716,7 @@ namespace RENNORIO
                 drive = new DriveInfo(drivePath);
 
                 pathSystem = Path.Combine(drivePath, "RALRALIX_DJ");
-                pathDatabase = Path.Combine(pathSystem, "BELVELIO_DTBS.ddb");
+                pathDatabase = Path.Combine(pathSystem, "DDJ_DTBS.ddb");
 
                 if (!File.Exists(pathDatabase) && drive.AvailableFreeSpace < 1048576 * 10)
                 {

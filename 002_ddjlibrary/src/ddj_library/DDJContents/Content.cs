@@ -201,7 +201,7 @@ public partial class Content: IDisposable
 
       errorCode = 102;
 
-      string root = System.IO.Path.GetPathRoot(filePath);
+      string root = FileManager.GetDriveRoot(filePath, System.IO.Path.GetPathRoot(filePath));
 
       errorCode = 103;
 

@@ -1,0 +1,189 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DDJContents;
+using DDJDatabase;
+using RENNORIO.Tests.Dialogs;
+using Xunit;
+
+namespace RENNORIO.Tests.Job15
+{
+    [Collection("Dialogs")]
+    public class TransportBackupRestoreTests
+    {
+        private static void Run(string command, string args)
+        {
+            using (Process p = Process.Start(new ProcessStartInfo(command, args) { UseShellExecute = false }))
+            {
+                p.WaitForExit();
+                Assert.True(p.ExitCode == 0, command + " " + args);
+            }
+        }
+
+        private static T Field<T>(object o, string name)
+        {
+            return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
+        }
+
+        private static string DbPath(string drive)
+        {
+            return Path.Combine(drive, "RALRALIX_DJ", "DDJ_DTBS.ddb");
+        }
+
+        // a device database holding the given files of the device
+        private static void MakeDatabase(string drive, params string[] files)
+        {
+            Directory.CreateDirectory(Path.Combine(drive, "RALRALIX_DJ"));
+            var contents = new ContentsManager();
+            using (Database db = new Database())
+            {
+                foreach (string file in files)
+                {
+                    Assert.True(contents.AddList(file), file + " " + contents.ContentTypeErrorCode);
+                    contents.GetLast().masterID = db.AddContent(contents.GetLast());
+                }
+                db.Save(DbPath(drive));
+            }
+        }
+
+        private static List<string> Listed(string drive)
+        {
+            var contents = new ContentsManager();
+            using (Database db = new Database())
+            {
+                db.Load(DbPath(drive));
+                db.GetContents(contents);
+            }
+            return contents.Select(c => Path.Combine(c.pathName, c.fileName) + "=" + c.MusicName.GetString()).ToList();
+        }
+
+        private static void Select(DataGridView grid, string path)
+        {
+            foreach (DataGridViewRow row in grid.Rows)
+            {
+                if (path.Equals(row.Cells["Path"].Value as string))
+                    grid.CurrentCell = row.Cells["Path"];
+            }
+            Application.DoEvents();
+        }
+
+        // File > Transport to Device copies the selected content to the device picked in DeviceSelectDialog and registers it
+        // there with its tags; File > Backup copies the device into a dated folder of the picked device; File > Restore
+        // refuses a folder that is no backup and, after the confirmation, brings back what was backed up.
+        [Fact]
+        public void TransportBackupAndRestoreThroughTheFileMenu()
+        {
+            string id = Guid.NewGuid().ToString("N");
+            string[] folders = { Path.Combine(Path.GetTempPath(), "job15-a-" + id), Path.Combine(Path.GetTempPath(), "job15-b-" + id) };
+            string a = Path.Combine(Path.GetTempPath(), "job15-ma-" + id);
+            string b = Path.Combine(Path.GetTempPath(), "job15-mb-" + id);
+            string settings = Path.Combine(Path.GetTempPath(), "job15-cfg-" + id);
+            string oldSettings = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+            var mounted = new List<string>();
+            foreach (string dir in folders.Concat(new[] { a, b }))
+                Directory.CreateDirectory(dir);
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", settings);
+            var catcher = new MessageBoxCatcher();
+            string pickDevice = null;                    // answers the next DeviceSelectDialog
+            string pickFolder = null;                    // answers the next folder dialog
+            var answerer = new Timer { Interval = 50 };
+            answerer.Tick += delegate
+            {
+                foreach (Form form in Application.OpenForms)
+                {
+                    if (form is DeviceSelectDialog && pickDevice != null)
+                    {
+                        ListBox list = form.Controls.OfType<ListBox>().Single();
+                        list.SelectedItem = pickDevice;
+                        pickDevice = null;
+                        form.Controls.OfType<Button>().Single(x => x.Text == "OK").PerformClick();
+                        break;
+                    }
+                    if (form.GetType().Name == "DialogForm" && pickFolder != null)
+                    {
+                        object dialog = Field<object>(form, "owner");
+                        dialog.GetType().GetField("selectedPath", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(dialog, pickFolder);
+                        pickFolder = null;
+                        form.DialogResult = DialogResult.OK;
+                        break;
+                    }
+                    if (form is DDJFileNameListDlg.FileNameListDlg)
+                    {
+                        form.Close();
+                        break;
+                    }
+                }
+            };
+            MMAN window = null;
+            try
+            {
+                Run("mount", "--bind " + folders[0] + " " + a);
+                mounted.Add(a);
+                Run("mount", "--bind " + folders[1] + " " + b);
+                mounted.Add(b);
+                Directory.CreateDirectory(Path.Combine(a, "Music"));
+                string one = Path.Combine(a, "Music", "ONE.MP3");
+                File.WriteAllBytes(one, ID3TagEditDlgTests.Mp3("First Song", "2001"));
+                MakeDatabase(a, one);
+                MakeDatabase(b);
+                answerer.Start();
+
+                window = new MMAN();
+                window.Show();
+                Application.DoEvents();
+                var devices = Field<DataGridView>(window, "dataGridDevice");
+                var contents = Field<DataGridView>(window, "dataGridContent");
+                Select(devices, a);
+                Assert.Equal(1, contents.Rows.Count);
+                contents.Rows[0].Selected = true;
+
+                pickDevice = b;
+                Field<ToolStripMenuItem>(window, "transportToDeviceToolStripMenuItem").PerformClick();
+                Assert.True(File.Exists(Path.Combine(b, "RALRALIX_DJ", "CONTENTS", "CONT0000", "ONE.MP3")));
+                Assert.Equal(new[] { Path.Combine("RALRALIX_DJ", "CONTENTS", "CONT0000", "ONE.MP3") + "=First Song" }, Listed(b));
+
+                pickDevice = b;
+                Field<ToolStripMenuItem>(window, "backupBToolStripMenuItem").PerformClick();
+                string backup = Path.Combine(b, DateTime.Today.ToString("yyMMdd") + "00");
+                Assert.Equal(File.ReadAllBytes(DbPath(a)), File.ReadAllBytes(DbPath(backup)));
+                Assert.True(File.Exists(Path.Combine(backup, "Music", "ONE.MP3")));
+
+                // the device loses its music; a folder without a database is no backup
+                File.Delete(one);
+                MakeDatabase(a);
+                catcher.Text = "";
+                pickFolder = Path.Combine(b, "RALRALIX_DJ", "CONTENTS");
+                Field<ToolStripMenuItem>(window, "restoreRToolStripMenuItem").PerformClick();
+                Assert.Contains("Incorrect backup folder.", catcher.Text);
+                Assert.Empty(Listed(a));
+
+                catcher.Accept = true;
+                pickFolder = backup;
+                Field<ToolStripMenuItem>(window, "restoreRToolStripMenuItem").PerformClick();
+                Assert.Contains("Continue restoring?", catcher.Text);
+                Assert.True(File.Exists(one));
+                Assert.Equal(new[] { Path.Combine("Music", "ONE.MP3") + "=First Song" }, Listed(a));
+                Assert.Equal(1, contents.Rows.Count);
+            }
+            finally
+            {
+                answerer.Dispose();
+                if (window != null)
+                {
+                    window.Close();
+                    window.Dispose();
+                }
+                catcher.Dispose();
+                foreach (string mount in mounted)
+                    Run("umount", mount);
+                Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", oldSettings);
+                foreach (string dir in folders.Concat(new[] { a, b, settings }))
+                    if (Directory.Exists(dir)) Directory.Delete(dir, true);
+            }
+        }
+    }
+}
