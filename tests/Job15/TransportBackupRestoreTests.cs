@@ -1,12 +1,12 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using DDJContents;
 using DDJDatabase;
+using GarriZo;
 using RENNORIO.Tests.Dialogs;
 using Xunit;
 
@@ -17,11 +17,7 @@ namespace RENNORIO.Tests.Job15
     {
         private static void Run(string command, string args)
         {
-            using (Process p = Process.Start(new ProcessStartInfo(command, args) { UseShellExecute = false }))
-            {
-                p.WaitForExit();
-                Assert.True(p.ExitCode == 0, command + " " + args);
-            }
+            MainWindow.MainWindowTests.Run(command, args);
         }
 
         private static T Field<T>(object o, string name)
@@ -71,6 +67,32 @@ namespace RENNORIO.Tests.Job15
             Application.DoEvents();
         }
 
+        // On Linux a drive is a mount point: paths on it are kept relative to the mount point, the drive's own folder being ""
+        [Fact]
+        public void PathsOnAMountedDriveAreRelativeToItsMountPoint()
+        {
+            string id = Guid.NewGuid().ToString("N");
+            string folder = Path.Combine(Path.GetTempPath(), "job15-r-" + id);
+            string drive = Path.Combine(Path.GetTempPath(), "job15-mr-" + id);
+            Directory.CreateDirectory(Path.Combine(folder, "Music"));
+            Directory.CreateDirectory(drive);
+            Run("mount", "--bind " + folder + " " + drive);
+            try
+            {
+                string file = Path.Combine(drive, "Music", "ONE.MP3");
+                Assert.Equal("", FileManager.GetDirectoryWithOutPathRoot(drive));
+                Assert.Equal("Music", FileManager.GetDirectoryWithOutPathRoot(file));
+                Assert.Equal(Path.Combine("Music", "ONE.MP3"), FileManager.GetFileWithOutPathRoot(file));
+                Assert.Equal(Path.Combine("no-such-dir", "x.mp3"), FileManager.GetFileWithOutPathRoot("/no-such-dir/x.mp3"));   // on no mounted drive: from "/"
+            }
+            finally
+            {
+                Run("umount", drive);
+                Directory.Delete(drive);
+                Directory.Delete(folder, true);
+            }
+        }
+
         // File > Transport to Device copies the selected content to the device picked in DeviceSelectDialog and registers it
         // there with its tags; File > Backup copies the device into a dated folder of the picked device; File > Restore
         // refuses a folder that is no backup and, after the confirmation, brings back what was backed up.
@@ -98,9 +120,9 @@ namespace RENNORIO.Tests.Job15
                     if (form is DeviceSelectDialog && pickDevice != null)
                     {
                         ListBox list = form.Controls.OfType<ListBox>().Single();
-                        list.SelectedItem = pickDevice;
+                        list.SelectedItem = pickDevice;     // not listed: cancel
+                        form.Controls.OfType<Button>().Single(x => x.Text == (pickDevice.Equals(list.SelectedItem) ? "OK" : "Cancel")).PerformClick();
                         pickDevice = null;
-                        form.Controls.OfType<Button>().Single(x => x.Text == "OK").PerformClick();
                         break;
                     }
                     if (form.GetType().Name == "DialogForm" && pickFolder != null)
@@ -143,14 +165,14 @@ namespace RENNORIO.Tests.Job15
 
                 pickDevice = b;
                 Field<ToolStripMenuItem>(window, "transportToDeviceToolStripMenuItem").PerformClick();
-                Assert.True(File.Exists(Path.Combine(b, "RALRALIX_DJ", "CONTENTS", "CONT0000", "ONE.MP3")));
+                Assert.True(File.Exists(Path.Combine(b, "RALRALIX_DJ", "CONTENTS", "CONT0000", "ONE.MP3")), "transported");
                 Assert.Equal(new[] { Path.Combine("RALRALIX_DJ", "CONTENTS", "CONT0000", "ONE.MP3") + "=First Song" }, Listed(b));
 
                 pickDevice = b;
                 Field<ToolStripMenuItem>(window, "backupBToolStripMenuItem").PerformClick();
                 string backup = Path.Combine(b, DateTime.Today.ToString("yyMMdd") + "00");
                 Assert.Equal(File.ReadAllBytes(DbPath(a)), File.ReadAllBytes(DbPath(backup)));
-                Assert.True(File.Exists(Path.Combine(backup, "Music", "ONE.MP3")));
+                Assert.True(File.Exists(Path.Combine(backup, "Music", "ONE.MP3")), "backed up");
 
                 // the device loses its music; a folder without a database is no backup
                 File.Delete(one);
@@ -165,7 +187,7 @@ namespace RENNORIO.Tests.Job15
                 pickFolder = backup;
                 Field<ToolStripMenuItem>(window, "restoreRToolStripMenuItem").PerformClick();
                 Assert.Contains("Continue restoring?", catcher.Text);
-                Assert.True(File.Exists(one));
+                Assert.True(File.Exists(one), "restored");
                 Assert.Equal(new[] { Path.Combine("Music", "ONE.MP3") + "=First Song" }, Listed(a));
                 Assert.Equal(1, contents.Rows.Count);
             }

@@ -11,7 +11,7 @@ namespace RENNORIO.Tests.MainWindow
     [Collection("Dialogs")]
     public class MainWindowTests
     {
-        private static void Run(string command, string args)
+        internal static void Run(string command, string args)
         {
             using (Process p = Process.Start(new ProcessStartInfo(command, args) { UseShellExecute = false }))
             {
