@@ -59,11 +59,8 @@ namespace RENNORIO.Tests.Job15
 
         private static void Select(DataGridView grid, string path)
         {
-            foreach (DataGridViewRow row in grid.Rows)
-            {
-                if (path.Equals(row.Cells["Path"].Value as string))
-                    grid.CurrentCell = row.Cells["Path"];
-            }
+            DataGridViewRow row = grid.Rows.Cast<DataGridViewRow>().First(r => path.Equals(r.Cells["Path"].Value as string));
+            grid.CurrentCell = row.Cells["Path"];
             Application.DoEvents();
         }
 
