@@ -109,6 +109,7 @@ namespace RENNORIO.Tests.Job15
             var catcher = new MessageBoxCatcher();
             string pickDevice = null;                    // answers the next DeviceSelectDialog
             string pickFolder = null;                    // answers the next folder dialog
+            int folderTicks = 0;
             var answerer = new Timer { Interval = 50 };
             answerer.Tick += delegate
             {
@@ -122,8 +123,9 @@ namespace RENNORIO.Tests.Job15
                         pickDevice = null;
                         break;
                     }
-                    if (form.GetType().Name == "DialogForm" && pickFolder != null)
+                    if (form.GetType().Name == "DialogForm" && pickFolder != null && ++folderTicks > 5)   // once it has selected its start folder
                     {
+                        folderTicks = 0;
                         object dialog = Field<object>(form, "owner");
                         dialog.GetType().GetField("selectedPath", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(dialog, pickFolder);
                         pickFolder = null;
