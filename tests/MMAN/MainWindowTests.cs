@@ -20,7 +20,7 @@ namespace RENNORIO.Tests.MainWindow
             }
         }
 
-        private static bool Listed(DataGridView grid, string path)
+        internal static bool Listed(DataGridView grid, string path)
         {
             foreach (DataGridViewRow row in grid.Rows)
             {
