@@ -56,14 +56,6 @@ namespace RENNORIO.Tests.Job11
             MainWindowTests.Run("mount", "--bind " + folder + " " + mountPoint);
             MainWindowTests.Run("mount", "--bind " + other + " " + otherMount);
             var catcher = new MessageBoxCatcher();
-            string errorList = "";
-            var closer = new Timer { Interval = 50 };   // the list of files that failed (DDJFileNameListDlg) is modal too
-            closer.Tick += delegate
-            {
-                foreach (Form form in Application.OpenForms)
-                    if (form is DDJFileNameListDlg.FileNameListDlg) { foreach (DataGridViewRow r in ((DataGridView)form.GetType().GetField("dataGridView1", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form)).Rows) foreach (DataGridViewCell c in r.Cells) errorList += c.Value + "|"; errorList += ";"; form.Close(); break; }
-            };
-            closer.Start();
             MMAN window = null;
             try
             {
@@ -75,20 +67,20 @@ namespace RENNORIO.Tests.Job11
                 var menu = Field<ToolStripMenuItem>(window, "CreateToolStripMenuItem");
                 Select(devices, mountPoint);
 
-                catcher.Answer = DialogResult.Yes;   // register all of the music files
+                catcher.Answer = "Yes";   // register all of the music files
                 menu.PerformClick();
                 Assert.True(File.Exists(Path.Combine(mountPoint, "RALRALIX_DJ", "DDJ_DTBS.ddb")), catcher.Text);
                 Assert.Equal(2, Directory.GetFiles(folder, "*.mp3", SearchOption.AllDirectories).Length);   // registered where they are, not copied
-                Assert.True(errorList == "", errorList);
+                Assert.DoesNotContain(".mp3: ", catcher.Text);   // no list of files that failed
                 Assert.Equal(new List<string> { "ONE/BAND/128", "TWO/DUO/90" }, Titles(contents));
                 Assert.Equal("2 Songs", Field<Label>(window, "numSongLabel").Text);
 
                 File.WriteAllBytes(Path.Combine(folder, "sub", "three.mp3"), Concat(Id3v23("TIT2", "Three", "TPE1", "Trio"), Mpeg(200)));
                 File.Delete(Path.Combine(folder, "one.mp3"));
-                catcher.Answer = DialogResult.OK;
+                catcher.Answer = "OK";
                 Field<ToolStripMenuItem>(window, "UpdateToolStripMenuItem").PerformClick();
                 Assert.Equal(new List<string> { "THREE/TRIO/-1", "TWO/DUO/90" }, Titles(contents));
-                Assert.True(errorList.EndsWith("|one.mp3|" + BrameVo.DLG_RENNORIO.ReturnMSG(BrameVo.MSG_RENNORIO.CONT_NOT_EXIST) + "|;") && !errorList.Contains("two.mp3"), errorList);   // the file gone is reported
+                Assert.True(catcher.Text.Contains("/one.mp3: " + BrameVo.DLG_RENNORIO.ReturnMSG(BrameVo.MSG_RENNORIO.CONT_NOT_EXIST)) && !catcher.Text.Contains("two.mp3"), catcher.Text);   // the file gone is reported
 
                 Select(devices, otherMount);
                 Assert.Empty(contents.Rows);
@@ -103,7 +95,6 @@ namespace RENNORIO.Tests.Job11
                     window.Dispose();
                 }
                 catcher.Dispose();
-                closer.Dispose();
                 MainWindowTests.Run("umount", mountPoint);
                 MainWindowTests.Run("umount", otherMount);
                 Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", oldSettings);
@@ -124,7 +115,7 @@ namespace RENNORIO.Tests.Job11
             MainWindowTests.Run("mount", "-o loop " + image + " " + mountPoint);
             File.WriteAllBytes(Path.Combine(mountPoint, "fill.bin"), new byte[6 << 20]);   // 14 MB drive, under 10 MB free
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", settings);
-            var catcher = new MessageBoxCatcher { Answer = DialogResult.Yes };
+            var catcher = new MessageBoxCatcher { Answer = "Yes" };
             MMAN window = null;
             try
             {
