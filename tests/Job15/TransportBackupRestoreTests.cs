@@ -182,7 +182,7 @@ namespace RENNORIO.Tests.Job15
                 Assert.Contains("Incorrect backup folder.", catcher.Text);
                 Assert.Empty(Listed(a));
 
-                catcher.Answer = DialogResult.OK;
+                catcher.Answer = "OK";
                 pickFolder = backup;
                 Field<ToolStripMenuItem>(window, "restoreRToolStripMenuItem").PerformClick();
                 Assert.Contains("Continue restoring?", catcher.Text);
