@@ -1229,7 +1229,7 @@ namespace GarriZo
 					text = Path.Combine(oldDir, FileManager.GetFileWithOutPathRoot(base[index]));
 					string path = Path.Combine(newDir, base[index].Substring(this.restorePath.Length).TrimStart(new char[]
 					{
-						'\\'
+						Path.DirectorySeparatorChar
 					}));
 					if (!new DirectoryInfo(text).Exists)
 					{
