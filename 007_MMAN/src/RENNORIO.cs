@@ -181,7 +181,7 @@ namespace RENNORIO
         private Config                  config;
         /*! \brief データベース
          */
-        private Database                database            = null;
+        private Database                database            = new Database();
         /*! \brief デバイス管理、選択中のデバイス
          */
         private DeviceManager           deviceManager       = new DeviceManager();

@@ -20,7 +20,7 @@ namespace LanveRex
                     return string.Copy(musicFilePath);
                 }
 
-                if (musicFilePath.IndexOf("\\\\") == 0)
+                if (musicFilePath.IndexOf("\\\\") == 0 || musicFilePath.IndexOf("/") == 0)
                 {
                     return string.Copy(musicFilePath);
                 }
@@ -30,9 +30,9 @@ namespace LanveRex
                     return string.Copy(playListPath.Substring(0, 2) + musicFilePath);
                 }
 
-                if (musicFilePath.IndexOf(System.IO.Path.GetDirectoryName(playListPath).Substring(3)) != -1)
+                if (musicFilePath.IndexOf(System.IO.Path.GetDirectoryName(playListPath).Substring(System.IO.Path.GetPathRoot(playListPath).Length)) != -1)
                 {
-                    return string.Copy(playListPath.Substring(0, 3) + musicFilePath);
+                    return string.Copy(System.IO.Path.GetPathRoot(playListPath) + musicFilePath);
                 }
 
                 return string.Copy(System.IO.Path.GetDirectoryName(playListPath) +
