@@ -11,7 +11,7 @@ namespace RENNORIO.Tests.MainWindow
     [Collection("Dialogs")]
     public class MainWindowTests
     {
-        private static void Run(string command, string args)
+        internal static void Run(string command, string args)
         {
             using (Process p = Process.Start(new ProcessStartInfo(command, args) { UseShellExecute = false }))
             {
@@ -20,7 +20,7 @@ namespace RENNORIO.Tests.MainWindow
             }
         }
 
-        private static bool Listed(DataGridView grid, string path)
+        internal static bool Listed(DataGridView grid, string path)
         {
             foreach (DataGridViewRow row in grid.Rows)
             {

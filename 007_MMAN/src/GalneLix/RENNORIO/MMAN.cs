@@ -62,7 +62,7 @@ namespace RENNORIO
 			dB.GetPlayLists(playListMngrWhole);
 			UpdateDataGridPlayListID();
 			UpdatePLSearchCombo();
-			selectedCellOldPLID = (int)dataGridPlayList.SelectedRows[0].Cells["PLAYLIST_ID"].Value;
+			selectedCellOldPLID = (int)dataGridPlayList.CurrentRow.Cells["PLAYLIST_ID"].Value;
 			UpdateButtonEnableState();
 			return true;
 		}
