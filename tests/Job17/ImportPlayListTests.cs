@@ -137,8 +137,8 @@ namespace RENNORIO.Tests.Job17
         [Fact]
         public void M3uEntriesNextToAShallowListAreFoundRelativeOrAbsolute()
         {
-            string id = Guid.NewGuid().ToString("N");
-            string list = Path.Combine(Path.GetTempPath(), "job17-" + id + ".m3u");
+            string id = Guid.NewGuid().ToString("N").Substring(0, 8);
+            string list = Path.Combine(Path.GetTempPath(), "job17" + id + ".m3u");
             string song = Path.Combine(Path.GetTempPath(), "pop-" + id + ".mp3");
             File.WriteAllText(song, "x");
             File.WriteAllText(list, Path.GetFileName(song) + "\n" + song + "\n");
@@ -146,7 +146,7 @@ namespace RENNORIO.Tests.Job17
             {
                 using (LanveRex.PlayListImporter importer = new LanveRex.PlayListImporter())
                 {
-                    Assert.Equal("job17-" + id, importer.ReadPlayList(list));
+                    Assert.Equal("job17" + id, importer.ReadPlayList(list));
                     Assert.Equal(new[] { song, song }, new[] { importer.GetExistFilePath(0), importer.GetExistFilePath(1) });
                 }
             }
