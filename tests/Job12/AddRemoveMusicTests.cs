@@ -235,6 +235,7 @@ namespace RENNORIO.Tests.Job12
                 user.Buttons.Enqueue("Yes to All");
                 Menu(window, "deleteDToolStripMenuItem2");
                 Assert.Empty(Titles(contents));
+                Assert.False(File.Exists(Path.Combine(mountPoint, "RALRALIX_DJ", "CONTENTS", "CONT0000", "one.wav")));   // its file leaves the device too
             }
             finally
             {
