@@ -9,16 +9,13 @@ using RENNORIO.Tests.Dialogs;
 using RENNORIO.Tests.MainWindow;
 using Xunit;
 using static RENNORIO.Tests.DDJContentsTests.ContentTests;
+using static RENNORIO.Tests.MainWindow.MainWindowTests;
 
 namespace RENNORIO.Tests.Job11
 {
     [Collection("Dialogs")]
     public class DeviceDatabaseTests
     {
-        private static T Field<T>(MMAN window, string name)
-        {
-            return (T)typeof(MMAN).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(window);
-        }
 
         private static void Select(DataGridView devices, string path)
         {

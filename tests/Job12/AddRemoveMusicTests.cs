@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using DDJFileNameListDlg;
 using Xunit;
+using static RENNORIO.Tests.MainWindow.MainWindowTests;
 
 namespace RENNORIO.Tests.Job12
 {
@@ -15,22 +16,6 @@ namespace RENNORIO.Tests.Job12
     {
         private const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
 
-        private static void Run(string command, string args)
-        {
-            using (Process p = Process.Start(new ProcessStartInfo(command, args) { UseShellExecute = false }))
-            {
-                p.WaitForExit();
-                Assert.True(p.ExitCode == 0, command + " " + args);
-            }
-        }
-
-        private static T Field<T>(object o, string name)
-        {
-            Type type = o.GetType();
-            while (type.GetField(name, Any) == null)
-                type = type.BaseType;
-            return (T)type.GetField(name, Any).GetValue(o);
-        }
 
         private static void Click(Form form, string text)
         {

@@ -9,16 +9,13 @@ using DDJDatabase;
 using RENNORIO.Tests.Dialogs;
 using RENNORIO.Tests.MainWindow;
 using Xunit;
+using static RENNORIO.Tests.MainWindow.MainWindowTests;
 
 namespace RENNORIO.Tests.Job13
 {
     [Collection("Dialogs")]
     public class EditAndFindTests
     {
-        private static T Field<T>(MMAN window, string name)
-        {
-            return (T)typeof(MMAN).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(window);
-        }
 
         private static void WaitFor(Func<bool> done)
         {

@@ -7,16 +7,13 @@ using DDJDatabase;
 using RENNORIO.Tests.Dialogs;
 using RENNORIO.Tests.MainWindow;
 using Xunit;
+using static RENNORIO.Tests.MainWindow.MainWindowTests;
 
 namespace RENNORIO.Tests.Job14
 {
     [Collection("Dialogs")]
     public class AutoBPMJobTests
     {
-        private static T Field<T>(MMAN window, string name)
-        {
-            return (T)typeof(MMAN).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(window);
-        }
 
         private static DataGridViewRow Row(DataGridView grid, string column, string value)
         {

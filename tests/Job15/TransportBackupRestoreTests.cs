@@ -9,21 +9,13 @@ using DDJDatabase;
 using GarriZo;
 using RENNORIO.Tests.Dialogs;
 using Xunit;
+using static RENNORIO.Tests.MainWindow.MainWindowTests;
 
 namespace RENNORIO.Tests.Job15
 {
     [Collection("Dialogs")]
     public class TransportBackupRestoreTests
     {
-        private static void Run(string command, string args)
-        {
-            MainWindow.MainWindowTests.Run(command, args);
-        }
-
-        private static T Field<T>(object o, string name)
-        {
-            return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
-        }
 
         private static string DbPath(string drive)
         {

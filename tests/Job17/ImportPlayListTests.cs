@@ -10,16 +10,13 @@ using DDJDatabase;
 using RENNORIO.Tests.Dialogs;
 using RENNORIO.Tests.MainWindow;
 using Xunit;
+using static RENNORIO.Tests.MainWindow.MainWindowTests;
 
 namespace RENNORIO.Tests.Job17
 {
     [Collection("Dialogs")]
     public class ImportPlayListTests
     {
-        private static T Field<T>(MMAN window, string name)
-        {
-            return (T)typeof(MMAN).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(window);
-        }
 
         private static IEnumerable<Control> All(Control parent)
         {

@@ -8,16 +8,13 @@ using BrameVo;
 using RENNORIO.Tests.Dialogs;
 using RENNORIO.Tests.MainWindow;
 using Xunit;
+using static RENNORIO.Tests.MainWindow.MainWindowTests;
 
 namespace RENNORIO.Tests.Job20
 {
     [Collection("Dialogs")]
     public class VersionAndExitTests
     {
-        private static T Field<T>(MMAN window, string name)
-        {
-            return (T)typeof(MMAN).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(window);
-        }
 
         private static MMAN Start()
         {

@@ -20,6 +20,16 @@ namespace RENNORIO.Tests.MainWindow
             }
         }
 
+        // a private field of the object (or of a base type), as the tests of the main window and its dialogs read them
+        internal static T Field<T>(object o, string name)
+        {
+            const BindingFlags any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+            Type type = o.GetType();
+            while (type.GetField(name, any) == null)
+                type = type.BaseType;
+            return (T)type.GetField(name, any).GetValue(o);
+        }
+
         internal static bool Listed(DataGridView grid, string path)
         {
             foreach (DataGridViewRow row in grid.Rows)

@@ -3,19 +3,12 @@ using System.Diagnostics;
 using System.IO;
 using DDJDevice;
 using Xunit;
+using static RENNORIO.Tests.MainWindow.MainWindowTests;
 
 namespace RENNORIO.Tests.MMANLibs
 {
     public class DeviceManagerTests
     {
-        private static void Run(string command, string args)
-        {
-            using (Process p = Process.Start(new ProcessStartInfo(command, args) { UseShellExecute = false }))
-            {
-                p.WaitForExit();
-                Assert.True(p.ExitCode == 0, command + " " + args);
-            }
-        }
 
         private static bool Mounted(string name)
         {
