@@ -376,21 +376,13 @@ namespace RENNORIO
         public ConfigParams GetConfigParams()
         {
             ConfigParams configParams = (ConfigParams)config.configParams;
-            if (DetachDataSourceContent())
-            {
-                AttachDataSourceContent();
-            }
-            if (DetachDataSourcePlayList())
-            {
-                AttachDataSourcePlayList();
-            }
-            if (DetachDataSourcePlayListItem())
-            {
-                AttachDataSourcePlayListItem();
-            }
             configParams.SelectDevice = (selectedDevice != null) ? selectedDevice.DrivePath : "";
             configParams.SelectPlayList = (dataGridPlayList.CurrentRow != null && dataGridPlayList.CurrentRow.Cells["Name"].Value is string)
                 ? (string)dataGridPlayList.CurrentRow.Cells["Name"].Value : "";
+            // the window is closing: detaching the grids keeps their column widths in the settings
+            DetachDataSourceContent();
+            DetachDataSourcePlayList();
+            DetachDataSourcePlayListItem();
             configParams.FormPoint = formPoint;
             configParams.FormSize = formSize;
             return configParams;

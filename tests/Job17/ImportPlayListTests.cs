@@ -55,7 +55,7 @@ namespace RENNORIO.Tests.Job17
         private static string[] Items(string drive, string name)
         {
             Database db = new Database();
-            db.Load(Path.Combine(drive, "RALRALIX_DJ", "BELVELIO_DTBS.ddb"));
+            db.Load(Path.Combine(drive, "RALRALIX_DJ", "DDJ_DTBS.ddb"));
             ContentsManager all = new ContentsManager();
             db.GetContents(all);
             byte[] dpf = File.ReadAllBytes(Path.Combine(drive, "RALRALIX_DJ", "PLAYLISTS", name + ".dpf"));
@@ -65,7 +65,7 @@ namespace RENNORIO.Tests.Job17
 
         // Playlist > Import copies and registers the files an m3u names (relative and absolute paths) and saves a playlist of the
         // list's name holding them in order, reporting the missing one; the Import button refuses a name in use, the context menu a .txt
-        [Fact(Skip = "Mono's DataGridView keeps a stale row in SelectedRows once the playlist list is refreshed: closing the window then throws")]
+        [Fact]
         public void ImportsAnM3uThroughTheMenuAndRefusesANameInUseAndAnotherKind()
         {
             string id = Guid.NewGuid().ToString("N");
@@ -79,9 +79,7 @@ namespace RENNORIO.Tests.Job17
             Directory.CreateDirectory(Path.Combine(music, "sub"));
             foreach (string name in new[] { "one.wav", "sub/two.wav" })
                 File.WriteAllBytes(Path.Combine(music, name), JalreLorTests.MusicHeaderInfoTests.Wav(1, 2, 44100, 16, 44100 * 4));
-            // an empty device database (the device list knows it by DDJ_DTBS.ddb, the window loads BELVELIO_DTBS.ddb)
             new Database().Save(Path.Combine(folder, "RALRALIX_DJ", "DDJ_DTBS.ddb"));
-            File.Copy(Path.Combine(folder, "RALRALIX_DJ", "DDJ_DTBS.ddb"), Path.Combine(folder, "RALRALIX_DJ", "BELVELIO_DTBS.ddb"));
             string plain = Path.Combine(music, "plain.m3u"), text = Path.Combine(music, "list.txt");
             File.WriteAllText(plain, "one.wav\n" + music + "/sub/two.wav\nmissing.wav\n");
             File.WriteAllText(text, "one.wav\n");

@@ -1039,7 +1039,11 @@ namespace RENNORIO
             }
             comboPlayListSearch.SelectedIndex = 0; 
 
+            // Mono's DataGridView raises SelectionChanged while it clears its rows on the reset, and dataGridPlayList_SelectionChanged would reselect a row being removed
+            bool sorting = playListSorting;
+            playListSorting = true;
             dataSetPlayList.Tables["PlayListList"].AcceptChanges();
+            playListSorting = sorting;
         }
 
         public void AddContentRow(DDJContents.Content content, int index)

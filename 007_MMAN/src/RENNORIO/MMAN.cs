@@ -608,7 +608,9 @@ namespace RENNORIO
 
                 this.HandleDeletedPlayList();
 
+                playListSorting = true;     // Mono: see UpdatePLSearchCombo
                 dataSetPlayList.Tables["PlayListList"].AcceptChanges();
+                playListSorting = false;
                 UpdateButtonEnableState();
             }
         }

@@ -465,7 +465,11 @@ namespace RENNORIO
 				// 幅のサイズ記憶
 				configParams.PLCellNameWidth = (ushort)dataGridPlayList.Columns["Name"].Width;
 
+				// Mono raises SelectionChanged while it takes the columns away (see UpdatePLSearchCombo)
+				bool sorting = playListSorting;
+				playListSorting = true;
 				dataGridPlayList.DataSource = null;
+				playListSorting = sorting;
 				return true;
 			} else {
 				return false;

@@ -663,7 +663,9 @@ namespace RENNORIO
                                 this.UpdateContentLabelPanel(true);
                                 this.SaveDatabase(this.database, this.selectedDevice.DrivePath);
                             }
+                            this.playListSorting = true;    // Mono: see UpdatePLSearchCombo
                             this.dataSetPlayList.Tables["PlayListList"].AcceptChanges();
+                            this.playListSorting = false;
                             this.dataSetPlayListItem.Tables["PlayListItemList"].AcceptChanges();
                             if (this.progressMax >= 0x63)
                             {
