@@ -44,6 +44,45 @@ namespace RENNORIO.Tests.Job16
             }
         }
 
+        // File > Add to Playlist puts the selected contents in the selected playlist; Down and Delete change its items, Save writes them;
+        // changing the tab with unsaved items asks first (PL_NOT_SAVED)
+        [Fact]
+        public void AddMoveDeleteAndSaveItemsOfAPlayList()
+        {
+            using (JobHarness job = new JobHarness("a.wav", "b.wav", "c.wav"))
+            using (Timer answer = new Timer { Interval = 50 })
+            {
+                answer.Tick += delegate
+                {
+                    CreatePlayList dialog = Application.OpenForms.OfType<CreatePlayList>().FirstOrDefault(f => f.Visible);
+                    if (dialog == null) return;
+                    dialog.textFileName.Text = "Party";
+                    dialog.buttonOK.PerformClick();
+                };
+                answer.Start();
+                DataGridView items = job.Grid("dataGridPlayListItem");
+                Func<string[]> titles = () => items.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["Time"].Value.ToString()).ToArray();   // a.wav 2 s, b.wav 3 s, c.wav 4 s
+                job.Click("createCToolStripMenuItem1");
+                job.Click("selectAllAToolStripMenuItem");
+                job.Click("addToPlayListToolStripMenuItem");
+                string[] added = titles();
+                Assert.Equal(3, added.Length);
+
+                items.CurrentCell = items.Rows[0].Cells[" "];
+                job.Field<Button>("buttonPLItemDown").PerformClick();
+                items.CurrentCell = items.Rows[2].Cells[" "];
+                job.Field<Button>("buttonPLItemDelete").PerformClick();
+                Assert.Equal(new[] { added[1], added[0] }, titles());
+                job.Field<Button>("buttonPLItemSave").PerformClick();
+                Assert.Equal(titles().Select(t => "abc"[t[7] - '2'] + ".wav"), Job17.ImportPlayListTests.Items(job.MountPoint, "Party"));
+
+                job.Click("addToPlayListToolStripMenuItem");
+                typeof(MMAN).GetMethod("labelTabs_MouseDown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(job.Window, new object[] { job.Field<Label>("labelTabMyFavorite"), new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
+                Assert.Contains(BrameVo.DLG_RENNORIO.ReturnMSG(BrameVo.MSG_RENNORIO.PL_NOT_SAVED), job.Messages);
+            }
+        }
+
         // Create/Edit Info: a name whose playlist file is already on the device is refused with PL_EXIST; the playlist's own name and a free name pass, an empty one does not
         [Fact]
         public void NameInUseIsRefusedWithPlExist()

@@ -52,7 +52,7 @@ namespace RENNORIO.Tests.Job17
         }
 
         // names of the files a saved playlist holds, in order
-        private static string[] Items(string drive, string name)
+        internal static string[] Items(string drive, string name)
         {
             Database db = new Database();
             db.Load(Path.Combine(drive, "RALRALIX_DJ", "DDJ_DTBS.ddb"));
