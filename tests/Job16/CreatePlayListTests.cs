@@ -83,6 +83,56 @@ namespace RENNORIO.Tests.Job16
             }
         }
 
+        // Playlist > Transport to Device copies the selected playlist and its music to the device picked in DeviceSelectDialog;
+        // a second time it is refused (PL_TRANS_ALREADY)
+        [Fact]
+        public void TransportAPlayListToAnotherDevice()
+        {
+            string id = Guid.NewGuid().ToString("N");
+            string folder = Path.Combine(Path.GetTempPath(), "rennorio-dev2-" + id), other = Path.Combine(Path.GetTempPath(), "rennorio-mnt2-" + id);
+            Directory.CreateDirectory(Path.Combine(folder, "RALRALIX_DJ"));
+            Directory.CreateDirectory(other);
+            new DDJDatabase.Database().Save(Path.Combine(folder, "RALRALIX_DJ", "DDJ_DTBS.ddb"));
+            JobHarness.Run("mount", "--bind " + folder + " " + other);
+            try
+            {
+                using (JobHarness job = new JobHarness("a.wav", "b.wav"))
+                using (Timer answer = new Timer { Interval = 50 })
+                {
+                    answer.Tick += delegate
+                    {
+                        Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && (f is CreatePlayList || f is DeviceSelectDialog));
+                        if (dialog is CreatePlayList)
+                        {
+                            ((CreatePlayList)dialog).textFileName.Text = "Party";
+                            ((CreatePlayList)dialog).buttonOK.PerformClick();
+                        }
+                        else if (dialog != null)
+                        {
+                            dialog.Controls.OfType<ListBox>().Single().SelectedItem = other;
+                            dialog.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
+                        }
+                    };
+                    answer.Start();
+                    job.Click("createCToolStripMenuItem1");
+                    job.Click("selectAllAToolStripMenuItem");
+                    job.Click("addToPlayListToolStripMenuItem");
+                    job.Field<Button>("buttonPLItemSave").PerformClick();
+                    job.Click("transportToDeviceTToolStripMenuItem");
+                    Assert.Equal(new[] { "a.wav", "b.wav" }, Job17.ImportPlayListTests.Items(other, "Party").OrderBy(n => n));
+                    Assert.Equal(2, Directory.GetFiles(Path.Combine(other, "RALRALIX_DJ", "CONTENTS"), "*.wav", SearchOption.AllDirectories).Length);
+                    job.Click("transportToDeviceTToolStripMenuItem");
+                    Assert.Contains(BrameVo.DLG_RENNORIO.ReturnMSG(BrameVo.MSG_RENNORIO.PL_TRANS_ALREADY), job.Messages);
+                }
+            }
+            finally
+            {
+                JobHarness.Run("umount", other);
+                Directory.Delete(other);
+                Directory.Delete(folder, true);
+            }
+        }
+
         // Create/Edit Info: a name whose playlist file is already on the device is refused with PL_EXIST; the playlist's own name and a free name pass, an empty one does not
         [Fact]
         public void NameInUseIsRefusedWithPlExist()
