@@ -64,28 +64,32 @@ namespace RENNORIO.Tests.Job17
         }
 
         // Playlist > Import copies and registers the files an m3u names (relative and absolute paths) and saves a playlist of the
-        // list's name holding them in order, reporting the missing one; the Import button refuses a name in use, the context menu a .txt
+        // list's name holding them in order, reporting the missing one; the Import button refuses a name in use, the context menu a .txt,
+        // and with the drive full the menu refuses another list (PL_IMP_BLANK_AREA)
         [Fact]
-        public void ImportsAnM3uThroughTheMenuAndRefusesANameInUseAndAnotherKind()
+        public void ImportsAnM3uThroughTheMenuAndRefusesANameInUseAnotherKindAndAFullDrive()
         {
             string id = Guid.NewGuid().ToString("N");
-            string folder = Path.Combine(Path.GetTempPath(), "job17-dev-" + id);
+            string image = Path.Combine(Path.GetTempPath(), "job17-dev-" + id + ".img");
             string mountPoint = Path.Combine(Path.GetTempPath(), "job17-mnt-" + id);
             string music = Path.Combine(Path.GetTempPath(), "job17-music-" + id);
             string settings = Path.Combine(Path.GetTempPath(), "job17-cfg-" + id);
             string oldSettings = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
-            Directory.CreateDirectory(Path.Combine(folder, "RALRALIX_DJ"));
             Directory.CreateDirectory(mountPoint);
             Directory.CreateDirectory(Path.Combine(music, "sub"));
             foreach (string name in new[] { "one.wav", "sub/two.wav" })
                 File.WriteAllBytes(Path.Combine(music, name), JalreLorTests.MusicHeaderInfoTests.Wav(1, 2, 44100, 16, 44100 * 4));
-            new Database().Save(Path.Combine(folder, "RALRALIX_DJ", "DDJ_DTBS.ddb"));
-            string plain = Path.Combine(music, "plain.m3u"), text = Path.Combine(music, "list.txt");
+            string plain = Path.Combine(music, "plain.m3u"), text = Path.Combine(music, "list.txt"), more = Path.Combine(music, "more.m3u");
             File.WriteAllText(plain, "one.wav\n" + music + "/sub/two.wav\nmissing.wav\n");
             File.WriteAllText(text, "one.wav\n");
+            File.WriteAllText(more, "one.wav\n");
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", settings);
-            MainWindowTests.Run("mount", "--bind " + folder + " " + mountPoint);
-            Queue<string> paths = new Queue<string>(new[] { plain, plain, text });
+            using (FileStream f = File.Create(image)) f.SetLength(16 << 20);
+            MainWindowTests.Run("mkfs.ext2", "-q -F -m 0 " + image);
+            MainWindowTests.Run("mount", "-o loop " + image + " " + mountPoint);
+            Directory.CreateDirectory(Path.Combine(mountPoint, "RALRALIX_DJ"));
+            new Database().Save(Path.Combine(mountPoint, "RALRALIX_DJ", "DDJ_DTBS.ddb"));
+            Queue<string> paths = new Queue<string>(new[] { plain, plain, text, more });
             var catcher = new MessageBoxCatcher();
             Timer answer = Answer(paths);
             MMAN window = null;
@@ -108,6 +112,12 @@ namespace RENNORIO.Tests.Job17
                 Field<Button>(window, "buttonPlayListImport").PerformClick();
                 Field<ToolStripMenuItem>(window, "importPlayListIToolStripMenuItem").PerformClick();
                 Assert.Equal(DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.PL_EXIST) + "\n" + DLG_LanveRex.ReturnMSG(MSG_LanveRex.FILETYPE_ERROR2) + "\n", catcher.Text);
+
+                catcher.Text = "";
+                try { File.WriteAllBytes(Path.Combine(mountPoint, "fill.bin"), new byte[16 << 20]); } catch (IOException) { }   // the drive full
+                Field<ToolStripMenuItem>(window, "importIToolStripMenuItem").PerformClick();
+                Assert.Equal(DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.PL_IMP_BLANK_AREA) + "\n", catcher.Text);
+                Assert.False(File.Exists(Path.Combine(mountPoint, "RALRALIX_DJ", "PLAYLISTS", "more.dpf")));
                 Assert.Empty(paths);
             }
             finally
@@ -122,7 +132,7 @@ namespace RENNORIO.Tests.Job17
                 if (Array.Exists(DriveInfo.GetDrives(), d => d.Name == mountPoint)) MainWindowTests.Run("umount", mountPoint);
                 Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", oldSettings);
                 Directory.Delete(mountPoint);
-                Directory.Delete(folder, true);
+                File.Delete(image);
                 Directory.Delete(music, true);
                 if (Directory.Exists(settings)) Directory.Delete(settings, true);
             }
