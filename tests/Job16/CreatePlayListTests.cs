@@ -80,6 +80,7 @@ namespace RENNORIO.Tests.Job16
                 typeof(MMAN).GetMethod("labelTabs_MouseDown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
                     .Invoke(job.Window, new object[] { job.Field<Label>("labelTabMyFavorite"), new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
                 Assert.Contains(BrameVo.DLG_RENNORIO.ReturnMSG(BrameVo.MSG_RENNORIO.PL_NOT_SAVED), job.Messages);
+                Assert.Equal(0, items.Rows.Count);     // My Favorite's list, still empty
             }
         }
 
