@@ -45,7 +45,7 @@ namespace RENNORIO.Tests.Job16
         }
 
         // File > Add to Playlist puts the selected contents in the selected playlist; Down and Delete change its items, Save writes them;
-        // changing the tab with unsaved items asks first (PL_NOT_SAVED)
+        // changing the tab with unsaved items asks first (PL_NOT_SAVED); Top 40 refuses a 41st item (PL_ITEM_OVER_MAX_40)
         [Fact]
         public void AddMoveDeleteAndSaveItemsOfAPlayList()
         {
@@ -77,10 +77,17 @@ namespace RENNORIO.Tests.Job16
                 Assert.Equal(titles().Select(t => "abc"[t[7] - '2'] + ".wav"), Job17.ImportPlayListTests.Items(job.MountPoint, "Party"));
 
                 job.Click("addToPlayListToolStripMenuItem");
-                typeof(MMAN).GetMethod("labelTabs_MouseDown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-                    .Invoke(job.Window, new object[] { job.Field<Label>("labelTabMyFavorite"), new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
+                Action<string> tab = name => typeof(MMAN).GetMethod("labelTabs_MouseDown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(job.Window, new object[] { job.Field<Label>(name), new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
+                tab("labelTabMyFavorite");
                 Assert.Contains(BrameVo.DLG_RENNORIO.ReturnMSG(BrameVo.MSG_RENNORIO.PL_NOT_SAVED), job.Messages);
                 Assert.Equal(0, items.Rows.Count);     // My Favorite's list, still empty
+
+                tab("labelTabTop40");                  // Top 40 holds 40 items at most
+                for (int i = 0; i < 14; i++)
+                    job.Click("addToPlayListToolStripMenuItem");
+                Assert.Equal(40, items.Rows.Count);
+                Assert.Contains(BrameVo.DLG_RENNORIO.ReturnMSG(BrameVo.MSG_RENNORIO.PL_ITEM_OVER_MAX_40), job.Messages);
             }
         }
 
