@@ -122,6 +122,21 @@ namespace RENNORIO.Tests.Job12
             Application.DoEvents();
         }
 
+        // a file dropped from outside onto a grid, as its handlers get it: the enter (or over) event, then the drop at that screen point
+        private static void Drop(MMAN window, string grid, string enter, string path, System.Drawing.Point at)
+        {
+            var args = new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { path }), 0, at.X, at.Y, DragDropEffects.All, DragDropEffects.None);
+            object[] handlerArgs = { Field<DataGridView>(window, grid), args };
+            typeof(MMAN).GetMethod(grid + "_" + enter, Any).Invoke(window, handlerArgs);
+            typeof(MMAN).GetMethod(grid + "_DragDrop", Any).Invoke(window, handlerArgs);
+            Application.DoEvents();
+        }
+
+        private static void Tab(MMAN window, string label)
+        {
+            typeof(MMAN).GetMethod("labelTabs_MouseDown", Any).Invoke(window, new object[] { Field<Label>(window, label), new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
+        }
+
         private static bool WaitFor(Func<bool> done)
         {
             Stopwatch watch = Stopwatch.StartNew();
@@ -171,6 +186,8 @@ namespace RENNORIO.Tests.Job12
             File.WriteAllBytes(Path.Combine(music, "one.wav"), Wav(44100));
             File.WriteAllText(Path.Combine(music, "text.mp3"), "not music");
             File.WriteAllBytes(Path.Combine(music, "more", "two.wav"), Wav(44100));
+            File.WriteAllBytes(Path.Combine(music, "three.wav"), Wav(44100));
+            File.WriteAllBytes(Path.Combine(music, "four.wav"), Wav(44100));
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", settings);
             Run("mount", "--bind " + folder + " " + mountPoint);
             var user = new User();
@@ -201,6 +218,11 @@ namespace RENNORIO.Tests.Job12
                 Assert.Equal(new[] { "text.mp3: This file is not supported." }, user.Errors);
                 Assert.Equal(2, File.ReadAllLines(log).Length);
 
+                user.Paths.Enqueue(Path.Combine(mountPoint, "RALRALIX_DJ", "CONTENTS", "CONT0000", "one.wav"));   // already registered
+                Menu(window, "addFileToToolStripMenuItem");
+                Assert.Equal(new[] { "one.wav" }, Titles(contents));
+                Assert.Equal("one.wav: A file with the same names already exist.", user.Errors.Last());
+
                 user.Paths.Enqueue(Path.Combine(music, "more"));
                 Menu(window, "addFolderToDatabaseToolStripMenuItem");
                 Assert.Equal(new[] { "one.wav", "two.wav" }, Titles(contents));
@@ -215,11 +237,29 @@ namespace RENNORIO.Tests.Job12
                     "\"2\",\"\",\"\",\"\",\"\",\"00:00:01\",,,\"two.wav\"",
                 }, File.ReadAllLines(csv));
 
+                Drop(window, "dataGridContent", "DragEnter", Path.Combine(music, "three.wav"), System.Drawing.Point.Empty);
+                System.Drawing.Rectangle row = devices.GetRowDisplayRectangle(device.Index, true);
+                Drop(window, "dataGridDevice", "DragOver", Path.Combine(music, "four.wav"), devices.PointToScreen(new System.Drawing.Point(row.X + 5, row.Y + row.Height / 2)));
+                Assert.Equal(new[] { "four.wav", "one.wav", "three.wav", "two.wav" }, Titles(contents));
+
+                // one of them in Favorites, saved, then the playlist tab shown: the delete warns and takes it out of Favorites' file
+                Tab(window, "labelTabMyFavorite");
+                contents.CurrentCell = contents.Rows[0].Cells["FileNameFull"];
+                contents.Rows[0].Selected = true;
+                Menu(window, "addToPlayListToolStripMenuItem");
+                Field<Button>(window, "buttonPLItemSave").PerformClick();
+                Tab(window, "labelTabPlayList");
+                string favorites = Path.Combine(mountPoint, "RALRALIX_DJ", "PLAYLISTS", "Favorites.dpf");
+                Assert.Equal(1, File.ReadAllBytes(favorites)[11]);
+
                 Menu(window, "selectAllAToolStripMenuItem");
-                Assert.Equal(2, contents.SelectedRows.Count);
+                Assert.Equal(4, contents.SelectedRows.Count);
+                user.Buttons.Enqueue("Yes");
                 user.Buttons.Enqueue("Yes to All");
                 Menu(window, "deleteDToolStripMenuItem2");
                 Assert.Empty(Titles(contents));
+                Assert.Equal(BrameVo.DLG_RENNORIO.ReturnMSG(BrameVo.MSG_RENNORIO.CONT_DEL_REL_S), user.Messages.Last());
+                Assert.Equal(0, File.ReadAllBytes(favorites)[11]);
                 Assert.False(File.Exists(Path.Combine(mountPoint, "RALRALIX_DJ", "CONTENTS", "CONT0000", "one.wav")));   // its file leaves the device too
             }
             finally
