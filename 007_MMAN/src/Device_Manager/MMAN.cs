@@ -525,7 +525,7 @@ namespace RENNORIO
             fileManager.AddRange(contentMngrWhole.GetFilePathList(pathDrive));
 
             // コピー先デバイスの空き容量と数をチェック
-            DriveInfo diDest = new DriveInfo(System.IO.Path.GetPathRoot(pathDest));
+            DriveInfo diDest = new DriveInfo(FileManager.GetDriveRoot(pathDest));
 
             if (fileManager.GetTotalFileSize() <= diDest.AvailableFreeSpace)
             {
