@@ -107,9 +107,7 @@ namespace RENNORIO.Tests.Job11
             string image = Path.Combine(root, "small.img"), mountPoint = Path.Combine(root, "mnt"), settings = Path.Combine(root, "cfg");
             string oldSettings = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
             Directory.CreateDirectory(mountPoint);
-            using (FileStream f = File.Create(image)) f.SetLength(14 << 20);
-            MainWindowTests.Run("mkfs.ext2", "-q -F -m 0 " + image);
-            MainWindowTests.Run("mount", "-o loop " + image + " " + mountPoint);
+            MainWindowTests.MountImage(image, mountPoint, 14);
             File.WriteAllBytes(Path.Combine(mountPoint, "fill.bin"), new byte[6 << 20]);   // 14 MB drive, under 10 MB free
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", settings);
             var catcher = new MessageBoxCatcher { Answer = "Yes" };

@@ -1,11 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using DDJContents;
 using DDJDatabase;
+using BrameVo;
 using GarriZo;
 using RENNORIO.Tests.Dialogs;
 using Xunit;
@@ -56,6 +58,40 @@ namespace RENNORIO.Tests.Job15
             Application.DoEvents();
         }
 
+        private static string pickDevice;            // answers the next DeviceSelectDialog
+        private static string pickFolder;            // answers the next folder dialog
+
+        private static Timer Answerer()
+        {
+            int folderTicks = 0;
+            var answerer = new Timer { Interval = 50 };
+            answerer.Tick += delegate
+            {
+                foreach (Form form in Application.OpenForms)
+                {
+                    if (form is DeviceSelectDialog && pickDevice != null)
+                    {
+                        ListBox list = form.Controls.OfType<ListBox>().Single();
+                        list.SelectedItem = pickDevice;     // not listed: cancel
+                        form.Controls.OfType<Button>().Single(x => x.Text == (pickDevice.Equals(list.SelectedItem) ? "OK" : "Cancel")).PerformClick();
+                        pickDevice = null;
+                        break;
+                    }
+                    if (form.GetType().Name == "DialogForm" && pickFolder != null && ++folderTicks > 5)   // once it has selected its start folder
+                    {
+                        folderTicks = 0;
+                        object dialog = Field<object>(form, "owner");
+                        dialog.GetType().GetField("selectedPath", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(dialog, pickFolder);
+                        pickFolder = null;
+                        form.DialogResult = DialogResult.OK;
+                        break;
+                    }
+                }
+            };
+            answerer.Start();
+            return answerer;
+        }
+
         // On Linux a drive is a mount point: paths on it are kept relative to the mount point, the drive's own folder being ""
         [Fact]
         public void PathsOnAMountedDriveAreRelativeToItsMountPoint()
@@ -99,38 +135,7 @@ namespace RENNORIO.Tests.Job15
                 Directory.CreateDirectory(dir);
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", settings);
             var catcher = new MessageBoxCatcher();
-            string pickDevice = null;                    // answers the next DeviceSelectDialog
-            string pickFolder = null;                    // answers the next folder dialog
-            int folderTicks = 0;
-            var answerer = new Timer { Interval = 50 };
-            answerer.Tick += delegate
-            {
-                foreach (Form form in Application.OpenForms)
-                {
-                    if (form is DeviceSelectDialog && pickDevice != null)
-                    {
-                        ListBox list = form.Controls.OfType<ListBox>().Single();
-                        list.SelectedItem = pickDevice;     // not listed: cancel
-                        form.Controls.OfType<Button>().Single(x => x.Text == (pickDevice.Equals(list.SelectedItem) ? "OK" : "Cancel")).PerformClick();
-                        pickDevice = null;
-                        break;
-                    }
-                    if (form.GetType().Name == "DialogForm" && pickFolder != null && ++folderTicks > 5)   // once it has selected its start folder
-                    {
-                        folderTicks = 0;
-                        object dialog = Field<object>(form, "owner");
-                        dialog.GetType().GetField("selectedPath", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(dialog, pickFolder);
-                        pickFolder = null;
-                        form.DialogResult = DialogResult.OK;
-                        break;
-                    }
-                    if (form is DDJFileNameListDlg.FileNameListDlg)
-                    {
-                        form.Close();
-                        break;
-                    }
-                }
-            };
+            Timer answerer = Answerer();
             MMAN window = null;
             try
             {
@@ -143,7 +148,6 @@ namespace RENNORIO.Tests.Job15
                 File.WriteAllBytes(one, ID3TagEditDlgTests.Mp3("First Song", "2001"));
                 MakeDatabase(a, one);
                 MakeDatabase(b);
-                answerer.Start();
 
                 window = new MMAN();
                 window.Show();
@@ -196,6 +200,74 @@ namespace RENNORIO.Tests.Job15
                 Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", oldSettings);
                 foreach (string dir in folders.Concat(new[] { a, b, settings }))
                     if (Directory.Exists(dir)) Directory.Delete(dir, true);
+            }
+        }
+
+        // Too little room on the device: contents dropped on its row in the device grid are not copied (TRANS_BLANK_AREA in the
+        // list of files that failed), and File > Backup to it copies nothing (BKUP_BLANK_AREA: the free space of the drive
+        // holding the backup folder, not of "/")
+        [Fact]
+        public void TooLittleRoomIsReportedForADropOnTheDeviceRowAndForABackup()
+        {
+            string id = Guid.NewGuid().ToString("N");
+            string folder = Path.Combine(Path.GetTempPath(), "job15-a-" + id), a = Path.Combine(Path.GetTempPath(), "job15-ma-" + id);
+            string image = Path.Combine(Path.GetTempPath(), "job15-s-" + id + ".img"), small = Path.Combine(Path.GetTempPath(), "job15-ms-" + id);
+            string settings = Path.Combine(Path.GetTempPath(), "job15-cfg-" + id);
+            string oldSettings = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+            foreach (string dir in new[] { Path.Combine(folder, "Music"), a, small })
+                Directory.CreateDirectory(dir);
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", settings);
+            Run("mount", "--bind " + folder + " " + a);
+            MountImage(image, small, 14);
+            var catcher = new MessageBoxCatcher();
+            Timer answerer = Answerer();
+            MMAN window = null;
+            try
+            {
+                string one = Path.Combine(a, "Music", "ONE.MP3");
+                File.WriteAllBytes(one, ID3TagEditDlgTests.Mp3("First Song", "2001").Concat(DDJContentsTests.ContentTests.Mpeg(1000)).ToArray());   // 434 KB
+                MakeDatabase(a, one);
+                MakeDatabase(small);
+                File.WriteAllBytes(Path.Combine(small, "fill.bin"), new byte[new DriveInfo(small).AvailableFreeSpace - (256 << 10)]);   // the system folders made on transport take 50 KB
+                string[] before = Directory.GetFiles(small, "*", SearchOption.AllDirectories);
+
+                window = new MMAN();
+                window.Show();
+                Application.DoEvents();
+                var devices = Field<DataGridView>(window, "dataGridDevice");
+                Select(devices, a);
+                int index = devices.Rows.Cast<DataGridViewRow>().First(r => small.Equals(r.Cells["Path"].Value as string)).Index;
+                devices.FirstDisplayedScrollingRowIndex = index;
+                Rectangle rect = devices.GetRowDisplayRectangle(index, false);
+                Point point = devices.PointToScreen(new Point(rect.X + rect.Width / 2, rect.Y + rect.Height / 2));
+                var data = new DataObject();
+                data.SetData(DataFormats.FileDrop, false, new[] { one });
+                var drop = new DragEventArgs(data, 0, point.X, point.Y, DragDropEffects.Copy | DragDropEffects.Move, DragDropEffects.None);
+                foreach (string handler in new[] { "dataGridDevice_DragOver", "dataGridDevice_DragDrop" })
+                    typeof(MMAN).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(window, new object[] { devices, drop });
+                Assert.Equal(one + ": " + DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.TRANS_BLANK_AREA) + "\n", catcher.Text);
+
+                catcher.Text = "";
+                pickDevice = small;
+                Field<ToolStripMenuItem>(window, "backupBToolStripMenuItem").PerformClick();
+                Assert.Equal(DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.BKUP_BLANK_AREA) + "\n", catcher.Text);
+                Assert.Equal(before, Directory.GetFiles(small, "*", SearchOption.AllDirectories));
+            }
+            finally
+            {
+                answerer.Dispose();
+                if (window != null)
+                {
+                    window.Close();
+                    window.Dispose();
+                }
+                catcher.Dispose();
+                Run("umount", a);
+                Run("umount", small);
+                Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", oldSettings);
+                foreach (string dir in new[] { folder, a, small, settings })
+                    if (Directory.Exists(dir)) Directory.Delete(dir, true);
+                File.Delete(image);
             }
         }
     }

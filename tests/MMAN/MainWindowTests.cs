@@ -30,6 +30,14 @@ namespace RENNORIO.Tests.MainWindow
             return (T)type.GetField(name, any).GetValue(o);
         }
 
+        // a small drive: an ext2 image of the given size, loop-mounted on the folder
+        internal static void MountImage(string image, string mountPoint, int megabytes)
+        {
+            using (FileStream f = File.Create(image)) f.SetLength(megabytes << 20);
+            Run("mkfs.ext2", "-q -F -m 0 " + image);
+            Run("mount", "-o loop " + image + " " + mountPoint);
+        }
+
         internal static bool Listed(DataGridView grid, string path)
         {
             foreach (DataGridViewRow row in grid.Rows)
