@@ -84,9 +84,7 @@ namespace RENNORIO.Tests.Job17
             File.WriteAllText(text, "one.wav\n");
             File.WriteAllText(more, "one.wav\n");
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", settings);
-            using (FileStream f = File.Create(image)) f.SetLength(16 << 20);
-            MainWindowTests.Run("mkfs.ext2", "-q -F -m 0 " + image);
-            MainWindowTests.Run("mount", "-o loop " + image + " " + mountPoint);
+            MainWindowTests.MountImage(image, mountPoint, 16);
             Directory.CreateDirectory(Path.Combine(mountPoint, "RALRALIX_DJ"));
             new Database().Save(Path.Combine(mountPoint, "RALRALIX_DJ", "DDJ_DTBS.ddb"));
             Queue<string> paths = new Queue<string>(new[] { plain, plain, text, more });
