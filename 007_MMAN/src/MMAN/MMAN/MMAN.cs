@@ -71,7 +71,7 @@ namespace RENNORIO
 			// DEFINE Columns
 			dataSetContent.Tables["ContentList"].Columns.Add("MT_DB_ID", typeof(int));
 			dataSetContent.Tables["ContentList"].Columns.Add(" ", typeof(int));
-			dataSetContent.Tables["ContentList"].Columns.Add("  ", typeof(Image));
+			dataSetContent.Tables["ContentList"].Columns.Add("  ", typeof(Bitmap));
 			dataSetContent.Tables["ContentList"].Columns.Add("Title", typeof(string));
 			dataSetContent.Tables["ContentList"].Columns.Add("Artist", typeof(string));
 			dataSetContent.Tables["ContentList"].Columns.Add("Album", typeof(string));
@@ -108,7 +108,7 @@ namespace RENNORIO
 			dataSetPlayListItem.Tables.Add("PlayListItemList");
 			// DEFINE Columns
 			dataSetPlayListItem.Tables["PlayListItemList"].Columns.Add(" ", typeof(int));
-			dataSetPlayListItem.Tables["PlayListItemList"].Columns.Add("  ", typeof(System.Drawing.Image));
+			dataSetPlayListItem.Tables["PlayListItemList"].Columns.Add("  ", typeof(System.Drawing.Bitmap));
 			dataSetPlayListItem.Tables["PlayListItemList"].Columns.Add("Title / Artist", typeof(string));
 			dataSetPlayListItem.Tables["PlayListItemList"].Columns.Add("Time", typeof(TimeSpan));
 			// PREPARE DataView FOR PlayListItemList
