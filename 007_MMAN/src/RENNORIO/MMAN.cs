@@ -106,13 +106,13 @@ namespace RENNORIO
                 playerPanel.Play();
             }
 
+            this.viewPlayTrack = (DataRowView)rowNext.DataBoundItem;
             if (contentTemp != null && contentTemp != contentPlayTrack)
             {
                 this.RewriteContentDifferent(this.rowPlayTrackContent, contentTemp, false);
             }
 
             DataRowView viewPlaybackContent = this.GetRowByContent(this.contentPlayTrack);
-            this.viewPlayTrack = (DataRowView)rowNext.DataBoundItem;
             this.rowPlayTrackContent = (viewPlaybackContent != null) ? viewPlaybackContent.Row : null;
 
             this.lastPlayTrack = this.indexPlayTrack;
