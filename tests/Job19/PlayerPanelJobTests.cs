@@ -180,7 +180,7 @@ namespace RENNORIO.Tests.Job19
         }
 
         // The add button puts the playing track in the playlist selected in the list (one made through Playlist > Create)
-        [Fact(Skip = "Mono's DataGridView keeps a stale row in SelectedRows once the playlist list is refreshed: closing the window then throws")]
+        [Fact]
         public void AddButtonPutsThePlayingTrackInTheSelectedPlaylist()
         {
             using (var h = new JobHarness("a.wav", "b.wav"))
