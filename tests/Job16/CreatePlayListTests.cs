@@ -12,7 +12,8 @@ namespace RENNORIO.Tests.Job16
     [Collection("Dialogs")]
     public class CreatePlayListTests
     {
-        // Playlist > Create makes a playlist file and row, Edit Info renames both, the context menu's Delete (OK) takes them away
+        // Playlist > Create makes a playlist file and row, Edit Info renames both, the context menu's Delete (OK) takes them away;
+        // the window opened again on the device lists what is left
         [Fact]
         public void CreateRenameAndDeleteAPlayListThroughTheMenus()
         {
@@ -41,6 +42,17 @@ namespace RENNORIO.Tests.Job16
                 job.Click("deleteDToolStripMenuItem");
                 Assert.Equal(new[] { "Party.dpf" }, lists());
                 Assert.Equal("Party", grid.Rows.Cast<DataGridViewRow>().Single().Cells["Name"].Value);
+
+                job.Window.Close();                    // the program started again lists the playlist on the device
+                using (MMAN again = new MMAN())
+                {
+                    again.Show();
+                    Application.DoEvents();
+                    Assert.Equal("Party", MainWindow.MainWindowTests.Field<DataGridView>(again, "dataGridPlayList").Rows.Cast<DataGridViewRow>().Single().Cells["Name"].Value);
+                    MainWindow.MainWindowTests.Field<ToolStripMenuItem>(again, "UpdateToolStripMenuItem").PerformClick();
+                    Assert.Equal("Party", MainWindow.MainWindowTests.Field<DataGridView>(again, "dataGridPlayList").SelectedRows[0].Cells["Name"].Value);
+                    again.Close();
+                }
             }
         }
 

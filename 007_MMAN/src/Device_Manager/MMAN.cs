@@ -384,7 +384,9 @@ namespace RENNORIO
             Application.DoEvents();
 
             dataSetContent.Tables["ContentList"].AcceptChanges();
+            playListSorting = true;     // Mono: see UpdatePLSearchCombo
             dataSetPlayList.Tables["PlayListList"].AcceptChanges();
+            playListSorting = false;
             dataSetPlayListItem.Tables["PlayListItemList"].AcceptChanges();
             
             UpdateDeviceLabelIcon();
@@ -993,6 +995,8 @@ namespace RENNORIO
                 data[2] = DeleteArticle(info.category.GetString());
 
                 dataViewPlayList.Table.Rows.Add(data);
+                // Mono's DataGridView does not make the first row added current (and selected) as Windows does
+                if (dataGridPlayList.CurrentCell == null && dataGridPlayList.Rows.Count > 0) dataGridPlayList.CurrentCell = dataGridPlayList.Rows[0].Cells["Name"];
 
                 if (dataGridPlayList.SelectedRows.Count == 0) --i;
             }
