@@ -435,7 +435,7 @@ namespace GarvoNixPrinter
                 RectangleF rect = (RectangleF)headerRect;
                 DrawString(name, g, headerFont, headerBrush, null, rect, false, false);
 
-                margin_x = (int)g.MeasureString(name, headerFont).Width + 6;
+                margin_x = (int)TextWidth(g, name, headerFont) + 6;
 
                 if (margin_x + margin.Left > headerRect.Right)
                 {
@@ -694,19 +694,19 @@ namespace GarvoNixPrinter
                 if (center_Flg)
                 {
                     double diff;
-                    diff = g.MeasureString(str, font).Width * 0.5;
+                    diff = TextWidth(g, str, font) * 0.5;
 
                     if (diff >= rect.Width)
                     {
                         do
                         {
                             str = str.Substring(0, str.Length - 1);
-                            diff = g.MeasureString(str, font).Width * 0.5;
+                            diff = TextWidth(g, str, font) * 0.5;
                         } while (diff >= rect.Width);
                     }
 
                     double dispHori;
-                    dispHori = ((double)rect.Width - g.MeasureString(str, font).Width) * 0.5;
+                    dispHori = ((double)rect.Width - TextWidth(g, str, font)) * 0.5;
                     rec.X = (float)(rec.X + dispHori);
                 }
                 else
@@ -724,10 +724,47 @@ namespace GarvoNixPrinter
                 double y_Size = rec.Height;
                 y_Size = y_Size - (rec.Y - rect.Y) * 2;
                 rec.Height = (float)y_Size;
-                g.DrawString(str, font, brush, rec);
+                DrawText(g, str, font, brush, rec);
                 if (line_Flg && pen != null)
                     g.DrawLine(pen, rect.Left, rect.Bottom, rect.Right, rect.Bottom);
             }
+        }
+
+        /// <summary>
+        /// Workaround for Mono's libgdiplus, which ignores Graphics.PageUnit (Millimeter here) for text:
+        /// it measures text in 1/96 inch and places it in the printer's points with fonts sized in 1/96 inch
+        /// (text lands at the wrong place, clipped away, a third too large). Under Mono, TextWidth turns the
+        /// measure into mm and DrawText draws in points scaled 72/96 at the rectangle in 1/96 inch; NoWrap
+        /// there, as a rectangle just as wide as the measured text wraps its last word under libgdiplus
+        /// </summary>
+        private static readonly bool monoText = Type.GetType("Mono.Runtime") != null;
+
+        /// <summary>
+        /// 文字列の幅 (mm)
+        /// </summary>
+        private static float TextWidth(Graphics g, string str, Font font)
+        {
+            float width = g.MeasureString(str, font).Width;
+            return monoText ? width * 25.4f / 96 : width;
+        }
+
+        /// <summary>
+        /// 文字列の描画 (mm)
+        /// </summary>
+        private static void DrawText(Graphics g, string str, Font font, Brush brush, RectangleF rect)
+        {
+            if (!monoText)
+            {
+                g.DrawString(str, font, brush, rect);
+                return;
+            }
+            float k = 96 / 25.4f;
+            System.Drawing.Drawing2D.GraphicsState state = g.Save();
+            g.PageUnit = GraphicsUnit.Point;
+            g.ScaleTransform(72f / 96, 72f / 96);
+            g.DrawString(str, font, brush, new RectangleF(rect.X * k, rect.Y * k, rect.Width * k, rect.Height * k),
+                         new StringFormat(StringFormatFlags.NoWrap));
+            g.Restore(state);
         }
 
         /// <summary>
