@@ -1,9 +1,11 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using RENNORIO.Tests.DDJContentsTests;
 using RENNORIO.Tests.Job19;
 using Xunit;
 
@@ -12,31 +14,47 @@ namespace RENNORIO.Tests.Job18
     [Collection("Dialogs")]
     public class PrintPlayListJobTests
     {
-        // Playlist > Print on the My Favorite tab prints through PlayListPrinter on the default printer (cups-pdf, set up by .ci/run)
+        // Playlist > Print on the My Favorite tab prints through PlayListPrinter on the default printer (cups-pdf, set up by .ci/run):
+        // the PDF's text holds the playlist's name and its item's title
         [Fact]
-        public void PlaylistPrintOnMyFavoriteLandsAsAPdf()
+        public void PlaylistPrintOnMyFavoriteLandsAsAPdfWithItsText()
         {
             string pdfs = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
+            string title = "Groove " + Guid.NewGuid().ToString("N").Substring(0, 8);
             Directory.CreateDirectory(pdfs);
             string[] before = Directory.GetFiles(pdfs);
             using (var h = new JobHarness())
             {
+                File.WriteAllBytes(Path.Combine(h.Folder, "groove.mp3"), ContentTests.Id3v23("TIT2", title).Concat(ContentTests.Mpeg(200)).ToArray());
+                h.Click("CreateToolStripMenuItem");
                 Label favorite = h.Field<Label>("labelTabMyFavorite");
                 typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(favorite, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0) });
                 Application.DoEvents();
+                h.Grid("dataGridContent").SelectAll();
+                h.Click("addToPlayListPToolStripMenuItem");
                 h.Click("printPToolStripMenuItem");
 
-                string[] after = Directory.GetFiles(pdfs);
+                string pdf = null, text = "";
                 Stopwatch watch = Stopwatch.StartNew();
-                while (after.Length <= before.Length && watch.ElapsedMilliseconds < 30000)
+                while (pdf == null && watch.ElapsedMilliseconds < 30000)     // other runs may print at the same time
                 {
                     Thread.Sleep(200);
-                    after = Directory.GetFiles(pdfs);
+                    foreach (string file in Directory.GetFiles(pdfs).Except(before))
+                        if ((text = PdfText(file)).Contains(title)) { pdf = file; break; }
                 }
-                Assert.True(after.Length > before.Length);     // other runs may print at the same time
-                Assert.Equal(BrameVo.DLG_RENNORIO.ReturnMSG(BrameVo.MSG_RENNORIO.DB_CREATE_ADD_ALL) + "\n", h.Messages);
-                foreach (string file in after)
-                    if (Array.IndexOf(before, file) < 0) File.Delete(file);
+                Assert.Contains(title, text);
+                Assert.Contains("Favorites", text);
+                File.Delete(pdf);
+            }
+        }
+
+        private static string PdfText(string pdf)
+        {
+            using (Process p = Process.Start(new ProcessStartInfo("pdftotext", "\"" + pdf + "\" -") { UseShellExecute = false, RedirectStandardOutput = true }))
+            {
+                string text = p.StandardOutput.ReadToEnd();
+                p.WaitForExit();
+                return text;
             }
         }
     }
