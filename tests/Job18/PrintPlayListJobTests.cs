@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using RENNORIO.Tests.DDJContentsTests;
@@ -14,22 +13,30 @@ namespace RENNORIO.Tests.Job18
     [Collection("Dialogs")]
     public class PrintPlayListJobTests
     {
-        // Playlist > Print on the My Favorite tab prints through PlayListPrinter on the default printer (cups-pdf, set up by .ci/run):
-        // the PDF's text holds the playlist's name and its item's title
+        // Playlist > Print prints the selected playlist through PlayListPrinter on the default printer (cups-pdf, set up by .ci/run):
+        // the PDF's text holds the playlist's name, its category and its item's title
         [Fact]
-        public void PlaylistPrintOnMyFavoriteLandsAsAPdfWithItsText()
+        public void PlaylistPrintLandsAsAPdfWithItsText()
         {
             string pdfs = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
             string title = "Groove " + Guid.NewGuid().ToString("N").Substring(0, 8);
             Directory.CreateDirectory(pdfs);
             string[] before = Directory.GetFiles(pdfs);
             using (var h = new JobHarness())
+            using (var answer = new System.Windows.Forms.Timer { Interval = 50 })
             {
+                answer.Tick += delegate
+                {
+                    CreatePlayList dialog = Application.OpenForms.OfType<CreatePlayList>().FirstOrDefault(f => f.Visible);
+                    if (dialog == null) return;
+                    dialog.textFileName.Text = "Sunday Mix";
+                    dialog.comboCategory.Text = "Deep House";
+                    dialog.buttonOK.PerformClick();
+                };
+                answer.Start();
                 File.WriteAllBytes(Path.Combine(h.Folder, "groove.mp3"), ContentTests.Id3v23("TIT2", title).Concat(ContentTests.Mpeg(200)).ToArray());
                 h.Click("CreateToolStripMenuItem");
-                Label favorite = h.Field<Label>("labelTabMyFavorite");
-                typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(favorite, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0) });
-                Application.DoEvents();
+                h.Click("createCToolStripMenuItem1");
                 h.Grid("dataGridContent").SelectAll();
                 h.Click("addToPlayListPToolStripMenuItem");
                 h.Click("printPToolStripMenuItem");
@@ -43,7 +50,8 @@ namespace RENNORIO.Tests.Job18
                         if ((text = PdfText(file)).Contains(title)) { pdf = file; break; }
                 }
                 Assert.Contains(title, text);
-                Assert.Contains("Favorites", text);
+                Assert.Contains("Sunday Mix", text);
+                Assert.Contains("Deep House", text);
                 File.Delete(pdf);
             }
         }
