@@ -43,10 +43,10 @@ namespace RENNORIO.Tests.Job19
         }
 
         // the grid raises CellMouseDoubleClick on the row the first click made current
-        private static void DoubleClick(DataGridView grid, int row)
+        private static void DoubleClick(DataGridView grid, int row, string column = "Title")
         {
-            grid.CurrentCell = grid.Rows[row].Cells["Title"];
-            var e = new DataGridViewCellMouseEventArgs(grid.Columns["Title"].Index, row, 5, 5, new MouseEventArgs(MouseButtons.Left, 2, 5, 5, 0));
+            grid.CurrentCell = grid.Rows[row].Cells[column];
+            var e = new DataGridViewCellMouseEventArgs(grid.Columns[column].Index, row, 5, 5, new MouseEventArgs(MouseButtons.Left, 2, 5, 5, 0));
             typeof(DataGridView).GetMethod("OnCellMouseDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(grid, new object[] { e });
             Application.DoEvents();
         }
@@ -179,7 +179,8 @@ namespace RENNORIO.Tests.Job19
             }
         }
 
-        // The add button puts the playing track in the playlist selected in the list (one made through Playlist > Create)
+        // The add button puts the playing track in the playlist selected in the list (one made through Playlist > Create),
+        // whose item then plays on a double-click
         [Fact]
         public void AddButtonPutsThePlayingTrackInTheSelectedPlaylist()
         {
@@ -200,6 +201,10 @@ namespace RENNORIO.Tests.Job19
                 Press(panel, "label_addToPlayList");
                 Assert.Equal(1, items.Rows.Count);
                 Assert.Equal(grid.Rows[1].Cells["TitleFull"].Value + " / " + grid.Rows[1].Cells["ArtistFull"].Value, items.Rows[0].Cells["Title / Artist"].Value);
+
+                Press(panel, "label_stop");            // a double-clicked playlist item plays too
+                DoubleClick(items, 0, "Title / Artist");
+                Assert.Equal(grid.Rows[1].Cells["TitleFull"].Value, Text(panel, "label_title_value"));
             }
         }
     }
