@@ -12,7 +12,7 @@ namespace RENNORIO.Tests.Job16
     [Collection("Dialogs")]
     public class CreatePlayListTests
     {
-        // Playlist > Create makes a playlist file and row, Edit Info renames both, the context menu's Delete (OK) takes them away;
+        // Playlist > Create makes a playlist file and row, Edit Info renames both (Next: a name in use refused), the context menu's Delete (OK) takes them away;
         // the window opened again on the device lists what is left
         [Fact]
         public void CreateRenameAndDeleteAPlayListThroughTheMenus()
@@ -20,13 +20,18 @@ namespace RENNORIO.Tests.Job16
             using (JobHarness job = new JobHarness("a.wav"))
             using (Timer answer = new Timer { Interval = 50 })
             {
-                Queue<string> names = new Queue<string>(new[] { "Party", "Chill", "Dance" });
+                Action<CreatePlayList> next = d => (d.buttonNext.Enabled ? d.buttonNext : d.buttonPrev).PerformClick();
+                Queue<Action<CreatePlayList>> steps = new Queue<Action<CreatePlayList>>(new Action<CreatePlayList>[] {
+                    d => { d.textFileName.Text = "Party"; d.buttonOK.PerformClick(); },
+                    d => { d.textFileName.Text = "Chill"; d.buttonOK.PerformClick(); },
+                    d => { d.textFileName.Text = "Party"; next(d); },      // Edit Info on Chill: the name in use is refused
+                    d => { d.textFileName.Text = "Dance"; next(d); },      // Chill becomes Dance, the dialog goes on to Party
+                    d => d.buttonOK.PerformClick() });
                 answer.Tick += delegate
                 {
                     CreatePlayList dialog = Application.OpenForms.OfType<CreatePlayList>().FirstOrDefault(f => f.Visible);
-                    if (dialog == null) return;
-                    dialog.textFileName.Text = names.Dequeue();
-                    dialog.buttonOK.PerformClick();
+                    if (dialog != null && steps.Count > 0 && !Application.OpenForms.Cast<Form>().Any(f => f.GetType().Name == "MessageBoxForm"))
+                        steps.Dequeue()(dialog);
                 };
                 answer.Start();
                 string folder = Path.Combine(job.MountPoint, "RALRALIX_DJ", "PLAYLISTS");
@@ -38,19 +43,20 @@ namespace RENNORIO.Tests.Job16
                 Assert.Equal(new[] { "Chill.dpf", "Party.dpf" }, lists().OrderBy(n => n));
                 job.Click("editInfoEToolStripMenuItem");
                 Assert.Equal(new[] { "Dance.dpf", "Party.dpf" }, lists().OrderBy(n => n));
-                Assert.Equal("Dance", grid.SelectedRows[0].Cells["Name"].Value);
+                Assert.Contains(BrameVo.DLG_RENNORIO.ReturnMSG(BrameVo.MSG_RENNORIO.PL_EXIST), job.Messages);
+                Assert.Equal("Party", grid.SelectedRows[0].Cells["Name"].Value);
                 job.Click("deleteDToolStripMenuItem");
-                Assert.Equal(new[] { "Party.dpf" }, lists());
-                Assert.Equal("Party", grid.Rows.Cast<DataGridViewRow>().Single().Cells["Name"].Value);
+                Assert.Equal(new[] { "Dance.dpf" }, lists());
+                Assert.Equal("Dance", grid.Rows.Cast<DataGridViewRow>().Single().Cells["Name"].Value);
 
                 job.Window.Close();                    // the program started again lists the playlist on the device
                 using (MMAN again = new MMAN())
                 {
                     again.Show();
                     Application.DoEvents();
-                    Assert.Equal("Party", MainWindow.MainWindowTests.Field<DataGridView>(again, "dataGridPlayList").Rows.Cast<DataGridViewRow>().Single().Cells["Name"].Value);
+                    Assert.Equal("Dance", MainWindow.MainWindowTests.Field<DataGridView>(again, "dataGridPlayList").Rows.Cast<DataGridViewRow>().Single().Cells["Name"].Value);
                     MainWindow.MainWindowTests.Field<ToolStripMenuItem>(again, "UpdateToolStripMenuItem").PerformClick();
-                    Assert.Equal("Party", MainWindow.MainWindowTests.Field<DataGridView>(again, "dataGridPlayList").SelectedRows[0].Cells["Name"].Value);
+                    Assert.Equal("Dance", MainWindow.MainWindowTests.Field<DataGridView>(again, "dataGridPlayList").SelectedRows[0].Cells["Name"].Value);
                     again.Close();
                 }
             }

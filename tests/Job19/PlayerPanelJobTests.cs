@@ -66,10 +66,11 @@ namespace RENNORIO.Tests.Job19
             return MainWindowTests.Field<Control>(panel, label).Text;
         }
 
-        private static void Wait(int milliseconds)
+        // runs the window's events until the condition holds (at most 10 s)
+        private static void Wait(Func<bool> done)
         {
             Stopwatch watch = Stopwatch.StartNew();
-            while (watch.ElapsedMilliseconds < milliseconds)
+            while (!done() && watch.ElapsedMilliseconds < 10000)
             {
                 Application.DoEvents();
                 Thread.Sleep(20);
@@ -100,7 +101,7 @@ namespace RENNORIO.Tests.Job19
                 Assert.Equal(grid.Rows[0].Cells["ArtistFull"].Value, Text(panel, "label_artist_value"));
                 Assert.Equal(0, PlayingRow(grid));
                 Assert.IsAssignableFrom<Image>(grid.Rows[0].Cells["  "].FormattedValue);
-                Wait(300);
+                Wait(() => Text(panel, "label_currentTime_sec") + Text(panel, "label_currentTime_frame") != "0000");
                 Assert.NotEqual("0000", Text(panel, "label_currentTime_sec") + Text(panel, "label_currentTime_frame"));
 
                 Press(panel, "label_forward");
@@ -129,13 +130,13 @@ namespace RENNORIO.Tests.Job19
                 h.Click("ContinuousToolStripMenuItem");
                 DoubleClick(grid, 0);
                 Press(panel, "label_track", end);
-                Wait(500);
+                Wait(() => PlayingRow(grid) == 1);
                 Assert.True(panel.IsPlaying());
                 Assert.Equal(1, PlayingRow(grid));
 
                 h.Click("singlePlayToolStripMenuItem");
                 Press(panel, "label_track", end);
-                Wait(500);
+                Wait(() => !panel.IsPlaying());
                 Assert.False(panel.IsPlaying());
                 Assert.Equal("None", Text(panel, "label_title_value"));
             }

@@ -14,9 +14,9 @@ namespace RENNORIO
      */
     public class CreatePlayList : Form
     {
-        /*! \brief プレイリスト名(入力中の値)*/
+        /*! \brief プレイリスト名(OK、Next、Prevで確定した値)*/
         public string fileName = "";
-        /*! \brief カテゴリ(入力中の値)*/
+        /*! \brief カテゴリ(OK、Next、Prevで確定した値)*/
         public string category = "";
 
         public TextBox textFileName;
@@ -58,7 +58,6 @@ namespace RENNORIO
             this.textFileName.Location = new Point(88, 12);
             this.textFileName.Size = new Size(260, 20);
             this.textFileName.MaxLength = 30;
-            this.textFileName.TextChanged += delegate(object sender, EventArgs e) { this.fileName = this.textFileName.Text; };
             Label labelCategory = new Label();
             labelCategory.Text = "Category";
             labelCategory.Location = new Point(12, 48);
@@ -67,18 +66,19 @@ namespace RENNORIO
             this.comboCategory.Location = new Point(88, 44);
             this.comboCategory.Size = new Size(260, 20);
             this.comboCategory.MaxLength = 49;
-            this.comboCategory.TextChanged += delegate(object sender, EventArgs e) { this.category = this.comboCategory.Text; };
 
             this.buttonPrev = new Button();
             this.buttonPrev.Text = "< Prev";
             this.buttonPrev.Location = new Point(12, 94);
             this.buttonPrev.Size = new Size(70, 26);
             this.buttonPrev.Visible = edit;
+            this.buttonPrev.Click += buttonMove_Click;
             this.buttonNext = new Button();
             this.buttonNext.Text = "Next >";
             this.buttonNext.Location = new Point(88, 94);
             this.buttonNext.Size = new Size(70, 26);
             this.buttonNext.Visible = edit;
+            this.buttonNext.Click += buttonMove_Click;
             this.buttonOK = new Button();
             this.buttonOK.Text = "OK";
             this.buttonOK.Location = new Point(198, 94);
@@ -150,6 +150,20 @@ namespace RENNORIO
                 return false;
             }
             return true;
+        }
+
+        /*! \brief Next、Prev: 他のプレイリストが使っていない名前なら入力値を fileName、category に確定する\n
+         * 呼び出し側のハンドラ(この後に登録される)は OperateCreatePLFileExist(folder, 入力値, fileName) で確かめ、\n
+         * 使われている名前は PL_EXIST で断る\n
+         */
+        private void buttonMove_Click(object sender, EventArgs e)
+        {
+            if (this.textFileName.Text.Equals(this.fileNameOrg, StringComparison.OrdinalIgnoreCase)
+                || !File.Exists(Path.Combine(this.folder, this.textFileName.Text + ".dpf")))
+            {
+                this.fileName = this.textFileName.Text;
+                this.category = this.comboCategory.Text;
+            }
         }
 
         private void buttonOK_Click(object sender, EventArgs e)

@@ -611,6 +611,7 @@ namespace RENNORIO
                 playListSorting = true;     // Mono: see UpdatePLSearchCombo
                 dataSetPlayList.Tables["PlayListList"].AcceptChanges();
                 playListSorting = false;
+                dataGridPlayList_SelectionChanged(null, null);  // Mono passed it over while the row left the grid
                 UpdateButtonEnableState();
             }
         }

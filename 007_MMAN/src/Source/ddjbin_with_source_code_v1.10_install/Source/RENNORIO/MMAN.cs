@@ -211,6 +211,8 @@ namespace RENNORIO
 		#region "dataGrid_SelectionChanged, dataGrid_CurrentChanged"
 		private void dataGridPlayList_SelectionChanged(object sender, System.EventArgs e)
 		{
+			if (dataGridPlayList.Rows.Count != dataViewPlayList.Count)	// Mono: raised while a row deleted from the list is still in the grid
+				return;
 			if (!playListSorting)
 			{
 				if (dataGridPlayList.SelectedRows.Count > 0)
