@@ -45,6 +45,9 @@ namespace RENNORIO.Tests.Job19
         // the grid raises CellMouseDoubleClick on the row the first click made current
         private static void DoubleClick(DataGridView grid, int row, string column = "Title")
         {
+            // the player takes this thread's context for its events; Mono's WinForms one posts to the run's first UI thread, not this test's
+            WindowsFormsSynchronizationContext.AutoInstall = false;
+            SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
             grid.CurrentCell = grid.Rows[row].Cells[column];
             var e = new DataGridViewCellMouseEventArgs(grid.Columns[column].Index, row, 5, 5, new MouseEventArgs(MouseButtons.Left, 2, 5, 5, 0));
             typeof(DataGridView).GetMethod("OnCellMouseDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(grid, new object[] { e });
