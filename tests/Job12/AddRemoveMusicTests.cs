@@ -123,7 +123,7 @@ namespace RENNORIO.Tests.Job12
         }
 
         // a file dropped from outside onto a grid, as its handlers get it: the enter (or over) event, then the drop at that screen point
-        private static void Drop(MMAN window, string grid, string enter, string path, System.Drawing.Point at)
+        internal static void Drop(MMAN window, string grid, string enter, string path, System.Drawing.Point at)
         {
             var args = new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { path }), 0, at.X, at.Y, DragDropEffects.All, DragDropEffects.None);
             object[] handlerArgs = { Field<DataGridView>(window, grid), args };
@@ -132,7 +132,7 @@ namespace RENNORIO.Tests.Job12
             Application.DoEvents();
         }
 
-        private static void Tab(MMAN window, string label)
+        internal static void Tab(MMAN window, string label)
         {
             typeof(MMAN).GetMethod("labelTabs_MouseDown", Any).Invoke(window, new object[] { Field<Label>(window, label), new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
         }

@@ -92,6 +92,17 @@ namespace RENNORIO.Tests.Job15
             return answerer;
         }
 
+        private static void Close(Timer answerer, MMAN window, MessageBoxCatcher catcher)
+        {
+            answerer.Dispose();
+            if (window != null)
+            {
+                window.Close();
+                window.Dispose();
+            }
+            catcher.Dispose();
+        }
+
         // On Linux a drive is a mount point: paths on it are kept relative to the mount point, the drive's own folder being ""
         [Fact]
         public void PathsOnAMountedDriveAreRelativeToItsMountPoint()
@@ -188,13 +199,7 @@ namespace RENNORIO.Tests.Job15
             }
             finally
             {
-                answerer.Dispose();
-                if (window != null)
-                {
-                    window.Close();
-                    window.Dispose();
-                }
-                catcher.Dispose();
+                Close(answerer, window, catcher);
                 foreach (string mount in mounted)
                     Run("umount", mount);
                 Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", oldSettings);
@@ -239,12 +244,7 @@ namespace RENNORIO.Tests.Job15
                 int index = devices.Rows.Cast<DataGridViewRow>().First(r => small.Equals(r.Cells["Path"].Value as string)).Index;
                 devices.FirstDisplayedScrollingRowIndex = index;
                 Rectangle rect = devices.GetRowDisplayRectangle(index, false);
-                Point point = devices.PointToScreen(new Point(rect.X + rect.Width / 2, rect.Y + rect.Height / 2));
-                var data = new DataObject();
-                data.SetData(DataFormats.FileDrop, false, new[] { one });
-                var drop = new DragEventArgs(data, 0, point.X, point.Y, DragDropEffects.Copy | DragDropEffects.Move, DragDropEffects.None);
-                foreach (string handler in new[] { "dataGridDevice_DragOver", "dataGridDevice_DragDrop" })
-                    typeof(MMAN).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(window, new object[] { devices, drop });
+                Job12.AddRemoveMusicTests.Drop(window, "dataGridDevice", "DragOver", one, devices.PointToScreen(new Point(rect.X + rect.Width / 2, rect.Y + rect.Height / 2)));
                 Assert.Equal(one + ": " + DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.TRANS_BLANK_AREA) + "\n", catcher.Text);
 
                 catcher.Text = "";
@@ -255,13 +255,7 @@ namespace RENNORIO.Tests.Job15
             }
             finally
             {
-                answerer.Dispose();
-                if (window != null)
-                {
-                    window.Close();
-                    window.Dispose();
-                }
-                catcher.Dispose();
+                Close(answerer, window, catcher);
                 Run("umount", a);
                 Run("umount", small);
                 Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", oldSettings);

@@ -68,16 +68,8 @@ namespace RENNORIO.Tests.Job16
         public void AddMoveDeleteAndSaveItemsOfAPlayList()
         {
             using (JobHarness job = new JobHarness("a.wav", "b.wav", "c.wav"))
-            using (Timer answer = new Timer { Interval = 50 })
+            using (job.NamePlayLists("Party"))
             {
-                answer.Tick += delegate
-                {
-                    CreatePlayList dialog = Application.OpenForms.OfType<CreatePlayList>().FirstOrDefault(f => f.Visible);
-                    if (dialog == null) return;
-                    dialog.textFileName.Text = "Party";
-                    dialog.buttonOK.PerformClick();
-                };
-                answer.Start();
                 DataGridView items = job.Grid("dataGridPlayListItem");
                 Func<string[]> titles = () => items.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["Time"].Value.ToString()).ToArray();   // a.wav 2 s, b.wav 3 s, c.wav 4 s
                 job.Click("createCToolStripMenuItem1");
@@ -95,13 +87,11 @@ namespace RENNORIO.Tests.Job16
                 Assert.Equal(titles().Select(t => "abc"[t[7] - '2'] + ".wav"), Job17.ImportPlayListTests.Items(job.MountPoint, "Party"));
 
                 job.Click("addToPlayListToolStripMenuItem");
-                Action<string> tab = name => typeof(MMAN).GetMethod("labelTabs_MouseDown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-                    .Invoke(job.Window, new object[] { job.Field<Label>(name), new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
-                tab("labelTabMyFavorite");
+                Job12.AddRemoveMusicTests.Tab(job.Window, "labelTabMyFavorite");
                 Assert.Contains(BrameVo.DLG_RENNORIO.ReturnMSG(BrameVo.MSG_RENNORIO.PL_NOT_SAVED), job.Messages);
                 Assert.Equal(0, items.Rows.Count);     // My Favorite's list, still empty
 
-                tab("labelTabTop40");                  // Top 40 holds 40 items at most
+                Job12.AddRemoveMusicTests.Tab(job.Window, "labelTabTop40");                  // Top 40 holds 40 items at most
                 for (int i = 0; i < 14; i++)
                     job.Click("addToPlayListToolStripMenuItem");
                 Assert.Equal(40, items.Rows.Count);
@@ -123,21 +113,15 @@ namespace RENNORIO.Tests.Job16
             try
             {
                 using (JobHarness job = new JobHarness("a.wav", "b.wav"))
+                using (job.NamePlayLists("Party"))
                 using (Timer answer = new Timer { Interval = 50 })
                 {
                     answer.Tick += delegate
                     {
-                        Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && (f is CreatePlayList || f is DeviceSelectDialog));
-                        if (dialog is CreatePlayList)
-                        {
-                            ((CreatePlayList)dialog).textFileName.Text = "Party";
-                            ((CreatePlayList)dialog).buttonOK.PerformClick();
-                        }
-                        else if (dialog != null)
-                        {
-                            dialog.Controls.OfType<ListBox>().Single().SelectedItem = other;
-                            dialog.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
-                        }
+                        Form dialog = Application.OpenForms.OfType<DeviceSelectDialog>().FirstOrDefault(f => f.Visible);
+                        if (dialog == null) return;
+                        dialog.Controls.OfType<ListBox>().Single().SelectedItem = other;
+                        dialog.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
                     };
                     answer.Start();
                     job.Click("createCToolStripMenuItem1");

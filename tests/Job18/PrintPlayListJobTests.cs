@@ -23,17 +23,8 @@ namespace RENNORIO.Tests.Job18
             Directory.CreateDirectory(pdfs);
             string[] before = Directory.GetFiles(pdfs);
             using (var h = new JobHarness())
-            using (var answer = new System.Windows.Forms.Timer { Interval = 50 })
+            using (h.NamePlayLists("Sunday Mix", "Deep House"))
             {
-                answer.Tick += delegate
-                {
-                    CreatePlayList dialog = Application.OpenForms.OfType<CreatePlayList>().FirstOrDefault(f => f.Visible);
-                    if (dialog == null) return;
-                    dialog.textFileName.Text = "Sunday Mix";
-                    dialog.comboCategory.Text = "Deep House";
-                    dialog.buttonOK.PerformClick();
-                };
-                answer.Start();
                 File.WriteAllBytes(Path.Combine(h.Folder, "groove.mp3"), ContentTests.Id3v23("TIT2", title).Concat(ContentTests.Mpeg(200)).ToArray());
                 h.Click("CreateToolStripMenuItem");
                 h.Click("createCToolStripMenuItem1");

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using RENNORIO.Tests.JalreLorTests;
@@ -59,6 +60,22 @@ namespace RENNORIO.Tests.Job19
                     devices.CurrentCell = row.Cells["Path"];
             Application.DoEvents();
             Click("CreateToolStripMenuItem");
+        }
+
+        // answers each Create Playlist dialog with this name and category
+        public Timer NamePlayLists(string name, string category = "")
+        {
+            Timer answer = new Timer { Interval = 50 };
+            answer.Tick += delegate
+            {
+                CreatePlayList dialog = Application.OpenForms.OfType<CreatePlayList>().FirstOrDefault(f => f.Visible);
+                if (dialog == null) return;
+                dialog.textFileName.Text = name;
+                dialog.comboCategory.Text = category;
+                dialog.buttonOK.PerformClick();
+            };
+            answer.Start();
+            return answer;
         }
 
         public T Field<T>(string name)

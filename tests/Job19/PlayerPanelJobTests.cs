@@ -189,14 +189,8 @@ namespace RENNORIO.Tests.Job19
         public void AddButtonPutsThePlayingTrackInTheSelectedPlaylist()
         {
             using (var h = new JobHarness("a.wav", "b.wav"))
-            using (var answer = new System.Windows.Forms.Timer { Interval = 100 })
+            using (h.NamePlayLists("Mix"))
             {
-                answer.Tick += delegate
-                {
-                    foreach (Form form in Application.OpenForms)
-                        if (form is CreatePlayList) { ((CreatePlayList)form).textFileName.Text = "Mix"; ((CreatePlayList)form).buttonOK.PerformClick(); return; }
-                };
-                answer.Start();
                 h.Click("createCToolStripMenuItem1");
                 DataGridView grid = h.Grid("dataGridContent"), items = h.Grid("dataGridPlayListItem");
                 PlayerPanel panel = h.Field<PlayerPanel>("playerPanel");
