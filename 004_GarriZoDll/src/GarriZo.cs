@@ -4,6 +4,7 @@ using System.IO;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
 using BrameVo;
@@ -101,7 +102,8 @@ namespace GarriZo
 							{
 								if (text != "")
 								{
-									FileInfo[] files = directoryInfo.GetFiles(text);
+									// as Windows does, the pattern matches without regard to case (Mono on Linux matches with case)
+									FileInfo[] files = Array.FindAll(directoryInfo.GetFiles(), f => Regex.IsMatch(f.Name, "^" + Regex.Escape(text).Replace("\\*", ".*").Replace("\\?", ".") + "$", RegexOptions.IgnoreCase));
 									for (int j = 0; j < files.Length; j++)
 									{
 										FileInfo fileInfo = files[j];

@@ -148,6 +148,44 @@ namespace RENNORIO.Tests.Job11
             }
         }
 
+        // On a device's FAT drive (stubs/fatdrive) the database keeps the files' 8.3 names; read back by a new window, a long-named file plays,
+        // Update finds nothing missing and keeps its Favorites item, Delete takes it off the drive. Create found SONG.WAV too (*.wav, any case).
+        [Fact]
+        public void LongNamedFilesOfAFatDriveWorkOnceTheDatabaseIsReadBack()
+        {
+            using (var h = new Job19.JobHarness(true, "Morning_Drive.wav", "SONG.WAV"))
+            {
+                Func<DataGridView, int> longNamed = grid => grid.Rows.Cast<DataGridViewRow>().Single(r => "Morning_Drive.wav".Equals(r.Cells["FileNameFull"].Value)).Index;
+                DataGridView contents = h.Grid("dataGridContent");
+                Assert.Equal(2, contents.Rows.Count);
+                Job12.AddRemoveMusicTests.Tab(h.Window, "labelTabMyFavorite");
+                contents.CurrentCell = contents.Rows[longNamed(contents)].Cells["Title"];
+                h.Click("addToPlayListToolStripMenuItem");
+                h.Field<Button>("buttonPLItemSave").PerformClick();
+                h.Window.Close();
+
+                using (MMAN again = new MMAN())
+                {
+                    again.Show();
+                    Application.DoEvents();
+                    contents = Field<DataGridView>(again, "dataGridContent");
+                    h.Messages = "";
+                    Job19.PlayerPanelJobTests.DoubleClick(contents, longNamed(contents));
+                    Assert.True(Field<NorreZo.PlayerPanel>(again, "playerPanel").IsPlaying(), h.Messages);
+                    Field<ToolStripMenuItem>(again, "UpdateToolStripMenuItem").PerformClick();
+                    Assert.DoesNotContain(BrameVo.DLG_RENNORIO.ReturnMSG(BrameVo.MSG_RENNORIO.CONT_NOT_EXIST), h.Messages);
+                    Job12.AddRemoveMusicTests.Tab(again, "labelTabMyFavorite");
+                    Assert.Equal(1, Field<DataGridView>(again, "dataGridPlayListItem").Rows.Count);
+
+                    contents.CurrentCell = contents.Rows[longNamed(contents)].Cells["Title"];
+                    Field<ToolStripMenuItem>(again, "deleteDToolStripMenuItem2").PerformClick();
+                    Application.DoEvents();
+                    Assert.False(File.Exists(Path.Combine(h.Folder, "Morning_Drive.wav")), h.Messages);
+                    again.Close();
+                }
+            }
+        }
+
         private static byte[] Concat(byte[] a, byte[] b)
         {
             var all = new byte[a.Length + b.Length];

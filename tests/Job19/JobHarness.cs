@@ -25,7 +25,12 @@ namespace RENNORIO.Tests.Job19
                 p.WaitForExit();
         }
 
-        public JobHarness(params string[] wavNames)
+        public JobHarness(params string[] wavNames) : this(false, wavNames)
+        {
+        }
+
+        // fatDrive: the folder mounted through the FAT drive's stand-in (stubs/fatdrive: 8.3 aliases), else bind-mounted
+        public JobHarness(bool fatDrive, params string[] wavNames)
         {
             Folder = Path.Combine(Path.GetTempPath(), "rennorio-dev-" + id);
             MountPoint = Path.Combine(Path.GetTempPath(), "rennorio-mnt-" + id);
@@ -35,12 +40,15 @@ namespace RENNORIO.Tests.Job19
             for (int i = 0; i < wavNames.Length; i++)
                 File.WriteAllBytes(Path.Combine(Folder, wavNames[i]), MusicHeaderInfoTests.Wav(1, 2, 44100, 16, 176400 * (i + 2)));
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Settings);
-            Run("mount", "--bind " + Folder + " " + MountPoint);
+            if (fatDrive)
+                Run("/usr/bin/python3", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "fatdrive.py") + " " + Folder + " " + MountPoint);
+            else
+                Run("mount", "--bind " + Folder + " " + MountPoint);
             timer.Tick += delegate
             {
                 foreach (Form form in Application.OpenForms)
                 {
-                    if (form.GetType().Name != "MessageBoxForm")
+                    if (form.GetType().Name != "MessageBoxForm" && !(form is FileDeleteDialog))   // Yes: the file leaves the drive too
                         continue;
                     FieldInfo field = form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
                     Messages += (field != null ? field.GetValue(form) : form.Text) + "\n";

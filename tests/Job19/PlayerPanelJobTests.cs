@@ -43,7 +43,7 @@ namespace RENNORIO.Tests.Job19
         }
 
         // the grid raises CellMouseDoubleClick on the row the first click made current
-        private static void DoubleClick(DataGridView grid, int row, string column = "Title")
+        internal static void DoubleClick(DataGridView grid, int row, string column = "Title")
         {
             // the player takes this thread's context for its events; Mono's WinForms one posts to the run's first UI thread, not this test's
             WindowsFormsSynchronizationContext.AutoInstall = false;

@@ -163,7 +163,8 @@ namespace RENNORIO
 			}
 
 			string	path = Path.GetFullPath( Path.Combine( selectedDevice.DrivePath, Path.Combine( content.pathName, content.fileName ) ) );
-			content.fileNameOrg = Path.GetFileName( path );
+			if( !Path.GetFileName( path ).Equals( content.fileName ) )	// Mono's GetFullPath keeps the 8.3 name; Windows' gives the long one, which the content holds
+				content.fileNameOrg = Path.GetFileName( path );
 
 			if( PfmCheckContentString( content.MusicName.GetString(), row["TitleFull"] ) )
 				different = true;
