@@ -379,6 +379,17 @@ namespace RENNORIO
 			{
 				Point point = new Point( e.X, e.Y );
 				mouseDownPoint = point;
+
+				// Mono: the click moves the bound grid's list position, which clears the selection before Ctrl+click toggles the row; moved here first, the selected rows stay
+				int row = dataGridContent.HitTest( e.X, e.Y ).RowIndex;
+				if( ( ModifierKeys & Keys.Control ) != 0 && 0 <= row && Type.GetType( "Mono.Runtime" ) != null )
+				{
+					DataGridViewSelectedRowCollection rows = dataGridContent.SelectedRows; // a copy under Mono
+					dataGridContent.BindingContext[dataGridContent.DataSource].Position = row;
+					dataGridContent.Rows[row].Selected = false;
+					foreach( DataGridViewRow r in rows )
+						r.Selected = true;
+				}
 			}
 			else
 			{
