@@ -742,7 +742,7 @@ namespace RENNORIO
 					// Attributes are updated in above RewriteContentDifferent
 					UpdateContentLabelPanel( false );
 					// Save content
-					SaveRowDBDataSet( e.ColumnIndex, true );
+					SaveRowDBDataSet( -1, true ); // the whole row: the edited cell's Full column (shown, and what Clear rebuilds from) changed too
 					cellLoading = false;
 				}
 				else
