@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using DDJContents;
 using DDJDatabase;
 using RENNORIO.Tests.Dialogs;
+using RENNORIO.Tests.Job19;
 using RENNORIO.Tests.MainWindow;
 using Xunit;
 using static RENNORIO.Tests.MainWindow.MainWindowTests;
@@ -183,6 +184,36 @@ namespace RENNORIO.Tests.Job13
                 Directory.Delete(drive);
                 Directory.Delete(folder, true);
                 if (Directory.Exists(settings)) Directory.Delete(settings, true);
+            }
+        }
+
+        // a click and a Ctrl+click as the mouse gives them (xdotool) select two rows; a title edited in the grid is still shown after a search and Clear
+        [Fact]
+        public void CtrlClickSelectsTwoRowsAndAnEditedTitleOutlivesSearchAndClear()
+        {
+            using (JobHarness job = new JobHarness("a.wav", "b.wav", "c.wav"))
+            {
+                DataGridView grid = job.Grid("dataGridContent");
+                Action<int, string> click = (row, keys) =>
+                {
+                    System.Drawing.Point p = grid.PointToScreen(grid.GetCellDisplayRectangle(grid.Columns["Title"].Index, row, false).Location);
+                    using (Process x = Process.Start(new ProcessStartInfo("xdotool", "mousemove " + (p.X + 5) + " " + (p.Y + 5) + " " + keys) { UseShellExecute = false }))
+                        while (!x.HasExited) Application.DoEvents();   // Mono reads the keys only while it runs
+                };
+                click(0, "click 1");
+                click(2, "keydown ctrl click 1 keyup ctrl");
+                WaitFor(() => grid.SelectedRows.Count == 2);
+
+                grid.CurrentCell = grid.Rows[0].Cells["Title"];
+                Assert.True(grid.BeginEdit(true));
+                grid.EditingControl.Text = "Night Run Grid";
+                Assert.True(grid.EndEdit());
+                job.Field<ComboBox>("comboSearchKey1").SelectedItem = "Title";
+                job.Field<TextBox>("textSearchKey1").Text = "Night";
+                job.Field<Button>("buttonSearchExec").PerformClick();
+                job.Field<Button>("buttonSearchClear").PerformClick();
+                Assert.Equal(3, grid.Rows.Count);
+                Row(grid, "Night Run Grid");
             }
         }
     }
