@@ -137,7 +137,7 @@ namespace RENNORIO.Tests.Job12
             typeof(MMAN).GetMethod("labelTabs_MouseDown", Any).Invoke(window, new object[] { Field<Label>(window, label), new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
         }
 
-        private static bool WaitFor(Func<bool> done)
+        internal static bool WaitFor(Func<bool> done)
         {
             Stopwatch watch = Stopwatch.StartNew();
             while (!done() && watch.ElapsedMilliseconds < 15000)

@@ -1,11 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using RENNORIO.Tests.Dialogs;
 using RENNORIO.Tests.Job19;
 using Xunit;
+using static RENNORIO.Tests.MainWindow.MainWindowTests;
 
 namespace RENNORIO.Tests.Job16
 {
@@ -140,6 +142,33 @@ namespace RENNORIO.Tests.Job16
                 JobHarness.Run("umount", other);
                 Directory.Delete(other);
                 Directory.Delete(folder, true);
+            }
+        }
+
+        // A device with two playlists, the window opened on it: one row selected; a right-click on that playlist (Mono begins editing the current cell),
+        // then the context menu's Delete (OK) takes that playlist and its file away, and the window closes
+        [Fact]
+        public void RightClickedPlayListIsDeletedThroughTheContextMenu()
+        {
+            using (JobHarness job = new JobHarness("a.wav"))
+            {
+                foreach (string name in new[] { "Party", "Chill" })
+                    using (job.NamePlayLists(name)) job.Click("createCToolStripMenuItem1");
+                job.Window.Close();
+                MMAN again = new MMAN();
+                again.Show();
+                Application.DoEvents();
+                DataGridView grid = Field<DataGridView>(again, "dataGridPlayList");
+                Assert.Equal(new object[] { "Chill" }, grid.SelectedRows.Cast<DataGridViewRow>().Select(r => r.Cells["Name"].Value));
+                Rectangle cell = grid.GetCellDisplayRectangle(grid.CurrentCell.ColumnIndex, grid.CurrentCell.RowIndex, false);
+                Point point = grid.PointToScreen(new Point(cell.X + 5, cell.Y + cell.Height / 2));
+                JobHarness.Run("xdotool", "mousemove " + point.X + " " + point.Y + " click 3");
+                Assert.True(Job12.AddRemoveMusicTests.WaitFor(() => Field<ContextMenuStrip>(again, "contextPlayList").Visible));
+                Field<ToolStripMenuItem>(again, "deleteDToolStripMenuItem").PerformClick();
+                Assert.False(File.Exists(Path.Combine(job.MountPoint, "RALRALIX_DJ", "PLAYLISTS", "Chill.dpf")));
+                Assert.Equal("Party", grid.Rows.Cast<DataGridViewRow>().Single().Cells["Name"].Value);
+                again.Close();
+                Assert.True(again.IsDisposed);
             }
         }
 

@@ -310,10 +310,13 @@ namespace RENNORIO
 					break;
 				}
 			}
+			playListSorting = true;		// Mono raises SelectionChanged in ClearSelection, no row selected yet: the last row was selected as well
 			dataGridPlayList.CurrentCell = selectedCell;
 			if (dataGridPlayList.CurrentCell == null && dataGridPlayList.Rows.Count > 0) {
 				dataGridPlayList.CurrentCell = dataGridPlayList.Rows[0].Cells["Name"];
 			}
+			playListSorting = false;
+			dataGridPlayList_SelectionChanged(null, null);
 			if (dataGridPlayList.SelectedRows.Count > 0) {
 				selectedCellOldPLID = (int)dataGridPlayList.SelectedRows[0].Cells["PLAYLIST_ID"].Value;
 			} else {

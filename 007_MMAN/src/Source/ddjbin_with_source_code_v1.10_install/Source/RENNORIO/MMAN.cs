@@ -557,7 +557,10 @@ namespace RENNORIO
 				DataGridViewCellCollection collection = dataGridPL.Rows[e.RowIndex].Cells;
 				collection["Category"].Value = DeleteArticle((string)collection["CategoryFull"].Value);
 			}
+			bool sorting = playListSorting;
+			playListSorting = true;		// Mono: see UpdatePLSearchCombo
 			dataSetPlayList.Tables["PlayListList"].AcceptChanges();
+			playListSorting = sorting;
 		}
 		#endregion
 
