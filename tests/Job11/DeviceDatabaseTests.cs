@@ -149,7 +149,8 @@ namespace RENNORIO.Tests.Job11
         }
 
         // On a device's FAT drive (stubs/fatdrive) the database keeps the files' 8.3 names; read back by a new window, a long-named file plays,
-        // Update finds nothing missing and keeps its Favorites item, Delete takes it off the drive. Create found SONG.WAV too (*.wav, any case).
+        // Update finds nothing missing and keeps its Favorites item, Transport copies it under its long name, Delete takes it off the drive.
+        // Create found SONG.WAV too (*.wav, any case).
         [Fact]
         public void LongNamedFilesOfAFatDriveWorkOnceTheDatabaseIsReadBack()
         {
@@ -163,8 +164,15 @@ namespace RENNORIO.Tests.Job11
                 h.Click("addToPlayListToolStripMenuItem");
                 h.Field<Button>("buttonPLItemSave").PerformClick();
                 h.Window.Close();
+                string other = h.Folder + "-to", otherMount = h.MountPoint + "-to";   // a device to transport to
+                Directory.CreateDirectory(Path.Combine(other, "RALRALIX_DJ"));
+                Directory.CreateDirectory(otherMount);
+                new DDJDatabase.Database().Save(Path.Combine(other, "RALRALIX_DJ", "DDJ_DTBS.ddb"));
+                MainWindowTests.Run("mount", "--bind " + other + " " + otherMount);
 
                 using (MMAN again = new MMAN())
+                using (Timer pick = new Timer { Interval = 50 })
+                try
                 {
                     again.Show();
                     Application.DoEvents();
@@ -178,10 +186,27 @@ namespace RENNORIO.Tests.Job11
                     Assert.Equal(1, Field<DataGridView>(again, "dataGridPlayListItem").Rows.Count);
 
                     contents.CurrentCell = contents.Rows[longNamed(contents)].Cells["Title"];
+                    pick.Tick += delegate
+                    {
+                        Form dialog = Application.OpenForms.OfType<DeviceSelectDialog>().FirstOrDefault(f => f.Visible);
+                        if (dialog == null) return;
+                        dialog.Controls.OfType<ListBox>().Single().SelectedItem = otherMount;
+                        dialog.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
+                    };
+                    pick.Start();
+                    Field<ToolStripMenuItem>(again, "transportToDeviceToolStripMenuItem").PerformClick();   // the copy keeps the long name
+                    Assert.True(File.Exists(Path.Combine(other, "RALRALIX_DJ", "CONTENTS", "CONT0000", "Morning_Drive.wav")), h.Messages);
+
                     Field<ToolStripMenuItem>(again, "deleteDToolStripMenuItem2").PerformClick();
                     Application.DoEvents();
                     Assert.False(File.Exists(Path.Combine(h.Folder, "Morning_Drive.wav")), h.Messages);
                     again.Close();
+                }
+                finally
+                {
+                    MainWindowTests.Run("umount", otherMount);
+                    Directory.Delete(otherMount);
+                    Directory.Delete(other, true);
                 }
             }
         }

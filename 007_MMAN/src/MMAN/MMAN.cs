@@ -470,7 +470,7 @@ namespace RENNORIO
                     {
                         int id = (int)content.SelectedRows[i].Cells["MT_DB_ID"].Value;
                         Content myContent = contentMngrWhole.GetContentByMT_DB_ID((ushort)id);
-                        path_list[i] = Path.GetFullPath(Path.Combine(selectedDevice.DrivePath, Path.Combine(myContent.pathName, myContent.fileName)));
+                        path_list[i] = Path.GetFullPath(Path.Combine(selectedDevice.DrivePath, Path.Combine(myContent.pathName, myContent.fileNameOrg)));   // the long name, as Windows' GetFullPath gives it (Mono's keeps the 8.3 one): the copy is named by it
                     }
 
                     TransportContent(dialog.device, path_list);

@@ -165,7 +165,7 @@ namespace RENNORIO
 				for (int i = 0; i < progressMax && !progressAbortHookLoop && !progressAborting; i++)
 				{
 					DDJContents.Content content = contentMngrWhole.GetContentByMT_DB_ID(contentMngrPlayList[i].masterID);
-					string pathSrc = System.IO.Path.GetFullPath(System.IO.Path.Combine(selectedDevice.DrivePath, System.IO.Path.Combine(content.pathName, content.fileName)));
+					string pathSrc = System.IO.Path.GetFullPath(System.IO.Path.Combine(selectedDevice.DrivePath, System.IO.Path.Combine(content.pathName, content.fileNameOrg)));	// the long name, as Windows' GetFullPath gives it (Mono's keeps the 8.3 one): the copy is named by it
 					int numContentOld = mngrDest.Count;
 					UpdateProgressValue(addedCount, pathSrc);
 					System.Windows.Forms.Application.DoEvents();

@@ -420,7 +420,7 @@ namespace RENNORIO
 			{
 				Content content = contentMngrWhole.GetContentByMT_DB_ID( ( ushort )( int )row.Cells["MT_DB_ID"].Value );
 				if( content != null )
-					paths.Add( Path.GetFullPath( Path.Combine( selectedDevice.DrivePath, Path.Combine( content.pathName, content.fileName ) ) ) );
+					paths.Add( Path.GetFullPath( Path.Combine( selectedDevice.DrivePath, Path.Combine( content.pathName, content.fileNameOrg ) ) ) );	// the long name, as Windows' GetFullPath gives it (Mono's keeps the 8.3 one): the copy is named by it
 			}
 
 			DataObject data = new DataObject();
