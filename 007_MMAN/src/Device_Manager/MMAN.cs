@@ -223,7 +223,12 @@ namespace RENNORIO
                             {
                                 if (dataViewDevice.Table.Rows.Find(driveInfoNew.Name) == null)
                                 {
+                                    // Mono: a row added (or deleted) above the current one moves the grid's current row to another device and loads it; the grid is put back on its device
+                                    string pathSelected = (string)dataGridDevice.CurrentRow.Cells["Path"].Value;
+                                    dataGridDevice.SelectionChanged -= dataGridDevice_SelectionChanged;
                                     dataViewDevice.Table.Rows.Add(objRow);
+                                    dataGridDevice.CurrentCell = dataGridDevice.Rows[dataViewDevice.Find(pathSelected)].Cells["Icon"];
+                                    dataGridDevice.SelectionChanged += dataGridDevice_SelectionChanged;
                                 }
                             }
                         }
@@ -259,7 +264,12 @@ namespace RENNORIO
                         DataRow row = dataViewDevice.Table.Rows.Find(driveExist.Name);
                         if (row != null)
                         {
+                            // Mono: as when a row is added, unless the selected device itself is lost (its row is chosen below)
+                            string pathSelected = (string)dataGridDevice.CurrentRow.Cells["Path"].Value;
+                            if (indexSetTo < 0) dataGridDevice.SelectionChanged -= dataGridDevice_SelectionChanged;
                             row.Delete();
+                            if (indexSetTo < 0) dataGridDevice.CurrentCell = dataGridDevice.Rows[dataViewDevice.Find(pathSelected)].Cells["Icon"];
+                            if (indexSetTo < 0) dataGridDevice.SelectionChanged += dataGridDevice_SelectionChanged;
                         }
 
                         // 選択デバイスが外された場合の処理

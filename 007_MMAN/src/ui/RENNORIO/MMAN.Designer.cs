@@ -373,7 +373,7 @@ namespace RENNORIO
             this.numSongLabel.Font = new System.Drawing.Font("Arial", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.numSongLabel.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(255)))), ((int)(((byte)(159)))), ((int)(((byte)(63)))));
             this.numSongLabel.Location = new System.Drawing.Point(1, 3);
-            this.numSongLabel.MinimumSize = new System.Drawing.Size(10, 10);
+            this.numSongLabel.MinimumSize = new System.Drawing.Size(0, 10);     // Mono wraps an AutoSize label at its MinimumSize width
             this.numSongLabel.Name = "numSongLabel";
             this.numSongLabel.Size = new System.Drawing.Size(10, 15);
             this.numSongLabel.TabIndex = 16;
@@ -385,7 +385,7 @@ namespace RENNORIO
             this.blankAreaLabel.Font = new System.Drawing.Font("Arial", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.blankAreaLabel.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(255)))), ((int)(((byte)(159)))), ((int)(((byte)(63)))));
             this.blankAreaLabel.Location = new System.Drawing.Point(1, 19);
-            this.blankAreaLabel.MinimumSize = new System.Drawing.Size(10, 10);
+            this.blankAreaLabel.MinimumSize = new System.Drawing.Size(0, 10);   // Mono: as numSongLabel
             this.blankAreaLabel.Name = "blankAreaLabel";
             this.blankAreaLabel.Size = new System.Drawing.Size(10, 15);
             this.blankAreaLabel.TabIndex = 17;
