@@ -6,6 +6,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using RENNORIO.Tests.Dialogs;
+using RENNORIO.Tests.Job19;
 using RENNORIO.Tests.MainWindow;
 using Xunit;
 using static RENNORIO.Tests.DDJContentsTests.ContentTests;
@@ -145,6 +146,43 @@ namespace RENNORIO.Tests.Job11
                 if (Array.Exists(DriveInfo.GetDrives(), d => d.Name == mountPoint)) MainWindowTests.Run("umount", mountPoint);
                 Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", oldSettings);
                 Directory.Delete(root, true);
+            }
+        }
+
+        // Another drive mounted and unmounted before the selected one in the list leaves the selected drive selected and its contents listed
+        [Fact]
+        public void ADriveComingAndGoingLeavesTheSelectedDriveLoaded()
+        {
+            using (JobHarness first = new JobHarness("a.wav"))
+            using (JobHarness second = new JobHarness("a.wav", "b.wav"))
+            {
+                first.Window.Close();
+                string third = second.Folder.Replace("-dev-", "-job11-");   // sorts before both
+                Directory.CreateDirectory(third);
+                Func<bool, bool> wait = mounted =>
+                {
+                    Stopwatch watch = Stopwatch.StartNew();
+                    while (MainWindowTests.Listed(second.Grid("dataGridDevice"), third) != mounted && watch.ElapsedMilliseconds < 15000)
+                    {
+                        Application.DoEvents();
+                        System.Threading.Thread.Sleep(50);
+                    }
+                    return MainWindowTests.Listed(second.Grid("dataGridDevice"), third) == mounted && second.Grid("dataGridContent").Rows.Count == 2
+                        && second.Field<DDJDevice.Device>("selectedDevice").DrivePath == second.MountPoint
+                        && second.MountPoint.Equals(second.Grid("dataGridDevice").CurrentRow.Cells["Path"].Value);
+                };
+                try
+                {
+                    JobHarness.Run("mount", "--bind " + third + " " + third);
+                    Assert.True(wait(true));
+                    JobHarness.Run("umount", third);
+                    Assert.True(wait(false));
+                }
+                finally
+                {
+                    if (Array.Exists(DriveInfo.GetDrives(), d => d.Name == third)) JobHarness.Run("umount", third);
+                    Directory.Delete(third);
+                }
             }
         }
 
