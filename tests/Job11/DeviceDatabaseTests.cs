@@ -172,7 +172,7 @@ namespace RENNORIO.Tests.Job11
                 MainWindowTests.Run("mount", "--bind " + other + " " + otherMount);
 
                 using (MMAN again = new MMAN())
-                using (Timer pick = new Timer { Interval = 50 })
+                using (JobHarness.PickDevice(otherMount))
                 try
                 {
                     again.Show();
@@ -187,14 +187,6 @@ namespace RENNORIO.Tests.Job11
                     Assert.Equal(1, Field<DataGridView>(again, "dataGridPlayListItem").Rows.Count);
 
                     contents.CurrentCell = contents.Rows[longNamed(contents)].Cells["Title"];
-                    pick.Tick += delegate
-                    {
-                        Form dialog = Application.OpenForms.OfType<DeviceSelectDialog>().FirstOrDefault(f => f.Visible);
-                        if (dialog == null) return;
-                        dialog.Controls.OfType<ListBox>().Single().SelectedItem = otherMount;
-                        dialog.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
-                    };
-                    pick.Start();
                     Field<ToolStripMenuItem>(again, "transportToDeviceToolStripMenuItem").PerformClick();   // the copy keeps the long name
                     Assert.True(File.Exists(Path.Combine(other, "RALRALIX_DJ", "CONTENTS", "CONT0000", "Morning_Drive.wav")), h.Messages);
 

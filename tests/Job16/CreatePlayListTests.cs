@@ -116,16 +116,8 @@ namespace RENNORIO.Tests.Job16
             {
                 using (JobHarness job = new JobHarness("a.wav", "b.wav"))
                 using (job.NamePlayLists("Party"))
-                using (Timer answer = new Timer { Interval = 50 })
+                using (JobHarness.PickDevice(other))
                 {
-                    answer.Tick += delegate
-                    {
-                        Form dialog = Application.OpenForms.OfType<DeviceSelectDialog>().FirstOrDefault(f => f.Visible);
-                        if (dialog == null) return;
-                        dialog.Controls.OfType<ListBox>().Single().SelectedItem = other;
-                        dialog.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
-                    };
-                    answer.Start();
                     job.Click("createCToolStripMenuItem1");
                     job.Click("selectAllAToolStripMenuItem");
                     job.Click("addToPlayListToolStripMenuItem");

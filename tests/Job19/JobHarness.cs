@@ -86,6 +86,21 @@ namespace RENNORIO.Tests.Job19
             return answer;
         }
 
+        // answers each DeviceSelectDialog with this device
+        public static Timer PickDevice(string device)
+        {
+            Timer answer = new Timer { Interval = 50 };
+            answer.Tick += delegate
+            {
+                Form dialog = Application.OpenForms.OfType<DeviceSelectDialog>().FirstOrDefault(f => f.Visible);
+                if (dialog == null) return;
+                dialog.Controls.OfType<ListBox>().Single().SelectedItem = device;
+                dialog.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
+            };
+            answer.Start();
+            return answer;
+        }
+
         public T Field<T>(string name)
         {
             return (T)typeof(MMAN).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(Window);
