@@ -108,10 +108,6 @@ class FatDrive(Operations):
     def readdir(self, path, fh):
         return ['.', '..'] + os.listdir(self.real(path))
 
-    def access(self, path, amode):
-        if not os.access(self.real(path), amode):
-            raise FuseOSError(errno.EACCES)
-
     def open(self, path, flags):
         return os.open(self.real(path), flags)
 
@@ -132,12 +128,6 @@ class FatDrive(Operations):
             os.truncate(self.real(path), length)
         else:
             os.ftruncate(fh, length)
-
-    def flush(self, path, fh):
-        return 0
-
-    def fsync(self, path, datasync, fh):
-        os.fsync(fh)
 
     def release(self, path, fh):
         os.close(fh)
@@ -162,11 +152,11 @@ class FatDrive(Operations):
         os.removexattr(target, KEPT, follow_symlinks=False)
         self.named(target)
 
+    def link(self, target, source):
+        raise FuseOSError(errno.EPERM)   # FAT has no hard links (Mono's File.Move then renames)
+
     def chmod(self, path, mode):
         os.chmod(self.real(path), mode)
-
-    def chown(self, path, uid, gid):
-        os.chown(self.real(path), uid, gid)
 
     def utimens(self, path, times=None):
         os.utime(self.real(path), ns=times)
@@ -181,9 +171,6 @@ class FatDrive(Operations):
         if name != TOLD or real == self.root or not os.path.lexists(real):
             raise FuseOSError(errno.ENODATA)
         return self.aliases(os.path.dirname(real))[os.path.basename(real)].encode()
-
-    def listxattr(self, path):
-        return [TOLD] if path.strip('/') else []
 
 
 if __name__ == '__main__':
