@@ -101,8 +101,8 @@ namespace RENNORIO.Tests.Job16
             }
         }
 
-        // Playlist > Transport to Device copies the selected playlist and its music to the device picked in DeviceSelectDialog;
-        // a second time it is refused (PL_TRANS_ALREADY)
+        // Playlist > Transport to Device copies the selected playlist and its music (each song once, though listed twice) to the device
+        // (a FAT drive) picked in DeviceSelectDialog; a second time it is refused (PL_TRANS_ALREADY)
         [Fact]
         public void TransportAPlayListToAnotherDevice()
         {
@@ -111,7 +111,7 @@ namespace RENNORIO.Tests.Job16
             Directory.CreateDirectory(Path.Combine(folder, "RALRALIX_DJ"));
             Directory.CreateDirectory(other);
             new DDJDatabase.Database().Save(Path.Combine(folder, "RALRALIX_DJ", "DDJ_DTBS.ddb"));
-            JobHarness.Run("mount", "--bind " + folder + " " + other);
+            JobHarness.Run("/usr/bin/python3", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "fatdrive.py") + " " + folder + " " + other);
             try
             {
                 using (JobHarness job = new JobHarness("a.wav", "b.wav"))
@@ -121,9 +121,10 @@ namespace RENNORIO.Tests.Job16
                     job.Click("createCToolStripMenuItem1");
                     job.Click("selectAllAToolStripMenuItem");
                     job.Click("addToPlayListToolStripMenuItem");
+                    job.Click("addToPlayListToolStripMenuItem");
                     job.Field<Button>("buttonPLItemSave").PerformClick();
                     job.Click("transportToDeviceTToolStripMenuItem");
-                    Assert.Equal(new[] { "a.wav", "b.wav" }, Job17.ImportPlayListTests.Items(other, "Party").OrderBy(n => n));
+                    Assert.Equal(new[] { "a.wav", "a.wav", "b.wav", "b.wav" }, Job17.ImportPlayListTests.Items(other, "Party").OrderBy(n => n), StringComparer.OrdinalIgnoreCase);
                     Assert.Equal(2, Directory.GetFiles(Path.Combine(other, "RALRALIX_DJ", "CONTENTS"), "*.wav", SearchOption.AllDirectories).Length);
                     job.Click("transportToDeviceTToolStripMenuItem");
                     Assert.Contains(BrameVo.DLG_RENNORIO.ReturnMSG(BrameVo.MSG_RENNORIO.PL_TRANS_ALREADY), job.Messages);

@@ -136,6 +136,29 @@ namespace RENNORIO.Tests.Job17
             }
         }
 
+        // On the FAT drive's stand-in, the program started again after Create: an m3u naming songs the drive holds (their long paths)
+        // gives a playlist of them in the list's order
+        [Fact]
+        public void ImportOnAFatDriveKeepsTheSongsItAlreadyHolds()
+        {
+            using (Job19.JobHarness job = new Job19.JobHarness(true, "Morning_Drive.wav", "SONG.WAV"))
+            {
+                string list = Path.Combine(Directory.CreateDirectory(job.Settings).FullName, "Road.m3u");
+                File.WriteAllText(list, job.MountPoint + "/SONG.WAV\n" + job.MountPoint + "/Morning_Drive.wav\n" + job.MountPoint + "/missing.wav\n");
+                job.Window.Close();
+                using (MMAN again = new MMAN())
+                using (Answer(new Queue<string>(new[] { list })))
+                {
+                    again.Show();
+                    Application.DoEvents();
+                    Field<ToolStripMenuItem>(again, "importIToolStripMenuItem").PerformClick();
+                    string[] items = Items(job.MountPoint, "Road");
+                    again.Close();
+                    Assert.Equal(new[] { "SONG.WAV", "MORNIN~1.WAV" }, items);
+                }
+            }
+        }
+
         // an m3u beside the root's first folder: a relative entry is read from the list's folder, an absolute one as it is
         [Fact]
         public void M3uEntriesNextToAShallowListAreFoundRelativeOrAbsolute()

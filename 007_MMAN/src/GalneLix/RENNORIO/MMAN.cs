@@ -231,10 +231,12 @@ namespace RENNORIO
 				listDest.AddContent(mngr.GetLast());
 				return true;
 			}
+			string pathShort = "", fileShort = "";	// the stored names are the short ones (Mono's GetFullPath keeps them)
+			DDJContents.Content.GetShortPath(pathDest, ref pathShort, ref fileShort);
 			foreach (DDJContents.Content content in mngr)
 			{
 				string path = System.IO.Path.GetFullPath(System.IO.Path.Combine(driveDest, System.IO.Path.Combine(content.pathName, content.fileName)));
-				if (path.Equals(pathDest, System.StringComparison.OrdinalIgnoreCase))
+				if (path.Equals(pathDest, System.StringComparison.OrdinalIgnoreCase) || System.IO.Path.Combine(content.pathName, content.fileName).Equals(System.IO.Path.Combine(pathShort, fileShort), System.StringComparison.OrdinalIgnoreCase))
 				{
 					listDest.AddContent(content);
 					break;
