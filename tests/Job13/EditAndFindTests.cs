@@ -187,7 +187,7 @@ namespace RENNORIO.Tests.Job13
             }
         }
 
-        // a click and a Ctrl+click as the mouse gives them (xdotool) select two rows; a title edited in the grid is still shown after a search and Clear
+        // a click and a Ctrl+click as the mouse gives them (xdotool) select two rows, a Ctrl+click takes one out and another puts it back; a title edited in the grid is still shown after a search and Clear
         [Fact]
         public void CtrlClickSelectsTwoRowsAndAnEditedTitleOutlivesSearchAndClear()
         {
@@ -203,6 +203,11 @@ namespace RENNORIO.Tests.Job13
                 click(0, "click 1");
                 click(2, "keydown ctrl click 1 keyup ctrl");
                 WaitFor(() => grid.SelectedRows.Count == 2);
+                click(0, "keydown ctrl click 1 keyup ctrl");        // takes the row out
+                WaitFor(() => grid.SelectedRows.Count == 1 && grid.Rows[2].Selected);
+                click(0, "keydown ctrl click 1 keyup ctrl");        // and puts it back, with no cell opened for editing
+                WaitFor(() => grid.SelectedRows.Count == 2 && grid.Rows[0].Selected);
+                Assert.False(grid.IsCurrentCellInEditMode);
 
                 grid.CurrentCell = grid.Rows[0].Cells["Title"];
                 Assert.True(grid.BeginEdit(true));

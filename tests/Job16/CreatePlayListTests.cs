@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -137,7 +138,7 @@ namespace RENNORIO.Tests.Job16
             }
         }
 
-        // A device with two playlists, the window opened on it: one row selected; a right-click on that playlist (Mono begins editing the current cell),
+        // A device with two playlists, the window opened on it: one row selected; a click on that playlist opens no name for editing, a right-click on it
         // then the context menu's Delete (OK) takes that playlist and its file away, and the window closes
         [Fact]
         public void RightClickedPlayListIsDeletedThroughTheContextMenu()
@@ -154,6 +155,9 @@ namespace RENNORIO.Tests.Job16
                 Assert.Equal(new object[] { "Chill" }, grid.SelectedRows.Cast<DataGridViewRow>().Select(r => r.Cells["Name"].Value));
                 Rectangle cell = grid.GetCellDisplayRectangle(grid.CurrentCell.ColumnIndex, grid.CurrentCell.RowIndex, false);
                 Point point = grid.PointToScreen(new Point(cell.X + 5, cell.Y + cell.Height / 2));
+                using (Process x = Process.Start(new ProcessStartInfo("xdotool", "mousemove " + point.X + " " + point.Y + " click 1 sleep 0.5") { UseShellExecute = false }))
+                    while (!x.HasExited) Application.DoEvents();
+                Assert.False(grid.IsCurrentCellInEditMode);     // else the right-click reaches the name's text box and its Undo/Cut/Copy/Paste menu
                 JobHarness.Run("xdotool", "mousemove " + point.X + " " + point.Y + " click 3");
                 Assert.True(Job12.AddRemoveMusicTests.WaitFor(() => Field<ContextMenuStrip>(again, "contextPlayList").Visible));
                 Field<ToolStripMenuItem>(again, "deleteDToolStripMenuItem").PerformClick();

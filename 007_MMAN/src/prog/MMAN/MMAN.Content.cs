@@ -665,6 +665,12 @@ namespace RENNORIO
 		// Required for some special cases to enable valid text checks
 		private void dataGridContent_CellBeginEdit( Object sender, DataGridViewCellCancelEventArgs e )
 		{
+			if( Type.GetType( "Mono.Runtime" ) != null && Control.MouseButtons != MouseButtons.None )
+			{
+				e.Cancel = true;	// Mono begins editing on a click on the current cell, whatever EditMode says; as on Windows, F2 only
+				return;
+			}
+
 			DataGridView dg = ( DataGridView )sender;
 
 			// Reload the current row to see if other data is changed by other

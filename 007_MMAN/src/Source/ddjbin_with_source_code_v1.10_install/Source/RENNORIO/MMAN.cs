@@ -519,6 +519,12 @@ namespace RENNORIO
 
 		private void dataGridPlayList_CellBeginEdit(object sender, System.Windows.Forms.DataGridViewCellCancelEventArgs e)
 		{
+			if (Type.GetType("Mono.Runtime") != null && Control.MouseButtons != MouseButtons.None)
+			{
+				e.Cancel = true;	// Mono begins editing on a click on the current cell, whatever EditMode says; as on Windows, F2 only
+				return;
+			}
+
 			DataGridView dataGridPL = (DataGridView)sender;
 			DataGridViewCellCollection collection = dataGridPL.CurrentRow.Cells;
 
