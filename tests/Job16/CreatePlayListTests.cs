@@ -14,21 +14,27 @@ namespace RENNORIO.Tests.Job16
     [Collection("Dialogs")]
     public class CreatePlayListTests
     {
-        // Playlist > Create makes a playlist file and row, Edit Info renames both (Next: a name in use refused), the context menu's Delete (OK) takes them away;
-        // the window opened again on the device lists what is left
+        // Playlist > Create makes a playlist file and row, Edit Info renames both (Next: a name in use refused; Next and Prev leave the grid one selected row),
+        // the context menu's Delete (OK) takes them away; the window opened again on the device lists what is left
         [Fact]
         public void CreateRenameAndDeleteAPlayListThroughTheMenus()
         {
             using (JobHarness job = new JobHarness("a.wav"))
             using (Timer answer = new Timer { Interval = 50 })
             {
+                DataGridView grid = job.Grid("dataGridPlayList");
+                Func<string> selected = () => string.Join(",", grid.SelectedRows.Cast<DataGridViewRow>().Select(r => r.Cells["Name"].Value));
+                string shown = "";
                 Action<CreatePlayList> next = d => (d.buttonNext.Enabled ? d.buttonNext : d.buttonPrev).PerformClick();
                 Queue<Action<CreatePlayList>> steps = new Queue<Action<CreatePlayList>>(new Action<CreatePlayList>[] {
+                    d => { d.textFileName.Text = "Zoo"; d.buttonOK.PerformClick(); },
                     d => { d.textFileName.Text = "Party"; d.buttonOK.PerformClick(); },
                     d => { d.textFileName.Text = "Chill"; d.buttonOK.PerformClick(); },
                     d => { d.textFileName.Text = "Party"; next(d); },      // Edit Info on Chill: the name in use is refused
                     d => { d.textFileName.Text = "Dance"; next(d); },      // Chill becomes Dance, the dialog goes on to Party
-                    d => d.buttonOK.PerformClick() });
+                    d => { shown += selected() + ";"; d.buttonPrev.PerformClick(); },      // to Zoo and back to Party, then Cancel
+                    d => { shown += selected() + ";"; d.buttonNext.PerformClick(); },
+                    d => { shown += selected(); d.buttonCancel.PerformClick(); } });
                 answer.Tick += delegate
                 {
                     CreatePlayList dialog = Application.OpenForms.OfType<CreatePlayList>().FirstOrDefault(f => f.Visible);
@@ -38,43 +44,52 @@ namespace RENNORIO.Tests.Job16
                 answer.Start();
                 string folder = Path.Combine(job.MountPoint, "RALRALIX_DJ", "PLAYLISTS");
                 Func<string[]> lists = () => Directory.GetFiles(folder).Select(Path.GetFileName).Except(new[] { "Favorites.dpf", "Top 40.dpf" }).ToArray();
-                DataGridView grid = job.Grid("dataGridPlayList");
 
-                job.Click("createCToolStripMenuItem1");
-                job.Click("createCToolStripMenuItem1");
-                Assert.Equal(new[] { "Chill.dpf", "Party.dpf" }, lists().OrderBy(n => n));
+                for (int i = 0; i < 3; i++)
+                    job.Click("createCToolStripMenuItem1");
+                Assert.Equal(new[] { "Chill.dpf", "Party.dpf", "Zoo.dpf" }, lists().OrderBy(n => n));
                 job.Click("editInfoEToolStripMenuItem");
-                Assert.Equal(new[] { "Dance.dpf", "Party.dpf" }, lists().OrderBy(n => n));
+                Assert.Equal(new[] { "Dance.dpf", "Party.dpf", "Zoo.dpf" }, lists().OrderBy(n => n));
                 Assert.Contains(BrameVo.DLG_RENNORIO.ReturnMSG(BrameVo.MSG_RENNORIO.PL_EXIST), job.Messages);
-                Assert.Equal("Party", grid.SelectedRows[0].Cells["Name"].Value);
+                Assert.Equal("Party;Zoo;Party", shown);
+                Assert.Equal("Party", selected());
                 job.Click("deleteDToolStripMenuItem");
-                Assert.Equal(new[] { "Dance.dpf" }, lists());
-                Assert.Equal("Dance", grid.Rows.Cast<DataGridViewRow>().Single().Cells["Name"].Value);
+                Assert.Equal(new[] { "Dance.dpf", "Zoo.dpf" }, lists().OrderBy(n => n));
+                Assert.Equal(new object[] { "Dance", "Zoo" }, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["Name"].Value).OrderBy(n => n));
 
-                job.Window.Close();                    // the program started again lists the playlist on the device
-                using (MMAN again = new MMAN())
-                {
-                    again.Show();
-                    Application.DoEvents();
-                    Assert.Equal("Dance", MainWindow.MainWindowTests.Field<DataGridView>(again, "dataGridPlayList").Rows.Cast<DataGridViewRow>().Single().Cells["Name"].Value);
-                    MainWindow.MainWindowTests.Field<ToolStripMenuItem>(again, "UpdateToolStripMenuItem").PerformClick();
-                    Assert.Equal("Dance", MainWindow.MainWindowTests.Field<DataGridView>(again, "dataGridPlayList").SelectedRows[0].Cells["Name"].Value);
-                    again.Close();
-                }
+                job.Window.Close();                    // the program started again lists the playlists on the device
+                MMAN again = new MMAN();
+                again.Show();
+                Application.DoEvents();
+                grid = MainWindow.MainWindowTests.Field<DataGridView>(again, "dataGridPlayList");
+                Assert.Equal(new object[] { "Dance", "Zoo" }, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["Name"].Value).OrderBy(n => n));
+                MainWindow.MainWindowTests.Field<ToolStripMenuItem>(again, "UpdateToolStripMenuItem").PerformClick();
+                Assert.Equal("Dance", selected());
+                again.Close();
+                Assert.True(again.IsDisposed);
             }
         }
 
         // File > Add to Playlist puts the selected contents in the selected playlist; Down and Delete change its items, Save writes them;
-        // changing the tab with unsaved items asks first (PL_NOT_SAVED); Top 40 refuses a 41st item (PL_ITEM_OVER_MAX_40)
+        // a click (xdotool) on another playlist with unsaved items asks once (PL_NOT_SAVED), Cancel keeps the playlist selected with its items;
+        // changing the tab with unsaved items asks first; Top 40 refuses a 41st item (PL_ITEM_OVER_MAX_40)
         [Fact]
         public void AddMoveDeleteAndSaveItemsOfAPlayList()
         {
             using (JobHarness job = new JobHarness("a.wav", "b.wav", "c.wav"))
-            using (job.NamePlayLists("Party"))
             {
-                DataGridView items = job.Grid("dataGridPlayListItem");
+                DataGridView items = job.Grid("dataGridPlayListItem"), grid = job.Grid("dataGridPlayList");
                 Func<string[]> titles = () => items.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["Time"].Value.ToString()).ToArray();   // a.wav 2 s, b.wav 3 s, c.wav 4 s
-                job.Click("createCToolStripMenuItem1");
+                Action<int> click = row =>
+                {
+                    Rectangle cell = grid.GetCellDisplayRectangle(grid.Columns["Name"].Index, row, false);
+                    Point point = grid.PointToScreen(new Point(cell.X + 5, cell.Y + cell.Height / 2));
+                    JobHarness.Run("xdotool", "mousemove " + point.X + " " + point.Y + " click 1");
+                };
+                foreach (string name in new[] { "Chill", "Party", "Zoo" })
+                    using (job.NamePlayLists(name)) job.Click("createCToolStripMenuItem1");
+                click(1);
+                Assert.True(Job12.AddRemoveMusicTests.WaitFor(() => grid.SelectedRows.Cast<DataGridViewRow>().All(r => r.Index == 1)));      // Party
                 job.Click("selectAllAToolStripMenuItem");
                 job.Click("addToPlayListToolStripMenuItem");
                 string[] added = titles();
@@ -89,6 +104,19 @@ namespace RENNORIO.Tests.Job16
                 Assert.Equal(titles().Select(t => "abc"[t[7] - '2'] + ".wav"), Job17.ImportPlayListTests.Items(job.MountPoint, "Party"));
 
                 job.Click("addToPlayListToolStripMenuItem");
+                string notSaved = BrameVo.DLG_RENNORIO.ReturnMSG(BrameVo.MSG_RENNORIO.PL_NOT_SAVED);
+                job.Answer = "Cancel";
+                using (Timer once = new Timer { Interval = 20 })      // a question asked again is answered OK
+                {
+                    once.Tick += delegate { if (job.Messages.Contains(notSaved)) job.Answer = "OK"; };
+                    once.Start();
+                    click(2);      // Zoo
+                    Job12.AddRemoveMusicTests.WaitFor(() => job.Messages.Contains(notSaved) && grid.SelectedRows.Cast<DataGridViewRow>().All(r => r.Index == 1));
+                }
+                Assert.Equal(2, job.Messages.Split(new[] { notSaved }, StringSplitOptions.None).Length);
+                Assert.Equal(new object[] { "Party" }, grid.SelectedRows.Cast<DataGridViewRow>().Select(r => r.Cells["Name"].Value));
+                Assert.Equal("Party", grid.CurrentRow.Cells["Name"].Value);
+                Assert.Equal(5, items.Rows.Count);
                 Job12.AddRemoveMusicTests.Tab(job.Window, "labelTabMyFavorite");
                 Assert.Contains(BrameVo.DLG_RENNORIO.ReturnMSG(BrameVo.MSG_RENNORIO.PL_NOT_SAVED), job.Messages);
                 Assert.Equal(0, items.Rows.Count);     // My Favorite's list, still empty

@@ -9,7 +9,7 @@ using RENNORIO.Tests.JalreLorTests;
 namespace RENNORIO.Tests.Job19
 {
     // The main window on a bind-mounted folder holding WAV files, its database made through Database > Create (Yes: add all files).
-    // Message boxes are answered Yes (or OK) where they ask, else closed; their texts are kept.
+    // Message boxes are answered Yes (or Answer, OK by default) where they ask, else closed; their texts are kept.
     internal sealed class JobHarness : IDisposable
     {
         private readonly string id = Guid.NewGuid().ToString("N");
@@ -18,6 +18,7 @@ namespace RENNORIO.Tests.Job19
         public readonly string Folder, MountPoint, Settings;
         public readonly MMAN Window;
         public string Messages = "";
+        public string Answer = "OK";     // the button pressed where a box offers no Yes
 
         public static void Run(string command, string args)
         {
@@ -53,7 +54,7 @@ namespace RENNORIO.Tests.Job19
                     FieldInfo field = form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
                     Messages += (field != null ? field.GetValue(form) : form.Text) + "\n";
                     foreach (Control c in form.Controls)
-                        if (c is Button && (c.Text.Replace("&", "") == "Yes" || c.Text == "OK")) { ((Button)c).PerformClick(); return; }
+                        if (c is Button && (c.Text.Replace("&", "") == "Yes" || c.Text == Answer)) { ((Button)c).PerformClick(); return; }
                     form.Close();
                     return;
                 }

@@ -659,7 +659,10 @@ namespace RENNORIO
                 OperateChangePlayList(dialog);
 
                 int nextSelectedIndex = Math.Min(dataGridPlayList.SelectedRows[0].Index + 1, dataGridPlayList.Rows.Count - 1);
+                playListSorting = true;     // Mono: see SetConfigParamsDGVSelPL
                 this.SelectDataGridCell(dataGridPlayList, nextSelectedIndex, dataGridPlayList.CurrentCell.ColumnIndex);
+                playListSorting = false;
+                dataGridPlayList_SelectionChanged(null, null);
 
                 int nextSelectedRow = dataGridPlayList.SelectedRows[0].Index;
                 if (nextSelectedRow == dataGridPlayList.Rows.Count - 1) dialog.buttonNext.Enabled = false;
@@ -684,7 +687,10 @@ namespace RENNORIO
                 OperateChangePlayList(dialog);
 
                 int nextSelectedIndex = Math.Max(dataGridPlayList.SelectedRows[0].Index - 1, 0);
+                playListSorting = true;     // Mono: see SetConfigParamsDGVSelPL
                 this.SelectDataGridCell(dataGridPlayList, nextSelectedIndex, dataGridPlayList.CurrentCell.ColumnIndex);
+                playListSorting = false;
+                dataGridPlayList_SelectionChanged(null, null);
 
                 int nextSelectedRow = dataGridPlayList.SelectedRows[0].Index;
                 if (nextSelectedRow == dataGridPlayList.Rows.Count - 1) dialog.buttonNext.Enabled = false;

@@ -236,6 +236,12 @@ namespace RENNORIO
 							}
 						}
 						playListSorting = tmp;
+						if (Type.GetType("Mono.Runtime") != null)	// Mono selects the clicked row after this handler: held off till then, the previous row made current again
+						{
+							DataGridViewCell cell = dataGridPlayList.CurrentCell;
+							playListSorting = true;
+							BeginInvoke((MethodInvoker)delegate { dataGridPlayList.CurrentCell = cell; playListSorting = tmp; });
+						}
 					}
 				}
 				else //no playlist.
