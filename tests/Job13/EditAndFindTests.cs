@@ -194,12 +194,7 @@ namespace RENNORIO.Tests.Job13
             using (JobHarness job = new JobHarness("a.wav", "b.wav", "c.wav"))
             {
                 DataGridView grid = job.Grid("dataGridContent");
-                Action<int, string> click = (row, keys) =>
-                {
-                    System.Drawing.Point p = grid.PointToScreen(grid.GetCellDisplayRectangle(grid.Columns["Title"].Index, row, false).Location);
-                    using (Process x = Process.Start(new ProcessStartInfo("xdotool", "mousemove " + (p.X + 5) + " " + (p.Y + 5) + " " + keys) { UseShellExecute = false }))
-                        while (!x.HasExited) Application.DoEvents();   // Mono reads the keys only while it runs
-                };
+                Action<int, string> click = (row, keys) => JobHarness.ClickCell(grid, grid.Columns["Title"].Index, row, keys);
                 click(0, "click 1");
                 click(2, "keydown ctrl click 1 keyup ctrl");
                 WaitFor(() => grid.SelectedRows.Count == 2);

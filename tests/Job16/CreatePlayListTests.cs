@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
-using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -81,12 +79,7 @@ namespace RENNORIO.Tests.Job16
             {
                 DataGridView items = job.Grid("dataGridPlayListItem"), grid = job.Grid("dataGridPlayList");
                 Func<string[]> titles = () => items.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["Time"].Value.ToString()).ToArray();   // a.wav 2 s, b.wav 3 s, c.wav 4 s
-                Action<int> click = row =>
-                {
-                    Rectangle cell = grid.GetCellDisplayRectangle(grid.Columns["Name"].Index, row, false);
-                    Point point = grid.PointToScreen(new Point(cell.X + 5, cell.Y + cell.Height / 2));
-                    JobHarness.Run("xdotool", "mousemove " + point.X + " " + point.Y + " click 1");
-                };
+                Action<int> click = row => JobHarness.ClickCell(grid, grid.Columns["Name"].Index, row, "click 1");
                 foreach (string name in new[] { "Chill", "Party", "Zoo" })
                     using (job.NamePlayLists(name)) job.Click("createCToolStripMenuItem1");
                 click(1);
@@ -182,12 +175,9 @@ namespace RENNORIO.Tests.Job16
                 Application.DoEvents();
                 DataGridView grid = Field<DataGridView>(again, "dataGridPlayList");
                 Assert.Equal(new object[] { "Chill" }, grid.SelectedRows.Cast<DataGridViewRow>().Select(r => r.Cells["Name"].Value));
-                Rectangle cell = grid.GetCellDisplayRectangle(grid.CurrentCell.ColumnIndex, grid.CurrentCell.RowIndex, false);
-                Point point = grid.PointToScreen(new Point(cell.X + 5, cell.Y + cell.Height / 2));
-                using (Process x = Process.Start(new ProcessStartInfo("xdotool", "mousemove " + point.X + " " + point.Y + " click 1 sleep 0.5") { UseShellExecute = false }))
-                    while (!x.HasExited) Application.DoEvents();
+                JobHarness.ClickCell(grid, grid.CurrentCell.ColumnIndex, grid.CurrentCell.RowIndex, "click 1 sleep 0.5");
                 Assert.False(grid.IsCurrentCellInEditMode);     // else the right-click reaches the name's text box and its Undo/Cut/Copy/Paste menu
-                JobHarness.Run("xdotool", "mousemove " + point.X + " " + point.Y + " click 3");
+                JobHarness.ClickCell(grid, grid.CurrentCell.ColumnIndex, grid.CurrentCell.RowIndex, "click 3");
                 Assert.True(Job12.AddRemoveMusicTests.WaitFor(() => Field<ContextMenuStrip>(again, "contextPlayList").Visible));
                 Field<ToolStripMenuItem>(again, "deleteDToolStripMenuItem").PerformClick();
                 Assert.False(File.Exists(Path.Combine(job.MountPoint, "RALRALIX_DJ", "PLAYLISTS", "Chill.dpf")));

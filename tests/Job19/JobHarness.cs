@@ -71,6 +71,14 @@ namespace RENNORIO.Tests.Job19
             Click("CreateToolStripMenuItem");
         }
 
+        // a click on a grid's cell as the mouse gives it (xdotool, with these keys); Mono reads the keys only while events are pumped
+        public static void ClickCell(DataGridView grid, int column, int row, string keys)
+        {
+            System.Drawing.Point p = grid.PointToScreen(grid.GetCellDisplayRectangle(column, row, false).Location);
+            using (Process x = Process.Start(new ProcessStartInfo("xdotool", "mousemove " + (p.X + 5) + " " + (p.Y + 5) + " " + keys) { UseShellExecute = false }))
+                while (!x.HasExited) Application.DoEvents();
+        }
+
         // answers each Create Playlist dialog with this name and category
         public Timer NamePlayLists(string name, string category = "")
         {

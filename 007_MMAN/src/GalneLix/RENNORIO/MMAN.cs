@@ -232,11 +232,11 @@ namespace RENNORIO
 				return true;
 			}
 			string pathShort = "", fileShort = "";	// the stored names are the short ones (Mono's GetFullPath keeps them)
-			DDJContents.Content.GetShortPath(pathDest, ref pathShort, ref fileShort);
+			DDJContents.Content held = string.IsNullOrEmpty(DDJContents.Content.GetShortPath(pathDest, ref pathShort, ref fileShort)) ? null : IsAlreadyAdded(mngr, System.IO.Path.Combine(pathShort, fileShort));
 			foreach (DDJContents.Content content in mngr)
 			{
 				string path = System.IO.Path.GetFullPath(System.IO.Path.Combine(driveDest, System.IO.Path.Combine(content.pathName, content.fileName)));
-				if (path.Equals(pathDest, System.StringComparison.OrdinalIgnoreCase) || System.IO.Path.Combine(content.pathName, content.fileName).Equals(System.IO.Path.Combine(pathShort, fileShort), System.StringComparison.OrdinalIgnoreCase))
+				if (path.Equals(pathDest, System.StringComparison.OrdinalIgnoreCase) || content == held)
 				{
 					listDest.AddContent(content);
 					break;
