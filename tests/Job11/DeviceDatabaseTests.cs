@@ -64,6 +64,7 @@ namespace RENNORIO.Tests.Job11
                 var contents = Field<DataGridView>(window, "dataGridContent");
                 var menu = Field<ToolStripMenuItem>(window, "CreateToolStripMenuItem");
                 Select(devices, mountPoint);
+                JobHarness.ScrollRight(contents, 3);    // Mono painted the grid from that column once Create took its columns away
 
                 catcher.Answer = "Yes";   // register all of the music files
                 menu.PerformClick();
@@ -76,6 +77,7 @@ namespace RENNORIO.Tests.Job11
                 File.WriteAllBytes(Path.Combine(folder, "sub", "three.mp3"), Concat(Id3v23("TIT2", "Three", "TPE1", "Trio"), Mpeg(200)));
                 File.Delete(Path.Combine(folder, "one.mp3"));
                 catcher.Answer = "OK";
+                JobHarness.ScrollRight(contents, 3);
                 Field<ToolStripMenuItem>(window, "UpdateToolStripMenuItem").PerformClick();
                 Assert.Equal(new List<string> { "THREE/TRIO/-1", "TWO/DUO/90" }, Titles(contents));
                 Assert.True(catcher.Text.Contains("/one.mp3: " + BrameVo.DLG_RENNORIO.ReturnMSG(BrameVo.MSG_RENNORIO.CONT_NOT_EXIST)) && !catcher.Text.Contains("two.mp3"), catcher.Text);   // the file gone is reported

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using DDJFileNameListDlg;
+using RENNORIO.Tests.Job19;
 using Xunit;
 using static RENNORIO.Tests.MainWindow.MainWindowTests;
 
@@ -212,6 +213,7 @@ namespace RENNORIO.Tests.Job12
                 user.Paths.Enqueue("\"" + Path.Combine(music, "one.wav") + "\" \"" + Path.Combine(music, "text.mp3") + "\"");
                 user.Paths.Enqueue(log);
                 user.SaveErrorList = true;
+                JobHarness.ScrollRight(contents, 3);    // Mono painted the grid from that column while Add File had taken its columns away
                 Menu(window, "addFileToToolStripMenuItem");
                 Assert.Equal(new[] { "one.wav" }, Titles(contents));
                 Assert.True(File.Exists(Path.Combine(mountPoint, "RALRALIX_DJ", "CONTENTS", "CONT0000", "one.wav")));

@@ -74,8 +74,20 @@ namespace RENNORIO.Tests.Job19
         // a click on a grid's cell as the mouse gives it (xdotool, with these keys); Mono reads the keys only while events are pumped
         public static void ClickCell(DataGridView grid, int column, int row, string keys)
         {
-            System.Drawing.Point p = grid.PointToScreen(grid.GetCellDisplayRectangle(column, row, false).Location);
-            using (Process x = Process.Start(new ProcessStartInfo("xdotool", "mousemove " + (p.X + 5) + " " + (p.Y + 5) + " " + keys) { UseShellExecute = false }))
+            Mouse(grid.PointToScreen(grid.GetCellDisplayRectangle(column, row, false).Location + new System.Drawing.Size(5, 5)), keys);
+        }
+
+        // clicks on the right arrow of a grid's horizontal scroll bar (Mono's is among the grid's controls)
+        public static void ScrollRight(DataGridView grid, int clicks)
+        {
+            HScrollBar bar = grid.Controls.OfType<HScrollBar>().Single();
+            Mouse(bar.PointToScreen(new System.Drawing.Point(bar.Width - 5, bar.Height / 2)), "click --repeat " + clicks + " --delay 100 1");
+            Application.DoEvents();
+        }
+
+        private static void Mouse(System.Drawing.Point p, string keys)
+        {
+            using (Process x = Process.Start(new ProcessStartInfo("xdotool", "mousemove " + p.X + " " + p.Y + " " + keys) { UseShellExecute = false }))
                 while (!x.HasExited) Application.DoEvents();
         }
 

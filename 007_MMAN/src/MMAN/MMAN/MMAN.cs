@@ -454,6 +454,12 @@ namespace RENNORIO
 				configParams.AFCellYearWidth = (ushort)dataGridContent.Columns["Year"].Width;
 				configParams.AFCellBpmWidth = (ushort)dataGridContent.Columns["BPM"].Width;
 
+				// Mono paints the grid from the column it was scrolled to, even once the columns have gone with the data source: scrolled back first, where Windows' grid then is
+				if (Type.GetType("Mono.Runtime") != null) {
+					HScrollBar bar = (HScrollBar)dataGridContent.Controls[0];
+					bar.Value = 0;
+					typeof(ScrollBar).GetMethod("OnScroll", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(bar, new object[] { new ScrollEventArgs(ScrollEventType.First, 0) });
+				}
 				dataGridContent.DataSource = null;
 				return true;
 			} else {
