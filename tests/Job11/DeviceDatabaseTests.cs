@@ -206,7 +206,9 @@ namespace RENNORIO.Tests.Job11
             }
         }
 
-        // Another drive mounted and unmounted before the selected one in the list leaves the selected drive selected and its contents listed
+        // Another drive mounted and unmounted before the selected one in the list leaves the selected drive selected and its contents listed;
+        // a click (xdotool) on the other drive with an unsaved playlist asks once (PL_NOT_SAVED): Cancel keeps the drive in use selected and named,
+        // a click on that drive asks nothing; OK moves to the drive clicked
         [Fact]
         public void ADriveComingAndGoingLeavesTheSelectedDriveLoaded()
         {
@@ -232,8 +234,26 @@ namespace RENNORIO.Tests.Job11
                 {
                     JobHarness.Run("mount", "--bind " + third + " " + third);
                     Assert.True(wait(true));
+
+                    DataGridView devices = second.Grid("dataGridDevice");
+                    Action<string> click = path => JobHarness.ClickCell(devices, devices.Columns["Name"].Index, devices.Rows.Cast<DataGridViewRow>().Single(r => path.Equals(r.Cells["Path"].Value)).Index, "click 1");
+                    using (second.NamePlayLists("Unsaved")) second.Click("createCToolStripMenuItem1");
+                    second.Click("addToPlayListToolStripMenuItem");
+                    string notSaved = BrameVo.DLG_RENNORIO.ReturnMSG(BrameVo.MSG_RENNORIO.PL_NOT_SAVED);
+                    first.Answer = second.Answer = "Cancel";   // both harnesses answer the boxes
+                    click(third);
+                    Job12.AddRemoveMusicTests.WaitFor(() => (first.Messages + second.Messages).Contains(notSaved) && devices.SelectedRows.Count == 1);
+                    click(second.MountPoint);
+                    for (int i = 0; i < 10; i++) Application.DoEvents();
+                    first.Answer = second.Answer = "OK";
+                    Assert.Equal(2, (first.Messages + second.Messages).Split(new[] { notSaved }, StringSplitOptions.None).Length);
+                    Assert.Equal(new object[] { second.MountPoint }, devices.SelectedRows.Cast<DataGridViewRow>().Select(r => r.Cells["Path"].Value));
+                    Assert.Equal(second.MountPoint, second.Field<Label>("deviceNameLabel").Text);
+                    Assert.Equal(1, second.Grid("dataGridPlayListItem").Rows.Count);
                     JobHarness.Run("umount", third);
                     Assert.True(wait(false));
+                    click(first.MountPoint);    // OK: the drive clicked is loaded
+                    Assert.True(Job12.AddRemoveMusicTests.WaitFor(() => second.Field<DDJDevice.Device>("selectedDevice").DrivePath == first.MountPoint));
                 }
                 finally
                 {

@@ -67,6 +67,12 @@ namespace RENNORIO
 					{	// プレイリストタブでダイアログあり
 						// デバイス欄選択行を復帰
 						dataGridDevice.CurrentCell = selectedCellOldDevice;
+						if ( Type.GetType( "Mono.Runtime" ) != null )	// Mono selects the clicked row after this handler (and forgot the previous cell when it cleared the selection before): held off till then, the device's row made current again
+						{
+							DataGridViewCell cell = dataGridDevice.Rows[ dataViewDevice.Find( selectedDevice.DrivePath ) ].Cells[ "Icon" ];
+							BeginInvoke( ( MethodInvoker )delegate { dataGridDevice.CurrentCell = cell; rowSorting = false; } );
+							return;
+						}
 					}
 
 					rowSorting = false; // 再帰呼出し防止 解除
