@@ -370,7 +370,7 @@ namespace DDJContents
 					}
 					br.BaseStream.Position += 3L;
 					uint num = Synchsafe4ToUInt32(br.ReadBytes(4));
-					start = num + 10;					// +10 -> Tag HEADER
+					start += num + 10;					// +10 -> Tag HEADER
 					br.BaseStream.Position = start;		//+ Size -> Tag data
 
 					//1個でも発見したら true
@@ -638,7 +638,8 @@ namespace DDJContents
 						tempBuffer[i] = buffer[headersize];
 						headersize++;
 					}
-					headersize = BytesToUInt32(tempBuffer, (int)(arraySubTag[this.version])) + headersize;
+					// v2.4 はサイズ自身を含む synchsafe
+					headersize = (this.version == 4) ? SynchsafeToUInt32(tempBuffer, 4) : BytesToUInt32(tempBuffer, (int)(arraySubTag[this.version])) + headersize;
 				}
 				while (headersize < bufferSize && buffer[headersize] != (byte)0 /*TOKEN_PADDING*/)
 				{
@@ -825,6 +826,10 @@ namespace DDJContents
 					bp[1] = (byte)(ExsFormat >> 16);
 					bp[2] = (byte)(ExsFormat >> 8);
 					bp[3] = (byte)ExsFormat;
+					if (version == 4)
+					{
+						bp = UInt32ToSynchsafe4(ExsFormat);
+					}
 					bw.Write(bp);
 					bw.Write(framItem.statusFlag);
 					bw.Write(framItem.formatFlag);

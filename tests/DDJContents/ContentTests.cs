@@ -2,7 +2,9 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Threading;
 using DDJContents;
+using DDJString;
 using Xunit;
 
 namespace RENNORIO.Tests.DDJContentsTests
@@ -49,7 +51,7 @@ namespace RENNORIO.Tests.DDJContentsTests
             return t;
         }
 
-        private static byte[] Wav(int dataBytes, short channels, byte[] id3)
+        private static byte[] Wav(int dataBytes, short channels, byte[] id3, byte[] chunk = null)
         {
             var ms = new MemoryStream();
             var w = new BinaryWriter(ms);
@@ -57,6 +59,7 @@ namespace RENNORIO.Tests.DDJContentsTests
             w.Write(Encoding.ASCII.GetBytes("fmt ")); w.Write(16); w.Write((short)1); w.Write(channels);
             w.Write(44100); w.Write(44100 * 2 * channels); w.Write((short)(2 * channels)); w.Write((short)16);
             w.Write(Encoding.ASCII.GetBytes("data")); w.Write(dataBytes); w.Write(new byte[dataBytes]);
+            if (chunk != null) w.Write(chunk);
             w.Write(Encoding.ASCII.GetBytes("ID32")); w.Write(id3.Length); w.Write(id3);
             w.Seek(4, SeekOrigin.Begin); w.Write((int)ms.Length - 8);
             return ms.ToArray();
@@ -124,6 +127,77 @@ namespace RENNORIO.Tests.DDJContentsTests
             c = Load(wav);
             Assert.Equal("Live", c.Album.GetString());
             Assert.Equal("Me", c.Artist.GetString());
+
+            // a LIST chunk of odd size (15) and its pad byte before the tag
+            byte[] list = Encoding.ASCII.GetBytes("LIST\u000f\0\0\0INFOISFT\u0003\0\0\0abc\0");
+            c = Load(Write("b.wav", Wav(176400, 2, Id3v23("TIT2", "Padded"), list)));
+            Assert.Equal("Padded", c.MusicName.GetString());
+        }
+
+        [Fact]
+        public void Mp3WithTwoTagsIsSavedBeforeItsAudio()
+        {
+            string mp3 = Write("twice.mp3", Id3v23("TIT2", "Song"), Id3v23("TPE1", "A longer artist name"), Mpeg(100));
+            Content c = Load(mp3);
+            Assert.True(c.Save("/"));
+            byte[] b = File.ReadAllBytes(mp3);
+            long start = 0;
+            Assert.True(ID3Tag.AnalysisID3Tag(new BinaryReader(new MemoryStream(b)), ref start));
+            Assert.Equal(Mpeg(100), b.Skip((int)start));
+        }
+
+        private static byte[] Id3v22(params string[] idText)
+        {
+            var tag = new MemoryStream();
+            tag.Write(new byte[] { 0x49, 0x44, 0x33, 2, 0, 0, 0, 0, 0, 0 }, 0, 10);
+            for (int i = 0; i < idText.Length; i += 2)
+            {
+                byte[] text = Encoding.ASCII.GetBytes(idText[i + 1]);
+                tag.Write(Encoding.ASCII.GetBytes(idText[i]), 0, 3);
+                tag.Write(new byte[] { 0, 0, (byte)(text.Length + 1), 0 }, 0, 4);
+                tag.Write(text, 0, text.Length);
+            }
+            byte[] b = tag.ToArray();
+            b[9] = (byte)(b.Length - 10);
+            return b;
+        }
+
+        [Fact]
+        public void Id3v22TrackNumberIsReadAndWrittenAsTRK()
+        {
+            var tag = new ID3Tag();
+            Assert.True(tag.Load(new BinaryReader(new MemoryStream(Id3v22("TT2", "Song", "TRC", "JPABC0512345", "TRK", "5")))));
+            Assert.Equal("5", tag.GetData(TagValue.TAG_TRACK).GetString());
+
+            tag = new ID3Tag();
+            Assert.True(tag.Load(new BinaryReader(new MemoryStream(Id3v22("TT2", "Song")))));
+            tag.SetData(TagValue.TAG_TRACK, "6");
+            var again = new ID3Tag();
+            Assert.True(again.Load(new BinaryReader(new MemoryStream(tag.GetBuffer()))));
+            Assert.Equal("6", again.GetData(TagValue.TAG_TRACK).GetString());
+        }
+
+        [Fact]
+        public void ByteStringConversionsKeepTheLastByteAndTheDefault()
+        {
+            Assert.Equal("ABCD", Content.GetStringMultiLine(new ByteString(Encoding.ASCII.GetBytes("AB\0CD"))));
+            Assert.Equal(7, Content.GetUInt16(Content.GetBytes("12x"), 7));
+            Assert.Equal(1.5, Content.GetDouble(Content.GetBytes("n/a"), 1.5));
+        }
+
+        [Fact]
+        public void AsyncLoadAndSaveAreBusyUntilTheirResult()
+        {
+            Content c = Load(Write("async.mp3", Id3v23("TIT2", "Song"), Mpeg(100)));
+            for (int i = 0; i < 5; i++)     // the worker thread may or may not start before the first poll
+            {
+                c.LoadAsync("/");
+                while (c.IsLoding()) Thread.Sleep(1);
+                Assert.True(c.IsLodingResult());
+                c.SaveAsync("/");
+                while (c.IsSaving()) Thread.Sleep(1);
+                Assert.True(c.IsSavingResult());
+            }
         }
 
         [Fact]
@@ -151,6 +225,8 @@ namespace RENNORIO.Tests.DDJContentsTests
             var m = new ContentsManager();
             Assert.True(m.AddList(Write("one.mp3", Id3v23("TIT2", "First", "TBPM", "90"), Mpeg(2000))));
             Assert.True(m.AddList(Write("two.mp3", Mpeg(100), Id3v1("Second", "Duo", "2001", 17))));
+            Assert.True(m.AddList(Write("three.mp3", Id3v23("TIT2", "Say \"Hi\""), Mpeg(100))));
+            m.GetLast().Artist.SetString("東京");
             string csv = Path.Combine(dir, "list.csv");
             Assert.True(m.SaveCsv(csv));
             Assert.Equal(new[]
@@ -158,6 +234,7 @@ namespace RENNORIO.Tests.DDJContentsTests
                 "\"No.\",\"Title\",\"Artist\",\"Album\",\"Genre\",\"Time\",\"Year\",\"BPM\",\"FileName\"",
                 "\"1\",\"First\",\"\",\"\",\"\",\"00:00:52\",,\"90\",\"one.mp3\"",
                 "\"2\",\"Second\",\"Duo\",\"\",\"Rock\",\"00:00:02\",\"2001\",,\"two.mp3\"",
+                "\"3\",\"Say \"\"Hi\"\"\",\"東京\",\"\",\"\",\"00:00:02\",,,\"three.mp3\"",
             }, File.ReadAllLines(csv));
         }
     }

@@ -183,7 +183,7 @@ namespace DDJContents
                                 case TagValue.TAG_BPM:
                                     return Encoding.ASCII.GetBytes("TBP");
                                 case TagValue.TAG_TRACK:
-                                    return Encoding.ASCII.GetBytes("TRC");
+                                    return Encoding.ASCII.GetBytes("TRK");
                                 case TagValue.TAG_COMMENT:
                                     return Encoding.ASCII.GetBytes("COM");
                                 case TagValue.TAG_AENC:

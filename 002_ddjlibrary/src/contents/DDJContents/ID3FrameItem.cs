@@ -235,7 +235,7 @@ namespace DDJContents
 			if (BytesComp(fid, "TRACK"))
 				return DDJContents.TagValue.TAG_TRACK;
 			
-			if (BytesComp(fid, "TRC"))
+			if (BytesComp(fid, "TRK"))
 				return DDJContents.TagValue.TAG_TRACK;
 
 			if (BytesComp(fid, "TRCK"))

@@ -47,7 +47,7 @@ public class ChunkItem : System.IDisposable
     if (size >= 4) // TYPE-IDを加える　LIST-Typeブロックだったら
     {
       type = br.ReadBytes(4);
-      br.BaseStream.Position -= 4;
+      br.BaseStream.Position -= type.Length;
     }
   }
 

@@ -123,6 +123,7 @@ public partial class Content: IDisposable
   {
     loadingResult = false;
     loadingDrvLetter = drvLetter;
+    loading = true;
     Thread thread = new Thread(LoadAsyncDoWork);
     thread.Start(null);
   }
@@ -153,6 +154,7 @@ public partial class Content: IDisposable
   {
     savingResult = false;
     savingDrvLetter = drvLetter;
+    saving = true;
     Thread thread = new Thread(SaveAsyncDoWork);
     thread.Start(null);
   }
@@ -479,6 +481,10 @@ public partial class Content: IDisposable
     {
       if (bytes[i] == 0 || i == len - 1)
       {
+        if (bytes[i] != 0)
+        {
+          cnt++;    // 終端がヌル文字でない最後のバイト
+        }
         if (cnt > 0)
         {
           byte[] tmp = new byte[cnt];
@@ -525,7 +531,10 @@ public partial class Content: IDisposable
 
     if (value.IsNullOrEmpty() == false)
     {
-      UInt16.TryParse(value.GetString(), out ret);
+      if (!UInt16.TryParse(value.GetString(), out ret))
+      {
+        ret = defValue;
+      }
       return ret;
     }
     else
@@ -546,7 +555,10 @@ public partial class Content: IDisposable
 
     if (value.IsNullOrEmpty() == false)
     {
-      double.TryParse(value.GetString(), out ret);
+      if (!double.TryParse(value.GetString(), out ret))
+      {
+        ret = defValue;
+      }
       return ret;
     }
     else

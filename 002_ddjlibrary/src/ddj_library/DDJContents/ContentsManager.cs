@@ -165,7 +165,7 @@ public class ContentsManager : System.Collections.Generic.List<Content>, System.
     string par;
     int bpm;
 
-    StreamWriter outStreamWriter = new System.IO.StreamWriter(path, false, System.Text.Encoding.GetEncoding(1252));
+    StreamWriter outStreamWriter = new System.IO.StreamWriter(path, false, System.Text.Encoding.UTF8);
 
     try
     {
@@ -179,16 +179,16 @@ public class ContentsManager : System.Collections.Generic.List<Content>, System.
         fileStr = "\"" + no.ToString() + "\"";
 
         fileStr += ",";
-        fileStr += "\"" + item.MusicName.GetString() + "\"";
+        fileStr += "\"" + item.MusicName.GetString().Replace("\"", "\"\"") + "\"";
 
         fileStr += ",";
-        fileStr += "\"" + item.Artist.GetString() + "\"";
+        fileStr += "\"" + item.Artist.GetString().Replace("\"", "\"\"") + "\"";
 
         fileStr += ",";
-        fileStr += "\"" + item.Album.GetString() + "\"";
+        fileStr += "\"" + item.Album.GetString().Replace("\"", "\"\"") + "\"";
 
         fileStr += ",";
-        fileStr += "\"" + item.MusicGenre.GetString() + "\"";
+        fileStr += "\"" + item.MusicGenre.GetString().Replace("\"", "\"\"") + "\"";
 
         fileStr += ",";
         UInt32 duration = item.Duration;

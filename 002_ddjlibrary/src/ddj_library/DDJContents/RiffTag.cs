@@ -118,7 +118,7 @@ public class RiffTag : IDisposable
         else
         {
           // 次へ送る
-          br.BaseStream.Position += size;
+          br.BaseStream.Position += size + (size & 1);   // 奇数サイズはパディング1バイト
         }
 
         if (br.BaseStream.Position >= br.BaseStream.Length)		// ここは終端についた場合は抜ける
