@@ -165,7 +165,7 @@ namespace JalreLor
             string xing = __read_Tag(br, first + 4 + side, end);
             if (xing == "Xing" || xing == "Info")
             {
-                isVBR = true;
+                isVBR = (xing == "Xing");           // "Info": the same header in a constant bit rate stream
                 uint flags = __read_BE32(br);
                 if ((flags & 1u) != 0)
                     frames = __read_BE32(br);
@@ -201,8 +201,8 @@ namespace JalreLor
                 }
             }
 
-            // the Xing/VBRI frame holds no audio
-            long audio = isVBR ? first + size : first;
+            // the Xing/Info/VBRI frame holds no audio
+            long audio = (isVBR || xing == "Info") ? first + size : first;
 
             if (_fullscan || (isVBR && frames == 0))
             {
@@ -229,7 +229,7 @@ namespace JalreLor
             }
             else
             {
-                length = (int)((end - first) * 8 / kbps);
+                length = (int)((end - audio) * 8 / kbps);
             }
 
             return true;

@@ -62,6 +62,7 @@ namespace JalreLor
             m_iState = (int)State.STATE_STOPPED;
             m_bEnded = false;
 
+            m_pFSOccupation?.Close();
             m_pFSOccupation = File.OpenRead(_fname);
             return true;
         }

@@ -148,6 +148,10 @@ namespace GarriZo
 			{
 				try
 				{
+					if (!Directory.Exists(rootPath))
+					{
+						return;
+					}
 					DirectoryInfo directoryInfo = new DirectoryInfo(rootPath);
 					FileInfo[] files = directoryInfo.GetFiles();
 					for (int i = 0; i < files.Length; i++)
@@ -194,7 +198,7 @@ namespace GarriZo
 					{
 						for (int i = 0; i < files.Length; i++)
 						{
-							if (FileManager.IsBELVELIOPathLength(files[i]) && !files[i].Substring(0, 1).Equals("."))
+							if (FileManager.IsBELVELIOPathLength(files[i]) && !Path.GetFileName(files[i]).Substring(0, 1).Equals("."))
 							{
 								Array.Resize<string>(ref array, array.Length + 1);
 								Array.Copy(files, i, array, array.Length - 1, 1);
@@ -214,7 +218,7 @@ namespace GarriZo
 							{
 								for (int k = 0; k < directories.Length; k++)
 								{
-									if (FileManager.IsBELVELIOPathLength(directories[k]) && !directories[k].Substring(0, 1).Equals("."))
+									if (FileManager.IsBELVELIOPathLength(directories[k]) && !Path.GetFileName(directories[k]).Substring(0, 1).Equals("."))
 									{
 										Array.Resize<string>(ref array, array.Length + 1);
 										Array.Copy(directories, k, array, array.Length - 1, 1);
@@ -231,14 +235,14 @@ namespace GarriZo
 					{
 						if (!FileManager.IsSystemDir(directories2[l]))
 						{
-							if (!directories2[l].Substring(0, 1).Equals("."))
+							if (!Path.GetFileName(directories2[l]).Substring(0, 1).Equals("."))
 							{
 								if (FileManager.IsBELVELIODirPathLength(directories2[l]))
 								{
 									string[] array2 = FileManager.EnumFilesFunc(directories2[l], searchPatternList, maxDirectory);
 									if (array2 != null)
 									{
-										ushort num = (ushort)array.Length;
+										int num = array.Length;
 										Array.Resize<string>(ref array, array2.Length + (int)num);
 										Array.Copy(array2, 0, array, (int)num, array2.Length);
 									}
@@ -765,6 +769,7 @@ namespace GarriZo
 						this.copyAllStart = true;
 						this.newPath = newDir;
 						thread.Start();
+						result = true;
 					}
 				}
 			}
@@ -774,8 +779,8 @@ namespace GarriZo
 				string text = "CopyAllAsync\n";
 				text += ex.Message;
 				ApplicationLog.Trace._WriteLine(text);
+				result = false;
 			}
-			result = false;
 			return result;
 		}
 
@@ -821,6 +826,7 @@ namespace GarriZo
 			bool result = false;
 			try
 			{
+				this.ffLogList = new FFLogList();
 				if (drvLetter == null)
 				{
 					this.ffLogList.AddResult("restore", FFResult.FFR_INVALID_PATH);
@@ -859,7 +865,7 @@ namespace GarriZo
 							this.restoreMove = false;
 							this.newDrv = drvLetter;
 							this.restorePath = restoreRoot;
-							this.CopyAllAsync(this.tempPath);
+							result = this.CopyAllAsync(this.tempPath);
 						}
 					}
 				}
@@ -1060,15 +1066,15 @@ namespace GarriZo
 						}
 					}
 				}
-				if (this.enumFilesCancel)
-				{
-					base.Clear();
-				}
-				this.enumFilesStart = false;
-				if (this.enumEnd != null)
-				{
-					this.enumEnd(obj, new EventArgs());
-				}
+			}
+			if (this.enumFilesCancel)
+			{
+				base.Clear();
+			}
+			this.enumFilesStart = false;
+			if (this.enumEnd != null)
+			{
+				this.enumEnd(obj, new EventArgs());
 			}
 		}
 
@@ -1091,11 +1097,11 @@ namespace GarriZo
 				{
 					this.Copy(this.newPath, i);
 				}
-				this.copyAllStart = false;
-				if (this.copyEnd != null)
-				{
-					this.copyEnd(obj, new EventArgs());
-				}
+			}
+			this.copyAllStart = false;
+			if (this.copyEnd != null)
+			{
+				this.copyEnd(obj, new EventArgs());
 			}
 		}
 
@@ -1415,15 +1421,6 @@ namespace GarriZo
 						}
 					}
 				}
-				FileInfo[] files2 = directoryInfo.GetFiles();
-				for (int k = 0; k < files2.Length; k++)
-				{
-					FileInfo fileInfo2 = files2[k];
-					if (!fileInfo2.Name.Substring(0, 1).Equals("."))
-					{
-						num += (uint)(FileManager.IsBELVELIOPathLength(fileInfo2.FullName) ? 1 : 0);
-					}
-				}
 				if (this.getFilesDirDepthMax != 0u && (uint)FileManager.GetDirDepth(rootPath) >= this.getFilesDirDepthMax)
 				{
 					return num;
@@ -1438,9 +1435,9 @@ namespace GarriZo
 						{
 							if (!FileManager.IsBELVELIODirPathLength(dirInfo.FullName))
 							{
-								return num;
+								continue;
 							}
-							num += this.GetFilesCountFunc(dirInfo.FullName);
+							num += this.GetFilesCountFunc(dirInfo.FullName, searchPatternList);
 						}
 					}
 				}
@@ -1488,7 +1485,7 @@ namespace GarriZo
 						{
 							if (!FileManager.IsBELVELIODirPathLength(directoryInfo2.FullName))
 							{
-								return num;
+								continue;
 							}
 							num += this.GetFilesCountFunc(directoryInfo2.FullName);
 						}

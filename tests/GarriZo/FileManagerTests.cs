@@ -64,6 +64,41 @@ namespace RENNORIO.Tests.GarriZoTests
             Assert.Equal(4u + sys, fm.GetFilesCount(root, null));
             fm.getFilesDirDepthMax = (uint)FileManager.GetDirDepth(root) + 1u;
             Assert.Equal(3u + sys, fm.GetFilesCount(root, null));
+
+            // a pattern counts only the files it matches, in every folder
+            File.WriteAllText(Path.Combine(root, "sub", "h.txt"), "h");
+            fm.getFilesDirDepthMax = 0u;
+            Assert.Equal(3u + sys, fm.GetFilesCount(root, "*.mp3"));
+        }
+
+        // a missing or empty root finds nothing, and the search ends with its end event
+        [Fact]
+        public void AsyncEnumerationOfAMissingOrEmptyRootEnds()
+        {
+            foreach (string start in new[] { Path.Combine(root, "none"), "" })
+            {
+                FileManager fm = new FileManager();
+                int ended = 0;
+                fm.enumEnd += (sender, e) => ended++;
+                fm.EnumFilesAsync(start, null);
+                for (int i = 0; i < 100 && ended == 0; i++) Thread.Sleep(20);
+                Assert.Equal(1, ended);
+                Assert.False(fm.IsSearch());
+                Assert.Empty(fm);
+            }
+        }
+
+        // a tree of more than 65535 files: none lost
+        [Fact]
+        public void StaticEnumerationKeepsMoreThan65535Files()
+        {
+            string big = Path.Combine(root, "big");
+            for (int d = 0; d < 257; d++)
+            {
+                Directory.CreateDirectory(Path.Combine(big, d.ToString()));
+                for (int f = 0; f < 256; f++) File.WriteAllText(Path.Combine(big, d.ToString(), f + ".mp3"), "");
+            }
+            Assert.Equal(257 * 256, FileManager.EnumFiles(big, "*.mp3", 0).Length);
         }
 
         [Fact]
@@ -96,7 +131,7 @@ namespace RENNORIO.Tests.GarriZoTests
             FileManager fm = new FileManager();
             fm.ffLogList = new FFLogList();
             fm.AddRange(FileManager.EnumFiles(src, "*.mp3", 0));
-            fm.RestoreAsync(src + Path.DirectorySeparatorChar, drv);
+            Assert.True(fm.RestoreAsync(src + Path.DirectorySeparatorChar, drv));
             for (int i = 0; i < 500 && (fm.IsRestore() || Directory.Exists(Path.Combine(drv, "dr"))); i++) Thread.Sleep(20); // the end event cleans up after IsRestore() turns false
 
             Assert.False(fm.IsRestore());

@@ -99,6 +99,21 @@ namespace RENNORIO.Tests.JalreLorTests
             Assert.Equal(50.0 * 100 / 256, info.vbrTocList[25], 6);
         }
 
+        // an Info header (as encoders write it for a constant bit rate) keeps the file CBR; its frame holds no audio
+        [Fact]
+        public void InfoHeaderKeepsAConstantBitRate()
+        {
+            var tag = new byte[] { (byte)'I', (byte)'n', (byte)'f', (byte)'o', 0, 0, 0, 3, 0, 0, 0, 9, 0, 0, 0x0E, 0xA9 };  // 9 frames, 3753 bytes
+            var ms = new MemoryStream();
+            Frame(ms, 0x90, 0x00, 417, 32, tag);            // 128 kbps 44.1 kHz stereo, Info behind 32 bytes of side info
+            for (int i = 0; i < 9; i++)
+                Frame(ms, 0x90, 0x00, 417);
+            MusicHeaderInfo info = Read("info.mp3", ms.ToArray(), false);
+            Assert.False(info.isVBR);
+            Assert.Equal(128, info.bitrate);
+            Assert.Equal(234, info.length);                 // 3753 bytes at 128 kbps
+        }
+
         [Fact]
         public void FileThatIsNeitherGivesFalse()
         {

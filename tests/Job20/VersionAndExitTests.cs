@@ -118,5 +118,30 @@ namespace RENNORIO.Tests.Job20
                 if (Directory.Exists(logs)) Directory.Delete(logs, true);
             }
         }
+
+        // a second start in the same second finds the log file held by the first: that start has no log, and no error
+        [Fact]
+        public void LogFileHeldByAnotherStartLeavesTheLogOff()
+        {
+            string id = Guid.NewGuid().ToString("N");
+            string beside = Path.GetDirectoryName(typeof(UserTrace).Assembly.Location);
+            string key = Path.Combine(beside, "key-" + id), logs = Path.Combine(beside, "log-" + id);
+            var held = new System.Collections.Generic.List<FileStream>();
+            try
+            {
+                File.WriteAllText(key, "");
+                Directory.CreateDirectory(logs);
+                DateTime now = DateTime.Now;
+                for (int s = 0; s < 3; s++)                 // the names of this second and the next two
+                    held.Add(new FileStream(Path.Combine(logs, now.AddSeconds(s).ToString("yyyy_MM_dd_HH_mm_ss", System.Globalization.CultureInfo.InvariantCulture) + ".log"), FileMode.Create, FileAccess.Write, FileShare.Read));
+                Assert.False(new UserTrace("test", "log-" + id, "key-" + id).Initialize("key-" + id, "log-" + id));
+            }
+            finally
+            {
+                held.ForEach(f => f.Close());
+                File.Delete(key);
+                Directory.Delete(logs, true);
+            }
+        }
     }
 }

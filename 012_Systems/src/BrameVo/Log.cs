@@ -117,6 +117,15 @@ namespace BrameVo
 
                 traceFlag = false;
             }
+            catch (System.IO.IOException ex)
+            {
+                String name = "BrameVo.dll";
+                String output_str = name + " [UserTrace::Initialize]";
+
+                System.Diagnostics.Trace.WriteLine(String.Format("{0} >> {1}", output_str, ex.ToString()));
+
+                traceFlag = false;
+            }
 
             return traceFlag;
         }
