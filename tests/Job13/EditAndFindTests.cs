@@ -216,5 +216,20 @@ namespace RENNORIO.Tests.Job13
                 Row(grid, "Night Run Grid");
             }
         }
+
+        // a content row whose Duration cell is empty (DBNull) counts as zero: the check and the rewrite of the row against its song tell it differs
+        [Fact]
+        public void AnEmptyDurationCellCountsAsZero()
+        {
+            using (JobHarness job = new JobHarness("a.wav"))
+            {
+                System.Data.DataRow row = ((System.Data.DataRowView)job.Grid("dataGridContent").Rows[0].DataBoundItem).Row;
+                Content content = job.Field<ContentsManager>("contentMngrWhole").GetContentByMT_DB_ID((ushort)(int)row["MT_DB_ID"]);
+                row["Duration"] = DBNull.Value;
+                Assert.True(job.Window.CheckContentDifferent(row, content));
+                Assert.True(job.Window.RewriteContentDifferent(row, content, true));
+                Assert.Equal(0u, content.Duration);
+            }
+        }
     }
 }

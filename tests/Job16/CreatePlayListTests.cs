@@ -160,6 +160,25 @@ namespace RENNORIO.Tests.Job16
             }
         }
 
+        // a song copied to the device after one the device holds (not copied), added again, is found in the copy's folder
+        [Fact]
+        public void ASongAddedAgainAfterOneTheDeviceHoldsIsFoundInItsCopysFolder()
+        {
+            using (JobHarness job = new JobHarness("a.wav"))
+            {
+                string song = Path.Combine(Directory.CreateDirectory(job.Settings).FullName, "b.wav");
+                File.WriteAllBytes(song, JalreLorTests.MusicHeaderInfoTests.Wav(1, 2, 44100, 16, 176400 * 5));
+                List<string> paths = new List<string>();
+                List<int> ids = new List<int>();
+                DDJDatabase.Database db = job.Field<DDJDatabase.Database>("database");
+                DDJContents.ContentsManager all = job.Field<DDJContents.ContentsManager>("contentMngrWhole");
+                Assert.NotNull(job.Window.CopyAddContent(db, all, job.MountPoint, Path.Combine(job.MountPoint, "a.wav"), paths, ids));
+                string copy = job.Window.CopyAddContent(db, all, job.MountPoint, song, paths, ids);
+                Assert.NotNull(copy);
+                Assert.Equal(copy, job.Window.CopyAddContent(db, all, job.MountPoint, song, paths, ids));
+            }
+        }
+
         // A device with two playlists, the window opened on it: one row selected; a click on that playlist opens no name for editing, a right-click on it
         // then the context menu's Delete (OK) takes that playlist and its file away, and the window closes
         [Fact]

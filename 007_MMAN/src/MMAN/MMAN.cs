@@ -123,7 +123,7 @@ namespace RENNORIO
                 }
             }
 
-            lastPLName = (string)playList.CurrentRow.Cells["Name"].Value;
+            lastPLName = playList.CurrentRow.Cells["Name"].Value.ToString();
 
             validText = dialog.fileName;
 
@@ -475,6 +475,7 @@ namespace RENNORIO
 
                     TransportContent(dialog.device, path_list);
                 }
+                dialog.Dispose();
             }
         }
 

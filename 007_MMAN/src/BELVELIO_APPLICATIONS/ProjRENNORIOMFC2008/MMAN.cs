@@ -79,7 +79,7 @@ namespace RENNORIO
             int height = dgv.Height - columnHeaderHeight;
             int lineHeight = 30 / intervals.Length;
             Point cPos = new Point(Cursor.Position.X, Cursor.Position.Y);
-            cPos = dgv.PointToClient(cPos);
+            cPos = dgv.Parent.PointToClient(cPos);    // the parent's coordinates, as the grid's Location
             try
             {
                 if (cPos.Y < height / 2 + y + columnHeaderHeight)

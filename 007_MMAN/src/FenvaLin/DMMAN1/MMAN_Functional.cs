@@ -286,7 +286,7 @@ namespace RENNORIO {
 
             try {
                 duration = (int)row["Duration"];
-            } catch( ArgumentNullException ) {
+            } catch( InvalidCastException ) {   // an empty cell (DBNull)
                 duration = 0;
             }
 
@@ -366,7 +366,7 @@ namespace RENNORIO {
                 if(content.Bpm != value) {
                     ret = true;
                 }
-                content.Bpm = 0;
+                content.Bpm = -1;
                 row["BPM"] = -1;
             } else {
                 if(value == 0 || content.Bpm/10 != value) {
@@ -502,6 +502,9 @@ namespace RENNORIO {
                                     }
                                     if(IDsAdded != null) {
                                         IDsAdded.Add(cfldNum);
+                                        if(this.playListImporting) {    // one ID for each path added
+                                            IDsAdded.Add(cfldNum);
+                                        }
                                     }
                                 }
                             } else {    // [controlled error] MD_031
@@ -526,6 +529,9 @@ namespace RENNORIO {
                             }
                             if(pathDest != null && pathsAdded != null) {
                                 pathsAdded.Add(pathSrc);
+                                if(IDsAdded != null) {
+                                    IDsAdded.Add(-1);   // not copied: keeps the IDs in step with the paths
+                                }
                             }
                         }
                     }

@@ -28,7 +28,10 @@ namespace RENNORIO
 			{
 				return false;
 			}
-			AddPlayListRow(selectedDevice.DrivePath, dialog.fileName, dialog.category);
+			if (!AddPlayListRow(selectedDevice.DrivePath, dialog.fileName, dialog.category))
+			{
+				return false;
+			}
 			UpdatePlayListItem(list);
 			UpdatePlayListLabel();
 			return true;

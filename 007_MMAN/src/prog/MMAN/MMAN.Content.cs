@@ -157,7 +157,7 @@ namespace RENNORIO
 			{
 				duration = ( int )row["Duration"];
 			}
-			catch( ArgumentNullException )
+			catch( InvalidCastException )	// an empty cell (DBNull)
 			{
 				duration = 0;
 			}

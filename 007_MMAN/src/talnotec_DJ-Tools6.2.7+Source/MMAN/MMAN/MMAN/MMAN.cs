@@ -476,6 +476,7 @@ namespace RENNORIO
             catch (Exception exception)
             {
                 DDJMessageDialog.Error(this, exception.Message);
+                return false;
             }
             return true;
         }
