@@ -187,6 +187,18 @@ namespace RENNORIO.Tests.Job16
             }
         }
 
+        // Favorites tab on a device with no playlist (no playlist row selected): its list is loaded
+        [Fact]
+        public void FavoritesAreLoadedWithNoPlayListSelected()
+        {
+            using (JobHarness job = new JobHarness("a.wav"))
+            {
+                Job12.AddRemoveMusicTests.Tab(job.Window, "labelTabMyFavorite");
+                job.Window.PfmSelectedPlayList();
+                Assert.NotNull(job.Field<GarvoNix.PlayList>("playList"));
+            }
+        }
+
         // Create/Edit Info: a name whose playlist file is already on the device is refused with PL_EXIST; the playlist's own name and a free name pass, an empty one does not
         [Fact]
         public void NameInUseIsRefusedWithPlExist()

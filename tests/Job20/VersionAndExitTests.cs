@@ -91,6 +91,37 @@ namespace RENNORIO.Tests.Job20
             }
         }
 
+        // A close cancelled on "The playlist is not stored" keeps the device watch: a drive unmounted then leaves the device list
+        [Fact]
+        public void CancelledCloseKeepsWatchingTheDevices()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "rennorio-dev-" + Guid.NewGuid().ToString("N")), device = folder + "-mnt";
+            Directory.CreateDirectory(folder);
+            Directory.CreateDirectory(device);
+            MainWindowTests.Run("mount", "--bind " + folder + " " + device);
+            try
+            {
+                using (Job19.JobHarness job = new Job19.JobHarness())
+                {
+                    DataGridView devices = job.Grid("dataGridDevice");
+                    Assert.True(Listed(devices, device));
+                    typeof(MMAN).GetField("playListModifying", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(job.Window, true);
+                    job.Answer = "Cancel";
+                    job.Window.Close();
+                    Assert.False(job.Window.IsDisposed);
+                    job.Answer = "OK";
+                    MainWindowTests.Run("umount", device);
+                    Assert.True(Job12.AddRemoveMusicTests.WaitFor(() => !Listed(devices, device)));
+                }
+            }
+            finally
+            {
+                if (Array.Exists(DriveInfo.GetDrives(), d => d.Name == device)) MainWindowTests.Run("umount", device);
+                Directory.Delete(device);
+                Directory.Delete(folder, true);
+            }
+        }
+
         // the log is written only when its key file is beside the program
         [Fact]
         public void LogIsWrittenOnlyWithItsKeyFileBesideTheProgram()

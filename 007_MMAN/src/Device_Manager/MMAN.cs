@@ -768,7 +768,7 @@ namespace RENNORIO
 		        errMsgDlg.SetFailCnt( progressMax - progressCurVal );
 		        errMsgDlg.SetSuccessCnt( progressCurVal );
 
-				errMsgDlg.ShowDialog( this );
+				errMsgDlg.ShowDialog( parent );
 			}
 
 			errorMsgCodes.Clear();

@@ -56,12 +56,12 @@ namespace RENNORIO.Properties
             using (Pen pen = new Pen(color, 2))
             using (Brush brush = new SolidBrush(color))
             using (Font font = new Font(FontFamily.GenericSansSerif, 8, FontStyle.Bold))
+            using (StringFormat format = new StringFormat())
             {
                 g.SmoothingMode = SmoothingMode.AntiAlias;
                 g.Clear(Color.Transparent);
                 g.DrawRectangle(pen, 3, 6, 41, 20);
                 g.FillEllipse(brush, 36, 20, 4, 4);
-                StringFormat format = new StringFormat();
                 format.Alignment = StringAlignment.Center;
                 format.LineAlignment = StringAlignment.Center;
                 g.DrawString(text, font, brush, new RectangleF(3, 6, 34, 20), format);

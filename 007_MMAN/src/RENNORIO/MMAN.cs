@@ -37,7 +37,7 @@ namespace RENNORIO
                 if (device != null && device.Valid)
                 {
                     DataRowView viewPlaybackContent = this.GetRowByContent(this.contentPlayTrack);
-                    if (!this.DeleteNotExistContent(viewPlaybackContent.Row))
+                    if (viewPlaybackContent != null && !this.DeleteNotExistContent(viewPlaybackContent.Row))
                     {
                         if (dataGridPlayList.SelectedRows.Count > 0 || selectedPLTab == TYPE_PLAYLIST_TAB.MY_FAVORITE || selectedPLTab == TYPE_PLAYLIST_TAB.RANKINGE_TOP40)
                         {
@@ -290,8 +290,8 @@ namespace RENNORIO
                     break;
             }
 
-            ((Label)sender).ImageIndex = 2;   // labelTabPressed
             this.lastLabelTab.ImageIndex = 0; // labelTab
+            ((Label)sender).ImageIndex = 2;   // labelTabPressed
 
             // load playlist
             Device device = this.selectedDevice;
@@ -518,7 +518,7 @@ namespace RENNORIO
 
         private void contextDeviceRestore_Click(object sender, EventArgs e)
         {
-            if (this.RestoreDevice(this.selectedDevice.DrivePath))
+            if (this.selectedDevice != null && this.RestoreDevice(this.selectedDevice.DrivePath))
             {
                 Device device = this.selectedDevice;
                 if (device != null && !device.Valid)

@@ -98,6 +98,11 @@ namespace RENNORIO
 
         private void MMAN_FormClosing(object sender, FormClosingEventArgs e)
         {
+            if (OperatePLIgnoreMsg() == false)
+            {   // the close is cancelled: the threads keep running
+                e.Cancel = true;
+                return;
+            }
             deviceThreadRunning = false;
             if (threadDeviceWatch != null)
             {
@@ -125,17 +130,10 @@ namespace RENNORIO
                     threadRefreshAALDB.Join();
                 }   
             }
-            if (OperatePLIgnoreMsg() == true)
-            {
-                config.configParams = this.GetConfigParams();
-                ConfigParams configParams = new ConfigParams();
-                config.Save(configParams.GetType());
-                ResetPlayerPanel();
-            }
-            else
-            {
-                e.Cancel = true;
-            }
+            config.configParams = this.GetConfigParams();
+            ConfigParams configParams = new ConfigParams();
+            config.Save(configParams.GetType());
+            ResetPlayerPanel();
         }
 
 

@@ -381,6 +381,10 @@ namespace RENNORIO
 			string path = GetPlayListCopyPath(selectedDevice.DrivePath, filename);
 
 			string cate = PfmChangeCategory(dgv, info, (string)dgv.CurrentRow.Cells["CategoryFull"].Value);
+			if (!playListMngrWhole.Contains(info))
+			{	//its file was missing: PfmChangeCategory deleted its row and entry
+				return false;
+			}
 			if (!File.Exists(path))
 			{
 				File.Create(path).Close();
@@ -409,9 +413,11 @@ namespace RENNORIO
 							list = new PlayList(40);
 							break;
 					}
+					bool loaded = false;
 					try
 					{
-						LoadPlayList(list, selectedDevice.DrivePath, filename);
+						//a file made empty above has no items to lose
+						loaded = LoadPlayList(list, selectedDevice.DrivePath, filename) || new FileInfo(path).Length == 0;
 					}
 					catch (DBFatalException exc)
 					{
@@ -423,7 +429,10 @@ namespace RENNORIO
 					}
 					try
 					{
-						SavePlayList(list, selectedDevice.DrivePath, filename, false);
+						if (loaded)
+						{
+							SavePlayList(list, selectedDevice.DrivePath, filename, false);
+						}
 					}
 					catch (DBFatalException exc)
 					{
@@ -691,7 +700,7 @@ namespace RENNORIO
 			if (dataGridPlayList.SelectedRows.Count > 0 || selectedPLTab == TYPE_PLAYLIST_TAB.FAVORITES || selectedPLTab == TYPE_PLAYLIST_TAB.TOP40)
 			{
 				//set by selection tab; 
-				string name = (string)dataGridPlayList.SelectedRows[0].Cells["Name"].Value;
+				string name = (dataGridPlayList.SelectedRows.Count > 0) ? (string)dataGridPlayList.SelectedRows[0].Cells["Name"].Value : null;
 				switch (selectedPLTab)
 				{
 					case TYPE_PLAYLIST_TAB.PLAYLIST:
@@ -715,7 +724,7 @@ namespace RENNORIO
 						//playstop and reset button; 
 						ResetPlayerPanel();
 					}
-					selectedCellOldPLID = (int)dataGridPlayList.SelectedRows[0].Cells["PLAYLIST_ID"].Value;
+					selectedCellOldPLID = (dataGridPlayList.SelectedRows.Count > 0) ? (int)dataGridPlayList.SelectedRows[0].Cells["PLAYLIST_ID"].Value : 0;
 				}
 				else
 				{
