@@ -130,10 +130,17 @@ namespace RENNORIO
                     threadRefreshAALDB.Join();
                 }   
             }
-            config.configParams = this.GetConfigParams();
-            ConfigParams configParams = new ConfigParams();
-            config.Save(configParams.GetType());
-            ResetPlayerPanel();
+            if (OperatePLIgnoreMsg() == true)
+            {
+                config.configParams = this.GetConfigParams();
+                ConfigParams configParams = new ConfigParams();
+                config.Save(configParams.GetType());
+                ResetPlayerPanel();
+            }
+            else
+            {
+                e.Cancel = true;
+            }
         }
 
 
