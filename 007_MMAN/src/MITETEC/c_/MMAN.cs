@@ -98,6 +98,11 @@ namespace RENNORIO
 
         private void MMAN_FormClosing(object sender, FormClosingEventArgs e)
         {
+            if (OperatePLIgnoreMsg() == false)
+            {   // the close is cancelled: the threads keep running
+                e.Cancel = true;
+                return;
+            }
             deviceThreadRunning = false;
             if (threadDeviceWatch != null)
             {
