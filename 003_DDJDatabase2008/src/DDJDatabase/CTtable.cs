@@ -72,6 +72,10 @@ namespace DDJDatabase
 		{
 			this.table.Clear();
 			this.itemCnt = 0;
+			for (int ii = 0; ii < this.itemMax; ii++)
+			{
+				this.table.Add(new CTItem());
+			}
 		}
 		#endregion
 
@@ -89,7 +93,7 @@ namespace DDJDatabase
 			{
 				ushort index = IsExistSameValue(_category);
 				retId.id = index;
-				if (index == 0xffff)
+				if (index == 0xffff && this.itemCnt < this.itemMax)
 				{
 					DDJString.ByteString str = new ByteString(50u);
 

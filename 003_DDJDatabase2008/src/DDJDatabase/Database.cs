@@ -204,8 +204,14 @@ namespace DDJDatabase
 				// ファイルを閉じる
 				if( str != null )
 				{
-					str.Flush();
-					str.Close();
+					try
+					{
+						str.Flush();
+					}
+					finally
+					{
+						str.Close();
+					}
 				}
 				if( fs != null )
 				{
@@ -525,6 +531,8 @@ namespace DDJDatabase
 	    { 
 	    	// スレッド処理
 	        Monitor.Enter( this );
+	        try
+	        {
 	
 	        // 参照しているテーブルをソートしておく
 	        fileNameTable .SortTable( );
@@ -762,9 +770,13 @@ namespace DDJDatabase
 	            	}
 	            }
 	        }
+	        }
+	        finally
+	        {
 	        ResetMasterFlg( 0x0000 );
 	    	Monitor.Exit( this );
 		    updateFlg = false;
+	        }
 	    }
 
         //------------------------------------------------------------------

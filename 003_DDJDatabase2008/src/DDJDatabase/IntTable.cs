@@ -70,6 +70,10 @@ namespace DDJDatabase
 		{
 			this.table.Clear();
 			this.itemCnt = 0;
+			for (int ii = 0; ii < this.itemMax; ii++)
+			{
+				this.table.Add(new IntItem());
+			}
 		}
 		#endregion
 
@@ -87,7 +91,7 @@ namespace DDJDatabase
 			{
 				ushort index = IsExistSameValue(_intItem);	
 				retId.id = index;
-				if (index == 0xffff)
+				if (index == 0xffff && this.itemCnt < this.itemMax)
 				{
 					this.table[this.itemCnt].intItem = _intItem;
 					this.itemCnt++;
@@ -114,7 +118,7 @@ namespace DDJDatabase
 			{
 				index = IsExistSameValue(_intItem);
 				retId.id = index;
-				if (index == 0xffff)
+				if (index == 0xffff && this.itemCnt < this.itemMax)
 				{
 					index = (ushort)this.itemCnt;
 					retId.id = index;

@@ -71,6 +71,10 @@ namespace DDJDatabase
 		{
 			this.table.Clear();
 			this.itemCnt = 0;
+			for (int ii = 0; ii < this.itemMax; ii++)
+			{
+				this.table.Add(new MGItem());
+			}
 		}
 		#endregion
 
@@ -132,7 +136,7 @@ namespace DDJDatabase
 				str.SetString(_genreName);
 				index = IsExistSameValue(str);
 				retId.id = index;
-				if (index == 0xffff)
+				if (index == 0xffff && this.itemCnt < this.itemMax)
 				{
 					index = (ushort)this.itemCnt;
 					retId.id = index;
@@ -143,7 +147,7 @@ namespace DDJDatabase
 					retId.value = 1;
 					this.table[retId.id].masterID = _masterID;
 				}
-				else
+				else if (index != 0xffff)
 				{
 					this.table[index].masterID = _masterID;
 				}

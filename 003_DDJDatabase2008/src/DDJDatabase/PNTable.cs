@@ -71,6 +71,10 @@ namespace DDJDatabase
 		{
 			this.table.Clear();
 			this.itemCnt = 0;
+			for (int ii = 0; ii < this.itemMax; ii++)
+			{
+				this.table.Add(new PNItem());
+			}
 		}
 		#endregion
 

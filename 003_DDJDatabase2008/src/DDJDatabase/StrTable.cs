@@ -72,6 +72,10 @@ namespace DDJDatabase{
 		{
 			this.table.Clear();
 			this.itemCnt = 0;
+			for (int ii = 0; ii < this.itemMax; ii++)
+			{
+				this.table.Add(new StrItem(this.strLenMax));
+			}
 		}
 		#endregion
 
@@ -131,7 +135,7 @@ namespace DDJDatabase{
 				str.SetString(_strItem);
 				index = IsExistSameValue(str);
 				retId.id = index;
-				if (index == 0xffff)
+				if (index == 0xffff && this.itemCnt < this.itemMax)
 				{
 					index = (ushort)this.itemCnt;
 					retId.id = index;

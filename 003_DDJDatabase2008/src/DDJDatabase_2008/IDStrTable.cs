@@ -70,6 +70,9 @@ namespace DDJDatabase
 		{
 			table.Clear();
 			itemCnt = 0;
+			for (int i = 0; i < itemMax; ++i) {
+				table.Add(new IDStrItem(strLenMax));	// 空きアイテムで埋める
+			}
 		}
 
 
@@ -89,7 +92,7 @@ namespace DDJDatabase
 		public ID Add(ByteString _strItem, ByteString _shortFilename, short _masterID)
 		{
 			ID				retID = new ID();					// 戻り値
-			if(!_shortFilename.IsNullOrEmpty())
+			if(!_shortFilename.IsNullOrEmpty() && itemCnt < itemMax)
 			{
 				ushort index = (ushort)itemCnt;
 				retID.id = index;									// インデックスをセット
@@ -125,7 +128,7 @@ namespace DDJDatabase
 		public ID Add(ByteString _strItem, short _masterID)
 		{
 			ID retID = new ID();								// 戻り値
-			if(!_strItem.IsNullOrEmpty())
+			if(!_strItem.IsNullOrEmpty() && itemCnt < itemMax)
 			{
 				ushort index = (ushort)itemCnt;
 				retID.id = index;									// インデックスをセット
@@ -161,7 +164,7 @@ namespace DDJDatabase
 		public ID AddEx(ByteString _strItem, ByteString _shortFilename, ushort _masterID)
 		{
 			ID retID = new ID();								// 戻り値
-			if(!_shortFilename.IsNullOrEmpty())
+			if(!_shortFilename.IsNullOrEmpty() && itemCnt < itemMax)
 			{
 				ushort index = (ushort)itemCnt;
 				retID.id = index;									// インデックスをセット
@@ -192,7 +195,7 @@ namespace DDJDatabase
 		public ID AddEx(ByteString _strItem, ushort _masterID)
 		{
 			ID retID = new ID();								// 戻り値
-			if(!_strItem.IsNullOrEmpty())
+			if(!_strItem.IsNullOrEmpty() && itemCnt < itemMax)
 			{
 				ushort index = (ushort)itemCnt;
 				retID.id = index;									// インデックスをセット

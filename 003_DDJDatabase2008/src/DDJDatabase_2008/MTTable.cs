@@ -63,6 +63,9 @@ namespace DDJDatabase
 		{
 			table.Clear();
 			itemCnt = 0;
+			for (int i = 0; i < itemMax; ++i) {
+				table.Add(new MTItem());	// 空きアイテムで埋める
+			}
 		}
 
 		//!===========================================================================
