@@ -84,7 +84,7 @@ namespace GarvoNixPrinter
         /// </summary>
         private void DestroyThread()
         {
-            if (printThread != null && printThread.ThreadState == ThreadState.Running)
+            if (printThread != null && printThread.IsAlive)
             {
                 printThread.Abort();
                 printThread.Join();
@@ -368,7 +368,7 @@ namespace GarvoNixPrinter
 
                 contentsNum = (int)(((float)245 - (footerFont.GetHeight(g) + 4)) / heigth);
                 int tmp = contentsNum;
-                allPage = printContents.Count / Math.Max(tmp - 1, 1) + 1;
+                allPage = (printContents.Count - 1) / Math.Max(tmp - 1, 1) + 1;
                 contentsNum = tmp - 1;
             }
 
@@ -388,6 +388,9 @@ namespace GarvoNixPrinter
                     e.HasMorePages = true;
                 else
                     e.HasMorePages = false;
+
+            playListFont.Dispose();
+            footerFont.Dispose();
         }
 
         /// <summary>
@@ -480,6 +483,10 @@ namespace GarvoNixPrinter
 
                 g.DrawImage(logoImg, logoPos_x, margin.Top);
             }
+
+            headerPen.Dispose();
+            headerBrush.Dispose();
+            headerFont.Dispose();
         }
 
         /// <summary>
@@ -535,6 +542,10 @@ namespace GarvoNixPrinter
                         break;
                 }
             }
+
+            columnPen.Dispose();
+            cellPen.Dispose();
+            brush.Dispose();
         }
 
         /// <summary>
@@ -557,6 +568,7 @@ namespace GarvoNixPrinter
 
             RectangleF rect = (RectangleF)dispRect;
             DrawString(footerStr, g, font, footerBrush, null, rect, false, true);
+            footerBrush.Dispose();
         }
 
         /// <summary>
@@ -618,6 +630,8 @@ namespace GarvoNixPrinter
                         }
                     }
                 }
+
+                rowFont.Dispose();
             }
         }
 
@@ -694,14 +708,14 @@ namespace GarvoNixPrinter
                 if (center_Flg)
                 {
                     double diff;
-                    diff = TextWidth(g, str, font) * 0.5;
+                    diff = TextWidth(g, str, font);
 
                     if (diff >= rect.Width)
                     {
                         do
                         {
                             str = str.Substring(0, str.Length - 1);
-                            diff = TextWidth(g, str, font) * 0.5;
+                            diff = TextWidth(g, str, font);
                         } while (diff >= rect.Width);
                     }
 
@@ -762,8 +776,8 @@ namespace GarvoNixPrinter
             System.Drawing.Drawing2D.GraphicsState state = g.Save();
             g.PageUnit = GraphicsUnit.Point;
             g.ScaleTransform(72f / 96, 72f / 96);
-            g.DrawString(str, font, brush, new RectangleF(rect.X * k, rect.Y * k, rect.Width * k, rect.Height * k),
-                         new StringFormat(StringFormatFlags.NoWrap));
+            using (StringFormat format = new StringFormat(StringFormatFlags.NoWrap))
+                g.DrawString(str, font, brush, new RectangleF(rect.X * k, rect.Y * k, rect.Width * k, rect.Height * k), format);
             g.Restore(state);
         }
 

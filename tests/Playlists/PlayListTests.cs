@@ -14,7 +14,8 @@ namespace RENNORIO.Tests.Playlists
 
         public void Dispose()
         {
-            Directory.Delete(root, true);
+            if (Directory.Exists(root))
+                Directory.Delete(root, true);
         }
 
         private string Device(string name)
@@ -89,6 +90,18 @@ namespace RENNORIO.Tests.Playlists
             PlayList onB = new PlayList(99);
             onB.Load(Path.Combine(devB, PlayList.plPath + "Mix.dpf"));
             Assert.Equal(new ushort[] { 7, 5 }, IDs(onB));
+        }
+
+        [Fact]
+        public void MoveContentReturnsWhereAnItemMovedDownLands()
+        {
+            PlayList list = new PlayList(99);
+            for (ushort id = 0; id < 3; id++)
+                list.AddContent(Track("MUSIC", "T" + id + ".MP3", id));
+
+            // the first item moved before the third lands second
+            Assert.Equal(1, list.MoveContent(2, 0));
+            Assert.Equal(new ushort[] { 1, 0, 2 }, IDs(list));
         }
     }
 }

@@ -298,7 +298,7 @@ namespace DDJFileNameListDlg
         [return: MarshalAs(UnmanagedType.U1)]
         private bool SaveLog(string logFilename)
         {
-            StreamWriter streamWriter = new StreamWriter(logFilename, false, Encoding.GetEncoding(1252));
+            StreamWriter streamWriter = new StreamWriter(logFilename, false, Encoding.UTF8);
             try
             {
                 try
@@ -346,7 +346,7 @@ namespace DDJFileNameListDlg
                 ++serialNo;
             }
             SaveFileDialog saveFileDialog = new SaveFileDialog();
-            saveFileDialog.InitialDirectory = (string)null;
+            saveFileDialog.InitialDirectory = this.systemPath;
             saveFileDialog.Filter = "CSV Files(*.csv)|*.csv";
             saveFileDialog.FilterIndex = 0;
             saveFileDialog.Title = "Save Log File";

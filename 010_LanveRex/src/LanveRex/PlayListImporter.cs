@@ -74,11 +74,11 @@ namespace LanveRex
 
 
                 //iTunesのライブラリファイルを渡された時のみ、iTunesXMLImporter()で読み込み
-                if (filePath.ToLower().LastIndexOf(".xml") != -1)
+                if (System.IO.Path.GetExtension(filePath).ToLower() == ".xml")
                 {
                     pathList = new iTunesXMLImporter();
                 }
-                else if (filePath.ToLower().LastIndexOf(".m3u") != -1)
+                else if (System.IO.Path.GetExtension(filePath).ToLower() == ".m3u")
                 {
                     //winampで作成したm3uフォーマットなら#EXTM3Uから始まっている
                     //拡張子だけ同じでフォーマットが違う場合もあるので

@@ -38,6 +38,12 @@ namespace LanveRex
                         //フルパスにして取得
                         readLine = CreateFullPath(readLine);
 
+                        //無効な文字列を含んでいるパスの時は、無視して次の行へ
+                        if (readLine.IndexOfAny(System.IO.Path.GetInvalidPathChars()) != -1)
+                        {
+                            continue;
+                        }
+
                         //ファイルパスを保持
                         filePathInfo = new MusicFilePathInfo();
                         filePathInfo.dirPath = System.IO.Path.GetDirectoryName(readLine);

@@ -30,7 +30,9 @@ namespace LanveRex
                     return string.Copy(playListPath.Substring(0, 2) + musicFilePath);
                 }
 
-                if (musicFilePath.IndexOf(System.IO.Path.GetDirectoryName(playListPath).Substring(System.IO.Path.GetPathRoot(playListPath).Length)) != -1)
+                //再生リストのフォルダ(ルートから)で始まるパスはルートからのパス
+                string playListDir = System.IO.Path.GetDirectoryName(playListPath).Substring(System.IO.Path.GetPathRoot(playListPath).Length);
+                if (playListDir.Length == 0 || musicFilePath.IndexOf(playListDir + System.IO.Path.DirectorySeparatorChar) == 0)
                 {
                     return string.Copy(System.IO.Path.GetPathRoot(playListPath) + musicFilePath);
                 }

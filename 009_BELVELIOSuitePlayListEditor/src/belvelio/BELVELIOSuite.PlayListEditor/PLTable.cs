@@ -275,7 +275,7 @@ namespace GarvoNix
 		/// </summary>
 		/// <param name="_destID">移動先　テーブル中のIndex</param>
 		/// <param name="_srcID">移動元　テーブル中のIndex</param>
-		/// <returns>常にDstIDを返す</returns>
+		/// <returns>移動後のIndexを返す(後ろへの移動ではDstIDの1つ前)</returns>
 		public ushort MoveContent(ushort _destID, ushort _srcID)
 		{
 			PLItem srcItem = (PLItem)table[_srcID];
@@ -289,6 +289,7 @@ namespace GarvoNix
 				// Srcが上に移動する場合
 				table.Insert(_destID, srcItem);
 				table.RemoveAt(_srcID);
+				_destID--;	// 移動元の削除で1つ前に詰まる
 			}
 
 			return _destID;

@@ -214,6 +214,7 @@ namespace GarvoNix
 				System.Windows.Forms.MessageBox.Show(
 												message,
 												"PlayList::Save Error");
+				throw _ex;
 			}finally{
 				if(bw != null){
 					bw.Close();

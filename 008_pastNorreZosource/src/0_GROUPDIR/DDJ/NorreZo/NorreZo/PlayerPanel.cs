@@ -1145,7 +1145,9 @@ namespace NorreZo {
         }
 
         private void CorrectLabelSize() {
-            float height = base.CreateGraphics().DpiX;
+            Graphics graphics = base.CreateGraphics();
+            float height = graphics.DpiX;
+            graphics.Dispose();
             float num = (float)(792.0 / (double)height);
             this.label_sampleRate_value.Font = new Font("Arial", num, FontStyle.Regular, GraphicsUnit.Point, 0);
             this.label_bitRate_value.Font = new Font("Arial", num, FontStyle.Regular, GraphicsUnit.Point, 0);
@@ -1439,7 +1441,7 @@ namespace NorreZo {
                     this.label_sampleRate_khz.Visible = false;
                 }
                 else {
-                    double num = 44.1;
+                    double num = this.GetInfo().frequency / 1000.0;
                     this.label_sampleRate_value.Text = num.ToString();
                     this.label_sampleRate_khz.Visible = true;
                 }
