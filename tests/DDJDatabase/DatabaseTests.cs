@@ -193,24 +193,17 @@ namespace RENNORIO.Tests.DDJDatabaseTests
             }
         }
 
-        private static DDJString.ByteString Text(string s)
-        {
-            DDJString.ByteString str = new DDJString.ByteString();
-            str.SetString(s);
-            return str;
-        }
-
         // a full table gives no ID (0xFFFF) to a new value and keeps the ones it holds
         [Fact]
         public void FullTablesGiveNoIDToANewValue()
         {
             StrTable artists = new StrTable(1, 31);
-            Assert.Equal(0, artists.AddEx(Text("Abba"), 3).id);
-            Assert.Equal(0xFFFF, artists.AddEx(Text("Zed"), 4).id);
+            Assert.Equal(0, artists.AddEx(Content.GetBytes("Abba"), 3).id);
+            Assert.Equal(0xFFFF, artists.AddEx(Content.GetBytes("Zed"), 4).id);
 
             CTTable categories = new CTTable(1);
-            Assert.Equal(0, categories.Add(Text("Mine")).id);
-            Assert.Equal(0xFFFF, categories.Add(Text("Yours")).id);
+            Assert.Equal(0, categories.Add(Content.GetBytes("Mine")).id);
+            Assert.Equal(0xFFFF, categories.Add(Content.GetBytes("Yours")).id);
             Assert.Equal("Mine", categories.Get(0).GetString());
         }
 
@@ -224,9 +217,9 @@ namespace RENNORIO.Tests.DDJDatabaseTests
             PNTable lists = new PNTable(2);
             MTTable master = new MTTable(2);
             years.Add(1999);
-            files.Add(Text("Old Song.wav"), Text("OLDSON~1.WAV"), 0);
-            genres.Add(Text("Rock"), 1);
-            lists.Add(Text("OLD.M3U"), new ID(), 0);
+            files.Add(Content.GetBytes("Old Song.wav"), Content.GetBytes("OLDSON~1.WAV"), 0);
+            genres.Add(Content.GetBytes("Rock"), 1);
+            lists.Add(Content.GetBytes("OLD.M3U"), new ID(), 0);
             master.Add(new ContentID(), 1000, 0);
 
             years.Clear();
@@ -236,9 +229,9 @@ namespace RENNORIO.Tests.DDJDatabaseTests
             master.Clear();
 
             Assert.Equal(0, years.Add(2001).id);
-            Assert.Equal(0, files.AddEx(Text("New Song.wav"), Text("NEWSON~1.WAV"), 1).id);
-            Assert.Equal(0, genres.AddEx(Text("Jazz"), 1, 1).id);
-            Assert.Equal(0, lists.Add(Text("NEW.M3U"), new ID(), 1).id);
+            Assert.Equal(0, files.AddEx(Content.GetBytes("New Song.wav"), Content.GetBytes("NEWSON~1.WAV"), 1).id);
+            Assert.Equal(0, genres.AddEx(Content.GetBytes("Jazz"), 1, 1).id);
+            Assert.Equal(0, lists.Add(Content.GetBytes("NEW.M3U"), new ID(), 1).id);
             Assert.Equal(0, master.SearchInsPos());
             Assert.Equal(new[] { 1, 1, 1, 1, 0 }, new[] { years.GetItemCnt(), files.GetItemCnt(), genres.GetItemCnt(), lists.GetItemCnt(), master.GetItemCnt() });
         }

@@ -108,16 +108,7 @@ namespace BrameVo
                     Trace.Write("[START] : " + startDateTime.ToString() + " : ----- " + globalName + " " + str1 + " -----\r\n");
                 }
             }
-            catch (System.UnauthorizedAccessException ex)
-            {
-                String name = "BrameVo.dll";
-                String output_str = name + " [UserTrace::Initialize]";
-
-                System.Diagnostics.Trace.WriteLine(String.Format("{0} >> {1}", output_str, ex.ToString()));
-
-                traceFlag = false;
-            }
-            catch (System.IO.IOException ex)
+            catch (System.Exception ex) when (ex is System.UnauthorizedAccessException || ex is System.IO.IOException)   // IOException: the file held by another start
             {
                 String name = "BrameVo.dll";
                 String output_str = name + " [UserTrace::Initialize]";
