@@ -340,7 +340,7 @@ namespace DDJContents
 			}
 			catch (Exception e)
 			{
-				Module1.dn(e, ("DDJContets.dll"+" [ID3Tag::AnalysisID3TagV1]"));
+				ExceptionTrace.WriteID3TagError(e, ("DDJContets.dll"+" [ID3Tag::AnalysisID3TagV1]"));
 			}
 			return false;
 		}
@@ -380,7 +380,7 @@ namespace DDJContents
 			}
 			catch (Exception e)
 			{
-				Module1.dn(e, ("DDJContets.dll"+" [ID3Tag::AnalysisID3Tag]"));
+				ExceptionTrace.WriteID3TagError(e, ("DDJContets.dll"+" [ID3Tag::AnalysisID3Tag]"));
 			}
 			finally
 			{
@@ -481,7 +481,7 @@ namespace DDJContents
             }
 			catch(Exception e)
 			{
-				Module1.dn(e, ("DDJContets.dll"+" [ID3Tag::LoadV1]"));
+				ExceptionTrace.WriteID3TagError(e, ("DDJContets.dll"+" [ID3Tag::LoadV1]"));
 			}
 		    finally
 		    {
@@ -591,7 +591,7 @@ namespace DDJContents
 				errmes = ("DDJContets.dll"+" [ID3Tag::LoadV2]\n");
 				errmes = errmes + ("FileName = ");
 				errmes = errmes + (filePath);
-				Module1.dn(e, errmes);
+				ExceptionTrace.WriteID3TagError(e, errmes);
 			}
             finally
             {
@@ -864,7 +864,7 @@ namespace DDJContents
 			}
 			catch (Exception e)
 			{
-				Module1.dn(e, ("DDJContets.dll"+" [ID3Tag::WriteTagV2]"));
+				ExceptionTrace.WriteID3TagError(e, ("DDJContets.dll"+" [ID3Tag::WriteTagV2]"));
 
 			}
 		}

@@ -301,7 +301,7 @@ namespace GarriZo
 				}
 				catch (Exception e)
 				{
-					global::Module1.dd(e, "GarriZo.dll" + " [FileManager::EnumFiles]");
+					global::ExceptionTrace.WriteFileManagerError(e, "GarriZo.dll" + " [FileManager::EnumFiles]");
 				}
 			}
 			finally
@@ -329,7 +329,7 @@ namespace GarriZo
 			}
 			catch (Exception e)
 			{
-				global::Module1.dd(e, "GarriZo.dll" + " [FileManager::EnumFiles]");
+				global::ExceptionTrace.WriteFileManagerError(e, "GarriZo.dll" + " [FileManager::EnumFiles]");
 			}
 			return null;
 		}
@@ -540,7 +540,7 @@ namespace GarriZo
 			}
 			catch (Exception e)
 			{
-				global::Module1.dd(e, "GarriZo.dll" + " [FileManager::EnumFiles]");
+				global::ExceptionTrace.WriteFileManagerError(e, "GarriZo.dll" + " [FileManager::EnumFiles]");
 			}
 		}
 
@@ -734,7 +734,7 @@ namespace GarriZo
 			{
 				this.ffLogList.AddResult("copy", FFResult.FFR_ACCESS_EXCEPTION);
 				string msg = "CopyAll\n" + ex.Message;
-				global::Module1.dc(ex, msg);
+				global::ExceptionTrace.WriteAccessDenied(ex, msg);
 				result = false;
 			}
 			finally
@@ -963,7 +963,7 @@ namespace GarriZo
 			}
 			catch (Exception e)
 			{
-				global::Module1.dd(e, "GarriZo.dll" + " [FileManager::GetFilesCount]");
+				global::ExceptionTrace.WriteFileManagerError(e, "GarriZo.dll" + " [FileManager::GetFilesCount]");
 			}
 			finally
 			{
@@ -986,7 +986,7 @@ namespace GarriZo
 			}
 			catch (Exception e)
 			{
-				global::Module1.dd(e, "GarriZo.dll" + " [FileManager::GetFilesCountAsync]");
+				global::ExceptionTrace.WriteFileManagerError(e, "GarriZo.dll" + " [FileManager::GetFilesCountAsync]");
 			}
 		}
 
@@ -1374,7 +1374,7 @@ namespace GarriZo
 			}
 			catch (Exception e)
 			{
-				global::Module1.dd(e, "GarriZo.dll" + " [FileManager::GetFilesCountDoWork]");
+				global::ExceptionTrace.WriteFileManagerError(e, "GarriZo.dll" + " [FileManager::GetFilesCountDoWork]");
 			}
 			finally
 			{

@@ -3,14 +3,14 @@ using System;
 /// <summary>
 /// 例外トレース（GarriZo・DDJContents 共通、グローバル名前空間）
 /// </summary>
-public static class Module1
+public static class ExceptionTrace
 {
     /// <summary>
     /// 例外のトレース出力
     /// </summary>
     /// <param name="e">例外</param>
     /// <param name="msg">メッセージ</param>
-    public static void dd(Exception e, String msg)
+    public static void WriteFileManagerError(Exception e, String msg)
     {
         BrameVo.ApplicationLog.Trace._WriteLine("  " + msg + "\n  " + e.Message);
     }
@@ -20,7 +20,7 @@ public static class Module1
     /// </summary>
     /// <param name="e">例外</param>
     /// <param name="msg">メッセージ</param>
-    public static void dc(Exception e, String msg)
+    public static void WriteAccessDenied(Exception e, String msg)
     {
         BrameVo.ApplicationLog.Trace._WriteLine(msg);
     }
@@ -30,7 +30,7 @@ public static class Module1
     /// </summary>
     /// <param name="e">例外</param>
     /// <param name="msg">メッセージ</param>
-    public static void dn(Exception e, String msg)
+    public static void WriteID3TagError(Exception e, String msg)
     {
         BrameVo.ApplicationLog.Trace._WriteLine("  " + msg + "\n  " + e.Message);
     }
