@@ -12,7 +12,7 @@ public static class ExceptionTrace
     /// <param name="msg">メッセージ</param>
     public static void WriteFileManagerError(Exception e, String msg)
     {
-        BrameVo.ApplicationLog.Trace._WriteLine("  " + msg + "\n  " + e.Message);
+        BrameVo.ApplicationLog.Trace.WriteRawLine("  " + msg + "\n  " + e.Message);
     }
 
     /// <summary>
@@ -22,7 +22,7 @@ public static class ExceptionTrace
     /// <param name="msg">メッセージ</param>
     public static void WriteAccessDenied(Exception e, String msg)
     {
-        BrameVo.ApplicationLog.Trace._WriteLine(msg);
+        BrameVo.ApplicationLog.Trace.WriteRawLine(msg);
     }
 
     /// <summary>
@@ -32,6 +32,6 @@ public static class ExceptionTrace
     /// <param name="msg">メッセージ</param>
     public static void WriteID3TagError(Exception e, String msg)
     {
-        BrameVo.ApplicationLog.Trace._WriteLine("  " + msg + "\n  " + e.Message);
+        BrameVo.ApplicationLog.Trace.WriteRawLine("  " + msg + "\n  " + e.Message);
     }
 }

@@ -136,7 +136,7 @@ namespace BrameVo
                 Trace.Write(buff + "\r\n");
             }
         }
-        public void _WriteLine(String msg)
+        public void WriteRawLine(String msg)
         {
             string buff = msg;
 

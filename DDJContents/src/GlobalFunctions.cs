@@ -12,7 +12,7 @@ namespace DDJContents
 
 		internal static void TraceAccessDenied(System.UnauthorizedAccessException uae, System.String msg)
 		{
-			BrameVo.ApplicationLog.Trace._WriteLine(msg);
+			BrameVo.ApplicationLog.Trace.WriteRawLine(msg);
 		}
 
 		internal static void TraceException(System.Exception e, System.String msg)
@@ -21,7 +21,7 @@ namespace DDJContents
 			text = System.String.Concat(text, msg);
 			text = System.String.Concat(text, "\n  ");
 			text = System.String.Concat(text, e.Message);
-			BrameVo.ApplicationLog.Trace._WriteLine(text);
+			BrameVo.ApplicationLog.Trace.WriteRawLine(text);
 		}
 
 		internal static void TraceError(System.Exception e, System.String msg)
@@ -30,7 +30,7 @@ namespace DDJContents
 			text = System.String.Concat(text, msg);
 			text = System.String.Concat(text, "\n  ");
 			text = System.String.Concat(text, e.Message);
-			BrameVo.ApplicationLog.Trace._WriteLine(text);
+			BrameVo.ApplicationLog.Trace.WriteRawLine(text);
 		}
 
 		internal static void TraceFailure(System.Exception e, System.String msg)
@@ -39,7 +39,7 @@ namespace DDJContents
 			text = System.String.Concat(text, msg);
 			text = System.String.Concat(text, "\n  ");
 			text = System.String.Concat(text, e.Message);
-			BrameVo.ApplicationLog.Trace._WriteLine(text);
+			BrameVo.ApplicationLog.Trace.WriteRawLine(text);
 		}
 	}
 }

@@ -136,7 +136,7 @@ namespace GarriZo
 				{
 					string text2 = "EnumFilesFunc\n 1";
 					text2 += ex.Message;
-					ApplicationLog.Trace._WriteLine(text2);
+					ApplicationLog.Trace.WriteRawLine(text2);
 				}
 			}
 		}
@@ -179,7 +179,7 @@ namespace GarriZo
 				{
 					string text = "EnumFilesFunc 2\n";
 					text += ex.Message;
-					ApplicationLog.Trace._WriteLine(text);
+					ApplicationLog.Trace.WriteRawLine(text);
 				}
 			}
 		}
@@ -257,7 +257,7 @@ namespace GarriZo
 			{
 				string text2 = "FileManager::EnumFilesFunc";
 				text2 += ex.Message;
-				ApplicationLog.Trace._WriteLine(text2);
+				ApplicationLog.Trace.WriteRawLine(text2);
 			}
 			return array;
 		}
@@ -352,7 +352,7 @@ namespace GarriZo
 			{
 				string text2 = "GetDirDepth\n";
 				text2 = text2 + path + "\n" + ex.Message;
-				ApplicationLog.Trace._WriteLine(text2);
+				ApplicationLog.Trace.WriteRawLine(text2);
 			}
 			return 65535;
 		}
@@ -367,7 +367,7 @@ namespace GarriZo
 			{
 				string text = "IsSystemDir 2\n";
 				text = text + dirInfo.FullName + "\n" + ex.Message;
-				ApplicationLog.Trace._WriteLine(text);
+				ApplicationLog.Trace.WriteRawLine(text);
 			}
 			return false;
 		}
@@ -387,7 +387,7 @@ namespace GarriZo
 			{
 				string text = "IsSystemDir 1\n";
 				text = text + path + "\n" + ex.Message;
-				ApplicationLog.Trace._WriteLine(text);
+				ApplicationLog.Trace.WriteRawLine(text);
 			}
 			return false;
 		}
@@ -420,7 +420,7 @@ namespace GarriZo
 			{
 				string text3 = "GetDirectoryWithOutPathRoot\n";
 				text3 = text3 + path + "\n" + ex.Message;
-				ApplicationLog.Trace._WriteLine(text3);
+				ApplicationLog.Trace.WriteRawLine(text3);
 			}
 			return "";
 		}
@@ -441,7 +441,7 @@ namespace GarriZo
 			{
 				string text2 = "GetFileWithOutPathRoot\n";
 				text2 = text2 + path + "\n" + ex.Message;
-				ApplicationLog.Trace._WriteLine(text2);
+				ApplicationLog.Trace.WriteRawLine(text2);
 			}
 			return "";
 		}
@@ -459,7 +459,7 @@ namespace GarriZo
 			{
 				string text = "IsBELVELIOPathLength\n";
 				text = text + path + "\n" + ex.Message;
-				ApplicationLog.Trace._WriteLine(text);
+				ApplicationLog.Trace.WriteRawLine(text);
 			}
 			return false;
 		}
@@ -474,7 +474,7 @@ namespace GarriZo
 			{
 				string text = "IsBELVELIODirPathLength\n";
 				text = text + path + "\n" + ex.Message;
-				ApplicationLog.Trace._WriteLine(text);
+				ApplicationLog.Trace.WriteRawLine(text);
 			}
 			return false;
 		}
@@ -489,7 +489,7 @@ namespace GarriZo
 			{
 				string text = "GetDirFreeSpace\n";
 				text = text + path + "\n" + ex.Message;
-				ApplicationLog.Trace._WriteLine(text);
+				ApplicationLog.Trace.WriteRawLine(text);
 			}
 			return 0L;
 		}
@@ -521,7 +521,7 @@ namespace GarriZo
 			{
 				string text = "RemoveReadonlyAttribute\n";
 				text = text + infoDir.FullName + "\n" + ex.Message;
-				ApplicationLog.Trace._WriteLine(text);
+				ApplicationLog.Trace.WriteRawLine(text);
 			}
 		}
 
@@ -641,7 +641,7 @@ namespace GarriZo
 				{
 					string text = "DeleteFile\n";
 					text = text + base[index] + "\n" + ex.Message;
-					ApplicationLog.Trace._WriteLine(text);
+					ApplicationLog.Trace.WriteRawLine(text);
 				}
 			}
 		}
@@ -667,7 +667,7 @@ namespace GarriZo
 				{
 					string text = "DeleteFileAll\n";
 					text = text + base[i] + "\n" + ex.Message;
-					ApplicationLog.Trace._WriteLine(text);
+					ApplicationLog.Trace.WriteRawLine(text);
 				}
 				i++;
 			}
@@ -778,7 +778,7 @@ namespace GarriZo
 				this.ffLogList.AddResult("copy", FFResult.FFR_ACCESS_EXCEPTION);
 				string text = "CopyAllAsync\n";
 				text += ex.Message;
-				ApplicationLog.Trace._WriteLine(text);
+				ApplicationLog.Trace.WriteRawLine(text);
 				result = false;
 			}
 			return result;
@@ -815,7 +815,7 @@ namespace GarriZo
 				catch (UnauthorizedAccessException)
 				{
 					string msg = "FileName : " + base[i] + "\n";
-					ApplicationLog.Trace._WriteLine(msg);
+					ApplicationLog.Trace.WriteRawLine(msg);
 				}
 			}
 			return (long)num;
@@ -875,7 +875,7 @@ namespace GarriZo
 				this.ffLogList.AddResult("restore", FFResult.FFR_ACCESS_EXCEPTION);
 				string text = "RestoreAsync\n";
 				text += ex.Message;
-				ApplicationLog.Trace._WriteLine(text);
+				ApplicationLog.Trace.WriteRawLine(text);
 			}
 			return result;
 		}
@@ -917,7 +917,7 @@ namespace GarriZo
 				catch (UnauthorizedAccessException)
 				{
 					string msg = "GarriZo.dll" + " [FileManager::GetTotalSize]";
-					ApplicationLog.Trace._WriteLine(msg);
+					ApplicationLog.Trace.WriteRawLine(msg);
 				}
 			}
 			return num;
@@ -1330,7 +1330,7 @@ namespace GarriZo
 			{
 				string text = "CheckRestoreEndEvent\n";
 				text += ex.Message;
-				ApplicationLog.Trace._WriteLine(text);
+				ApplicationLog.Trace.WriteRawLine(text);
 			}
 			this.restoreStart = false;
 		}
@@ -1446,7 +1446,7 @@ namespace GarriZo
 			{
 				string text2 = "GetFilesCountFunc 2\n";
 				text2 += ex.Message;
-				ApplicationLog.Trace._WriteLine(text2);
+				ApplicationLog.Trace.WriteRawLine(text2);
 			}
 			return num;
 		}
@@ -1496,7 +1496,7 @@ namespace GarriZo
 			{
 				string text = "GetFilesCountFunc 1\n";
 				text += ex.Message;
-				ApplicationLog.Trace._WriteLine(text);
+				ApplicationLog.Trace.WriteRawLine(text);
 			}
 			return num;
 		}
@@ -1505,7 +1505,7 @@ namespace GarriZo
 		{
 			string str = title + "\n";
 			str += msg;
-			ApplicationLog.Trace._WriteLine(str);
+			ApplicationLog.Trace.WriteRawLine(str);
 		}
 
 		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)

@@ -154,7 +154,7 @@ namespace GarvoNixPrinter
             }
             catch (Exception exp)
             {
-                ApplicationLog.Trace._WriteLine(
+                ApplicationLog.Trace.WriteRawLine(
                     string.Format("{0} >> {1}",
                     MethodBase.GetCurrentMethod().DeclaringType.Name + "::" + MethodBase.GetCurrentMethod().Name,
                     exp.Message));
@@ -184,7 +184,7 @@ namespace GarvoNixPrinter
             }
             catch (Exception exp)
             {
-                ApplicationLog.Trace._WriteLine(
+                ApplicationLog.Trace.WriteRawLine(
                     string.Format("{0} >> {1}",
                     MethodBase.GetCurrentMethod().DeclaringType.Name + "::" + MethodBase.GetCurrentMethod().Name,
                     exp.Message));
@@ -281,7 +281,7 @@ namespace GarvoNixPrinter
             {
                 printState = PrintState.Error;
                 errorStr = string.Copy(win32_Exp.Message);
-                ApplicationLog.Trace._WriteLine(
+                ApplicationLog.Trace.WriteRawLine(
                     string.Format("{0} >> {1}",
                     MethodBase.GetCurrentMethod().DeclaringType.Name + "::" + MethodBase.GetCurrentMethod().Name,
                     win32_Exp.Message));
@@ -290,7 +290,7 @@ namespace GarvoNixPrinter
             {
                 printState = PrintState.Error;
                 errorStr = string.Copy(exp.Message);
-                ApplicationLog.Trace._WriteLine(
+                ApplicationLog.Trace.WriteRawLine(
                     string.Format("{0} >> {1}",
                     MethodBase.GetCurrentMethod().DeclaringType.Name + "::" + MethodBase.GetCurrentMethod().Name,
                     exp.Message));

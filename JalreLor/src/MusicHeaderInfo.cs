@@ -100,7 +100,7 @@ namespace JalreLor
             }
             catch (Exception e)
             {
-                ApplicationLog.Trace._WriteLine(
+                ApplicationLog.Trace.WriteRawLine(
                     string.Format("{0} >> {1}",
                     $"{MethodBase.GetCurrentMethod().DeclaringType.Name}::{MethodBase.GetCurrentMethod().Name}", e.Message));
             }

@@ -143,7 +143,7 @@ namespace LanveRex
             //--------- 例外処理 ---------
             catch (ArgumentException ex)
             {
-                BrameVo.ApplicationLog.Trace._WriteLine(
+                BrameVo.ApplicationLog.Trace.WriteRawLine(
                     string.Format("{0} >> {1}", System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name + "::" + System.Reflection.MethodBase.GetCurrentMethod().Name, ex.Message));
 
                 BrameVo.BELVELIOMessageDialog.Exception(BrameVo.DLG_LanveRex.ReturnMSG(BrameVo.MSG_LanveRex.PATH_ERROR));
@@ -168,7 +168,7 @@ namespace LanveRex
             }
             catch (Exception ex)
             {
-                BrameVo.ApplicationLog.Trace._WriteLine(
+                BrameVo.ApplicationLog.Trace.WriteRawLine(
                     string.Format("{0} >> {1}", System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name + "::" + System.Reflection.MethodBase.GetCurrentMethod().Name, ex.Message));
 
                 BrameVo.BELVELIOMessageDialog.Exception(ex.Message);
@@ -419,7 +419,7 @@ namespace LanveRex
             }
             catch (Exception ex)
             {
-                BrameVo.ApplicationLog.Trace._WriteLine(
+                BrameVo.ApplicationLog.Trace.WriteRawLine(
                     string.Format("{0} >> {1}", System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name + "::" + System.Reflection.MethodBase.GetCurrentMethod().Name, ex.Message));
 
                 return null;

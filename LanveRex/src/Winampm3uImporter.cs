@@ -61,7 +61,7 @@ namespace LanveRex
             //--------- 例外処理 ---------
             catch (System.IO.FileNotFoundException ex)
             {
-                BrameVo.ApplicationLog.Trace._WriteLine(
+                BrameVo.ApplicationLog.Trace.WriteRawLine(
                     string.Format("{0} >> {1}", System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name + "::" + System.Reflection.MethodBase.GetCurrentMethod().Name, ex.Message));
 
                 BrameVo.BELVELIOMessageDialog.Exception(BrameVo.DLG_LanveRex.ReturnMSG(BrameVo.MSG_LanveRex.FILE_NOTFOUND));
@@ -69,7 +69,7 @@ namespace LanveRex
             }
             catch (Exception ex)
             {
-                BrameVo.ApplicationLog.Trace._WriteLine(
+                BrameVo.ApplicationLog.Trace.WriteRawLine(
                     string.Format("{0} >> {1}", System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name + "::" + System.Reflection.MethodBase.GetCurrentMethod().Name, ex.Message));
 
                 BrameVo.BELVELIOMessageDialog.Exception(ex.Message);

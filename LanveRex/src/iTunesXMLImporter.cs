@@ -140,7 +140,7 @@ namespace LanveRex
             //--------- 例外処理 ---------
             catch (XmlException ex)
             {
-                BrameVo.ApplicationLog.Trace._WriteLine(
+                BrameVo.ApplicationLog.Trace.WriteRawLine(
                     string.Format("{0} >> {1}", System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name + "::" + System.Reflection.MethodBase.GetCurrentMethod().Name, ex.Message));
 
                 BrameVo.BELVELIOMessageDialog.Exception(BrameVo.DLG_LanveRex.ReturnMSG(BrameVo.MSG_LanveRex.XMLFILE_ERROR));
@@ -148,7 +148,7 @@ namespace LanveRex
             }
             catch (System.IO.DirectoryNotFoundException ex)
             {
-                BrameVo.ApplicationLog.Trace._WriteLine(
+                BrameVo.ApplicationLog.Trace.WriteRawLine(
                     string.Format("{0} >> {1}", System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name + "::" + System.Reflection.MethodBase.GetCurrentMethod().Name, ex.Message));
 
                 BrameVo.BELVELIOMessageDialog.Exception(BrameVo.DLG_LanveRex.ReturnMSG(BrameVo.MSG_LanveRex.DIR_NOTFOUND));
@@ -156,7 +156,7 @@ namespace LanveRex
             }
             catch (System.IO.FileNotFoundException ex)
             {
-                BrameVo.ApplicationLog.Trace._WriteLine(
+                BrameVo.ApplicationLog.Trace.WriteRawLine(
                     string.Format("{0} >> {1}", System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name + "::" + System.Reflection.MethodBase.GetCurrentMethod().Name, ex.Message));
 
                 BrameVo.BELVELIOMessageDialog.Exception(BrameVo.DLG_LanveRex.ReturnMSG(BrameVo.MSG_LanveRex.FILE_NOTFOUND));
@@ -164,7 +164,7 @@ namespace LanveRex
             }
             catch (Exception ex)
             {
-                BrameVo.ApplicationLog.Trace._WriteLine(
+                BrameVo.ApplicationLog.Trace.WriteRawLine(
                     string.Format("{0} >> {1}", System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name + "::" + System.Reflection.MethodBase.GetCurrentMethod().Name, ex.Message));
 
                 BrameVo.BELVELIOMessageDialog.Exception(ex.Message);

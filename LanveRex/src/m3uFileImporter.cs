@@ -91,7 +91,7 @@ namespace LanveRex
                         }
                         catch (ArgumentException ex)
                         {
-                            BrameVo.ApplicationLog.Trace._WriteLine(
+                            BrameVo.ApplicationLog.Trace.WriteRawLine(
                                     string.Format("{0} >> {1}", System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name + "::" + System.Reflection.MethodBase.GetCurrentMethod().Name, ex.Message));
                             continue;
                         }
@@ -113,7 +113,7 @@ namespace LanveRex
             //--------- 例外処理 ---------
             catch (ArgumentException ex)
             {
-                BrameVo.ApplicationLog.Trace._WriteLine(
+                BrameVo.ApplicationLog.Trace.WriteRawLine(
                     string.Format("{0} >> {1}", System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name + "::" + System.Reflection.MethodBase.GetCurrentMethod().Name, ex.Message));
 
                 BrameVo.BELVELIOMessageDialog.Exception(BrameVo.DLG_LanveRex.ReturnMSG(BrameVo.MSG_LanveRex.PATH_ERROR));
@@ -121,7 +121,7 @@ namespace LanveRex
             }
             catch (System.IO.FileNotFoundException ex)
             {
-                BrameVo.ApplicationLog.Trace._WriteLine(
+                BrameVo.ApplicationLog.Trace.WriteRawLine(
                     string.Format("{0} >> {1}", System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name + "::" + System.Reflection.MethodBase.GetCurrentMethod().Name, ex.Message));
 
                 BrameVo.BELVELIOMessageDialog.Exception(BrameVo.DLG_LanveRex.ReturnMSG(BrameVo.MSG_LanveRex.FILE_NOTFOUND));
@@ -129,7 +129,7 @@ namespace LanveRex
             }
             catch (Exception ex)
             {
-                BrameVo.ApplicationLog.Trace._WriteLine(
+                BrameVo.ApplicationLog.Trace.WriteRawLine(
                     string.Format("{0} >> {1}", System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name + "::" + System.Reflection.MethodBase.GetCurrentMethod().Name, ex.Message));
 
                 BrameVo.BELVELIOMessageDialog.Exception(ex.Message);
