@@ -89,23 +89,23 @@ namespace BrameVo
                     StreamWriter sw = new StreamWriter(logFileName);
 
                     TextWriter txtWriter = null;
-                    TextWriterTraceListener lstr = null;
+                    TextWriterTraceListener listener = null;
 
                     sw.AutoFlush = true;
 
 
                     txtWriter = TextWriter.Synchronized(sw);
 
-                    lstr = new TextWriterTraceListener(txtWriter, "LogFile");
-                    Trace.Listeners.Add(lstr);
+                    listener = new TextWriterTraceListener(txtWriter, "LogFile");
+                    Trace.Listeners.Add(listener);
 
-                    Assembly layout = Assembly.GetExecutingAssembly();
+                    Assembly assembly = Assembly.GetExecutingAssembly();
 
-                    String str1 = "ver." + layout.GetName().Version.Major.ToString() + "." +
-                            layout.GetName().Version.Minor.ToString()+"."+layout.GetName().Version.Build.ToString();
+                    String version = "ver." + assembly.GetName().Version.Major.ToString() + "." +
+                            assembly.GetName().Version.Minor.ToString()+"."+assembly.GetName().Version.Build.ToString();
 
                     // ログに最初の行を書く
-                    Trace.Write("[START] : " + startDateTime.ToString() + " : ----- " + globalName + " " + str1 + " -----\r\n");
+                    Trace.Write("[START] : " + startDateTime.ToString() + " : ----- " + globalName + " " + version + " -----\r\n");
                 }
             }
             catch (System.Exception ex) when (ex is System.UnauthorizedAccessException || ex is System.IO.IOException)   // IOException: the file held by another start
@@ -138,11 +138,9 @@ namespace BrameVo
         }
         public void WriteRawLine(String msg)
         {
-            string buff = msg;
-
             if (traceFlag)
             {
-                Trace.Write(buff + "\r\n");
+                Trace.Write(msg + "\r\n");
             }
         }
 
