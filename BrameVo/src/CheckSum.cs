@@ -12,7 +12,7 @@ namespace BrameVo
 
         public static uint CreateCheckSum(ushort _val1, ushort _val2)
         {
-            return (uint)((((uint)_val1) << 16) + ((uint)_val2));
+            return (((uint)_val1) << 16) + ((uint)_val2);
         }
 
         /// <summary>
