@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Runtime.InteropServices;
 
 namespace JalreLor
 {
@@ -40,7 +39,6 @@ namespace JalreLor
         }
 
         // RIFF/WAVE holding PCM: "fmt " and "data" chunks
-        [return: MarshalAs(UnmanagedType.U1)]
         private bool __get_Wav_Header(BinaryReader br)
         {
             __clear_Header();
@@ -98,8 +96,7 @@ namespace JalreLor
         }
 
         // MPEG audio (Layer II/III): first frame behind the ID3v2 tags, then Xing/Info or VBRI
-        [return: MarshalAs(UnmanagedType.U1)]
-        private bool __get_Mp3_Header(BinaryReader br, [MarshalAs(UnmanagedType.U1)] bool _fullscan)
+        private bool __get_Mp3_Header(BinaryReader br, bool _fullscan)
         {
             __clear_Header();
 

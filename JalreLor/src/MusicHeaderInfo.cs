@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
-using System.Runtime.InteropServices;
 
 namespace JalreLor
 {
@@ -21,8 +20,7 @@ namespace JalreLor
         public double vbrDuration;
         public readonly List<double> vbrTocList = new List<double>();
 
-        [return: MarshalAs(UnmanagedType.U1)]
-        public bool BuildHeader(BinaryReader _br, [MarshalAs(UnmanagedType.U1)] bool _fullscan)
+        public bool BuildHeader(BinaryReader _br, bool _fullscan)
         {
             if (_br == null)
                 return false;
@@ -37,8 +35,7 @@ namespace JalreLor
             return result;
         }
 
-        [return: MarshalAs(UnmanagedType.U1)]
-        public bool BuildHeader(string _fname, [MarshalAs(UnmanagedType.U1)] bool _fullscan)
+        public bool BuildHeader(string _fname, bool _fullscan)
         {
             if (_fname == null)
                 return false;
@@ -61,7 +58,6 @@ namespace JalreLor
             }
         }
 
-        [return: MarshalAs(UnmanagedType.U1)]
         private bool __analysisID3Tag(BinaryReader br)
         {
             if (br == null)

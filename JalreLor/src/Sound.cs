@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Runtime.InteropServices;
 
 namespace JalreLor
 {
@@ -20,7 +19,6 @@ namespace JalreLor
             m_pPlayer.PlayStateChange += __wmp_PlayStateChange;
         }
         
-        [return: MarshalAs(UnmanagedType.U1)]
         public bool Open(string _fname)
         {
             if (_fname == null)
@@ -67,7 +65,6 @@ namespace JalreLor
             return true;
         }
 
-        [return: MarshalAs(UnmanagedType.U1)]
         public bool Close()
         {
             WMPLib.WindowsMediaPlayerClass pPlayer = m_pPlayer;
@@ -88,7 +85,6 @@ namespace JalreLor
             return true;
         }
 
-        [return: MarshalAs(UnmanagedType.U1)]
         public bool Play() 
         {
             WMPLib.WindowsMediaPlayerClass pPlayer = m_pPlayer;
@@ -100,7 +96,6 @@ namespace JalreLor
             return true;
         }
 
-        [return: MarshalAs(UnmanagedType.U1)]
         public bool Stop() 
         {
             WMPLib.WindowsMediaPlayerClass pPlayer = m_pPlayer;
@@ -112,7 +107,6 @@ namespace JalreLor
             return true;
         }
 
-        [return: MarshalAs(UnmanagedType.U1)]
         public bool IsPlaying() 
         {
             switch (m_iState)
@@ -125,7 +119,6 @@ namespace JalreLor
             return false;
         }
 
-        [return: MarshalAs(UnmanagedType.U1)]
         public bool Pause() 
         {
             WMPLib.WindowsMediaPlayerClass pPlayer = m_pPlayer;
@@ -137,7 +130,6 @@ namespace JalreLor
             return true;
         }
 
-        [return: MarshalAs(UnmanagedType.U1)]
         public bool Resume() 
         { 
             return Play(); 
@@ -160,8 +152,7 @@ namespace JalreLor
             return oldValue;
         }
         
-        [return: MarshalAs(UnmanagedType.U1)]
-        public bool Mute([MarshalAs(UnmanagedType.U1)] bool _state) 
+        public bool Mute(bool _state) 
         {
             WMPLib.WindowsMediaPlayerClass pPlayer = m_pPlayer;
             if (pPlayer == null) return false; 
@@ -191,7 +182,6 @@ namespace JalreLor
             return (int)(pPlayer.currentPosition * 1000.0);
         }
         
-        [return: MarshalAs(UnmanagedType.U1)]
         public bool Seek(int _time) 
         {
             WMPLib.WindowsMediaPlayerClass pPlayer = m_pPlayer;
@@ -228,7 +218,6 @@ namespace JalreLor
 
         private bool Stereo
         {
-            [return: MarshalAs(UnmanagedType.U1)]
             get
             {
                 return m_HeaderInfo.isStereo;
