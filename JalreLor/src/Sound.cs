@@ -26,14 +26,12 @@ namespace JalreLor
                 return false;
             }
 
-            WMPLib.WindowsMediaPlayerClass pPlayer = m_pPlayer;
-
-            if (pPlayer == null)
+            if (m_pPlayer == null)
             {
                 return false;
             }
             
-            pPlayer.URL = _fname;
+            m_pPlayer.URL = _fname;
 
             WMPLib.IWMPMedia pMedia = m_pPlayer.currentMedia;
 
@@ -67,8 +65,7 @@ namespace JalreLor
 
         public bool Close()
         {
-            WMPLib.WindowsMediaPlayerClass pPlayer = m_pPlayer;
-            if(pPlayer == null)
+            if(m_pPlayer == null)
             {
                 return false;
             }
@@ -76,7 +73,7 @@ namespace JalreLor
             m_iState = (int)State.STATE_ERROR;
             m_bEnded = false;
             
-            pPlayer.close();
+            m_pPlayer.close();
 
             FileStream pFileStream = m_pFSOccupation;
 
@@ -87,9 +84,8 @@ namespace JalreLor
 
         public bool Play() 
         {
-            WMPLib.WindowsMediaPlayerClass pPlayer = m_pPlayer;
-            if (pPlayer == null) return false;
-            if (pPlayer.controls == null) return false;
+            if (m_pPlayer == null) return false;
+            if (m_pPlayer.controls == null) return false;
             if (m_iState == (int)State.STATE_ERROR) return false;
             m_iState = (int)State.STATE_RUNNING;
             m_pPlayer.controls.play();
@@ -98,9 +94,8 @@ namespace JalreLor
 
         public bool Stop() 
         {
-            WMPLib.WindowsMediaPlayerClass pPlayer = m_pPlayer;
-            if (pPlayer == null) return false;
-            if (pPlayer.controls == null) return false;
+            if (m_pPlayer == null) return false;
+            if (m_pPlayer.controls == null) return false;
             m_iState = (int)State.STATE_STOPPED;
             m_bEnded = false;
             m_pPlayer.controls.stop();
@@ -121,9 +116,8 @@ namespace JalreLor
 
         public bool Pause() 
         {
-            WMPLib.WindowsMediaPlayerClass pPlayer = m_pPlayer;
-            if (pPlayer == null) return false;
-            if (pPlayer.controls == null) return false;
+            if (m_pPlayer == null) return false;
+            if (m_pPlayer.controls == null) return false;
             if (m_iState == (int)State.STATE_ERROR) return false;
             m_iState = (int)State.STATE_PAUSED;
             m_pPlayer.controls.pause();
@@ -154,18 +148,15 @@ namespace JalreLor
         
         public bool Mute(bool _state) 
         {
-            WMPLib.WindowsMediaPlayerClass pPlayer = m_pPlayer;
-            if (pPlayer == null) return false; 
-            pPlayer.mute = _state; 
+            if (m_pPlayer == null) return false; 
+            m_pPlayer.mute = _state; 
             return true;
         }
         
         public int GetLength() 
         {
-            WMPLib.WindowsMediaPlayerClass pPlayer = m_pPlayer;
-
-            if( pPlayer == null) return 0; 
-            if (pPlayer.currentMedia == null) return 0;
+            if( m_pPlayer == null) return 0; 
+            if (m_pPlayer.currentMedia == null) return 0;
             if (m_iState == (int)State.STATE_ERROR) return 0;
 
             return (int)(m_pPlayer.currentMedia.duration * 1000.0);
@@ -173,22 +164,19 @@ namespace JalreLor
 
         public int GetPosition() 
         {
-            WMPLib.WindowsMediaPlayerClass pPlayer = m_pPlayer;
-
-            if (pPlayer == null) return 0;
+            if (m_pPlayer == null) return 0;
             if (m_iState == (int)State.STATE_ERROR) return 0;
             if (m_bEnded) return GetLength();
 
-            return (int)(pPlayer.currentPosition * 1000.0);
+            return (int)(m_pPlayer.currentPosition * 1000.0);
         }
         
         public bool Seek(int _time) 
         {
-            WMPLib.WindowsMediaPlayerClass pPlayer = m_pPlayer;
-            if (pPlayer == null) return false;
+            if (m_pPlayer == null) return false;
             if (m_iState == (int)State.STATE_ERROR) return false;
 
-            pPlayer.currentPosition = ((double)_time) / 1000.0;
+            m_pPlayer.currentPosition = ((double)_time) / 1000.0;
             m_bEnded = false;
             return true;
         }
