@@ -33,10 +33,7 @@ namespace JalreLor
             
             m_pPlayer.URL = _fname;
 
-            WMPLib.IWMPMedia pMedia = m_pPlayer.currentMedia;
-
-            string sempty = string.Empty;
-            pMedia.setItemInfo(sempty, sempty);
+            m_pPlayer.currentMedia.setItemInfo(string.Empty, string.Empty);
             
             if (!m_HeaderInfo.BuildHeader(_fname, false))
             {
@@ -48,10 +45,10 @@ namespace JalreLor
             {
                 m_HeaderInfo.vbrDuration = m_pPlayer.currentMedia.duration;
 
-                int temp = 0;
-                if(int.TryParse(m_pPlayer.currentMedia.getItemInfo("Bitrate"), out temp))
+                int bitrate = 0;
+                if(int.TryParse(m_pPlayer.currentMedia.getItemInfo("Bitrate"), out bitrate))
                 {
-                    m_HeaderInfo.vbrAverage = temp / 1000;
+                    m_HeaderInfo.vbrAverage = bitrate / 1000;
                 }
             }
 
@@ -75,9 +72,7 @@ namespace JalreLor
             
             m_pPlayer.close();
 
-            FileStream pFileStream = m_pFSOccupation;
-
-            pFileStream?.Close();
+            m_pFSOccupation?.Close();
             m_pFSOccupation = null;
             return true;
         }
@@ -176,7 +171,7 @@ namespace JalreLor
             if (m_pPlayer == null) return false;
             if (m_iState == (int)State.STATE_ERROR) return false;
 
-            m_pPlayer.currentPosition = ((double)_time) / 1000.0;
+            m_pPlayer.currentPosition = _time / 1000.0;
             m_bEnded = false;
             return true;
         }
