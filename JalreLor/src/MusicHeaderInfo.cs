@@ -70,7 +70,7 @@ namespace JalreLor
 
             long iCurrentPos = 0;
             byte[] _pseek;
-            byte valueResult = 0;
+            bool valueResult = false;
 
              bool bResult = false;
             try
@@ -92,7 +92,7 @@ namespace JalreLor
                     bResult = true;
                 }
 
-                valueResult = (byte)(bResult ? 1 : 0);
+                valueResult = bResult;
             }
             catch (Exception e)
             {
@@ -105,7 +105,7 @@ namespace JalreLor
                 br.BaseStream.Position = iCurrentPos;
             }
 
-            return valueResult != 0;
+            return valueResult;
         }
         
         private UInt32 __synchsafe4ToUInt32(byte[] synchsafe)
