@@ -104,7 +104,7 @@ public class ChunkItem : System.IDisposable
   /// リソースの開放を行います。
   /// </summary>
   /// <param name="disposing">Disposeからの呼び出しならtrue</param>
-  protected virtual void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
+  protected virtual void Dispose(bool disposing)
   {
   }
 

@@ -572,7 +572,6 @@ public partial class Content: IDisposable
   /// </summary>
   /// <param name="br">Br</param>
   /// <returns></returns>
-  [return: MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
   bool LoadID3(System.IO.BinaryReader br)
   {
     id3Tag = new ID3Tag();
@@ -584,7 +583,6 @@ public partial class Content: IDisposable
   /// </summary>
   /// <param name="filePath"></param>
   /// <returns></returns>
-  [return: MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
   bool LoadID3(string filePath)
   {
     if (System.IO.File.Exists(filePath))
@@ -603,7 +601,6 @@ public partial class Content: IDisposable
   /// </summary>
   /// <param name="br"></param>
   /// <returns></returns>
-  [return: MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
   bool LoadRIFF(System.IO.BinaryReader br)
   {
     riffTag = new RiffTag();
@@ -615,7 +612,6 @@ public partial class Content: IDisposable
   /// </summary>
   /// <param name="filePath"></param>
   /// <returns></returns>
-  [return: MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
   bool LoadRIFF(string filePath)
   {
     if (System.IO.File.Exists(filePath))
@@ -821,7 +817,7 @@ public partial class Content: IDisposable
   /// リソースの開放を行います。
   /// </summary>
   /// <param name="disposing">Disposeからの呼び出しならtrue</param>
-  protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+  protected virtual void Dispose(bool disposing)
   {
   }
 

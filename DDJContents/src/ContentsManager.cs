@@ -23,7 +23,6 @@ public class ContentsManager : System.Collections.Generic.List<Content>, System.
   /// </summary>
   /// <param name="filePath"></param>
   /// <param name="tfCharCode"></param>
-  [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
   public bool AddList(string filePath, TagFrameCharCode tfCharCode)
   {
     contentTypeErrorCode = ContentTypeErrorEnum.CTE_NONE;
@@ -60,7 +59,6 @@ public class ContentsManager : System.Collections.Generic.List<Content>, System.
   /// ファイル追加
   /// </summary>
   /// <param name="filePath"></param>
-  [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
   public bool AddList(string filePath)
   {
     contentTypeErrorCode = ContentTypeErrorEnum.CTE_NONE;
@@ -133,7 +131,6 @@ public class ContentsManager : System.Collections.Generic.List<Content>, System.
   }
 
   static UInt16 find = 0;
-  [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
   static bool CompMasterID(Content c)
   {
     return c.masterID == find;
@@ -157,7 +154,6 @@ public class ContentsManager : System.Collections.Generic.List<Content>, System.
     return list;
   }
 
-  [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
   public bool SaveCsv(string path)
   {
     string fileStr;
@@ -237,7 +233,6 @@ public class ContentsManager : System.Collections.Generic.List<Content>, System.
     
   static string findPath = null;
   static string findFileName = null;
-  [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
   static bool CompPath(Content c)
   {
     return (c.pathName.Equals(findPath, StringComparison.OrdinalIgnoreCase) && c.fileName.Equals(findFileName, StringComparison.OrdinalIgnoreCase)) ? true : false;
@@ -260,7 +255,7 @@ public class ContentsManager : System.Collections.Generic.List<Content>, System.
   /// リソースの開放を行います。
   /// </summary>
   /// <param name="disposing">Disposeからの呼び出しならtrue</param>
-  protected virtual void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
+  protected virtual void Dispose(bool disposing)
   {
   }
 

@@ -322,7 +322,7 @@ namespace DDJContents
 			}
 			return System.Text.Encoding.Default;
 		}
-		protected virtual void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] System.Boolean disposing)
+		protected virtual void Dispose(System.Boolean disposing)
 		{
 		}
 		public void Dispose()

@@ -8,7 +8,6 @@ using DDJString;
 
 namespace DDJContents
 {
-    [DefaultMember("Item")]
     public class ID3FrameList : List<ID3FrameItem>, IDisposable
     {
         public int majorVer;
@@ -305,7 +304,7 @@ namespace DDJContents
                     return null;
             }
         }
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        protected virtual void Dispose(bool disposing)
         {
         }
 

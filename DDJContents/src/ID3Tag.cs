@@ -39,7 +39,6 @@ namespace DDJContents
 
 		// 判定に必要なフォーマットを4バイト程度に抑え、断定している。
 		// → 汎用性がなくなっている
-		[return:MarshalAs(UnmanagedType.U1)]
 		public bool Load(BinaryReader br)
 		{
 			if (br == null)
@@ -75,7 +74,6 @@ namespace DDJContents
 			return false;
 		}
 
-		[return:MarshalAs(UnmanagedType.U1)]
 		public bool Load(string filePath)
 		{
 			if (this.LoadV2(filePath))
@@ -318,7 +316,6 @@ namespace DDJContents
 
 		//正常な場合は true を、
 		//エラーの場合は false を返す。
-		[return:MarshalAs(UnmanagedType.U1)]
 		public static bool AnalysisID3TagV1(BinaryReader br)
 		{
 			if (br == null)
@@ -345,7 +342,6 @@ namespace DDJContents
 			return false;
 		}
 
-		[return:MarshalAs(UnmanagedType.U1)]
         public static bool AnalysisID3Tag(BinaryReader br, ref long start)
         {
 			if (br == null)
@@ -456,7 +452,6 @@ namespace DDJContents
 				this.SetTagV1(Encoding.ASCII.GetBytes(name), TagValue.TAG_GENRE, br.ReadBytes(1));
 			}
 		}
-		[return:MarshalAs(UnmanagedType.U1)]
 		public bool LoadV1(string filePath)
 		{
 			FileStream file = File.OpenRead(filePath);			
@@ -559,7 +554,6 @@ namespace DDJContents
 			AEnc = Enc != 0;
 		}
 
-		[return:MarshalAs(UnmanagedType.U1)]
 		private bool LoadV2(string filePath)
 		{
 			FileStream file;
@@ -1100,7 +1094,6 @@ namespace DDJContents
 
 		public bool AEncord
 		{
-			[return:MarshalAs(UnmanagedType.U1)]
 			get
 			{
 				return this.AEnc;
@@ -1213,7 +1206,7 @@ namespace DDJContents
 		}
 
         //-- IDisposable interface
-		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		protected virtual void Dispose(bool disposing)
 		{
 		}
 

@@ -30,7 +30,6 @@ public class RiffTag : IDisposable
   /// </summary>
   /// <param name="filePath"></param>
   /// <returns></returns>
-  [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
   public bool Load(string filePath)
   {
     // インスタンスの作成はBinaryRader時に行う
@@ -58,7 +57,6 @@ public class RiffTag : IDisposable
   /// </summary>
   /// <param name="br"></param>
   /// <returns></returns>
-  [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
   public bool Load(System.IO.BinaryReader br)
   {
     // ヘッダフレームの読込み
@@ -145,7 +143,7 @@ public class RiffTag : IDisposable
   /// リソースの開放を行います。
   /// </summary>
   /// <param name="disposing">Disposeからの呼び出しならtrue</param>
-  protected virtual void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
+  protected virtual void Dispose(bool disposing)
   {
   }
 
