@@ -50,13 +50,12 @@ namespace DDJContents
 				return false;
 			}
 			byte[] buffer = br.ReadBytes(3);
-			byte num = buffer[0];
-			if ((((num == 0x49) && (buffer[1] == 0x44)) && (buffer[2] == 0x33)))
+			if ((((buffer[0] == 0x49) && (buffer[1] == 0x44)) && (buffer[2] == 0x33)))
 			{
 				this.LoadV2(br);
 				return true;
 			}
-			if ((((num == 0x54) && (buffer[1] == 0x41)) && (buffer[2] == 0x47)))
+			if ((((buffer[0] == 0x54) && (buffer[1] == 0x41)) && (buffer[2] == 0x47)))
 			{
 				this.LoadV1(br);
 				return true;
@@ -226,12 +225,12 @@ namespace DDJContents
 				byte[] b = this.id3FrameList.GetItemBuffer(i);
 				if (b != null)
 				{
-					byte[] buffer4;
+					byte[] joined;
 					int length = data.Length;
-					buffer4 = new byte[b.Length + length];
-					Array.Copy(data, 0, buffer4, 0, length);
-					Array.Copy(b, 0, buffer4, data.Length, b.Length);
-					data = buffer4;
+					joined = new byte[b.Length + length];
+					Array.Copy(data, 0, joined, 0, length);
+					Array.Copy(b, 0, joined, data.Length, b.Length);
+					data = joined;
 				}
 			}
 			Array.Copy(UInt32ToSynchsafe4((uint)(data.Length - 10)), 0, data, 6, 4);
@@ -365,8 +364,8 @@ namespace DDJContents
 						break;
 					}
 					br.BaseStream.Position += 3L;
-					uint num = Synchsafe4ToUInt32(br.ReadBytes(4));
-					start += num + 10;					// +10 -> Tag HEADER
+					uint tagSize = Synchsafe4ToUInt32(br.ReadBytes(4));
+					start += tagSize + 10;					// +10 -> Tag HEADER
 					br.BaseStream.Position = start;		//+ Size -> Tag data
 
 					//1個でも発見したら true
@@ -387,44 +386,44 @@ namespace DDJContents
 
 		private void LoadV1(BinaryReader br)
 		{
-			byte[] frameData = br.ReadBytes(30);
-			byte[] buffer2 = br.ReadBytes(30);
-			byte[] buffer3 = br.ReadBytes(30);
-			byte[] buffer4 = br.ReadBytes(4);
-			byte[] buffer5 = br.ReadBytes(30);
-			if (((buffer5[28] == 0) && (buffer5[0x1d] != 0)))
+			byte[] title = br.ReadBytes(30);
+			byte[] artist = br.ReadBytes(30);
+			byte[] album = br.ReadBytes(30);
+			byte[] year = br.ReadBytes(4);
+			byte[] comment = br.ReadBytes(30);
+			if (((comment[28] == 0) && (comment[0x1d] != 0)))
 			{
 				string name;
-				byte[] buffer6;
+				byte[] field;
 
 				this.version = 1;
 				this.id3FrameList = new ID3FrameList(1, 1, 0);
 				
 				name = "NAME";
-				this.SetTagV1(Encoding.ASCII.GetBytes(name), TagValue.TAG_TITLE, frameData);
+				this.SetTagV1(Encoding.ASCII.GetBytes(name), TagValue.TAG_TITLE, title);
 
 				name = "ARTIST";
-				this.SetTagV1(Encoding.ASCII.GetBytes(name), TagValue.TAG_ARTIST, buffer2);
+				this.SetTagV1(Encoding.ASCII.GetBytes(name), TagValue.TAG_ARTIST, artist);
 
 				name = "ALBUM";
-				this.SetTagV1(Encoding.ASCII.GetBytes(name), TagValue.TAG_ALBUM, buffer3);
+				this.SetTagV1(Encoding.ASCII.GetBytes(name), TagValue.TAG_ALBUM, album);
 				
 				name = "YEAR";
-				this.SetTagV1(Encoding.ASCII.GetBytes(name), TagValue.TAG_YEAR, buffer4);
+				this.SetTagV1(Encoding.ASCII.GetBytes(name), TagValue.TAG_YEAR, year);
 
-				buffer6 = new byte[0x1c];
-				Array.Copy(buffer5, 0, buffer6, 0, 0x1c);
+				field = new byte[0x1c];
+				Array.Copy(comment, 0, field, 0, 0x1c);
 				name = "COMMENT";
-				this.SetTagV1(Encoding.ASCII.GetBytes(name), TagValue.TAG_COMMENT, buffer6);
+				this.SetTagV1(Encoding.ASCII.GetBytes(name), TagValue.TAG_COMMENT, field);
 
-                buffer6 = new byte[1];
-				Array.Copy(buffer5, 29, buffer6, 0, 1);
+                field = new byte[1];
+				Array.Copy(comment, 29, field, 0, 1);
 				name = "TRACK";
-				this.SetTagV1(Encoding.ASCII.GetBytes(name), TagValue.TAG_TRACK, buffer6);
+				this.SetTagV1(Encoding.ASCII.GetBytes(name), TagValue.TAG_TRACK, field);
 
-				buffer6 = br.ReadBytes(1);
+				field = br.ReadBytes(1);
 				name = "GENRE";
-				this.SetTagV1(Encoding.ASCII.GetBytes(name), TagValue.TAG_GENRE, buffer6);
+				this.SetTagV1(Encoding.ASCII.GetBytes(name), TagValue.TAG_GENRE, field);
 			}
 			else
 			{
@@ -435,19 +434,19 @@ namespace DDJContents
 
 				
 			    name = "NAME";
-				this.SetTagV1(Encoding.ASCII.GetBytes(name), TagValue.TAG_TITLE, frameData);
+				this.SetTagV1(Encoding.ASCII.GetBytes(name), TagValue.TAG_TITLE, title);
 			
 				name = "ARTIST";
-				this.SetTagV1(Encoding.ASCII.GetBytes(name), TagValue.TAG_ARTIST, buffer2);
+				this.SetTagV1(Encoding.ASCII.GetBytes(name), TagValue.TAG_ARTIST, artist);
 				
 				name = "ALBUM";
-				this.SetTagV1(Encoding.ASCII.GetBytes(name), TagValue.TAG_ALBUM, buffer3);
+				this.SetTagV1(Encoding.ASCII.GetBytes(name), TagValue.TAG_ALBUM, album);
 			
 				name = "YEAR";
-				this.SetTagV1(Encoding.ASCII.GetBytes(name), TagValue.TAG_YEAR, buffer4);
+				this.SetTagV1(Encoding.ASCII.GetBytes(name), TagValue.TAG_YEAR, year);
 				
 				name = "COMMENT";
-				this.SetTagV1(Encoding.ASCII.GetBytes(name), TagValue.TAG_COMMENT, buffer5);
+				this.SetTagV1(Encoding.ASCII.GetBytes(name), TagValue.TAG_COMMENT, comment);
 				name = "GENRE";
 				this.SetTagV1(Encoding.ASCII.GetBytes(name), TagValue.TAG_GENRE, br.ReadBytes(1));
 			}
@@ -543,8 +542,8 @@ namespace DDJContents
 			//tagBlockFlag
 			this.flag = br.ReadByte();
 			// '-Tag ID(3 byte)、バージョン(2 byte)、サイズ72R(4 byte)、ヘッダ部(10 byte)
-			uint num = Synchsafe4ToUInt32(br.ReadBytes(4));
-			this.SetTagV2(br.ReadBytes((int)num));
+			uint tagSize = Synchsafe4ToUInt32(br.ReadBytes(4));
+			this.SetTagV2(br.ReadBytes((int)tagSize));
 
 			byte Enc = 0;
 			if (Get(TagValue.TAG_AENC)!=null)
@@ -766,21 +765,21 @@ namespace DDJContents
 			isFirstFF = false;
 			for (i = 0; i < data.Length; i++)
 			{
-				byte num3 = data[i];
-				if (num3 == 0xff)
+				byte value = data[i];
+				if (value == 0xff)
 				{
 					isFirstFF = true;
 				}
 				else
 				{
-					if (isFirstFF && (num3 == 0))
+					if (isFirstFF && (value == 0))
 					{
 						isFirstFF = false;
 						continue;
 					}
 					isFirstFF = false;
 				}
-				data[bufferSize]=num3;
+				data[bufferSize]=value;
 				bufferSize++;
 			}
 			return bufferSize;
