@@ -89,11 +89,10 @@ namespace DDJContents
 			if (enc != null){
 				ret.Encoding = enc;
 			}
-			ID3FrameList list = id3FrameList;
-			if (list == null){
+			if (id3FrameList == null){
 				return ret;
 			}
-			if (list.Count == 0){
+			if (id3FrameList.Count == 0){
 				return ret;                
 			}
 			for (int i = 0; i < id3FrameList.Count; i++)
@@ -112,12 +111,11 @@ namespace DDJContents
 		{
 			ByteString ret = new ByteString();
 			ID3FrameItem frame;
-			ID3FrameList list = id3FrameList;
-			if (list == null)
+			if (id3FrameList == null)
 			{
 				return ret;
 			}
-			if (list.Count == 0)
+			if (id3FrameList.Count == 0)
 			{
 				return ret;
 			}
@@ -138,14 +136,13 @@ namespace DDJContents
 			int index;
 			ID3FrameItem item;
 			byte[] subTag;
-			ID3FrameItem item2;
+			ID3FrameItem newItem;
 			byte[] frameID;
-			ID3FrameList list = id3FrameList;
-			if (list == null)
+			if (id3FrameList == null)
 			{
 				return;
 			}
-			for (index = 0; index < list.Count; index++)
+			for (index = 0; index < id3FrameList.Count; index++)
 			{
 				if (this.id3FrameList[index].tagValue == tagValue)
 				{
@@ -156,9 +153,9 @@ namespace DDJContents
 			frameID = this.id3FrameList.TagToFrameID(tagValue);
 			if (frameID != null)
 			{
-				item2 = new ID3FrameItem(tagValue, frameID, value.GetByteString());
-				item2.frameIndex = (uint)this.id3FrameList.Count;
-				this.id3FrameList.Add(item2);
+				newItem = new ID3FrameItem(tagValue, frameID, value.GetByteString());
+				newItem.frameIndex = (uint)this.id3FrameList.Count;
+				this.id3FrameList.Add(newItem);
 			}
 			subTag = this.id3FrameList.TagToSubTag(tagValue);
 			if (subTag != null)
@@ -175,12 +172,11 @@ namespace DDJContents
 			int index;
 			ID3FrameItem item;
 			byte[] subTag;
-			ID3FrameItem item3;
+			ID3FrameItem newItem;
 			byte[] frameID;
-			ID3FrameList list = id3FrameList;
-			if (list != null)
+			if (id3FrameList != null)
 			{
-				for (index = 0; index < list.Count; index++)
+				for (index = 0; index < id3FrameList.Count; index++)
 				{
                     item = this.id3FrameList[index];
 					if (item.tagValue == tagValue)
@@ -200,9 +196,9 @@ namespace DDJContents
 				frameID = this.id3FrameList.TagToFrameID(tagValue);
                 if (frameID != null)
                 {
-                    item3 = new ID3FrameItem(tagValue, frameID, value);
-                    item3.frameIndex = (uint)this.id3FrameList.Count;
-                    this.id3FrameList.Add(item3);
+                    newItem = new ID3FrameItem(tagValue, frameID, value);
+                    newItem.frameIndex = (uint)this.id3FrameList.Count;
+                    this.id3FrameList.Add(newItem);
                 }
                 else
                 {
@@ -285,12 +281,11 @@ namespace DDJContents
 		public ID3FrameItem Get(TagValue tagValue)
 		{
 			int index;
-			ID3FrameList list = id3FrameList;
-			if (list == null)
+			if (id3FrameList == null)
 			{
 				return null;
 			}
-			for (index = 0; index < list.Count; index++)
+			for (index = 0; index < id3FrameList.Count; index++)
 			{
 				if (this.id3FrameList[index].tagValue == tagValue)
 				{
@@ -305,10 +300,9 @@ namespace DDJContents
 			doUnsynchronisation = false;
 			frameSize = 0;
 			version = (byte)minVer;
-			ID3FrameList il = this.id3FrameList;
-			if (il != null)
+			if (this.id3FrameList != null)
 			{
-				il.Clear();
+				this.id3FrameList.Clear();
 			}
 			this.id3FrameList = new ID3FrameList(majVer, minVer, rev);
 		}
