@@ -781,19 +781,17 @@ namespace DDJContents
 
 		private void WriteTagV2(ID3FrameItem framItem, BinaryWriter bw)
 		{
-			uint ExsFormat;
+			uint size;
 			uint[] arrayFieldTag = new uint[] { 3, 0, 3, 4, 4 };
 			byte[] bp;
 			try
 			{
-				ID3FrameItem frm = framItem;
 
 				if (framItem.data == null)
 				{
 					return;
 				}
 
-				byte tmpversion;
 				bw.Write(framItem.frameID);
 
 				int sz = 0;
@@ -802,20 +800,19 @@ namespace DDJContents
 					sz = framItem.subTag.Length;
 				}
 
-				ExsFormat = (uint)sz + (uint)framItem.data.GetLength(0) + 1;
+				size = (uint)sz + (uint)framItem.data.GetLength(0) + 1;
 
-				tmpversion = this.version;
 
-				if (tmpversion > 2)
+				if (this.version > 2)
 				{
 					bp = new byte[arrayFieldTag[version]];
-					bp[0] = (byte)(ExsFormat >> 24);
-					bp[1] = (byte)(ExsFormat >> 16);
-					bp[2] = (byte)(ExsFormat >> 8);
-					bp[3] = (byte)ExsFormat;
+					bp[0] = (byte)(size >> 24);
+					bp[1] = (byte)(size >> 16);
+					bp[2] = (byte)(size >> 8);
+					bp[3] = (byte)size;
 					if (version == 4)
 					{
-						bp = UInt32ToSynchsafe4(ExsFormat);
+						bp = UInt32ToSynchsafe4(size);
 					}
 					bw.Write(bp);
 					bw.Write(framItem.statusFlag);
@@ -828,14 +825,14 @@ namespace DDJContents
 					}
 					bw.Write(framItem.data);
 					
-					this.frameSize += ((int)arrayFieldTag[this.version] * 2) + 2 + (int)ExsFormat;
+					this.frameSize += ((int)arrayFieldTag[this.version] * 2) + 2 + (int)size;
 				}
 				else
 				{
-					byte[] bufferToWrite = new byte[arrayFieldTag[tmpversion]];
-					bufferToWrite[0] = (byte)(ExsFormat >> 16);
-					bufferToWrite[1] = (byte)(ExsFormat >> 8);
-					bufferToWrite[2] = (byte)ExsFormat;
+					byte[] bufferToWrite = new byte[arrayFieldTag[this.version]];
+					bufferToWrite[0] = (byte)(size >> 16);
+					bufferToWrite[1] = (byte)(size >> 8);
+					bufferToWrite[2] = (byte)size;
 					bw.Write(bufferToWrite);
 					bw.Write(framItem.charCode);
 
@@ -845,7 +842,7 @@ namespace DDJContents
 					}
 					bw.Write(framItem.data);
 
-					this.frameSize += ((int)arrayFieldTag[this.version] * 2) + (int)ExsFormat;
+					this.frameSize += ((int)arrayFieldTag[this.version] * 2) + (int)size;
 				}
 				
 			}
