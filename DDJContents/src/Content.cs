@@ -331,7 +331,7 @@ public partial class Content: IDisposable
       {
         recYearN = -1;
       }
-      else if (value >= 1901 && value <= 2100)
+      else if (value >= (int)RecYearEnum.RY_MIN && value <= (int)RecYearEnum.RY_MAX)
       {
         recYearN = value;
       }
@@ -679,12 +679,12 @@ public partial class Content: IDisposable
               }
               if (musicGenre.IsNullOrEmpty() && it3.GetData(TagValue.TAG_GENRE).IsNullOrEmpty() == false)
               {
-                UInt16 gunre = (UInt16)(it3.GetData(TagValue.TAG_GENRE).GetByteString()[0]);
-                if (gunre < GenreTable.Max + 1)
+                UInt16 genre = it3.GetData(TagValue.TAG_GENRE).GetByteString()[0];
+                if (genre < GenreTable.Max + 1)
                 {
                   ByteString cpy = it3.GetData(TagValue.TAG_GENRE);
                   musicGenre.Encoding = cpy.Encoding;
-                  musicGenre.SetString(GenreTable.names[gunre]);
+                  musicGenre.SetString(GenreTable.names[genre]);
                 }
               }
               if (recYear.IsNullOrEmpty() && recYearN == -1 && it3.GetData(TagValue.TAG_YEAR).IsNullOrEmpty() == false)
@@ -708,10 +708,9 @@ public partial class Content: IDisposable
   void ReadParamsRIFF()
   {
     bool fromV1;
-    RiffTag rTag = riffTag;
-    if (rTag.id3Tag != null)
+    if (riffTag.id3Tag != null)
     {
-      fromV1 = rTag.id3Tag.GetMajorVer() == 1;
+      fromV1 = riffTag.id3Tag.GetMajorVer() == 1;
       GetMusicName(fromV1);
       GetArtist(fromV1);
       GetAlbum(fromV1);
@@ -743,7 +742,7 @@ public partial class Content: IDisposable
     {
       id3Tag = new ID3Tag();
 
-      id3Tag.CreateTag(2, (byte)3, 0);
+      id3Tag.CreateTag(2, 3, 0);
       tagType = TagType.TT_ID3;
     }
 
@@ -772,7 +771,7 @@ public partial class Content: IDisposable
     {
       riffTag.id3Tag = new ID3Tag();
 
-      riffTag.id3Tag.CreateTag(2, (byte)3, 0);
+      riffTag.id3Tag.CreateTag(2, 3, 0);
       tagType = TagType.TT_RIFF;
     }
 
