@@ -32,12 +32,12 @@ public class ContentsManager : System.Collections.Generic.List<Content>, System.
       return false;
     }
 
-    string PATH = "";
-    string NAME = "";
+    string shortPath = "";
+    string shortName = "";
 
-    string rootPath = Content.GetShortPath(filePath, ref PATH, ref NAME);
+    string rootPath = Content.GetShortPath(filePath, ref shortPath, ref shortName);
 
-    Content c = new Content(PATH, NAME);
+    Content c = new Content(shortPath, shortName);
     c.TFCharCode = tfCharCode;
     if (c.Load(rootPath))
     {
@@ -68,12 +68,12 @@ public class ContentsManager : System.Collections.Generic.List<Content>, System.
       return false;
     }
 
-    string PATH = "";
-    string NAME = "";
+    string shortPath = "";
+    string shortName = "";
 
-    string rootPath = Content.GetShortPath(filePath, ref PATH, ref NAME);
+    string rootPath = Content.GetShortPath(filePath, ref shortPath, ref shortName);
 
-    Content c = new Content(PATH, NAME);
+    Content c = new Content(shortPath, shortName);
     if (c.Load(rootPath))
     {
       c.pathNameOrg = GarriZo.FileManager.GetDirectoryWithOutPathRoot(System.IO.Path.GetDirectoryName(filePath));
@@ -107,7 +107,7 @@ public class ContentsManager : System.Collections.Generic.List<Content>, System.
   {
     if (this.Count > 0 && mID != 0xFFFF)
     {
-      find = mID;
+      findMasterID = mID;
       return this.Find(CompMasterID);
     }
     return null;
@@ -130,10 +130,10 @@ public class ContentsManager : System.Collections.Generic.List<Content>, System.
     return null;
   }
 
-  static UInt16 find = 0;
+  static UInt16 findMasterID = 0;
   static bool CompMasterID(Content c)
   {
-    return c.masterID == find;
+    return c.masterID == findMasterID;
   }
   /// <summary>
   /// ファイルリスト取得
@@ -157,9 +157,8 @@ public class ContentsManager : System.Collections.Generic.List<Content>, System.
   public bool SaveCsv(string path)
   {
     string fileStr;
-    Content item;
     string par;
-    int bpm;
+    int totalSeconds;
 
     StreamWriter outStreamWriter = new System.IO.StreamWriter(path, false, System.Text.Encoding.UTF8);
 
@@ -167,10 +166,8 @@ public class ContentsManager : System.Collections.Generic.List<Content>, System.
     {
       int no = 0;
       outStreamWriter.WriteLine( "\"No.\",\"Title\",\"Artist\",\"Album\",\"Genre\",\"Time\",\"Year\",\"BPM\",\"FileName\"" );
-      foreach (Content tItem in this)
+      foreach (Content item in this)
       {
-        item = tItem;
-
         no++;
         fileStr = "\"" + no.ToString() + "\"";
 
@@ -187,12 +184,11 @@ public class ContentsManager : System.Collections.Generic.List<Content>, System.
         fileStr += "\"" + item.MusicGenre.GetString().Replace("\"", "\"\"") + "\"";
 
         fileStr += ",";
-        UInt32 duration = item.Duration;
-        bpm = (int)(duration / 75);
+        totalSeconds = (int)(item.Duration / 75);
 
         int minutes, seconds;
-        minutes = bpm / 60;
-        seconds = bpm - minutes * 60;
+        minutes = totalSeconds / 60;
+        seconds = totalSeconds - minutes * 60;
         par = ":";
         TimeSpan ts = TimeSpan.Parse(((minutes / 60).ToString() + par + (minutes % 60).ToString() + par + seconds.ToString("#00")));
         par = "\"";
