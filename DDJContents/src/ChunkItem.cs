@@ -39,11 +39,9 @@ public class ChunkItem : System.IDisposable
     // 現状Little Endianしか対応していないので
     // Big Endianの際にはビットの並びを反転する
     byte[] tmpSize = br.ReadBytes(4);
-    uint tmpVal1 =
+    size =
       (((uint)tmpSize[0] << 8 | tmpSize[1]) << 8 | tmpSize[2]) << 8 | tmpSize[3];
-    size = tmpVal1;
-    uint tmpVal2 = Endian.Convert(tmpVal1);
-    size = tmpVal2;
+    size = Endian.Convert(size);
     if (size >= 4) // TYPE-IDを加える　LIST-Typeブロックだったら
     {
       type = br.ReadBytes(4);

@@ -91,8 +91,8 @@ public class RiffTag : IDisposable
     // ID3v2が付いていた場合
     if (br.BaseStream.Position < br.BaseStream.Length)
     {
-      byte[] tmpData2;
-      byte[] tmpData3;
+      byte[] chunkID;
+      byte[] sizeBytes;
       while (true)
       {
         if (br.BaseStream.Length - br.BaseStream.Position < 8) // 8=Chunk識別子(4Byte)+データサイズ(4Byte)
@@ -100,15 +100,15 @@ public class RiffTag : IDisposable
           return false;
         }
 
-        tmpData2 = br.ReadBytes(4);
-        tmpData3 = br.ReadBytes(4);
+        chunkID = br.ReadBytes(4);
+        sizeBytes = br.ReadBytes(4);
         // 現状Little Endianしか対応していないので
         // Big Endianの際にはビットの並びを反転する
-        uint size = (((uint)tmpData3[0] << 8 | tmpData3[1]) << 8 | tmpData3[2]) << 8 | tmpData3[3];
+        uint size = (((uint)sizeBytes[0] << 8 | sizeBytes[1]) << 8 | sizeBytes[2]) << 8 | sizeBytes[3];
         size = Endian.Convert(size);
 
         // Chunk IDがID32(チャンク識別子)を探す
-        if (tmpData2[0] == 0x49 && tmpData2[1] == 0x44 && tmpData2[2] == 0x33 && tmpData2[3] == 0x32)
+        if (chunkID[0] == 0x49 && chunkID[1] == 0x44 && chunkID[2] == 0x33 && chunkID[3] == 0x32)
         {
           ReadID3Tag(br);
           return true;
@@ -131,12 +131,10 @@ public class RiffTag : IDisposable
 
   private void ReadID3Tag(BinaryReader binaryReader)
   {
-    RiffTag tag = this;
-
     ID3Tag id3 = new ID3Tag();
 
-    tag.id3Tag = id3;
-    tag.tag = id3.Load(binaryReader);
+    this.id3Tag = id3;
+    this.tag = id3.Load(binaryReader);
   }
 
   /// <summary>
