@@ -77,14 +77,14 @@ namespace DDJContents
 		{
 			if (length == 0)
 				return null;
-			System.Int32 length0;
+			System.Int32 count;
 			if (data.Length < start + length)
-				length0 = data.Length - start;
+				count = data.Length - start;
 			else
-				length0 = length;
+				count = length;
 
-			System.Byte[] buf = new System.Byte[length0];
-			System.Array.Copy(data, start, buf, 0, length0);
+			System.Byte[] buf = new System.Byte[count];
+			System.Array.Copy(data, start, buf, 0, count);
 			return buf;
 		}
 		public System.Byte[] GetBytes()
@@ -98,7 +98,7 @@ namespace DDJContents
 			if (fi.data.Length == 0)
 				return System.Text.Encoding.Default;
 
-			switch ((System.Byte)fi.charCode)
+			switch (fi.charCode)
 			{
 				case 1 :
 					return System.Text.Encoding.Unicode;
@@ -133,11 +133,9 @@ namespace DDJContents
 		{
 			if (a == null || b == null)
 				return false;
-			System.Int32 length1 = a.Length;
-			if (length1 < length || b.Length < length)
+			if (a.Length < length || b.Length < length)
 				return false;
-			System.Int32 length2 = length;
-			for (System.Int32 i = 0; i < length2; i++)
+			for (System.Int32 i = 0; i < length; i++)
 			{
 				if (a[i] != b[i])
 					return false;
@@ -155,8 +153,7 @@ namespace DDJContents
 			System.Int32 length = a.Length;
 			if (length != b.Length)
 				return false;
-			System.Int32 length1 = length;
-			for (System.Int32 i = 0; i < length1; i++)
+			for (System.Int32 i = 0; i < length; i++)
 			{
 				if (a[i] != b[i])
 					return false;
@@ -263,13 +260,13 @@ namespace DDJContents
 		}
 		public static DDJContents.TagValue SubTag(System.Byte[] st)
 		{
-			System.Byte[] dv = {(System.Byte) 0x44, (System.Byte) 0x44, (System.Byte) 0x4A, (System.Byte) 0x2F,
-								(System.Byte) 0x56, (System.Byte) 0x45, (System.Byte) 0x52, (System.Byte) 0x0};
+			System.Byte[] dv = {0x44, 0x44, 0x4A, 0x2F,
+								0x56, 0x45, 0x52, 0x0};
 			if (BytesComp(st, dv))
 				return DDJContents.TagValue.TAG_VERINFO;
 
-			System.Byte[] du = {(System.Byte) 0x44, (System.Byte) 0x44, (System.Byte) 0x4A, (System.Byte) 0x2F,
-								(System.Byte) 0x44, (System.Byte) 0x55, (System.Byte) 0x52, (System.Byte) 0x0};
+			System.Byte[] du = {0x44, 0x44, 0x4A, 0x2F,
+								0x44, 0x55, 0x52, 0x0};
 			if (BytesComp(st, du))
 				return DDJContents.TagValue.TAG_DURATION;
 
