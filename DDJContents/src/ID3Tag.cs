@@ -495,9 +495,7 @@ namespace DDJContents
 			item.data = data;
 			Array.Copy(frameData, 0, data, 0, frameData.Length);
 
-			byte[] itemData = item.data;
-
-			itemData[itemData.Length - 1] = 0;
+			data[data.Length - 1] = 0;
 			
 			item.size = UInt32ToSynchsafe4((uint)(item.data.Length + 1));
 			
