@@ -656,40 +656,40 @@ public partial class Content: IDisposable
               drvLetter, System.IO.Path.Combine(pathName, fileName)));
           if (fInfo.Exists)
           {
-            ID3Tag it3 = new ID3Tag();
-            if (it3.LoadV1(fInfo.FullName))
+            ID3Tag v1Tag = new ID3Tag();
+            if (v1Tag.LoadV1(fInfo.FullName))
             {
-              if (musicName.IsNullOrEmpty() && it3.GetData(TagValue.TAG_TITLE).IsNullOrEmpty() == false)
+              if (musicName.IsNullOrEmpty() && v1Tag.GetData(TagValue.TAG_TITLE).IsNullOrEmpty() == false)
               {
-                ByteString cpy = it3.GetData(TagValue.TAG_TITLE);
+                ByteString cpy = v1Tag.GetData(TagValue.TAG_TITLE);
                 id3Tag.SetData(TagValue.TAG_TITLE, cpy);
                 GetMusicName(true);
               }
-              if (artist.IsNullOrEmpty() && it3.GetData(TagValue.TAG_ARTIST).IsNullOrEmpty() == false)
+              if (artist.IsNullOrEmpty() && v1Tag.GetData(TagValue.TAG_ARTIST).IsNullOrEmpty() == false)
               {
-                ByteString cpy = it3.GetData(TagValue.TAG_ARTIST);
+                ByteString cpy = v1Tag.GetData(TagValue.TAG_ARTIST);
                 id3Tag.SetData(TagValue.TAG_ARTIST, cpy);
                 GetArtist(true);
               }
-              if (album.IsNullOrEmpty() && it3.GetData(TagValue.TAG_ALBUM).IsNullOrEmpty() == false)
+              if (album.IsNullOrEmpty() && v1Tag.GetData(TagValue.TAG_ALBUM).IsNullOrEmpty() == false)
               {
-                ByteString cpy = it3.GetData(TagValue.TAG_ALBUM);
+                ByteString cpy = v1Tag.GetData(TagValue.TAG_ALBUM);
                 id3Tag.SetData(TagValue.TAG_ALBUM, cpy);
                 GetAlbum(true);
               }
-              if (musicGenre.IsNullOrEmpty() && it3.GetData(TagValue.TAG_GENRE).IsNullOrEmpty() == false)
+              if (musicGenre.IsNullOrEmpty() && v1Tag.GetData(TagValue.TAG_GENRE).IsNullOrEmpty() == false)
               {
-                UInt16 genre = it3.GetData(TagValue.TAG_GENRE).GetByteString()[0];
+                UInt16 genre = v1Tag.GetData(TagValue.TAG_GENRE).GetByteString()[0];
                 if (genre < GenreTable.Max + 1)
                 {
-                  ByteString cpy = it3.GetData(TagValue.TAG_GENRE);
+                  ByteString cpy = v1Tag.GetData(TagValue.TAG_GENRE);
                   musicGenre.Encoding = cpy.Encoding;
                   musicGenre.SetString(GenreTable.names[genre]);
                 }
               }
-              if (recYear.IsNullOrEmpty() && recYearN == -1 && it3.GetData(TagValue.TAG_YEAR).IsNullOrEmpty() == false)
+              if (recYear.IsNullOrEmpty() && recYearN == -1 && v1Tag.GetData(TagValue.TAG_YEAR).IsNullOrEmpty() == false)
               {
-                ByteString cpy = it3.GetData(TagValue.TAG_YEAR);
+                ByteString cpy = v1Tag.GetData(TagValue.TAG_YEAR);
                 id3Tag.SetData(TagValue.TAG_YEAR, cpy);
                 GetRecYear(true);
               }
