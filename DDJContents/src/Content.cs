@@ -331,7 +331,7 @@ public partial class Content: IDisposable
       {
         recYearN = -1;
       }
-      else if (value >= 1901 && value <= 2100)
+      else if (value >= (int)RecYearEnum.RY_MIN && value <= (int)RecYearEnum.RY_MAX)
       {
         recYearN = value;
       }
@@ -572,7 +572,6 @@ public partial class Content: IDisposable
   /// </summary>
   /// <param name="br">Br</param>
   /// <returns></returns>
-  [return: MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
   bool LoadID3(System.IO.BinaryReader br)
   {
     id3Tag = new ID3Tag();
@@ -584,7 +583,6 @@ public partial class Content: IDisposable
   /// </summary>
   /// <param name="filePath"></param>
   /// <returns></returns>
-  [return: MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
   bool LoadID3(string filePath)
   {
     if (System.IO.File.Exists(filePath))
@@ -603,7 +601,6 @@ public partial class Content: IDisposable
   /// </summary>
   /// <param name="br"></param>
   /// <returns></returns>
-  [return: MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
   bool LoadRIFF(System.IO.BinaryReader br)
   {
     riffTag = new RiffTag();
@@ -615,7 +612,6 @@ public partial class Content: IDisposable
   /// </summary>
   /// <param name="filePath"></param>
   /// <returns></returns>
-  [return: MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
   bool LoadRIFF(string filePath)
   {
     if (System.IO.File.Exists(filePath))
@@ -660,40 +656,40 @@ public partial class Content: IDisposable
               drvLetter, System.IO.Path.Combine(pathName, fileName)));
           if (fInfo.Exists)
           {
-            ID3Tag it3 = new ID3Tag();
-            if (it3.LoadV1(fInfo.FullName))
+            ID3Tag v1Tag = new ID3Tag();
+            if (v1Tag.LoadV1(fInfo.FullName))
             {
-              if (musicName.IsNullOrEmpty() && it3.GetData(TagValue.TAG_TITLE).IsNullOrEmpty() == false)
+              if (musicName.IsNullOrEmpty() && v1Tag.GetData(TagValue.TAG_TITLE).IsNullOrEmpty() == false)
               {
-                ByteString cpy = it3.GetData(TagValue.TAG_TITLE);
+                ByteString cpy = v1Tag.GetData(TagValue.TAG_TITLE);
                 id3Tag.SetData(TagValue.TAG_TITLE, cpy);
                 GetMusicName(true);
               }
-              if (artist.IsNullOrEmpty() && it3.GetData(TagValue.TAG_ARTIST).IsNullOrEmpty() == false)
+              if (artist.IsNullOrEmpty() && v1Tag.GetData(TagValue.TAG_ARTIST).IsNullOrEmpty() == false)
               {
-                ByteString cpy = it3.GetData(TagValue.TAG_ARTIST);
+                ByteString cpy = v1Tag.GetData(TagValue.TAG_ARTIST);
                 id3Tag.SetData(TagValue.TAG_ARTIST, cpy);
                 GetArtist(true);
               }
-              if (album.IsNullOrEmpty() && it3.GetData(TagValue.TAG_ALBUM).IsNullOrEmpty() == false)
+              if (album.IsNullOrEmpty() && v1Tag.GetData(TagValue.TAG_ALBUM).IsNullOrEmpty() == false)
               {
-                ByteString cpy = it3.GetData(TagValue.TAG_ALBUM);
+                ByteString cpy = v1Tag.GetData(TagValue.TAG_ALBUM);
                 id3Tag.SetData(TagValue.TAG_ALBUM, cpy);
                 GetAlbum(true);
               }
-              if (musicGenre.IsNullOrEmpty() && it3.GetData(TagValue.TAG_GENRE).IsNullOrEmpty() == false)
+              if (musicGenre.IsNullOrEmpty() && v1Tag.GetData(TagValue.TAG_GENRE).IsNullOrEmpty() == false)
               {
-                UInt16 gunre = (UInt16)(it3.GetData(TagValue.TAG_GENRE).GetByteString()[0]);
-                if (gunre < GenreTable.Max + 1)
+                UInt16 genre = v1Tag.GetData(TagValue.TAG_GENRE).GetByteString()[0];
+                if (genre < GenreTable.Max + 1)
                 {
-                  ByteString cpy = it3.GetData(TagValue.TAG_GENRE);
+                  ByteString cpy = v1Tag.GetData(TagValue.TAG_GENRE);
                   musicGenre.Encoding = cpy.Encoding;
-                  musicGenre.SetString(GenreTable.names[gunre]);
+                  musicGenre.SetString(GenreTable.names[genre]);
                 }
               }
-              if (recYear.IsNullOrEmpty() && recYearN == -1 && it3.GetData(TagValue.TAG_YEAR).IsNullOrEmpty() == false)
+              if (recYear.IsNullOrEmpty() && recYearN == -1 && v1Tag.GetData(TagValue.TAG_YEAR).IsNullOrEmpty() == false)
               {
-                ByteString cpy = it3.GetData(TagValue.TAG_YEAR);
+                ByteString cpy = v1Tag.GetData(TagValue.TAG_YEAR);
                 id3Tag.SetData(TagValue.TAG_YEAR, cpy);
                 GetRecYear(true);
               }
@@ -712,10 +708,9 @@ public partial class Content: IDisposable
   void ReadParamsRIFF()
   {
     bool fromV1;
-    RiffTag rTag = riffTag;
-    if (rTag.id3Tag != null)
+    if (riffTag.id3Tag != null)
     {
-      fromV1 = rTag.id3Tag.GetMajorVer() == 1;
+      fromV1 = riffTag.id3Tag.GetMajorVer() == 1;
       GetMusicName(fromV1);
       GetArtist(fromV1);
       GetAlbum(fromV1);
@@ -747,7 +742,7 @@ public partial class Content: IDisposable
     {
       id3Tag = new ID3Tag();
 
-      id3Tag.CreateTag(2, (byte)3, 0);
+      id3Tag.CreateTag(2, 3, 0);
       tagType = TagType.TT_ID3;
     }
 
@@ -776,7 +771,7 @@ public partial class Content: IDisposable
     {
       riffTag.id3Tag = new ID3Tag();
 
-      riffTag.id3Tag.CreateTag(2, (byte)3, 0);
+      riffTag.id3Tag.CreateTag(2, 3, 0);
       tagType = TagType.TT_RIFF;
     }
 
@@ -821,7 +816,7 @@ public partial class Content: IDisposable
   /// リソースの開放を行います。
   /// </summary>
   /// <param name="disposing">Disposeからの呼び出しならtrue</param>
-  protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+  protected virtual void Dispose(bool disposing)
   {
   }
 

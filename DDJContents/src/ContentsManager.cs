@@ -23,7 +23,6 @@ public class ContentsManager : System.Collections.Generic.List<Content>, System.
   /// </summary>
   /// <param name="filePath"></param>
   /// <param name="tfCharCode"></param>
-  [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
   public bool AddList(string filePath, TagFrameCharCode tfCharCode)
   {
     contentTypeErrorCode = ContentTypeErrorEnum.CTE_NONE;
@@ -33,12 +32,12 @@ public class ContentsManager : System.Collections.Generic.List<Content>, System.
       return false;
     }
 
-    string PATH = "";
-    string NAME = "";
+    string shortPath = "";
+    string shortName = "";
 
-    string rootPath = Content.GetShortPath(filePath, ref PATH, ref NAME);
+    string rootPath = Content.GetShortPath(filePath, ref shortPath, ref shortName);
 
-    Content c = new Content(PATH, NAME);
+    Content c = new Content(shortPath, shortName);
     c.TFCharCode = tfCharCode;
     if (c.Load(rootPath))
     {
@@ -60,7 +59,6 @@ public class ContentsManager : System.Collections.Generic.List<Content>, System.
   /// ファイル追加
   /// </summary>
   /// <param name="filePath"></param>
-  [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
   public bool AddList(string filePath)
   {
     contentTypeErrorCode = ContentTypeErrorEnum.CTE_NONE;
@@ -70,12 +68,12 @@ public class ContentsManager : System.Collections.Generic.List<Content>, System.
       return false;
     }
 
-    string PATH = "";
-    string NAME = "";
+    string shortPath = "";
+    string shortName = "";
 
-    string rootPath = Content.GetShortPath(filePath, ref PATH, ref NAME);
+    string rootPath = Content.GetShortPath(filePath, ref shortPath, ref shortName);
 
-    Content c = new Content(PATH, NAME);
+    Content c = new Content(shortPath, shortName);
     if (c.Load(rootPath))
     {
       c.pathNameOrg = GarriZo.FileManager.GetDirectoryWithOutPathRoot(System.IO.Path.GetDirectoryName(filePath));
@@ -109,7 +107,7 @@ public class ContentsManager : System.Collections.Generic.List<Content>, System.
   {
     if (this.Count > 0 && mID != 0xFFFF)
     {
-      find = mID;
+      findMasterID = mID;
       return this.Find(CompMasterID);
     }
     return null;
@@ -132,11 +130,10 @@ public class ContentsManager : System.Collections.Generic.List<Content>, System.
     return null;
   }
 
-  static UInt16 find = 0;
-  [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+  static UInt16 findMasterID = 0;
   static bool CompMasterID(Content c)
   {
-    return c.masterID == find;
+    return c.masterID == findMasterID;
   }
   /// <summary>
   /// ファイルリスト取得
@@ -157,13 +154,11 @@ public class ContentsManager : System.Collections.Generic.List<Content>, System.
     return list;
   }
 
-  [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
   public bool SaveCsv(string path)
   {
     string fileStr;
-    Content item;
     string par;
-    int bpm;
+    int totalSeconds;
 
     StreamWriter outStreamWriter = new System.IO.StreamWriter(path, false, System.Text.Encoding.UTF8);
 
@@ -171,10 +166,8 @@ public class ContentsManager : System.Collections.Generic.List<Content>, System.
     {
       int no = 0;
       outStreamWriter.WriteLine( "\"No.\",\"Title\",\"Artist\",\"Album\",\"Genre\",\"Time\",\"Year\",\"BPM\",\"FileName\"" );
-      foreach (Content tItem in this)
+      foreach (Content item in this)
       {
-        item = tItem;
-
         no++;
         fileStr = "\"" + no.ToString() + "\"";
 
@@ -191,12 +184,11 @@ public class ContentsManager : System.Collections.Generic.List<Content>, System.
         fileStr += "\"" + item.MusicGenre.GetString().Replace("\"", "\"\"") + "\"";
 
         fileStr += ",";
-        UInt32 duration = item.Duration;
-        bpm = (int)(duration / 75);
+        totalSeconds = (int)(item.Duration / 75);
 
         int minutes, seconds;
-        minutes = bpm / 60;
-        seconds = bpm - minutes * 60;
+        minutes = totalSeconds / 60;
+        seconds = totalSeconds - minutes * 60;
         par = ":";
         TimeSpan ts = TimeSpan.Parse(((minutes / 60).ToString() + par + (minutes % 60).ToString() + par + seconds.ToString("#00")));
         par = "\"";
@@ -237,7 +229,6 @@ public class ContentsManager : System.Collections.Generic.List<Content>, System.
     
   static string findPath = null;
   static string findFileName = null;
-  [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
   static bool CompPath(Content c)
   {
     return (c.pathName.Equals(findPath, StringComparison.OrdinalIgnoreCase) && c.fileName.Equals(findFileName, StringComparison.OrdinalIgnoreCase)) ? true : false;
@@ -260,7 +251,7 @@ public class ContentsManager : System.Collections.Generic.List<Content>, System.
   /// リソースの開放を行います。
   /// </summary>
   /// <param name="disposing">Disposeからの呼び出しならtrue</param>
-  protected virtual void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
+  protected virtual void Dispose(bool disposing)
   {
   }
 

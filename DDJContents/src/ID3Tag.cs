@@ -39,7 +39,6 @@ namespace DDJContents
 
 		// 判定に必要なフォーマットを4バイト程度に抑え、断定している。
 		// → 汎用性がなくなっている
-		[return:MarshalAs(UnmanagedType.U1)]
 		public bool Load(BinaryReader br)
 		{
 			if (br == null)
@@ -51,13 +50,12 @@ namespace DDJContents
 				return false;
 			}
 			byte[] buffer = br.ReadBytes(3);
-			byte num = buffer[0];
-			if ((((num == 0x49) && (buffer[1] == 0x44)) && (buffer[2] == 0x33)))
+			if ((((buffer[0] == 0x49) && (buffer[1] == 0x44)) && (buffer[2] == 0x33)))
 			{
 				this.LoadV2(br);
 				return true;
 			}
-			if ((((num == 0x54) && (buffer[1] == 0x41)) && (buffer[2] == 0x47)))
+			if ((((buffer[0] == 0x54) && (buffer[1] == 0x41)) && (buffer[2] == 0x47)))
 			{
 				this.LoadV1(br);
 				return true;
@@ -75,7 +73,6 @@ namespace DDJContents
 			return false;
 		}
 
-		[return:MarshalAs(UnmanagedType.U1)]
 		public bool Load(string filePath)
 		{
 			if (this.LoadV2(filePath))
@@ -92,11 +89,10 @@ namespace DDJContents
 			if (enc != null){
 				ret.Encoding = enc;
 			}
-			ID3FrameList list = id3FrameList;
-			if (list == null){
+			if (id3FrameList == null){
 				return ret;
 			}
-			if (list.Count == 0){
+			if (id3FrameList.Count == 0){
 				return ret;                
 			}
 			for (int i = 0; i < id3FrameList.Count; i++)
@@ -115,12 +111,11 @@ namespace DDJContents
 		{
 			ByteString ret = new ByteString();
 			ID3FrameItem frame;
-			ID3FrameList list = id3FrameList;
-			if (list == null)
+			if (id3FrameList == null)
 			{
 				return ret;
 			}
-			if (list.Count == 0)
+			if (id3FrameList.Count == 0)
 			{
 				return ret;
 			}
@@ -141,14 +136,13 @@ namespace DDJContents
 			int index;
 			ID3FrameItem item;
 			byte[] subTag;
-			ID3FrameItem item2;
+			ID3FrameItem newItem;
 			byte[] frameID;
-			ID3FrameList list = id3FrameList;
-			if (list == null)
+			if (id3FrameList == null)
 			{
 				return;
 			}
-			for (index = 0; index < list.Count; index++)
+			for (index = 0; index < id3FrameList.Count; index++)
 			{
 				if (this.id3FrameList[index].tagValue == tagValue)
 				{
@@ -159,9 +153,9 @@ namespace DDJContents
 			frameID = this.id3FrameList.TagToFrameID(tagValue);
 			if (frameID != null)
 			{
-				item2 = new ID3FrameItem(tagValue, frameID, value.GetByteString());
-				item2.frameIndex = (uint)this.id3FrameList.Count;
-				this.id3FrameList.Add(item2);
+				newItem = new ID3FrameItem(tagValue, frameID, value.GetByteString());
+				newItem.frameIndex = (uint)this.id3FrameList.Count;
+				this.id3FrameList.Add(newItem);
 			}
 			subTag = this.id3FrameList.TagToSubTag(tagValue);
 			if (subTag != null)
@@ -178,12 +172,11 @@ namespace DDJContents
 			int index;
 			ID3FrameItem item;
 			byte[] subTag;
-			ID3FrameItem item3;
+			ID3FrameItem newItem;
 			byte[] frameID;
-			ID3FrameList list = id3FrameList;
-			if (list != null)
+			if (id3FrameList != null)
 			{
-				for (index = 0; index < list.Count; index++)
+				for (index = 0; index < id3FrameList.Count; index++)
 				{
                     item = this.id3FrameList[index];
 					if (item.tagValue == tagValue)
@@ -203,9 +196,9 @@ namespace DDJContents
 				frameID = this.id3FrameList.TagToFrameID(tagValue);
                 if (frameID != null)
                 {
-                    item3 = new ID3FrameItem(tagValue, frameID, value);
-                    item3.frameIndex = (uint)this.id3FrameList.Count;
-                    this.id3FrameList.Add(item3);
+                    newItem = new ID3FrameItem(tagValue, frameID, value);
+                    newItem.frameIndex = (uint)this.id3FrameList.Count;
+                    this.id3FrameList.Add(newItem);
                 }
                 else
                 {
@@ -228,12 +221,12 @@ namespace DDJContents
 				byte[] b = this.id3FrameList.GetItemBuffer(i);
 				if (b != null)
 				{
-					byte[] buffer4;
+					byte[] joined;
 					int length = data.Length;
-					buffer4 = new byte[b.Length + length];
-					Array.Copy(data, 0, buffer4, 0, length);
-					Array.Copy(b, 0, buffer4, data.Length, b.Length);
-					data = buffer4;
+					joined = new byte[b.Length + length];
+					Array.Copy(data, 0, joined, 0, length);
+					Array.Copy(b, 0, joined, data.Length, b.Length);
+					data = joined;
 				}
 			}
 			Array.Copy(UInt32ToSynchsafe4((uint)(data.Length - 10)), 0, data, 6, 4);
@@ -288,12 +281,11 @@ namespace DDJContents
 		public ID3FrameItem Get(TagValue tagValue)
 		{
 			int index;
-			ID3FrameList list = id3FrameList;
-			if (list == null)
+			if (id3FrameList == null)
 			{
 				return null;
 			}
-			for (index = 0; index < list.Count; index++)
+			for (index = 0; index < id3FrameList.Count; index++)
 			{
 				if (this.id3FrameList[index].tagValue == tagValue)
 				{
@@ -308,17 +300,15 @@ namespace DDJContents
 			doUnsynchronisation = false;
 			frameSize = 0;
 			version = (byte)minVer;
-			ID3FrameList il = this.id3FrameList;
-			if (il != null)
+			if (this.id3FrameList != null)
 			{
-				il.Clear();
+				this.id3FrameList.Clear();
 			}
 			this.id3FrameList = new ID3FrameList(majVer, minVer, rev);
 		}
 
 		//正常な場合は true を、
 		//エラーの場合は false を返す。
-		[return:MarshalAs(UnmanagedType.U1)]
 		public static bool AnalysisID3TagV1(BinaryReader br)
 		{
 			if (br == null)
@@ -345,7 +335,6 @@ namespace DDJContents
 			return false;
 		}
 
-		[return:MarshalAs(UnmanagedType.U1)]
         public static bool AnalysisID3Tag(BinaryReader br, ref long start)
         {
 			if (br == null)
@@ -369,8 +358,8 @@ namespace DDJContents
 						break;
 					}
 					br.BaseStream.Position += 3L;
-					uint num = Synchsafe4ToUInt32(br.ReadBytes(4));
-					start += num + 10;					// +10 -> Tag HEADER
+					uint tagSize = Synchsafe4ToUInt32(br.ReadBytes(4));
+					start += tagSize + 10;					// +10 -> Tag HEADER
 					br.BaseStream.Position = start;		//+ Size -> Tag data
 
 					//1個でも発見したら true
@@ -391,44 +380,44 @@ namespace DDJContents
 
 		private void LoadV1(BinaryReader br)
 		{
-			byte[] frameData = br.ReadBytes(30);
-			byte[] buffer2 = br.ReadBytes(30);
-			byte[] buffer3 = br.ReadBytes(30);
-			byte[] buffer4 = br.ReadBytes(4);
-			byte[] buffer5 = br.ReadBytes(30);
-			if (((buffer5[28] == 0) && (buffer5[0x1d] != 0)))
+			byte[] title = br.ReadBytes(30);
+			byte[] artist = br.ReadBytes(30);
+			byte[] album = br.ReadBytes(30);
+			byte[] year = br.ReadBytes(4);
+			byte[] comment = br.ReadBytes(30);
+			if (((comment[28] == 0) && (comment[0x1d] != 0)))
 			{
 				string name;
-				byte[] buffer6;
+				byte[] field;
 
 				this.version = 1;
 				this.id3FrameList = new ID3FrameList(1, 1, 0);
 				
 				name = "NAME";
-				this.SetTagV1(Encoding.ASCII.GetBytes(name), TagValue.TAG_TITLE, frameData);
+				this.SetTagV1(Encoding.ASCII.GetBytes(name), TagValue.TAG_TITLE, title);
 
 				name = "ARTIST";
-				this.SetTagV1(Encoding.ASCII.GetBytes(name), TagValue.TAG_ARTIST, buffer2);
+				this.SetTagV1(Encoding.ASCII.GetBytes(name), TagValue.TAG_ARTIST, artist);
 
 				name = "ALBUM";
-				this.SetTagV1(Encoding.ASCII.GetBytes(name), TagValue.TAG_ALBUM, buffer3);
+				this.SetTagV1(Encoding.ASCII.GetBytes(name), TagValue.TAG_ALBUM, album);
 				
 				name = "YEAR";
-				this.SetTagV1(Encoding.ASCII.GetBytes(name), TagValue.TAG_YEAR, buffer4);
+				this.SetTagV1(Encoding.ASCII.GetBytes(name), TagValue.TAG_YEAR, year);
 
-				buffer6 = new byte[0x1c];
-				Array.Copy(buffer5, 0, buffer6, 0, 0x1c);
+				field = new byte[0x1c];
+				Array.Copy(comment, 0, field, 0, 0x1c);
 				name = "COMMENT";
-				this.SetTagV1(Encoding.ASCII.GetBytes(name), TagValue.TAG_COMMENT, buffer6);
+				this.SetTagV1(Encoding.ASCII.GetBytes(name), TagValue.TAG_COMMENT, field);
 
-                buffer6 = new byte[1];
-				Array.Copy(buffer5, 29, buffer6, 0, 1);
+                field = new byte[1];
+				Array.Copy(comment, 29, field, 0, 1);
 				name = "TRACK";
-				this.SetTagV1(Encoding.ASCII.GetBytes(name), TagValue.TAG_TRACK, buffer6);
+				this.SetTagV1(Encoding.ASCII.GetBytes(name), TagValue.TAG_TRACK, field);
 
-				buffer6 = br.ReadBytes(1);
+				field = br.ReadBytes(1);
 				name = "GENRE";
-				this.SetTagV1(Encoding.ASCII.GetBytes(name), TagValue.TAG_GENRE, buffer6);
+				this.SetTagV1(Encoding.ASCII.GetBytes(name), TagValue.TAG_GENRE, field);
 			}
 			else
 			{
@@ -439,24 +428,23 @@ namespace DDJContents
 
 				
 			    name = "NAME";
-				this.SetTagV1(Encoding.ASCII.GetBytes(name), TagValue.TAG_TITLE, frameData);
+				this.SetTagV1(Encoding.ASCII.GetBytes(name), TagValue.TAG_TITLE, title);
 			
 				name = "ARTIST";
-				this.SetTagV1(Encoding.ASCII.GetBytes(name), TagValue.TAG_ARTIST, buffer2);
+				this.SetTagV1(Encoding.ASCII.GetBytes(name), TagValue.TAG_ARTIST, artist);
 				
 				name = "ALBUM";
-				this.SetTagV1(Encoding.ASCII.GetBytes(name), TagValue.TAG_ALBUM, buffer3);
+				this.SetTagV1(Encoding.ASCII.GetBytes(name), TagValue.TAG_ALBUM, album);
 			
 				name = "YEAR";
-				this.SetTagV1(Encoding.ASCII.GetBytes(name), TagValue.TAG_YEAR, buffer4);
+				this.SetTagV1(Encoding.ASCII.GetBytes(name), TagValue.TAG_YEAR, year);
 				
 				name = "COMMENT";
-				this.SetTagV1(Encoding.ASCII.GetBytes(name), TagValue.TAG_COMMENT, buffer5);
+				this.SetTagV1(Encoding.ASCII.GetBytes(name), TagValue.TAG_COMMENT, comment);
 				name = "GENRE";
 				this.SetTagV1(Encoding.ASCII.GetBytes(name), TagValue.TAG_GENRE, br.ReadBytes(1));
 			}
 		}
-		[return:MarshalAs(UnmanagedType.U1)]
 		public bool LoadV1(string filePath)
 		{
 			FileStream file = File.OpenRead(filePath);			
@@ -507,9 +495,7 @@ namespace DDJContents
 			item.data = data;
 			Array.Copy(frameData, 0, data, 0, frameData.Length);
 
-			byte[] itemData = item.data;
-
-			itemData[itemData.Length - 1] = 0;
+			data[data.Length - 1] = 0;
 			
 			item.size = UInt32ToSynchsafe4((uint)(item.data.Length + 1));
 			
@@ -548,8 +534,8 @@ namespace DDJContents
 			//tagBlockFlag
 			this.flag = br.ReadByte();
 			// '-Tag ID(3 byte)、バージョン(2 byte)、サイズ72R(4 byte)、ヘッダ部(10 byte)
-			uint num = Synchsafe4ToUInt32(br.ReadBytes(4));
-			this.SetTagV2(br.ReadBytes((int)num));
+			uint tagSize = Synchsafe4ToUInt32(br.ReadBytes(4));
+			this.SetTagV2(br.ReadBytes((int)tagSize));
 
 			byte Enc = 0;
 			if (Get(TagValue.TAG_AENC)!=null)
@@ -559,7 +545,6 @@ namespace DDJContents
 			AEnc = Enc != 0;
 		}
 
-		[return:MarshalAs(UnmanagedType.U1)]
 		private bool LoadV2(string filePath)
 		{
 			FileStream file;
@@ -772,21 +757,21 @@ namespace DDJContents
 			isFirstFF = false;
 			for (i = 0; i < data.Length; i++)
 			{
-				byte num3 = data[i];
-				if (num3 == 0xff)
+				byte value = data[i];
+				if (value == 0xff)
 				{
 					isFirstFF = true;
 				}
 				else
 				{
-					if (isFirstFF && (num3 == 0))
+					if (isFirstFF && (value == 0))
 					{
 						isFirstFF = false;
 						continue;
 					}
 					isFirstFF = false;
 				}
-				data[bufferSize]=num3;
+				data[bufferSize]=value;
 				bufferSize++;
 			}
 			return bufferSize;
@@ -794,19 +779,17 @@ namespace DDJContents
 
 		private void WriteTagV2(ID3FrameItem framItem, BinaryWriter bw)
 		{
-			uint ExsFormat;
+			uint size;
 			uint[] arrayFieldTag = new uint[] { 3, 0, 3, 4, 4 };
 			byte[] bp;
 			try
 			{
-				ID3FrameItem frm = framItem;
 
 				if (framItem.data == null)
 				{
 					return;
 				}
 
-				byte tmpversion;
 				bw.Write(framItem.frameID);
 
 				int sz = 0;
@@ -815,20 +798,19 @@ namespace DDJContents
 					sz = framItem.subTag.Length;
 				}
 
-				ExsFormat = (uint)sz + (uint)framItem.data.GetLength(0) + 1;
+				size = (uint)sz + (uint)framItem.data.GetLength(0) + 1;
 
-				tmpversion = this.version;
 
-				if (tmpversion > 2)
+				if (this.version > 2)
 				{
 					bp = new byte[arrayFieldTag[version]];
-					bp[0] = (byte)(ExsFormat >> 24);
-					bp[1] = (byte)(ExsFormat >> 16);
-					bp[2] = (byte)(ExsFormat >> 8);
-					bp[3] = (byte)ExsFormat;
+					bp[0] = (byte)(size >> 24);
+					bp[1] = (byte)(size >> 16);
+					bp[2] = (byte)(size >> 8);
+					bp[3] = (byte)size;
 					if (version == 4)
 					{
-						bp = UInt32ToSynchsafe4(ExsFormat);
+						bp = UInt32ToSynchsafe4(size);
 					}
 					bw.Write(bp);
 					bw.Write(framItem.statusFlag);
@@ -841,14 +823,14 @@ namespace DDJContents
 					}
 					bw.Write(framItem.data);
 					
-					this.frameSize += ((int)arrayFieldTag[this.version] * 2) + 2 + (int)ExsFormat;
+					this.frameSize += ((int)arrayFieldTag[this.version] * 2) + 2 + (int)size;
 				}
 				else
 				{
-					byte[] bufferToWrite = new byte[arrayFieldTag[tmpversion]];
-					bufferToWrite[0] = (byte)(ExsFormat >> 16);
-					bufferToWrite[1] = (byte)(ExsFormat >> 8);
-					bufferToWrite[2] = (byte)ExsFormat;
+					byte[] bufferToWrite = new byte[arrayFieldTag[this.version]];
+					bufferToWrite[0] = (byte)(size >> 16);
+					bufferToWrite[1] = (byte)(size >> 8);
+					bufferToWrite[2] = (byte)size;
 					bw.Write(bufferToWrite);
 					bw.Write(framItem.charCode);
 
@@ -858,7 +840,7 @@ namespace DDJContents
 					}
 					bw.Write(framItem.data);
 
-					this.frameSize += ((int)arrayFieldTag[this.version] * 2) + (int)ExsFormat;
+					this.frameSize += ((int)arrayFieldTag[this.version] * 2) + (int)size;
 				}
 				
 			}
@@ -1100,7 +1082,6 @@ namespace DDJContents
 
 		public bool AEncord
 		{
-			[return:MarshalAs(UnmanagedType.U1)]
 			get
 			{
 				return this.AEnc;
@@ -1213,7 +1194,7 @@ namespace DDJContents
 		}
 
         //-- IDisposable interface
-		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		protected virtual void Dispose(bool disposing)
 		{
 		}
 
