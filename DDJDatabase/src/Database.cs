@@ -1268,7 +1268,7 @@ namespace DDJDatabase
         	}
         }
 
-        protected virtual void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool     disposing)
+        protected virtual void Dispose(bool disposing)
         {
             if (disposing == true)
             {

@@ -195,7 +195,7 @@ namespace DDJDatabase
 		}
 		#endregion
 		#region デストラクタ
-		protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		protected override void Dispose(bool disposing)
 		{
 			if (disposing)
 			{

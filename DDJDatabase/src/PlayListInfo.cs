@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.InteropServices;
 using DDJString;
 using System.Collections.Generic;
 
@@ -10,7 +9,7 @@ namespace DDJDatabase
 		public PlayListInfoManager() : base() { }
 
 		#region デストラクタ
-		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		protected virtual void Dispose(bool disposing)
 		{
 		}
 
@@ -58,7 +57,7 @@ namespace DDJDatabase
 		}
 
 		#region デストラクタ
-		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		protected virtual void Dispose(bool disposing)
 		{
 		}
 
