@@ -568,7 +568,7 @@ namespace DDJDatabase
 	            	
 	            	if( masterTable.table[c2].fileNameID == bak )
 	            	{
-	                    masterTable.table[c2].fileNameID = (ushort)buf;
+	                    masterTable.table[c2].fileNameID = buf;
 	                    
 	                    // 再構築で検索済みの印をつける
 	                    masterTable.table[c2].reserved = 1;
@@ -594,7 +594,7 @@ namespace DDJDatabase
 	            	
 	            	if( masterTable .table[c2].pathNameID == bak )
 	            	{
-	                    masterTable .table[c2].pathNameID = (ushort)buf ;
+	                    masterTable .table[c2].pathNameID = buf ;
 	
 	                    // 再構築で検索済みの印をつける
 	                    masterTable .table[c2].reserved = 1 ;
@@ -627,7 +627,7 @@ namespace DDJDatabase
 	            	}
 	            	if( masterTable.table[c2].musicNameID == bak )
 	            	{
-	                    masterTable.table[c2].musicNameID	=	(ushort)buf;
+	                    masterTable.table[c2].musicNameID	=	buf;
 	                    // 再構築で検索済みの印をつける
 	                    masterTable.table[c2].reserved	=	1;
 	            	}
@@ -654,7 +654,7 @@ namespace DDJDatabase
 	            	}
 	            	if( masterTable.table[c2].artistID == bak )
 	            	{
-	                    masterTable.table[c2].artistID	=	(ushort)buf;
+	                    masterTable.table[c2].artistID	=	buf;
 	                    // 再構築で検索済みの印をつける
 	                    masterTable.table[c2].reserved	=	1;
 	            	}
@@ -681,7 +681,7 @@ namespace DDJDatabase
 	            	}
 	            	if( masterTable.table[c2].albumID == bak )
 	            	{
-	                    masterTable.table[c2].albumID	=	(ushort)buf;
+	                    masterTable.table[c2].albumID	=	buf;
 	                    // 再構築で検索済みの印をつける
 	                    masterTable.table[c2].reserved	=	1;
 	            	}
@@ -712,7 +712,7 @@ namespace DDJDatabase
 	            	}
 	            	if( masterTable.table[c2].musicGenreID == bak )
 	            	{
-	                    masterTable.table[c2].musicGenreID	=	(ushort)buf;
+	                    masterTable.table[c2].musicGenreID	=	buf;
 	                    // 再構築で検索済みの印をつける
 	                    masterTable.table[c2].reserved	=	1;
 	            	}
@@ -738,7 +738,7 @@ namespace DDJDatabase
 	            	}
 	            	if( masterTable.table[c2].recYearID == bak )
 	            	{
-	                    masterTable.table[c2].recYearID	=	(ushort)buf;
+	                    masterTable.table[c2].recYearID	=	buf;
 	                    // 再構築で検索済みの印をつける
 	                    masterTable.table[c2].reserved	=	1;
 	            	}
@@ -764,7 +764,7 @@ namespace DDJDatabase
 	            	}
 	            	if( masterTable.table[c2].bpmID == bak )
 	            	{
-	                    masterTable.table[c2].bpmID	=	(ushort)buf;
+	                    masterTable.table[c2].bpmID	=	buf;
 	                    // 再構築で検索済みの印をつける
 	                    masterTable.table[c2].reserved	=	1;
 	            	}
@@ -823,7 +823,7 @@ namespace DDJDatabase
 						}
                         if( bpmTable.Get( cid.bmID.id ) != -1 )
 						{
-	                    	ci.Bpm   = (int) bpmTable.Get( cid.bmID.id );
+	                    	ci.Bpm   = bpmTable.Get( cid.bmID.id );
 						}
                         
                         _contentsManager.Add( ci );

@@ -166,7 +166,7 @@ namespace DDJDatabase
 		/// <returns></returns>
 		public ushort GetMasterID(ushort _intItemID)
 		{
-			return (ushort)this.table[_intItemID].masterID;
+			return this.table[_intItemID].masterID;
 		}
 		/// <summary>
 		/// テーブル内をソートする

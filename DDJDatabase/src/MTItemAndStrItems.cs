@@ -231,11 +231,11 @@ namespace DDJDatabase
 				}
 				else
 				{
-					_bs.WriteByte((byte)0);
+					_bs.WriteByte(0);
 				}
 			}
 
-			_bs.WriteByte((byte)0);
+			_bs.WriteByte(0);
 
 			if (this.strLenMax == 68)
 			{
@@ -247,7 +247,7 @@ namespace DDJDatabase
 					}
 					else
 					{
-						_bs.WriteByte((byte)0);
+						_bs.WriteByte(0);
 					}
 				}
 			}
@@ -374,11 +374,11 @@ namespace DDJDatabase
 				}
 				else
 				{
-					_bs.WriteByte((byte)0);
+					_bs.WriteByte(0);
 				}
 			}
 
-			_bs.WriteByte((byte)0);
+			_bs.WriteByte(0);
 
 			_bs.WriteByte(this.reserved);
 

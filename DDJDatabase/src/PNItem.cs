@@ -119,7 +119,7 @@ namespace DDJDatabase
 
 			retSum = CheckSum.CreateCheckSum((ushort)categoryID, (ushort)work); // 2バイトスペーサ含む
 			retSum = CheckSum.CreateCheckSum(fileName.GetByteString(), 30) + retSum;	// フォルダ・ファイル名
-			retSum = (uint)reserved + retSum;				// 予約エリア
+			retSum = reserved + retSum;				// 予約エリア
 	
 				//==== チェックサムを計算して返す ====
 			return retSum;
