@@ -92,7 +92,6 @@ namespace DDJDatabase
 			if (true != _genreName.IsNullOrEmpty())
 			{
 				ushort index;
-				int cnt;
 				DDJString.ByteString str = new ByteString(50u);
 
 				str.SetString(_genreName);
@@ -100,10 +99,9 @@ namespace DDJDatabase
 				retId.id = index;
 				if (index == 0xffff)
 				{
-					cnt = this.itemCnt;
-					if (cnt < this.itemMax)
+					if (this.itemCnt < this.itemMax)
 					{
-						index = (ushort)cnt;
+						index = (ushort)this.itemCnt;
 						retId.id = index;
 						this.table[index].genreName.SetString(str);
 						this.table[retId.id].compGenreName.SetString(StrCompareItem.CreateCompareString(str, 50));

@@ -335,8 +335,7 @@ namespace DDJDatabase
 			int i;
 			ByteString byteStr;
 
-			int strLenMax = this.strLenMax;
-			byte[] tmpByteArray = new byte[strLenMax];
+			byte[] tmpByteArray = new byte[this.strLenMax];
 
 			for (i = 0; i < this.strLenMax; i++)
 			{

@@ -97,8 +97,7 @@ namespace DDJDatabase
 				DDJString.ByteString str = new DDJString.ByteString(31u);
 				str.SetString(_fileName);
 				this.table[_playListID].fileName.SetString(str);
-				short category = (short)_categoryID.id;
-				this.table[_playListID].categoryID = category;
+				this.table[_playListID].categoryID = (short)_categoryID.id;
 				this.itemCnt++;
 				this.Sort();
 				retId.id = IsExistSameValue(str);

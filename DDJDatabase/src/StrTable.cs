@@ -92,7 +92,6 @@ namespace DDJDatabase{
 			if (true != _strItem.IsNullOrEmpty())
 			{
 				ushort index;
-				int cnt;
 				DDJString.ByteString str = new ByteString((uint)this.strLenMax);
 				
 				str.SetString(_strItem);
@@ -100,10 +99,9 @@ namespace DDJDatabase{
 				retId.id = index;
 				if (index == 0xffff) 
 				{
-					cnt = this.itemCnt;
-					if (cnt < this.itemMax)
+					if (this.itemCnt < this.itemMax)
 					{
-						index = (ushort)cnt;
+						index = (ushort)this.itemCnt;
 						retId.id = index;
 						this.table[index].strItem.SetString(str);
 						this.table[retId.id].compStrItem.SetString(StrCompareItem.CreateCompareString(str, this.strLenMax));
