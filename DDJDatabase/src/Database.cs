@@ -75,43 +75,43 @@ namespace DDJDatabase
             uint    fileCheckSum = 0;
 
 	        FileStream     stream = null;
-			BinaryReader	endo = null;
+			BinaryReader	reader = null;
 	        
-			Cursor	pm	= Cursor.Current;
+			Cursor	oldCursor	= Cursor.Current;
 	        Cursor.Current	= Cursors.WaitCursor;
             try
             {
                 // ファイルを開く
                 //		入力ストリームを作成
 		        stream	= new FileStream( _fileName, FileMode.Open, FileAccess.Read );
-		        endo	= new BinaryReader( stream );
+		        reader	= new BinaryReader( stream );
 		        //		前のどころ読み飛ばし
-		        endo. ReadUInt32( );
+		        reader. ReadUInt32( );
 		
 		        // チェックサム初期値
 		        checkSumInit	= 0x00100001;
 		        checkSum	= checkSumInit;
 
 		        //		それぞれのテーブルをファイルから読み込む.
-		        checkSum		=	masterTable	.Load( endo )	+ checkSumInit;
-		        checkSum		+=	fileNameTable	.Load( endo );
-		        checkSum		+=	pathNameTable	.Load( endo );
-		        checkSum		+=	musicNameTable	.Load( endo );
-                checkSum        +=  artistTable .Load( endo );
-                checkSum        +=  albumTable .Load( endo );
-                checkSum        +=  musicGenreTable .Load( endo );
-                checkSum        +=  recYearTable .Load( endo );
-                checkSum        +=  bpmTable .Load( endo );
+		        checkSum		=	masterTable	.Load( reader )	+ checkSumInit;
+		        checkSum		+=	fileNameTable	.Load( reader );
+		        checkSum		+=	pathNameTable	.Load( reader );
+		        checkSum		+=	musicNameTable	.Load( reader );
+                checkSum        +=  artistTable .Load( reader );
+                checkSum        +=  albumTable .Load( reader );
+                checkSum        +=  musicGenreTable .Load( reader );
+                checkSum        +=  recYearTable .Load( reader );
+                checkSum        +=  bpmTable .Load( reader );
 		        //		前のどころ読み飛ばし
-		        endo. ReadUInt32( );
+		        reader. ReadUInt32( );
 		        checkSum = checkSum + checkSumInit;
 
 		        //		セットリスト保存ファイルから, 読み込んできて, セットしていく.
-		        checkSum		+=	playListTable	.Load( endo );
-		        checkSum		+=	categoryTable	.Load( endo );
+		        checkSum		+=	playListTable	.Load( reader );
+		        checkSum		+=	categoryTable	.Load( reader );
 
                 //      チェックサムを比較
-		        fileCheckSum	=	Endian. Convert( endo. ReadUInt32( ) );
+		        fileCheckSum	=	Endian. Convert( reader. ReadUInt32( ) );
 		        if( fileCheckSum == checkSum )
 		        {
 		        	Debug.WriteLine( "Database::Load : OK : Sum = " + checkSum + ", CheckSum =  " + fileCheckSum );
@@ -132,9 +132,9 @@ namespace DDJDatabase
 			{
 				// ファイルを閉じる
 				//		入力ストリームを閉じる
-				if( endo != null )
+				if( reader != null )
 				{
-					endo. Close( );
+					reader. Close( );
 				}
 				if( stream != null )
 				{
@@ -143,7 +143,7 @@ namespace DDJDatabase
 				
 				masterTable.AdjustDuration(); // 1.1.8
 				
-		        Cursor.Current	= pm;
+		        Cursor.Current	= oldCursor;
 			}
         }
 
@@ -154,7 +154,7 @@ namespace DDJDatabase
             UInt32 checkSum = 0;
             BufferedStream str = null;
             FileStream fs = null;
-			Cursor	pm	= Cursor.Current;
+			Cursor	oldCursor	= Cursor.Current;
 	        Cursor.Current	= Cursors.WaitCursor;
             try
             {
@@ -217,7 +217,7 @@ namespace DDJDatabase
 				{
 					fs.Close();
 				}
-		        Cursor.Current	= pm;
+		        Cursor.Current	= oldCursor;
 			}
 			
 			Debug.WriteLine("Database::Save (); Finished");
