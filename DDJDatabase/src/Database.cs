@@ -551,12 +551,12 @@ namespace DDJDatabase
 	        int	c1;
 	        for( c1 = 0 ; c1 < fileNameTable.GetItemMax( ) ; c1 ++ )
 	        {
-	        	ushort	buf	= (ushort)c1;
-	        	if( fileNameTable.GetMasterID( buf ) == 0xFFFF )
+	        	ushort	newID	= (ushort)c1;
+	        	if( fileNameTable.GetMasterID( newID ) == 0xFFFF )
 	        	{
 	        		continue;
 	        	}
-	        	ushort	bak	= masterTable	.table[fileNameTable.GetMasterID( buf )].fileNameID;
+	        	ushort	oldID	= masterTable	.table[fileNameTable.GetMasterID( newID )].fileNameID;
 	        	
 	        	int		c2;
 	            for( c2 = 0 ; c2 < masterTable.GetItemMax( ) ; c2 ++ )
@@ -566,9 +566,9 @@ namespace DDJDatabase
 	            		continue;
 	            	}
 	            	
-	            	if( masterTable.table[c2].fileNameID == bak )
+	            	if( masterTable.table[c2].fileNameID == oldID )
 	            	{
-	                    masterTable.table[c2].fileNameID = buf;
+	                    masterTable.table[c2].fileNameID = newID;
 	                    
 	                    // 再構築で検索済みの印をつける
 	                    masterTable.table[c2].reserved = 1;
@@ -581,8 +581,8 @@ namespace DDJDatabase
 	        int	c4;
 	        for( c4 = 0 ; c4 <	pathNameTable.GetItemCnt( ) ; c4 ++ )
 	        {
-	        	ushort	buf	=  (ushort)c4;
-	            ushort   bak = masterTable.table[pathNameTable.GetMasterID( buf )] .pathNameID ;
+	        	ushort	newID	=  (ushort)c4;
+	            ushort   oldID = masterTable.table[pathNameTable.GetMasterID( newID )] .pathNameID ;
 	            
 	            int c2;
 	            for(c2 = 0 ; c2 < masterTable.GetItemMax( ) ; c2 ++ )
@@ -592,9 +592,9 @@ namespace DDJDatabase
 	            		continue;
 	            	}
 	            	
-	            	if( masterTable .table[c2].pathNameID == bak )
+	            	if( masterTable .table[c2].pathNameID == oldID )
 	            	{
-	                    masterTable .table[c2].pathNameID = buf ;
+	                    masterTable .table[c2].pathNameID = newID ;
 	
 	                    // 再構築で検索済みの印をつける
 	                    masterTable .table[c2].reserved = 1 ;
@@ -611,12 +611,12 @@ namespace DDJDatabase
 	        int	c5;
 	        for( c5 =	0 ; c5 <	musicNameTable.GetItemMax( ) ; c5 ++ )
 	        {
-	        	ushort buf	= (ushort)c5;
-	        	if( musicNameTable.GetMasterID( buf ) == 0xFFFF )
+	        	ushort newID	= (ushort)c5;
+	        	if( musicNameTable.GetMasterID( newID ) == 0xFFFF )
 	        	{
 	        		continue;
 	        	}
-	        	ushort	bak	= masterTable	.table[musicNameTable.GetMasterID( buf )].musicNameID;
+	        	ushort	oldID	= masterTable	.table[musicNameTable.GetMasterID( newID )].musicNameID;
 
 	            int c2 ;
 	            for( c2 = 0 ; c2 < masterTable.GetItemMax( ) ; c2 ++ )
@@ -625,9 +625,9 @@ namespace DDJDatabase
 	            	{
 	            		continue;
 	            	}
-	            	if( masterTable.table[c2].musicNameID == bak )
+	            	if( masterTable.table[c2].musicNameID == oldID )
 	            	{
-	                    masterTable.table[c2].musicNameID	=	buf;
+	                    masterTable.table[c2].musicNameID	=	newID;
 	                    // 再構築で検索済みの印をつける
 	                    masterTable.table[c2].reserved	=	1;
 	            	}
@@ -642,8 +642,8 @@ namespace DDJDatabase
 // アーティストの再構築        
 	        for( c6 =	0 ; c6 <	artistTable.GetItemCnt( ) ; c6 ++ )
 	        {
-	        	ushort buf	=	(ushort)c6;
-	            ushort bak = masterTable.table[artistTable.GetMasterID(buf)].artistID;
+	        	ushort newID	=	(ushort)c6;
+	            ushort oldID = masterTable.table[artistTable.GetMasterID(newID)].artistID;
 	
 	            int c2 ;
 	            for( c2 = 0 ; c2 < masterTable.GetItemMax( ) ; c2 ++ )
@@ -652,9 +652,9 @@ namespace DDJDatabase
 	            	{
 	            		continue;
 	            	}
-	            	if( masterTable.table[c2].artistID == bak )
+	            	if( masterTable.table[c2].artistID == oldID )
 	            	{
-	                    masterTable.table[c2].artistID	=	buf;
+	                    masterTable.table[c2].artistID	=	newID;
 	                    // 再構築で検索済みの印をつける
 	                    masterTable.table[c2].reserved	=	1;
 	            	}
@@ -669,8 +669,8 @@ namespace DDJDatabase
 // アルバムの再構築        
 	        for( c7 =	0 ; c7 <	albumTable.GetItemCnt( ) ; c7 ++ )
 	        {
-	        	ushort buf	=	(ushort)c7;
-	            ushort bak = masterTable.table[albumTable.GetMasterID(buf)].albumID;
+	        	ushort newID	=	(ushort)c7;
+	            ushort oldID = masterTable.table[albumTable.GetMasterID(newID)].albumID;
 	
 	            int c2 ;
 	            for( c2 = 0 ; c2 < masterTable.GetItemMax( ) ; c2 ++ )
@@ -679,9 +679,9 @@ namespace DDJDatabase
 	            	{
 	            		continue;
 	            	}
-	            	if( masterTable.table[c2].albumID == bak )
+	            	if( masterTable.table[c2].albumID == oldID )
 	            	{
-	                    masterTable.table[c2].albumID	=	buf;
+	                    masterTable.table[c2].albumID	=	newID;
 	                    // 再構築で検索済みの印をつける
 	                    masterTable.table[c2].reserved	=	1;
 	            	}
@@ -696,12 +696,12 @@ namespace DDJDatabase
 // ミュージックジャンルの再構築        
 	        for( c8 =	0 ; c8 <	musicGenreTable.GetItemCnt( ) ; c8 ++ )
 	        {
-	        	ushort buf	=	(ushort)c8;
-	        	if( musicGenreTable.GetMasterID( buf ) == 0xFFFF )
+	        	ushort newID	=	(ushort)c8;
+	        	if( musicGenreTable.GetMasterID( newID ) == 0xFFFF )
 	        	{
 	        		continue;
 	        	}
-	            ushort bak = masterTable.table[musicGenreTable.GetMasterID(buf)].musicGenreID;
+	            ushort oldID = masterTable.table[musicGenreTable.GetMasterID(newID)].musicGenreID;
 	
 	            int c2 ;
 	            for( c2 = 0 ; c2 < masterTable.GetItemMax( ) ; c2 ++ )
@@ -710,9 +710,9 @@ namespace DDJDatabase
 	            	{
 	            		continue;
 	            	}
-	            	if( masterTable.table[c2].musicGenreID == bak )
+	            	if( masterTable.table[c2].musicGenreID == oldID )
 	            	{
-	                    masterTable.table[c2].musicGenreID	=	buf;
+	                    masterTable.table[c2].musicGenreID	=	newID;
 	                    // 再構築で検索済みの印をつける
 	                    masterTable.table[c2].reserved	=	1;
 	            	}
@@ -726,8 +726,8 @@ namespace DDJDatabase
 // 録音年の再構築        
 	        for( c9 =	0 ; c9 <	recYearTable.GetItemCnt( ) ; c9 ++ )
 	        {
-	        	ushort buf	=	(ushort)c9;
-	            ushort bak = masterTable.table[recYearTable.GetMasterID(buf)].recYearID;
+	        	ushort newID	=	(ushort)c9;
+	            ushort oldID = masterTable.table[recYearTable.GetMasterID(newID)].recYearID;
 	
 	            int c2 ;
 	            for( c2 = 0 ; c2 < masterTable.GetItemMax( ) ; c2 ++ )
@@ -736,9 +736,9 @@ namespace DDJDatabase
 	            	{
 	            		continue;
 	            	}
-	            	if( masterTable.table[c2].recYearID == bak )
+	            	if( masterTable.table[c2].recYearID == oldID )
 	            	{
-	                    masterTable.table[c2].recYearID	=	buf;
+	                    masterTable.table[c2].recYearID	=	newID;
 	                    // 再構築で検索済みの印をつける
 	                    masterTable.table[c2].reserved	=	1;
 	            	}
@@ -752,8 +752,8 @@ namespace DDJDatabase
 // BPMの再構築        
 	        for( ca =	0 ; ca <	bpmTable.GetItemCnt( ) ; ca ++ )
 	        {
-	        	ushort buf	=	(ushort)ca;
-	            ushort bak = masterTable.table[bpmTable.GetMasterID(buf)].bpmID;
+	        	ushort newID	=	(ushort)ca;
+	            ushort oldID = masterTable.table[bpmTable.GetMasterID(newID)].bpmID;
 	
 	            int c2 ;
 	            for( c2 = 0 ; c2 < masterTable.GetItemMax( ) ; c2 ++ )
@@ -762,9 +762,9 @@ namespace DDJDatabase
 	            	{
 	            		continue;
 	            	}
-	            	if( masterTable.table[c2].bpmID == bak )
+	            	if( masterTable.table[c2].bpmID == oldID )
 	            	{
-	                    masterTable.table[c2].bpmID	=	buf;
+	                    masterTable.table[c2].bpmID	=	newID;
 	                    // 再構築で検索済みの印をつける
 	                    masterTable.table[c2].reserved	=	1;
 	            	}
