@@ -71,11 +71,11 @@ namespace DDJDatabase
 		{
 			int i;								// ループカウンタ
 			uint retSum;						// 戻り値用チェックサム累算値
-			byte[] workWork, workID, reservedWork;					// セーブ用バイト列(ユーザー定義フラグ、マスタID、予約エリア用)
+			byte[] workFlg, workID, reservedWork;					// セーブ用バイト列(ユーザー定義フラグ、マスタID、予約エリア用)
 			byte[] genreNameByteString = genreName.GetByteString();
 									
-			workWork = BrameVo.Convert.ToUCA(Endian.Convert(userDefFlg));				// ユーザー定義フラグのセット
-			_bs.Write(workWork, 0, workWork.Length);
+			workFlg = BrameVo.Convert.ToUCA(Endian.Convert(userDefFlg));				// ユーザー定義フラグのセット
+			_bs.Write(workFlg, 0, workFlg.Length);
 			workID = BrameVo.Convert.ToUCA(Endian.Convert(masterID));						// マスタIDのセット
 			_bs.Write(workID, 0, workID.Length);
 

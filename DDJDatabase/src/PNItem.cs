@@ -62,7 +62,7 @@ namespace DDJDatabase
 		{
 			int i;											// ループカウンタ
 			byte[] workCateg, workWork;						// セーブ用バイト列 フォルダカテゴリID
-			byte[] reservedByteString = fileName.GetByteString();				// ファイル名のbyte配列を取得
+			byte[] fileNameByteString = fileName.GetByteString();				// ファイル名のbyte配列を取得
 			
 			workCateg = BrameVo.Convert.ToUCA(Endian.Convert(categoryID));		// カテゴリIDのセット
 			_bs.Write(workCateg, 0, workCateg.Length);
@@ -70,9 +70,9 @@ namespace DDJDatabase
 			_bs.Write(workWork, 0, workWork.Length);
 			for(i = 0; i < 30; i++)
 			{										// ファイル名の長さ分
-				if(i < reservedByteString.Length)
+				if(i < fileNameByteString.Length)
 				{										// ヌル文字を付加する分も考慮する
-					_bs.WriteByte(reservedByteString[i]);				// 文字列の先頭アドレスに指定文字数分だけファイル名をセット
+					_bs.WriteByte(fileNameByteString[i]);				// 文字列の先頭アドレスに指定文字数分だけファイル名をセット
 				}
 				else
 				{										// ファイル名の長さが足らない
