@@ -152,7 +152,7 @@ namespace DDJDatabase
         public void Save( string _fileName )
         {
             UInt32 checkSum = 0;
-            BufferedStream str = null;
+            BufferedStream bs = null;
             FileStream fs = null;
 			Cursor	oldCursor	= Cursor.Current;
 	        Cursor.Current	= Cursors.WaitCursor;
@@ -161,36 +161,36 @@ namespace DDJDatabase
                 // ファイルを開く
                 fs = new FileStream( _fileName, FileMode.Create, FileAccess.Write );
                 // BufferedStrem log.buf 10000000
-                str = new BufferedStream( fs, 10000000 );
+                bs = new BufferedStream( fs, 10000000 );
 
                 // チェックサム初期値
                 byte[] buf = BrameVo.Convert.ToUCA(Endian.Convert(1048577u));
-                str.Write( buf, 0, buf.Length );
+                bs.Write( buf, 0, buf.Length );
                 checkSum = 1048577;
 
                 // それぞれのテーブルを書き込む
-                checkSum = masterTable.Save( str ) + 1048577;
-                checkSum += fileNameTable.Save( str );
-                checkSum += pathNameTable.Save( str );
-                checkSum += musicNameTable.Save( str );
-                checkSum += artistTable.Save( str );
-                checkSum += albumTable.Save( str );
-                checkSum += musicGenreTable.Save( str );
-                checkSum += recYearTable.Save( str );
-                checkSum += bpmTable.Save( str );
+                checkSum = masterTable.Save( bs ) + 1048577;
+                checkSum += fileNameTable.Save( bs );
+                checkSum += pathNameTable.Save( bs );
+                checkSum += musicNameTable.Save( bs );
+                checkSum += artistTable.Save( bs );
+                checkSum += albumTable.Save( bs );
+                checkSum += musicGenreTable.Save( bs );
+                checkSum += recYearTable.Save( bs );
+                checkSum += bpmTable.Save( bs );
 
                 // チェックサム初期値
                 buf = BrameVo.Convert.ToUCA(Endian.Convert(1048577u));
-                str.Write( buf, 0, buf.Length );
+                bs.Write( buf, 0, buf.Length );
                 checkSum = 1048577 + checkSum;
 
                 //	セットリスト用をファイルへ保存
-                checkSum		+=	playListTable	.Save( str );
-                checkSum		+=	categoryTable	.Save( str );
+                checkSum		+=	playListTable	.Save( bs );
+                checkSum		+=	categoryTable	.Save( bs );
 
                 // チェックサムを書き込む
                 buf = BrameVo.Convert.ToUCA(Endian.Convert(checkSum));
-                str.Write( buf, 0, buf.Length );
+                bs.Write( buf, 0, buf.Length );
             }
             catch( Exception ex )
             {
@@ -202,15 +202,15 @@ namespace DDJDatabase
 			finally
 			{
 				// ファイルを閉じる
-				if( str != null )
+				if( bs != null )
 				{
 					try
 					{
-						str.Flush();
+						bs.Flush();
 					}
 					finally
 					{
-						str.Close();
+						bs.Close();
 					}
 				}
 				if( fs != null )
