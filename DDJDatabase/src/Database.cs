@@ -75,43 +75,43 @@ namespace DDJDatabase
             uint    fileCheckSum = 0;
 
 	        FileStream     stream = null;
-			BinaryReader	endo = null;
+			BinaryReader	reader = null;
 	        
-			Cursor	pm	= Cursor.Current;
+			Cursor	oldCursor	= Cursor.Current;
 	        Cursor.Current	= Cursors.WaitCursor;
             try
             {
                 // ファイルを開く
                 //		入力ストリームを作成
 		        stream	= new FileStream( _fileName, FileMode.Open, FileAccess.Read );
-		        endo	= new BinaryReader( stream );
+		        reader	= new BinaryReader( stream );
 		        //		前のどころ読み飛ばし
-		        endo. ReadUInt32( );
+		        reader. ReadUInt32( );
 		
 		        // チェックサム初期値
 		        checkSumInit	= 0x00100001;
 		        checkSum	= checkSumInit;
 
 		        //		それぞれのテーブルをファイルから読み込む.
-		        checkSum		=	masterTable	.Load( endo )	+ checkSumInit;
-		        checkSum		+=	fileNameTable	.Load( endo );
-		        checkSum		+=	pathNameTable	.Load( endo );
-		        checkSum		+=	musicNameTable	.Load( endo );
-                checkSum        +=  artistTable .Load( endo );
-                checkSum        +=  albumTable .Load( endo );
-                checkSum        +=  musicGenreTable .Load( endo );
-                checkSum        +=  recYearTable .Load( endo );
-                checkSum        +=  bpmTable .Load( endo );
+		        checkSum		=	masterTable	.Load( reader )	+ checkSumInit;
+		        checkSum		+=	fileNameTable	.Load( reader );
+		        checkSum		+=	pathNameTable	.Load( reader );
+		        checkSum		+=	musicNameTable	.Load( reader );
+                checkSum        +=  artistTable .Load( reader );
+                checkSum        +=  albumTable .Load( reader );
+                checkSum        +=  musicGenreTable .Load( reader );
+                checkSum        +=  recYearTable .Load( reader );
+                checkSum        +=  bpmTable .Load( reader );
 		        //		前のどころ読み飛ばし
-		        endo. ReadUInt32( );
+		        reader. ReadUInt32( );
 		        checkSum = checkSum + checkSumInit;
 
 		        //		セットリスト保存ファイルから, 読み込んできて, セットしていく.
-		        checkSum		+=	playListTable	.Load( endo );
-		        checkSum		+=	categoryTable	.Load( endo );
+		        checkSum		+=	playListTable	.Load( reader );
+		        checkSum		+=	categoryTable	.Load( reader );
 
                 //      チェックサムを比較
-		        fileCheckSum	=	Endian. Convert( endo. ReadUInt32( ) );
+		        fileCheckSum	=	Endian. Convert( reader. ReadUInt32( ) );
 		        if( fileCheckSum == checkSum )
 		        {
 		        	Debug.WriteLine( "Database::Load : OK : Sum = " + checkSum + ", CheckSum =  " + fileCheckSum );
@@ -132,9 +132,9 @@ namespace DDJDatabase
 			{
 				// ファイルを閉じる
 				//		入力ストリームを閉じる
-				if( endo != null )
+				if( reader != null )
 				{
-					endo. Close( );
+					reader. Close( );
 				}
 				if( stream != null )
 				{
@@ -143,7 +143,7 @@ namespace DDJDatabase
 				
 				masterTable.AdjustDuration(); // 1.1.8
 				
-		        Cursor.Current	= pm;
+		        Cursor.Current	= oldCursor;
 			}
         }
 
@@ -152,45 +152,45 @@ namespace DDJDatabase
         public void Save( string _fileName )
         {
             UInt32 checkSum = 0;
-            BufferedStream str = null;
+            BufferedStream bs = null;
             FileStream fs = null;
-			Cursor	pm	= Cursor.Current;
+			Cursor	oldCursor	= Cursor.Current;
 	        Cursor.Current	= Cursors.WaitCursor;
             try
             {
                 // ファイルを開く
                 fs = new FileStream( _fileName, FileMode.Create, FileAccess.Write );
                 // BufferedStrem log.buf 10000000
-                str = new BufferedStream( fs, 10000000 );
+                bs = new BufferedStream( fs, 10000000 );
 
                 // チェックサム初期値
                 byte[] buf = BrameVo.Convert.ToUCA(Endian.Convert(1048577u));
-                str.Write( buf, 0, buf.Length );
+                bs.Write( buf, 0, buf.Length );
                 checkSum = 1048577;
 
                 // それぞれのテーブルを書き込む
-                checkSum = masterTable.Save( str ) + 1048577;
-                checkSum += fileNameTable.Save( str );
-                checkSum += pathNameTable.Save( str );
-                checkSum += musicNameTable.Save( str );
-                checkSum += artistTable.Save( str );
-                checkSum += albumTable.Save( str );
-                checkSum += musicGenreTable.Save( str );
-                checkSum += recYearTable.Save( str );
-                checkSum += bpmTable.Save( str );
+                checkSum = masterTable.Save( bs ) + 1048577;
+                checkSum += fileNameTable.Save( bs );
+                checkSum += pathNameTable.Save( bs );
+                checkSum += musicNameTable.Save( bs );
+                checkSum += artistTable.Save( bs );
+                checkSum += albumTable.Save( bs );
+                checkSum += musicGenreTable.Save( bs );
+                checkSum += recYearTable.Save( bs );
+                checkSum += bpmTable.Save( bs );
 
                 // チェックサム初期値
                 buf = BrameVo.Convert.ToUCA(Endian.Convert(1048577u));
-                str.Write( buf, 0, buf.Length );
+                bs.Write( buf, 0, buf.Length );
                 checkSum = 1048577 + checkSum;
 
                 //	セットリスト用をファイルへ保存
-                checkSum		+=	playListTable	.Save( str );
-                checkSum		+=	categoryTable	.Save( str );
+                checkSum		+=	playListTable	.Save( bs );
+                checkSum		+=	categoryTable	.Save( bs );
 
                 // チェックサムを書き込む
                 buf = BrameVo.Convert.ToUCA(Endian.Convert(checkSum));
-                str.Write( buf, 0, buf.Length );
+                bs.Write( buf, 0, buf.Length );
             }
             catch( Exception ex )
             {
@@ -202,22 +202,22 @@ namespace DDJDatabase
 			finally
 			{
 				// ファイルを閉じる
-				if( str != null )
+				if( bs != null )
 				{
 					try
 					{
-						str.Flush();
+						bs.Flush();
 					}
 					finally
 					{
-						str.Close();
+						bs.Close();
 					}
 				}
 				if( fs != null )
 				{
 					fs.Close();
 				}
-		        Cursor.Current	= pm;
+		        Cursor.Current	= oldCursor;
 			}
 			
 			Debug.WriteLine("Database::Save (); Finished");
@@ -551,12 +551,12 @@ namespace DDJDatabase
 	        int	c1;
 	        for( c1 = 0 ; c1 < fileNameTable.GetItemMax( ) ; c1 ++ )
 	        {
-	        	ushort	buf	= (ushort)c1;
-	        	if( fileNameTable.GetMasterID( buf ) == 0xFFFF )
+	        	ushort	newID	= (ushort)c1;
+	        	if( fileNameTable.GetMasterID( newID ) == 0xFFFF )
 	        	{
 	        		continue;
 	        	}
-	        	ushort	bak	= masterTable	.table[fileNameTable.GetMasterID( buf )].fileNameID;
+	        	ushort	oldID	= masterTable	.table[fileNameTable.GetMasterID( newID )].fileNameID;
 	        	
 	        	int		c2;
 	            for( c2 = 0 ; c2 < masterTable.GetItemMax( ) ; c2 ++ )
@@ -566,9 +566,9 @@ namespace DDJDatabase
 	            		continue;
 	            	}
 	            	
-	            	if( masterTable.table[c2].fileNameID == bak )
+	            	if( masterTable.table[c2].fileNameID == oldID )
 	            	{
-	                    masterTable.table[c2].fileNameID = (ushort)buf;
+	                    masterTable.table[c2].fileNameID = newID;
 	                    
 	                    // 再構築で検索済みの印をつける
 	                    masterTable.table[c2].reserved = 1;
@@ -581,8 +581,8 @@ namespace DDJDatabase
 	        int	c4;
 	        for( c4 = 0 ; c4 <	pathNameTable.GetItemCnt( ) ; c4 ++ )
 	        {
-	        	ushort	buf	=  (ushort)c4;
-	            ushort   bak = masterTable.table[pathNameTable.GetMasterID( buf )] .pathNameID ;
+	        	ushort	newID	=  (ushort)c4;
+	            ushort   oldID = masterTable.table[pathNameTable.GetMasterID( newID )] .pathNameID ;
 	            
 	            int c2;
 	            for(c2 = 0 ; c2 < masterTable.GetItemMax( ) ; c2 ++ )
@@ -592,9 +592,9 @@ namespace DDJDatabase
 	            		continue;
 	            	}
 	            	
-	            	if( masterTable .table[c2].pathNameID == bak )
+	            	if( masterTable .table[c2].pathNameID == oldID )
 	            	{
-	                    masterTable .table[c2].pathNameID = (ushort)buf ;
+	                    masterTable .table[c2].pathNameID = newID ;
 	
 	                    // 再構築で検索済みの印をつける
 	                    masterTable .table[c2].reserved = 1 ;
@@ -611,12 +611,12 @@ namespace DDJDatabase
 	        int	c5;
 	        for( c5 =	0 ; c5 <	musicNameTable.GetItemMax( ) ; c5 ++ )
 	        {
-	        	ushort buf	= (ushort)c5;
-	        	if( musicNameTable.GetMasterID( buf ) == 0xFFFF )
+	        	ushort newID	= (ushort)c5;
+	        	if( musicNameTable.GetMasterID( newID ) == 0xFFFF )
 	        	{
 	        		continue;
 	        	}
-	        	ushort	bak	= masterTable	.table[musicNameTable.GetMasterID( buf )].musicNameID;
+	        	ushort	oldID	= masterTable	.table[musicNameTable.GetMasterID( newID )].musicNameID;
 
 	            int c2 ;
 	            for( c2 = 0 ; c2 < masterTable.GetItemMax( ) ; c2 ++ )
@@ -625,9 +625,9 @@ namespace DDJDatabase
 	            	{
 	            		continue;
 	            	}
-	            	if( masterTable.table[c2].musicNameID == bak )
+	            	if( masterTable.table[c2].musicNameID == oldID )
 	            	{
-	                    masterTable.table[c2].musicNameID	=	(ushort)buf;
+	                    masterTable.table[c2].musicNameID	=	newID;
 	                    // 再構築で検索済みの印をつける
 	                    masterTable.table[c2].reserved	=	1;
 	            	}
@@ -642,8 +642,8 @@ namespace DDJDatabase
 // アーティストの再構築        
 	        for( c6 =	0 ; c6 <	artistTable.GetItemCnt( ) ; c6 ++ )
 	        {
-	        	ushort buf	=	(ushort)c6;
-	            ushort bak = masterTable.table[artistTable.GetMasterID(buf)].artistID;
+	        	ushort newID	=	(ushort)c6;
+	            ushort oldID = masterTable.table[artistTable.GetMasterID(newID)].artistID;
 	
 	            int c2 ;
 	            for( c2 = 0 ; c2 < masterTable.GetItemMax( ) ; c2 ++ )
@@ -652,9 +652,9 @@ namespace DDJDatabase
 	            	{
 	            		continue;
 	            	}
-	            	if( masterTable.table[c2].artistID == bak )
+	            	if( masterTable.table[c2].artistID == oldID )
 	            	{
-	                    masterTable.table[c2].artistID	=	(ushort)buf;
+	                    masterTable.table[c2].artistID	=	newID;
 	                    // 再構築で検索済みの印をつける
 	                    masterTable.table[c2].reserved	=	1;
 	            	}
@@ -669,8 +669,8 @@ namespace DDJDatabase
 // アルバムの再構築        
 	        for( c7 =	0 ; c7 <	albumTable.GetItemCnt( ) ; c7 ++ )
 	        {
-	        	ushort buf	=	(ushort)c7;
-	            ushort bak = masterTable.table[albumTable.GetMasterID(buf)].albumID;
+	        	ushort newID	=	(ushort)c7;
+	            ushort oldID = masterTable.table[albumTable.GetMasterID(newID)].albumID;
 	
 	            int c2 ;
 	            for( c2 = 0 ; c2 < masterTable.GetItemMax( ) ; c2 ++ )
@@ -679,9 +679,9 @@ namespace DDJDatabase
 	            	{
 	            		continue;
 	            	}
-	            	if( masterTable.table[c2].albumID == bak )
+	            	if( masterTable.table[c2].albumID == oldID )
 	            	{
-	                    masterTable.table[c2].albumID	=	(ushort)buf;
+	                    masterTable.table[c2].albumID	=	newID;
 	                    // 再構築で検索済みの印をつける
 	                    masterTable.table[c2].reserved	=	1;
 	            	}
@@ -696,12 +696,12 @@ namespace DDJDatabase
 // ミュージックジャンルの再構築        
 	        for( c8 =	0 ; c8 <	musicGenreTable.GetItemCnt( ) ; c8 ++ )
 	        {
-	        	ushort buf	=	(ushort)c8;
-	        	if( musicGenreTable.GetMasterID( buf ) == 0xFFFF )
+	        	ushort newID	=	(ushort)c8;
+	        	if( musicGenreTable.GetMasterID( newID ) == 0xFFFF )
 	        	{
 	        		continue;
 	        	}
-	            ushort bak = masterTable.table[musicGenreTable.GetMasterID(buf)].musicGenreID;
+	            ushort oldID = masterTable.table[musicGenreTable.GetMasterID(newID)].musicGenreID;
 	
 	            int c2 ;
 	            for( c2 = 0 ; c2 < masterTable.GetItemMax( ) ; c2 ++ )
@@ -710,9 +710,9 @@ namespace DDJDatabase
 	            	{
 	            		continue;
 	            	}
-	            	if( masterTable.table[c2].musicGenreID == bak )
+	            	if( masterTable.table[c2].musicGenreID == oldID )
 	            	{
-	                    masterTable.table[c2].musicGenreID	=	(ushort)buf;
+	                    masterTable.table[c2].musicGenreID	=	newID;
 	                    // 再構築で検索済みの印をつける
 	                    masterTable.table[c2].reserved	=	1;
 	            	}
@@ -726,8 +726,8 @@ namespace DDJDatabase
 // 録音年の再構築        
 	        for( c9 =	0 ; c9 <	recYearTable.GetItemCnt( ) ; c9 ++ )
 	        {
-	        	ushort buf	=	(ushort)c9;
-	            ushort bak = masterTable.table[recYearTable.GetMasterID(buf)].recYearID;
+	        	ushort newID	=	(ushort)c9;
+	            ushort oldID = masterTable.table[recYearTable.GetMasterID(newID)].recYearID;
 	
 	            int c2 ;
 	            for( c2 = 0 ; c2 < masterTable.GetItemMax( ) ; c2 ++ )
@@ -736,9 +736,9 @@ namespace DDJDatabase
 	            	{
 	            		continue;
 	            	}
-	            	if( masterTable.table[c2].recYearID == bak )
+	            	if( masterTable.table[c2].recYearID == oldID )
 	            	{
-	                    masterTable.table[c2].recYearID	=	(ushort)buf;
+	                    masterTable.table[c2].recYearID	=	newID;
 	                    // 再構築で検索済みの印をつける
 	                    masterTable.table[c2].reserved	=	1;
 	            	}
@@ -752,8 +752,8 @@ namespace DDJDatabase
 // BPMの再構築        
 	        for( ca =	0 ; ca <	bpmTable.GetItemCnt( ) ; ca ++ )
 	        {
-	        	ushort buf	=	(ushort)ca;
-	            ushort bak = masterTable.table[bpmTable.GetMasterID(buf)].bpmID;
+	        	ushort newID	=	(ushort)ca;
+	            ushort oldID = masterTable.table[bpmTable.GetMasterID(newID)].bpmID;
 	
 	            int c2 ;
 	            for( c2 = 0 ; c2 < masterTable.GetItemMax( ) ; c2 ++ )
@@ -762,9 +762,9 @@ namespace DDJDatabase
 	            	{
 	            		continue;
 	            	}
-	            	if( masterTable.table[c2].bpmID == bak )
+	            	if( masterTable.table[c2].bpmID == oldID )
 	            	{
-	                    masterTable.table[c2].bpmID	=	(ushort)buf;
+	                    masterTable.table[c2].bpmID	=	newID;
 	                    // 再構築で検索済みの印をつける
 	                    masterTable.table[c2].reserved	=	1;
 	            	}
@@ -823,7 +823,7 @@ namespace DDJDatabase
 						}
                         if( bpmTable.Get( cid.bmID.id ) != -1 )
 						{
-	                    	ci.Bpm   = (int) bpmTable.Get( cid.bmID.id );
+	                    	ci.Bpm   = bpmTable.Get( cid.bmID.id );
 						}
                         
                         _contentsManager.Add( ci );
@@ -1268,7 +1268,7 @@ namespace DDJDatabase
         	}
         }
 
-        protected virtual void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool     disposing)
+        protected virtual void Dispose(bool disposing)
         {
             if (disposing == true)
             {

@@ -166,7 +166,7 @@ namespace DDJDatabase
 		/// <returns></returns>
 		public ushort GetMasterID(ushort _intItemID)
 		{
-			return (ushort)this.table[_intItemID].masterID;
+			return this.table[_intItemID].masterID;
 		}
 		/// <summary>
 		/// テーブル内をソートする
@@ -195,7 +195,7 @@ namespace DDJDatabase
 		}
 		#endregion
 		#region デストラクタ
-		protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		protected override void Dispose(bool disposing)
 		{
 			if (disposing)
 			{

@@ -97,8 +97,7 @@ namespace DDJDatabase
 				DDJString.ByteString str = new DDJString.ByteString(31u);
 				str.SetString(_fileName);
 				this.table[_playListID].fileName.SetString(str);
-				short category = (short)_categoryID.id;
-				this.table[_playListID].categoryID = category;
+				this.table[_playListID].categoryID = (short)_categoryID.id;
 				this.itemCnt++;
 				this.Sort();
 				retId.id = IsExistSameValue(str);
@@ -256,7 +255,7 @@ namespace DDJDatabase
 		}
 		#endregion
 		#region デストラクタ
-		protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		protected override void Dispose(bool disposing)
 		{
 			if (disposing)
 			{

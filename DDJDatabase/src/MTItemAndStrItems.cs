@@ -231,11 +231,11 @@ namespace DDJDatabase
 				}
 				else
 				{
-					_bs.WriteByte((byte)0);
+					_bs.WriteByte(0);
 				}
 			}
 
-			_bs.WriteByte((byte)0);
+			_bs.WriteByte(0);
 
 			if (this.strLenMax == 68)
 			{
@@ -247,7 +247,7 @@ namespace DDJDatabase
 					}
 					else
 					{
-						_bs.WriteByte((byte)0);
+						_bs.WriteByte(0);
 					}
 				}
 			}
@@ -335,8 +335,7 @@ namespace DDJDatabase
 			int i;
 			ByteString byteStr;
 
-			int strLenMax = this.strLenMax;
-			byte[] tmpByteArray = new byte[strLenMax];
+			byte[] tmpByteArray = new byte[this.strLenMax];
 
 			for (i = 0; i < this.strLenMax; i++)
 			{
@@ -374,11 +373,11 @@ namespace DDJDatabase
 				}
 				else
 				{
-					_bs.WriteByte((byte)0);
+					_bs.WriteByte(0);
 				}
 			}
 
-			_bs.WriteByte((byte)0);
+			_bs.WriteByte(0);
 
 			_bs.WriteByte(this.reserved);
 
