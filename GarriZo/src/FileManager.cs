@@ -11,7 +11,6 @@ using BrameVo;
 
 namespace GarriZo
 {
-	[DefaultMember("Item")]
 	public partial class FileManager : List<string>, IDisposable
 	{
 		public uint dirDepthMax;
@@ -1508,7 +1507,7 @@ namespace GarriZo
 			ApplicationLog.Trace._WriteLine(str);
 		}
 
-		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		protected virtual void Dispose(bool disposing)
 		{
 			if (disposing)
 			{
