@@ -295,7 +295,6 @@ namespace DDJFileNameListDlg
             while (index < errFNList.errFNTable.GetItemCnt());
         }
 
-        [return: MarshalAs(UnmanagedType.U1)]
         private bool SaveLog(string logFilename)
         {
             StreamWriter streamWriter = new StreamWriter(logFilename, false, Encoding.UTF8);
