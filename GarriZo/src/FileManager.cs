@@ -92,40 +92,39 @@ namespace GarriZo
 					if (Directory.Exists(rootPath))
 					{
 						DirectoryInfo directoryInfo = new DirectoryInfo(rootPath);
-						uint num = 0u;
-						string[] array = searchPatternList;
-						for (int i = 0; i < array.Length; i++)
+						uint hasFiles = 0u;
+						for (int i = 0; i < searchPatternList.Length; i++)
 						{
-							string text = array[i].Trim();
-							if (text != null)
+							string pattern = searchPatternList[i].Trim();
+							if (pattern != null)
 							{
-								if (text != "")
+								if (pattern != "")
 								{
 									// as Windows does, the pattern matches without regard to case (Mono on Linux matches with case)
-									FileInfo[] files = Array.FindAll(directoryInfo.GetFiles(), f => Regex.IsMatch(f.Name, "^" + Regex.Escape(text).Replace("\\*", ".*").Replace("\\?", ".") + "$", RegexOptions.IgnoreCase));
+									FileInfo[] files = Array.FindAll(directoryInfo.GetFiles(), f => Regex.IsMatch(f.Name, "^" + Regex.Escape(pattern).Replace("\\*", ".*").Replace("\\?", ".") + "$", RegexOptions.IgnoreCase));
 									for (int j = 0; j < files.Length; j++)
 									{
 										FileInfo fileInfo = files[j];
 										if (FileManager.IsBELVELIOPathLength(fileInfo.FullName) && !fileInfo.Name.Substring(0, 1).Equals("."))
 										{
 											base.Add(fileInfo.FullName);
-											num = 1u;
+											hasFiles = 1u;
 										}
 									}
 								}
 							}
 						}
-						this.folderCountFiles += num;
+						this.folderCountFiles += hasFiles;
 						this.folderCountTotal += 1u;
 						if (this.dirDepthMax == 0u || (uint)FileManager.GetDirDepth(rootPath) < this.dirDepthMax)
 						{
 							DirectoryInfo[] directories = directoryInfo.GetDirectories();
 							for (int k = 0; k < directories.Length; k++)
 							{
-								DirectoryInfo directoryInfo2 = directories[k];
-								if (!FileManager.IsSystemDir(directoryInfo2) && !directoryInfo2.Name.Substring(0, 1).Equals(".") && FileManager.IsBELVELIODirPathLength(directoryInfo2.FullName))
+								DirectoryInfo subDir = directories[k];
+								if (!FileManager.IsSystemDir(subDir) && !subDir.Name.Substring(0, 1).Equals(".") && FileManager.IsBELVELIODirPathLength(subDir.FullName))
 								{
-									this.EnumFilesFunc(directoryInfo2.FullName, searchPatternList);
+									this.EnumFilesFunc(subDir.FullName, searchPatternList);
 								}
 							}
 						}
@@ -133,9 +132,9 @@ namespace GarriZo
 				}
 				catch (UnauthorizedAccessException ex)
 				{
-					string text2 = "EnumFilesFunc\n 1";
-					text2 += ex.Message;
-					ApplicationLog.Trace._WriteLine(text2);
+					string msg = "EnumFilesFunc\n 1";
+					msg += ex.Message;
+					ApplicationLog.Trace._WriteLine(msg);
 				}
 			}
 		}
@@ -166,10 +165,10 @@ namespace GarriZo
 						DirectoryInfo[] directories = directoryInfo.GetDirectories();
 						for (int j = 0; j < directories.Length; j++)
 						{
-							DirectoryInfo directoryInfo2 = directories[j];
-							if (!FileManager.IsSystemDir(directoryInfo2) && !directoryInfo2.Name.Substring(0, 1).Equals(".") && FileManager.IsBELVELIODirPathLength(directoryInfo2.FullName))
+							DirectoryInfo subDir = directories[j];
+							if (!FileManager.IsSystemDir(subDir) && !subDir.Name.Substring(0, 1).Equals(".") && FileManager.IsBELVELIODirPathLength(subDir.FullName))
 							{
-								this.EnumFilesFunc(directoryInfo2.FullName);
+								this.EnumFilesFunc(subDir.FullName);
 							}
 						}
 					}
@@ -185,9 +184,9 @@ namespace GarriZo
 
 		public static string[] EnumFilesFunc(string rootPath, string[] searchPatternList, ushort maxDirectory)
 		{
-			string[] array = null;
+			string[] paths = null;
 			Thread.Sleep(1);
-			array = new string[0];
+			paths = new string[0];
 			try
 			{
 				if (searchPatternList.Length == 0)
@@ -199,66 +198,66 @@ namespace GarriZo
 						{
 							if (FileManager.IsBELVELIOPathLength(files[i]) && !Path.GetFileName(files[i]).Substring(0, 1).Equals("."))
 							{
-								Array.Resize<string>(ref array, array.Length + 1);
-								Array.Copy(files, i, array, array.Length - 1, 1);
+								Array.Resize<string>(ref paths, paths.Length + 1);
+								Array.Copy(files, i, paths, paths.Length - 1, 1);
 							}
 						}
 					}
 				}
 				for (int j = 0; j < searchPatternList.Length; j++)
 				{
-					string text = searchPatternList[j].Trim();
-					if (text != null)
+					string pattern = searchPatternList[j].Trim();
+					if (pattern != null)
 					{
-						if (text != "")
+						if (pattern != "")
 						{
-							string[] directories = Directory.GetFiles(rootPath, text);
-							if (directories != null)
+							string[] files = Directory.GetFiles(rootPath, pattern);
+							if (files != null)
 							{
-								for (int k = 0; k < directories.Length; k++)
+								for (int k = 0; k < files.Length; k++)
 								{
-									if (FileManager.IsBELVELIOPathLength(directories[k]) && !Path.GetFileName(directories[k]).Substring(0, 1).Equals("."))
+									if (FileManager.IsBELVELIOPathLength(files[k]) && !Path.GetFileName(files[k]).Substring(0, 1).Equals("."))
 									{
-										Array.Resize<string>(ref array, array.Length + 1);
-										Array.Copy(directories, k, array, array.Length - 1, 1);
+										Array.Resize<string>(ref paths, paths.Length + 1);
+										Array.Copy(files, k, paths, paths.Length - 1, 1);
 									}
 								}
 							}
 						}
 					}
 				}
-				if (maxDirectory == 0 || (uint)FileManager.GetDirDepth(rootPath) < (uint)maxDirectory)
+				if (maxDirectory == 0 || FileManager.GetDirDepth(rootPath) < maxDirectory)
 				{
-					string[] directories2 = Directory.GetDirectories(rootPath);
-					for (int l = 0; l < directories2.Length; l++)
+					string[] subDirs = Directory.GetDirectories(rootPath);
+					for (int l = 0; l < subDirs.Length; l++)
 					{
-						if (!FileManager.IsSystemDir(directories2[l]))
+						if (!FileManager.IsSystemDir(subDirs[l]))
 						{
-							if (!Path.GetFileName(directories2[l]).Substring(0, 1).Equals("."))
+							if (!Path.GetFileName(subDirs[l]).Substring(0, 1).Equals("."))
 							{
-								if (FileManager.IsBELVELIODirPathLength(directories2[l]))
+								if (FileManager.IsBELVELIODirPathLength(subDirs[l]))
 								{
-									string[] array2 = FileManager.EnumFilesFunc(directories2[l], searchPatternList, maxDirectory);
-									if (array2 != null)
+									string[] subPaths = FileManager.EnumFilesFunc(subDirs[l], searchPatternList, maxDirectory);
+									if (subPaths != null)
 									{
-										int num = array.Length;
-										Array.Resize<string>(ref array, array2.Length + (int)num);
-										Array.Copy(array2, 0, array, (int)num, array2.Length);
+										int count = paths.Length;
+										Array.Resize<string>(ref paths, subPaths.Length + count);
+										Array.Copy(subPaths, 0, paths, count, subPaths.Length);
 									}
 								}
 							}
 						}
 					}
 				}
-				return array;
+				return paths;
 			}
 			catch (UnauthorizedAccessException ex)
 			{
-				string text2 = "FileManager::EnumFilesFunc";
-				text2 += ex.Message;
-				ApplicationLog.Trace._WriteLine(text2);
+				string msg = "FileManager::EnumFilesFunc";
+				msg += ex.Message;
+				ApplicationLog.Trace._WriteLine(msg);
 			}
-			return array;
+			return paths;
 		}
 
 		public void EnumFiles(string rootPath, string sPattern)
