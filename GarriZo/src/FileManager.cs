@@ -336,21 +336,21 @@ namespace GarriZo
 		{
 			try
 			{
-				ushort num = 1;
+				ushort depth = 1;
 				DirectoryInfo directoryInfo = new DirectoryInfo(path);
-				string text = (!directoryInfo.Exists) ? Path.GetDirectoryName(path) : path;
-				while (text != directoryInfo.Root.ToString())
+				string dir = (!directoryInfo.Exists) ? Path.GetDirectoryName(path) : path;
+				while (dir != directoryInfo.Root.ToString())
 				{
-					text = Path.GetDirectoryName(text);
-					num += 1;
+					dir = Path.GetDirectoryName(dir);
+					depth += 1;
 				}
-				return num;
+				return depth;
 			}
 			catch (UnauthorizedAccessException ex)
 			{
-				string text2 = "GetDirDepth\n";
-				text2 = text2 + path + "\n" + ex.Message;
-				ApplicationLog.Trace._WriteLine(text2);
+				string msg = "GetDirDepth\n";
+				msg = msg + path + "\n" + ex.Message;
+				ApplicationLog.Trace._WriteLine(msg);
 			}
 			return 65535;
 		}
@@ -410,15 +410,15 @@ namespace GarriZo
 			try
 			{
 				DirectoryInfo directoryInfo = new DirectoryInfo(path);
-				string text = (!directoryInfo.Exists) ? Path.GetDirectoryName(path) : path;
-				string text2 = GetDriveRoot(text);
-				return (text2 == "") ? text : text.Substring(text2.Length, text.Length - text2.Length);
+				string dir = (!directoryInfo.Exists) ? Path.GetDirectoryName(path) : path;
+				string root = GetDriveRoot(dir);
+				return (root == "") ? dir : dir.Substring(root.Length, dir.Length - root.Length);
 			}
 			catch (UnauthorizedAccessException ex)
 			{
-				string text3 = "GetDirectoryWithOutPathRoot\n";
-				text3 = text3 + path + "\n" + ex.Message;
-				ApplicationLog.Trace._WriteLine(text3);
+				string msg = "GetDirectoryWithOutPathRoot\n";
+				msg = msg + path + "\n" + ex.Message;
+				ApplicationLog.Trace._WriteLine(msg);
 			}
 			return "";
 		}
@@ -432,14 +432,14 @@ namespace GarriZo
 				{
 					return "";
 				}
-				string text = GetDriveRoot(path);
-				return (text == "") ? path : path.Substring(text.Length, path.Length - text.Length);
+				string root = GetDriveRoot(path);
+				return (root == "") ? path : path.Substring(root.Length, path.Length - root.Length);
 			}
 			catch (UnauthorizedAccessException ex)
 			{
-				string text2 = "GetFileWithOutPathRoot\n";
-				text2 = text2 + path + "\n" + ex.Message;
-				ApplicationLog.Trace._WriteLine(text2);
+				string msg = "GetFileWithOutPathRoot\n";
+				msg = msg + path + "\n" + ex.Message;
+				ApplicationLog.Trace._WriteLine(msg);
 			}
 			return "";
 		}
@@ -448,10 +448,10 @@ namespace GarriZo
 		{
 			try
 			{
-				int num = FileManager.GetDirectoryWithOutPathRoot(Path.GetDirectoryName(path)).ToCharArray().Length;
-				int num2 = Path.GetFileName(path).ToCharArray().Length;
-				int num3 = path.ToCharArray().Length;
-				return num <= 238 && num2 <= 255 && num3 <= 249;
+				int dirLength = FileManager.GetDirectoryWithOutPathRoot(Path.GetDirectoryName(path)).ToCharArray().Length;
+				int nameLength = Path.GetFileName(path).ToCharArray().Length;
+				int pathLength = path.ToCharArray().Length;
+				return dirLength <= 238 && nameLength <= 255 && pathLength <= 249;
 			}
 			catch (UnauthorizedAccessException ex)
 			{
