@@ -1127,15 +1127,15 @@ namespace GarriZo
 								list.Add(directoryName);
 								directoryName = Path.GetDirectoryName(directoryName);
 							}
-							int num = list.Count;
-							while (num > 0)
+							int count = list.Count;
+							while (count > 0)
 							{
-								int num2 = num - 1;
-								if (!Directory.Exists(list[num2]))
+								int i = count - 1;
+								if (!Directory.Exists(list[i]))
 								{
-									Directory.CreateDirectory(list[num2]);
+									Directory.CreateDirectory(list[i]);
 								}
-								num = num2;
+								count = i;
 							}
 						}
 						File.Copy(base[index], destPath, this.copyOverwrite);
@@ -1226,18 +1226,18 @@ namespace GarriZo
 
 		private void Move(string oldDir, string newDir, int index)
 		{
-			string text = null;
+			string srcPath = null;
 			Thread.Sleep(1);
 			if (index < base.Count)
 			{
 				try
 				{
-					text = Path.Combine(oldDir, FileManager.GetFileWithOutPathRoot(base[index]));
+					srcPath = Path.Combine(oldDir, FileManager.GetFileWithOutPathRoot(base[index]));
 					string path = Path.Combine(newDir, base[index].Substring(this.restorePath.Length).TrimStart(new char[]
 					{
 						Path.DirectorySeparatorChar
 					}));
-					if (!new DirectoryInfo(text).Exists)
+					if (!new DirectoryInfo(srcPath).Exists)
 					{
 						string directoryName = Path.GetDirectoryName(path);
 						if (!Directory.Exists(directoryName))
@@ -1253,63 +1253,63 @@ namespace GarriZo
 								list.Add(directoryName);
 								directoryName = Path.GetDirectoryName(directoryName);
 							}
-							int num = list.Count;
-							while (num > 0)
+							int count = list.Count;
+							while (count > 0)
 							{
-								int num2 = num - 1;
-								if (!Directory.Exists(list[num2]))
+								int i = count - 1;
+								if (!Directory.Exists(list[i]))
 								{
-									Directory.CreateDirectory(list[num2]);
+									Directory.CreateDirectory(list[i]);
 								}
-								num = num2;
+								count = i;
 							}
 						}
 						if (File.Exists(path))
 						{
 							File.Delete(path);
 						}
-						File.Move(text, path);
+						File.Move(srcPath, path);
 					}
 				}
 				catch (UnauthorizedAccessException ex)
 				{
 					this.FileAccessExceptionMSG(ex.ToString(), "GarriZo.dll" + "::Move");
-					this.ffLogList.AddResult(text, FFResult.FFR_MOVE_FAILED);
+					this.ffLogList.AddResult(srcPath, FFResult.FFR_MOVE_FAILED);
 				}
 				catch (ArgumentNullException ex2)
 				{
 					this.FileAccessExceptionMSG(ex2.ToString(), "GarriZo.dll" + "::Move");
-					this.ffLogList.AddResult(text, FFResult.FFR_MOVE_FAILED);
+					this.ffLogList.AddResult(srcPath, FFResult.FFR_MOVE_FAILED);
 				}
 				catch (ArgumentException ex3)
 				{
 					this.FileAccessExceptionMSG(ex3.ToString(), "GarriZo.dll" + "::Move");
-					this.ffLogList.AddResult(text, FFResult.FFR_MOVE_FAILED);
+					this.ffLogList.AddResult(srcPath, FFResult.FFR_MOVE_FAILED);
 				}
 				catch (PathTooLongException ex4)
 				{
 					this.FileAccessExceptionMSG(ex4.ToString(), "GarriZo.dll" + "::Move");
-					this.ffLogList.AddResult(text, FFResult.FFR_MOVE_FAILED);
+					this.ffLogList.AddResult(srcPath, FFResult.FFR_MOVE_FAILED);
 				}
 				catch (DirectoryNotFoundException ex5)
 				{
 					this.FileAccessExceptionMSG(ex5.ToString(), "GarriZo.dll" + "::Move");
-					this.ffLogList.AddResult(text, FFResult.FFR_MOVE_FAILED);
+					this.ffLogList.AddResult(srcPath, FFResult.FFR_MOVE_FAILED);
 				}
 				catch (FileNotFoundException ex6)
 				{
 					this.FileAccessExceptionMSG(ex6.ToString(), "GarriZo.dll" + "::Move");
-					this.ffLogList.AddResult(text, FFResult.FFR_MOVE_FAILED);
+					this.ffLogList.AddResult(srcPath, FFResult.FFR_MOVE_FAILED);
 				}
 				catch (IOException ex7)
 				{
 					this.FileAccessExceptionMSG(ex7.ToString(), "GarriZo.dll" + "::Move");
-					this.ffLogList.AddResult(text, FFResult.FFR_MOVE_FAILED);
+					this.ffLogList.AddResult(srcPath, FFResult.FFR_MOVE_FAILED);
 				}
 				catch (NotSupportedException ex8)
 				{
 					this.FileAccessExceptionMSG(ex8.ToString(), "GarriZo.dll" + "::Move");
-					this.ffLogList.AddResult(text, FFResult.FFR_MOVE_FAILED);
+					this.ffLogList.AddResult(srcPath, FFResult.FFR_MOVE_FAILED);
 				}
 			}
 		}
