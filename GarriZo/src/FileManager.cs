@@ -1386,7 +1386,7 @@ namespace GarriZo
 
 		private uint GetFilesCountFunc(string rootPath, string[] searchPatternList)
 		{
-			uint num = 0u;
+			uint count = 0u;
 			if (this.getFilesCountCancel)
 			{
 				return 0u;
@@ -1399,21 +1399,20 @@ namespace GarriZo
 				}
 				Thread.Sleep(1);
 				DirectoryInfo directoryInfo = new DirectoryInfo(rootPath);
-				string[] array = searchPatternList;
-				for (int i = 0; i < array.Length; i++)
+				for (int i = 0; i < searchPatternList.Length; i++)
 				{
-					string text = array[i].Trim();
-					if (text != null)
+					string pattern = searchPatternList[i].Trim();
+					if (pattern != null)
 					{
-						if (text != "")
+						if (pattern != "")
 						{
-							FileInfo[] files = directoryInfo.GetFiles(text);
+							FileInfo[] files = directoryInfo.GetFiles(pattern);
 							for (int j = 0; j < files.Length; j++)
 							{
 								FileInfo fileInfo = files[j];
 								if (!fileInfo.Name.Substring(0, 1).Equals("."))
 								{
-									num += (uint)(FileManager.IsBELVELIOPathLength(fileInfo.FullName) ? 1 : 0);
+									count += (uint)(FileManager.IsBELVELIOPathLength(fileInfo.FullName) ? 1 : 0);
 								}
 							}
 						}
@@ -1421,7 +1420,7 @@ namespace GarriZo
 				}
 				if (this.getFilesDirDepthMax != 0u && (uint)FileManager.GetDirDepth(rootPath) >= this.getFilesDirDepthMax)
 				{
-					return num;
+					return count;
 				}
 				DirectoryInfo[] directories = directoryInfo.GetDirectories();
 				for (int l = 0; l < directories.Length; l++)
@@ -1435,23 +1434,23 @@ namespace GarriZo
 							{
 								continue;
 							}
-							num += this.GetFilesCountFunc(dirInfo.FullName, searchPatternList);
+							count += this.GetFilesCountFunc(dirInfo.FullName, searchPatternList);
 						}
 					}
 				}
 			}
 			catch (UnauthorizedAccessException ex)
 			{
-				string text2 = "GetFilesCountFunc 2\n";
-				text2 += ex.Message;
-				ApplicationLog.Trace._WriteLine(text2);
+				string msg = "GetFilesCountFunc 2\n";
+				msg += ex.Message;
+				ApplicationLog.Trace._WriteLine(msg);
 			}
-			return num;
+			return count;
 		}
 
 		private uint GetFilesCountFunc(string rootPath)
 		{
-			uint num = 0u;
+			uint count = 0u;
 			if (this.getFilesCountCancel)
 			{
 				return 0u;
@@ -1466,26 +1465,26 @@ namespace GarriZo
 					FileInfo fileInfo = files[i];
 					if (!fileInfo.Name.Substring(0, 1).Equals("."))
 					{
-						num += (uint)(FileManager.IsBELVELIOPathLength(fileInfo.FullName) ? 1 : 0);
+						count += (uint)(FileManager.IsBELVELIOPathLength(fileInfo.FullName) ? 1 : 0);
 					}
 				}
 				if (this.getFilesDirDepthMax != 0u && (uint)FileManager.GetDirDepth(rootPath) >= this.getFilesDirDepthMax)
 				{
-					return num;
+					return count;
 				}
 				DirectoryInfo[] directories = directoryInfo.GetDirectories();
 				for (int j = 0; j < directories.Length; j++)
 				{
-					DirectoryInfo directoryInfo2 = directories[j];
-					if (!FileManager.IsSystemDir(directoryInfo2.FullName))
+					DirectoryInfo subDir = directories[j];
+					if (!FileManager.IsSystemDir(subDir.FullName))
 					{
-						if (!directoryInfo2.Name.Substring(0, 1).Equals("."))
+						if (!subDir.Name.Substring(0, 1).Equals("."))
 						{
-							if (!FileManager.IsBELVELIODirPathLength(directoryInfo2.FullName))
+							if (!FileManager.IsBELVELIODirPathLength(subDir.FullName))
 							{
 								continue;
 							}
-							num += this.GetFilesCountFunc(directoryInfo2.FullName);
+							count += this.GetFilesCountFunc(subDir.FullName);
 						}
 					}
 				}
@@ -1496,7 +1495,7 @@ namespace GarriZo
 				text += ex.Message;
 				ApplicationLog.Trace._WriteLine(text);
 			}
-			return num;
+			return count;
 		}
 
 		private void FileAccessExceptionMSG(string msg, string title)
