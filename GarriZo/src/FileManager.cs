@@ -116,7 +116,7 @@ namespace GarriZo
 						}
 						this.folderCountFiles += hasFiles;
 						this.folderCountTotal += 1u;
-						if (this.dirDepthMax == 0u || (uint)FileManager.GetDirDepth(rootPath) < this.dirDepthMax)
+						if (this.dirDepthMax == 0u || FileManager.GetDirDepth(rootPath) < this.dirDepthMax)
 						{
 							DirectoryInfo[] directories = directoryInfo.GetDirectories();
 							for (int k = 0; k < directories.Length; k++)
@@ -160,7 +160,7 @@ namespace GarriZo
 							base.Add(fileInfo.FullName);
 						}
 					}
-					if (this.dirDepthMax == 0u || (uint)FileManager.GetDirDepth(rootPath) < this.dirDepthMax)
+					if (this.dirDepthMax == 0u || FileManager.GetDirDepth(rootPath) < this.dirDepthMax)
 					{
 						DirectoryInfo[] directories = directoryInfo.GetDirectories();
 						for (int j = 0; j < directories.Length; j++)
@@ -799,7 +799,7 @@ namespace GarriZo
 
 		public long CalcAllFileSize()
 		{
-			ulong num = 0uL;
+			ulong total = 0uL;
 			for (int i = 0; i < base.Count; i++)
 			{
 				try
@@ -807,7 +807,7 @@ namespace GarriZo
 					if (File.Exists(base[i]))
 					{
 						FileInfo fileInfo = new FileInfo(base[i]);
-						num += (ulong)fileInfo.Length;
+						total += (ulong)fileInfo.Length;
 					}
 				}
 				catch (UnauthorizedAccessException)
@@ -816,7 +816,7 @@ namespace GarriZo
 					ApplicationLog.Trace._WriteLine(msg);
 				}
 			}
-			return (long)num;
+			return (long)total;
 		}
 
 		public bool RestoreAsync(string restoreRoot, string drvLetter)
@@ -846,17 +846,17 @@ namespace GarriZo
 						}
 						else
 						{
-							int num = 0;
+							int serialNo = 0;
 							this.tempPath = Path.Combine(drvLetter, "dr");
 							while (Directory.Exists(this.tempPath))
 							{
-								if (num > 999)
+								if (serialNo > 999)
 								{
 									this.ffLogList.AddResult("restore", FFResult.FFR_CREATE_DIR_FAILED);
 									return false;
 								}
-								this.tempPath = Path.Combine(drvLetter, "dr" + num.ToString());
-								num++;
+								this.tempPath = Path.Combine(drvLetter, "dr" + serialNo.ToString());
+								serialNo++;
 							}
 							this.restoreCancel = false;
 							this.restoreStart = true;
@@ -901,7 +901,7 @@ namespace GarriZo
 
 		public long GetTotalFileSize()
 		{
-			long num = 0L;
+			long total = 0L;
 			for (int i = 0; i < base.Count; i++)
 			{
 				try
@@ -909,7 +909,7 @@ namespace GarriZo
 					FileInfo fileInfo = new FileInfo(base[i]);
 					if (fileInfo.Exists)
 					{
-						num += fileInfo.Length;
+						total += fileInfo.Length;
 					}
 				}
 				catch (UnauthorizedAccessException)
@@ -918,7 +918,7 @@ namespace GarriZo
 					ApplicationLog.Trace._WriteLine(msg);
 				}
 			}
-			return num;
+			return total;
 		}
 
 		public uint GetFilesCount(string rootPath, string sPattern)
@@ -1418,7 +1418,7 @@ namespace GarriZo
 						}
 					}
 				}
-				if (this.getFilesDirDepthMax != 0u && (uint)FileManager.GetDirDepth(rootPath) >= this.getFilesDirDepthMax)
+				if (this.getFilesDirDepthMax != 0u && FileManager.GetDirDepth(rootPath) >= this.getFilesDirDepthMax)
 				{
 					return count;
 				}
@@ -1468,7 +1468,7 @@ namespace GarriZo
 						count += (uint)(FileManager.IsBELVELIOPathLength(fileInfo.FullName) ? 1 : 0);
 					}
 				}
-				if (this.getFilesDirDepthMax != 0u && (uint)FileManager.GetDirDepth(rootPath) >= this.getFilesDirDepthMax)
+				if (this.getFilesDirDepthMax != 0u && FileManager.GetDirDepth(rootPath) >= this.getFilesDirDepthMax)
 				{
 					return count;
 				}
