@@ -282,13 +282,13 @@ namespace GarriZo
 						}
 						else
 						{
-							string[] array = sPattern.Split(new char[]
+							string[] patterns = sPattern.Split(new char[]
 							{
 								'|'
 							});
-							if (array.Length != 0)
+							if (patterns.Length != 0)
 							{
-								this.EnumFilesFunc(rootPath, array);
+								this.EnumFilesFunc(rootPath, patterns);
 							}
 							else
 							{
@@ -943,13 +943,13 @@ namespace GarriZo
 						}
 						else
 						{
-							string[] array = this.getFilesCountSearch.Split(new char[]
+							string[] patterns = this.getFilesCountSearch.Split(new char[]
 							{
 								'|'
 							});
-							if (array.Length != 0)
+							if (patterns.Length != 0)
 							{
-								this.filesCount = this.GetFilesCountFunc(this.getFilesCountRoot, array);
+								this.filesCount = this.GetFilesCountFunc(this.getFilesCountRoot, patterns);
 							}
 							else
 							{
@@ -1050,13 +1050,13 @@ namespace GarriZo
 					}
 					else
 					{
-						string[] array = this.enumFilesSearch.Split(new char[]
+						string[] patterns = this.enumFilesSearch.Split(new char[]
 						{
 							'|'
 						});
-						if (array.Length != 0)
+						if (patterns.Length != 0)
 						{
-							this.EnumFilesFunc(this.enumFilesRoot, array);
+							this.EnumFilesFunc(this.enumFilesRoot, patterns);
 						}
 						else
 						{
@@ -1354,13 +1354,13 @@ namespace GarriZo
 						}
 						else
 						{
-							string[] array = this.getFilesCountSearch.Split(new char[]
+							string[] patterns = this.getFilesCountSearch.Split(new char[]
 							{
 								'|'
 							});
-							if (array.Length != 0)
+							if (patterns.Length != 0)
 							{
-								this.filesCount = this.GetFilesCountFunc(this.getFilesCountRoot, array);
+								this.filesCount = this.GetFilesCountFunc(this.getFilesCountRoot, patterns);
 							}
 							else
 							{
