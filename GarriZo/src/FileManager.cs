@@ -1020,16 +1020,16 @@ namespace GarriZo
 
 		private void AddEvent()
 		{
-			this.enumEnd = (EventHandler)Delegate.Combine(this.enumEnd, new EventHandler(this.CheckEnumEndEvent));
-			this.copyEnd = (EventHandler)Delegate.Combine(this.copyEnd, new EventHandler(this.CheckCopyAllEndEvent));
-			this.restoreEnd = (EventHandler)Delegate.Combine(this.restoreEnd, new EventHandler(this.CheckRestoreEndEvent));
+			this.enumEnd += new EventHandler(this.CheckEnumEndEvent);
+			this.copyEnd += new EventHandler(this.CheckCopyAllEndEvent);
+			this.restoreEnd += new EventHandler(this.CheckRestoreEndEvent);
 		}
 
 		private void RemoveEvent()
 		{
-			this.enumEnd = (EventHandler)Delegate.Remove(this.enumEnd, new EventHandler(this.CheckEnumEndEvent));
-			this.copyEnd = (EventHandler)Delegate.Remove(this.copyEnd, new EventHandler(this.CheckCopyAllEndEvent));
-			this.restoreEnd = (EventHandler)Delegate.Remove(this.restoreEnd, new EventHandler(this.CheckRestoreEndEvent));
+			this.enumEnd -= new EventHandler(this.CheckEnumEndEvent);
+			this.copyEnd -= new EventHandler(this.CheckCopyAllEndEvent);
+			this.restoreEnd -= new EventHandler(this.CheckRestoreEndEvent);
 		}
 
 		private void EnumFilesDoWork(object obj)
