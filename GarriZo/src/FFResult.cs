@@ -1,6 +1,6 @@
 namespace GarriZo
 {
-	public enum FFResult : int
+	public enum FFResult
 	{
 		FFR_NO_FREE_SPACE = 6,
 		FFR_ACCESS_EXCEPTION = 5,
