@@ -643,7 +643,7 @@ namespace GarriZo
 
 		public bool DeleteFileAll()
 		{
-			List<string> list = new List<string>();
+			List<string> notDeleted = new List<string>();
 			int i = 0;
 			while (i < base.Count)
 			{
@@ -654,7 +654,7 @@ namespace GarriZo
 						File.Delete(base[i]);
 						if (File.Exists(base[i]))
 						{
-							list.Add(base[i]);
+							notDeleted.Add(base[i]);
 						}
 					}
 				}
@@ -668,14 +668,14 @@ namespace GarriZo
 			}
 			base.Clear();
 			int j = 0;
-			if (0 < list.Count)
+			if (0 < notDeleted.Count)
 			{
 				do
 				{
-					base.Add(list[j]);
+					base.Add(notDeleted[j]);
 					j++;
 				}
-				while (j < list.Count);
+				while (j < notDeleted.Count);
 			}
 			return base.Count <= 0;
 		}
