@@ -130,21 +130,21 @@ namespace DDJFileNameListDlg
             this.dataGridView1.Resize += new EventHandler(this.dataGridView1_Resize);
             resources.ApplyResources(this.noCol, "noCol");
             this.noCol.Name = "noCol";
-            ((DataGridViewColumn)this.noCol).ReadOnly = true;
-            ((DataGridViewColumn)this.noCol).Resizable = DataGridViewTriState.False;
+            this.noCol.ReadOnly = true;
+            this.noCol.Resizable = DataGridViewTriState.False;
             resources.ApplyResources(this.pathCol, "pathCol");
             this.pathCol.Name = "pathCol";
-            ((DataGridViewColumn)this.pathCol).ReadOnly = true;
+            this.pathCol.ReadOnly = true;
             resources.ApplyResources(this.fileCol, "fileCol");
             this.fileCol.Name = "fileCol";
-            ((DataGridViewColumn)this.fileCol).ReadOnly = true;
+            this.fileCol.ReadOnly = true;
             this.reasonCol.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
             resources.ApplyResources(this.reasonCol, "reasonCol");
             this.reasonCol.Name = "reasonCol";
-            ((DataGridViewColumn)this.reasonCol).ReadOnly = true;
+            this.reasonCol.ReadOnly = true;
             resources.ApplyResources(this.okBtn, "okBtn");
             Color okBtnBackColor = Color.FromArgb(66, 66, 66);
-            ((ButtonBase)this.okBtn).BackColor = okBtnBackColor;
+            this.okBtn.BackColor = okBtnBackColor;
             Color okBtnForeColor = Color.FromArgb(255, 159, 63);
             this.okBtn.ForeColor = okBtnForeColor;
             this.okBtn.ImageList = this.imageList;
@@ -168,7 +168,7 @@ namespace DDJFileNameListDlg
             this.label2.Name = "label2";
             resources.ApplyResources(this.logSaveBtn, "logSaveBtn");
             Color logSaveBtnBackColor = Color.FromArgb(66, 66, 66);
-            ((ButtonBase)this.logSaveBtn).BackColor = logSaveBtnBackColor;
+            this.logSaveBtn.BackColor = logSaveBtnBackColor;
             Color logSaveBtnForeColor = Color.FromArgb(255, 159, 63);
             this.logSaveBtn.ForeColor = logSaveBtnForeColor;
             this.logSaveBtn.ImageList = this.imageListSV;
@@ -185,7 +185,7 @@ namespace DDJFileNameListDlg
             resources.ApplyResources(this, "$this");
             this.AutoScaleMode = AutoScaleMode.Font;
             Color formBackColor = Color.FromArgb(33, 33, 33);
-            ((Form)this).BackColor = formBackColor;
+            this.BackColor = formBackColor;
             this.Controls.Add(this.logSaveBtn);
             this.Controls.Add(this.label2);
             this.Controls.Add(this.label1);
@@ -354,7 +354,7 @@ namespace DDJFileNameListDlg
 
             saveFileDialog.RestoreDirectory = true;
             if (saveFileDialog.ShowDialog() != DialogResult.OK)
-                return (string)null;
+                return null;
             return saveFileDialog.FileNames[0];
         }
 
