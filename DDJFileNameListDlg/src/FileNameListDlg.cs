@@ -276,21 +276,16 @@ namespace DDJFileNameListDlg
         private void SetDataGridViewValue()
         {
             int index = 0;
-            ErrFNList errFNList = this.errFNList;
             if (0 >= errFNList.errFNTable.GetItemCnt())
                 return;
             do
             {
                 int num = index + 1;
-                this.dataGridView1.Rows[index].Cells[0].Value = (object)num;
-                ErrFNItem errFNItem1 = this.errFNList.errFNTable.Get(index);
-                this.dataGridView1.Rows[index].Cells[1].Value = (object)errFNItem1.pathName;
-                ErrFNItem errFNItem2 = this.errFNList.errFNTable.Get(index);
-                this.dataGridView1.Rows[index].Cells[2].Value = (object)errFNItem2.fileName;
-                ErrFNItem errFNItem3 = this.errFNList.errFNTable.Get(index);
-                this.dataGridView1.Rows[index].Cells[3].Value = (object)errFNItem3.errReason;
+                this.dataGridView1.Rows[index].Cells[0].Value = num;
+                this.dataGridView1.Rows[index].Cells[1].Value = this.errFNList.errFNTable.Get(index).pathName;
+                this.dataGridView1.Rows[index].Cells[2].Value = this.errFNList.errFNTable.Get(index).fileName;
+                this.dataGridView1.Rows[index].Cells[3].Value = this.errFNList.errFNTable.Get(index).errReason;
                 index = num;
-                errFNList = this.errFNList;
             }
             while (index < errFNList.errFNTable.GetItemCnt());
         }
@@ -306,15 +301,10 @@ namespace DDJFileNameListDlg
                     for (int index = 0; index < this.errFNList.GetItemCnt(); ++index)
                     {
                         int num = index + 1;
-                        int num2 = num;
-                        string str = "\"" + num2.ToString() + "\"";
-                        string str2 = str + ",";
-                        string str3 = str2 + ("\"" + this.errFNList.Get(index).pathName + "\"");
-                        string str4 = str3 + ",";
-                        string str5 = str4 + ("\"" + this.errFNList.Get(index).fileName + "\"");
-                        string str6 = str5 + ",";
-                        string str7 = str6 + ("\"" + this.errFNList.Get(index).errReason + "\"");
-                        streamWriter.WriteLine(str7);
+                        streamWriter.WriteLine("\"" + num.ToString() + "\"" + ","
+                            + "\"" + this.errFNList.Get(index).pathName + "\"" + ","
+                            + "\"" + this.errFNList.Get(index).fileName + "\"" + ","
+                            + "\"" + this.errFNList.Get(index).errReason + "\"");
                     }
                 }
                 catch (Exception ex)
@@ -336,8 +326,7 @@ namespace DDJFileNameListDlg
         {
             if (!string.IsNullOrEmpty(systemPath) && !Directory.Exists(systemPath))
                 Directory.CreateDirectory(systemPath);
-            string systemPath1 = this.systemPath;
-            string str = Path.Combine(systemPath1, "DB_ERR_");
+            string str = Path.Combine(this.systemPath, "DB_ERR_");
             str += DateTime.Today.ToString("yyMMdd");
             int serialNo = 1;
             while (File.Exists(str + serialNo.ToString("00") + ".csv"))
