@@ -223,8 +223,8 @@ namespace DDJFileNameListDlg
         private void logSaveBtn_Click(object sender, EventArgs e)
         {
             string logFilename;
-            string str4;
-            string str3;
+            string errorMsg;
+            string savedMsg;
             bool result;
             do
             {
@@ -238,9 +238,9 @@ namespace DDJFileNameListDlg
                 }
                 catch (Exception ex)
                 {
-                    str4 = "A fatal error occurred.\n";
-                    str4 = str4 + ex.Message;
-                    MessageBox.Show(str4, "FileNameListDlg::logSaveBtn_Click Error");
+                    errorMsg = "A fatal error occurred.\n";
+                    errorMsg = errorMsg + ex.Message;
+                    MessageBox.Show(errorMsg, "FileNameListDlg::logSaveBtn_Click Error");
                     result = false;
                 }
                 if (!result)
@@ -249,9 +249,9 @@ namespace DDJFileNameListDlg
                 }
                 else
                 {
-                    str3 = logFilename + "\n";
-                    str3 = str3 + "File saved successfully.";
-                    MessageBox.Show(str3);
+                    savedMsg = logFilename + "\n";
+                    savedMsg = savedMsg + "File saved successfully.";
+                    MessageBox.Show(savedMsg);
                 }
             }
             while (logFilename != null && !result);
@@ -262,7 +262,7 @@ namespace DDJFileNameListDlg
             int fileWidth;
             int pathWidth;
             int noWidth;
-            int num = dataGridView1.Width - 32;
+            int width = dataGridView1.Width - 32;
             DataGridViewColumn column = this.dataGridView1.Columns[0];
             noWidth = column.Width;
             column = this.dataGridView1.Columns[1];
@@ -270,7 +270,7 @@ namespace DDJFileNameListDlg
             column = this.dataGridView1.Columns[2];
             fileWidth = column.Width;
             column = this.dataGridView1.Columns[3];
-            column.Width = num - fileWidth - pathWidth - noWidth;
+            column.Width = width - fileWidth - pathWidth - noWidth;
         }
 
         private void SetDataGridViewValue()
@@ -309,9 +309,9 @@ namespace DDJFileNameListDlg
                 }
                 catch (Exception ex)
                 {
-                    string str8 = "A fatal error occurred.\n";
-                    string str9 = str8 + ex.Message;
-                    MessageBox.Show(str9, "FileNameListDlg::SaveLog Error");
+                    string errorMsg = "A fatal error occurred.\n";
+                    errorMsg = errorMsg + ex.Message;
+                    MessageBox.Show(errorMsg, "FileNameListDlg::SaveLog Error");
                     return false;
                 }
             }
@@ -351,8 +351,8 @@ namespace DDJFileNameListDlg
         {
             if (e.RowIndex < 0)
                 return;
-            string path2 = Path.Combine(this.dataGridView1.Rows[e.RowIndex].Cells[1].Value.ToString(), this.dataGridView1.Rows[e.RowIndex].Cells[2].Value.ToString());
-            Process.Start("explorer.exe", "/n,/select, \"" + path2 + "\"");
+            string path = Path.Combine(this.dataGridView1.Rows[e.RowIndex].Cells[1].Value.ToString(), this.dataGridView1.Rows[e.RowIndex].Cells[2].Value.ToString());
+            Process.Start("explorer.exe", "/n,/select, \"" + path + "\"");
         }
     }
 }
