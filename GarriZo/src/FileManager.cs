@@ -349,7 +349,7 @@ namespace GarriZo
 				msg = msg + path + "\n" + ex.Message;
 				ApplicationLog.Trace._WriteLine(msg);
 			}
-			return 65535;
+			return ushort.MaxValue;
 		}
 
 		public static bool IsSystemDir(DirectoryInfo dirInfo)
