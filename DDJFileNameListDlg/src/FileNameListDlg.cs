@@ -130,21 +130,21 @@ namespace DDJFileNameListDlg
             this.dataGridView1.Resize += new EventHandler(this.dataGridView1_Resize);
             resources.ApplyResources(this.noCol, "noCol");
             this.noCol.Name = "noCol";
-            ((DataGridViewColumn)this.noCol).ReadOnly = true;
-            ((DataGridViewColumn)this.noCol).Resizable = DataGridViewTriState.False;
+            this.noCol.ReadOnly = true;
+            this.noCol.Resizable = DataGridViewTriState.False;
             resources.ApplyResources(this.pathCol, "pathCol");
             this.pathCol.Name = "pathCol";
-            ((DataGridViewColumn)this.pathCol).ReadOnly = true;
+            this.pathCol.ReadOnly = true;
             resources.ApplyResources(this.fileCol, "fileCol");
             this.fileCol.Name = "fileCol";
-            ((DataGridViewColumn)this.fileCol).ReadOnly = true;
+            this.fileCol.ReadOnly = true;
             this.reasonCol.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
             resources.ApplyResources(this.reasonCol, "reasonCol");
             this.reasonCol.Name = "reasonCol";
-            ((DataGridViewColumn)this.reasonCol).ReadOnly = true;
+            this.reasonCol.ReadOnly = true;
             resources.ApplyResources(this.okBtn, "okBtn");
             Color okBtnBackColor = Color.FromArgb(66, 66, 66);
-            ((ButtonBase)this.okBtn).BackColor = okBtnBackColor;
+            this.okBtn.BackColor = okBtnBackColor;
             Color okBtnForeColor = Color.FromArgb(255, 159, 63);
             this.okBtn.ForeColor = okBtnForeColor;
             this.okBtn.ImageList = this.imageList;
@@ -168,7 +168,7 @@ namespace DDJFileNameListDlg
             this.label2.Name = "label2";
             resources.ApplyResources(this.logSaveBtn, "logSaveBtn");
             Color logSaveBtnBackColor = Color.FromArgb(66, 66, 66);
-            ((ButtonBase)this.logSaveBtn).BackColor = logSaveBtnBackColor;
+            this.logSaveBtn.BackColor = logSaveBtnBackColor;
             Color logSaveBtnForeColor = Color.FromArgb(255, 159, 63);
             this.logSaveBtn.ForeColor = logSaveBtnForeColor;
             this.logSaveBtn.ImageList = this.imageListSV;
@@ -185,7 +185,7 @@ namespace DDJFileNameListDlg
             resources.ApplyResources(this, "$this");
             this.AutoScaleMode = AutoScaleMode.Font;
             Color formBackColor = Color.FromArgb(33, 33, 33);
-            ((Form)this).BackColor = formBackColor;
+            this.BackColor = formBackColor;
             this.Controls.Add(this.logSaveBtn);
             this.Controls.Add(this.label2);
             this.Controls.Add(this.label1);
@@ -223,8 +223,8 @@ namespace DDJFileNameListDlg
         private void logSaveBtn_Click(object sender, EventArgs e)
         {
             string logFilename;
-            string str4;
-            string str3;
+            string errorMsg;
+            string savedMsg;
             bool result;
             do
             {
@@ -238,9 +238,9 @@ namespace DDJFileNameListDlg
                 }
                 catch (Exception ex)
                 {
-                    str4 = "A fatal error occurred.\n";
-                    str4 = str4 + ex.Message;
-                    MessageBox.Show(str4, "FileNameListDlg::logSaveBtn_Click Error");
+                    errorMsg = "A fatal error occurred.\n";
+                    errorMsg = errorMsg + ex.Message;
+                    MessageBox.Show(errorMsg, "FileNameListDlg::logSaveBtn_Click Error");
                     result = false;
                 }
                 if (!result)
@@ -249,9 +249,9 @@ namespace DDJFileNameListDlg
                 }
                 else
                 {
-                    str3 = logFilename + "\n";
-                    str3 = str3 + "File saved successfully.";
-                    MessageBox.Show(str3);
+                    savedMsg = logFilename + "\n";
+                    savedMsg = savedMsg + "File saved successfully.";
+                    MessageBox.Show(savedMsg);
                 }
             }
             while (logFilename != null && !result);
@@ -262,7 +262,7 @@ namespace DDJFileNameListDlg
             int fileWidth;
             int pathWidth;
             int noWidth;
-            int num = dataGridView1.Width - 32;
+            int width = dataGridView1.Width - 32;
             DataGridViewColumn column = this.dataGridView1.Columns[0];
             noWidth = column.Width;
             column = this.dataGridView1.Columns[1];
@@ -270,32 +270,26 @@ namespace DDJFileNameListDlg
             column = this.dataGridView1.Columns[2];
             fileWidth = column.Width;
             column = this.dataGridView1.Columns[3];
-            column.Width = num - fileWidth - pathWidth - noWidth;
+            column.Width = width - fileWidth - pathWidth - noWidth;
         }
 
         private void SetDataGridViewValue()
         {
             int index = 0;
-            ErrFNList errFNList = this.errFNList;
             if (0 >= errFNList.errFNTable.GetItemCnt())
                 return;
             do
             {
                 int num = index + 1;
-                this.dataGridView1.Rows[index].Cells[0].Value = (object)num;
-                ErrFNItem errFNItem1 = this.errFNList.errFNTable.Get(index);
-                this.dataGridView1.Rows[index].Cells[1].Value = (object)errFNItem1.pathName;
-                ErrFNItem errFNItem2 = this.errFNList.errFNTable.Get(index);
-                this.dataGridView1.Rows[index].Cells[2].Value = (object)errFNItem2.fileName;
-                ErrFNItem errFNItem3 = this.errFNList.errFNTable.Get(index);
-                this.dataGridView1.Rows[index].Cells[3].Value = (object)errFNItem3.errReason;
+                this.dataGridView1.Rows[index].Cells[0].Value = num;
+                this.dataGridView1.Rows[index].Cells[1].Value = this.errFNList.errFNTable.Get(index).pathName;
+                this.dataGridView1.Rows[index].Cells[2].Value = this.errFNList.errFNTable.Get(index).fileName;
+                this.dataGridView1.Rows[index].Cells[3].Value = this.errFNList.errFNTable.Get(index).errReason;
                 index = num;
-                errFNList = this.errFNList;
             }
             while (index < errFNList.errFNTable.GetItemCnt());
         }
 
-        [return: MarshalAs(UnmanagedType.U1)]
         private bool SaveLog(string logFilename)
         {
             StreamWriter streamWriter = new StreamWriter(logFilename, false, Encoding.UTF8);
@@ -307,22 +301,17 @@ namespace DDJFileNameListDlg
                     for (int index = 0; index < this.errFNList.GetItemCnt(); ++index)
                     {
                         int num = index + 1;
-                        int num2 = num;
-                        string str = "\"" + num2.ToString() + "\"";
-                        string str2 = str + ",";
-                        string str3 = str2 + ("\"" + this.errFNList.Get(index).pathName + "\"");
-                        string str4 = str3 + ",";
-                        string str5 = str4 + ("\"" + this.errFNList.Get(index).fileName + "\"");
-                        string str6 = str5 + ",";
-                        string str7 = str6 + ("\"" + this.errFNList.Get(index).errReason + "\"");
-                        streamWriter.WriteLine(str7);
+                        streamWriter.WriteLine("\"" + num.ToString() + "\"" + ","
+                            + "\"" + this.errFNList.Get(index).pathName + "\"" + ","
+                            + "\"" + this.errFNList.Get(index).fileName + "\"" + ","
+                            + "\"" + this.errFNList.Get(index).errReason + "\"");
                     }
                 }
                 catch (Exception ex)
                 {
-                    string str8 = "A fatal error occurred.\n";
-                    string str9 = str8 + ex.Message;
-                    MessageBox.Show(str9, "FileNameListDlg::SaveLog Error");
+                    string errorMsg = "A fatal error occurred.\n";
+                    errorMsg = errorMsg + ex.Message;
+                    MessageBox.Show(errorMsg, "FileNameListDlg::SaveLog Error");
                     return false;
                 }
             }
@@ -337,8 +326,7 @@ namespace DDJFileNameListDlg
         {
             if (!string.IsNullOrEmpty(systemPath) && !Directory.Exists(systemPath))
                 Directory.CreateDirectory(systemPath);
-            string systemPath1 = this.systemPath;
-            string str = Path.Combine(systemPath1, "DB_ERR_");
+            string str = Path.Combine(this.systemPath, "DB_ERR_");
             str += DateTime.Today.ToString("yyMMdd");
             int serialNo = 1;
             while (File.Exists(str + serialNo.ToString("00") + ".csv"))
@@ -355,7 +343,7 @@ namespace DDJFileNameListDlg
 
             saveFileDialog.RestoreDirectory = true;
             if (saveFileDialog.ShowDialog() != DialogResult.OK)
-                return (string)null;
+                return null;
             return saveFileDialog.FileNames[0];
         }
 
@@ -363,8 +351,8 @@ namespace DDJFileNameListDlg
         {
             if (e.RowIndex < 0)
                 return;
-            string path2 = Path.Combine(this.dataGridView1.Rows[e.RowIndex].Cells[1].Value.ToString(), this.dataGridView1.Rows[e.RowIndex].Cells[2].Value.ToString());
-            Process.Start("explorer.exe", "/n,/select, \"" + path2 + "\"");
+            string path = Path.Combine(this.dataGridView1.Rows[e.RowIndex].Cells[1].Value.ToString(), this.dataGridView1.Rows[e.RowIndex].Cells[2].Value.ToString());
+            Process.Start("explorer.exe", "/n,/select, \"" + path + "\"");
         }
     }
 }

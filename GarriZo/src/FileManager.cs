@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
-using System.Runtime.CompilerServices;
-using System.Runtime.InteropServices;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
@@ -11,7 +8,6 @@ using BrameVo;
 
 namespace GarriZo
 {
-	[DefaultMember("Item")]
 	public partial class FileManager : List<string>, IDisposable
 	{
 		public uint dirDepthMax;
@@ -93,40 +89,39 @@ namespace GarriZo
 					if (Directory.Exists(rootPath))
 					{
 						DirectoryInfo directoryInfo = new DirectoryInfo(rootPath);
-						uint num = 0u;
-						string[] array = searchPatternList;
-						for (int i = 0; i < array.Length; i++)
+						uint hasFiles = 0u;
+						for (int i = 0; i < searchPatternList.Length; i++)
 						{
-							string text = array[i].Trim();
-							if (text != null)
+							string pattern = searchPatternList[i].Trim();
+							if (pattern != null)
 							{
-								if (text != "")
+								if (pattern != "")
 								{
 									// as Windows does, the pattern matches without regard to case (Mono on Linux matches with case)
-									FileInfo[] files = Array.FindAll(directoryInfo.GetFiles(), f => Regex.IsMatch(f.Name, "^" + Regex.Escape(text).Replace("\\*", ".*").Replace("\\?", ".") + "$", RegexOptions.IgnoreCase));
+									FileInfo[] files = Array.FindAll(directoryInfo.GetFiles(), f => Regex.IsMatch(f.Name, "^" + Regex.Escape(pattern).Replace("\\*", ".*").Replace("\\?", ".") + "$", RegexOptions.IgnoreCase));
 									for (int j = 0; j < files.Length; j++)
 									{
 										FileInfo fileInfo = files[j];
 										if (FileManager.IsBELVELIOPathLength(fileInfo.FullName) && !fileInfo.Name.Substring(0, 1).Equals("."))
 										{
 											base.Add(fileInfo.FullName);
-											num = 1u;
+											hasFiles = 1u;
 										}
 									}
 								}
 							}
 						}
-						this.folderCountFiles += num;
+						this.folderCountFiles += hasFiles;
 						this.folderCountTotal += 1u;
-						if (this.dirDepthMax == 0u || (uint)FileManager.GetDirDepth(rootPath) < this.dirDepthMax)
+						if (this.dirDepthMax == 0u || FileManager.GetDirDepth(rootPath) < this.dirDepthMax)
 						{
 							DirectoryInfo[] directories = directoryInfo.GetDirectories();
 							for (int k = 0; k < directories.Length; k++)
 							{
-								DirectoryInfo directoryInfo2 = directories[k];
-								if (!FileManager.IsSystemDir(directoryInfo2) && !directoryInfo2.Name.Substring(0, 1).Equals(".") && FileManager.IsBELVELIODirPathLength(directoryInfo2.FullName))
+								DirectoryInfo subDir = directories[k];
+								if (!FileManager.IsSystemDir(subDir) && !subDir.Name.Substring(0, 1).Equals(".") && FileManager.IsBELVELIODirPathLength(subDir.FullName))
 								{
-									this.EnumFilesFunc(directoryInfo2.FullName, searchPatternList);
+									this.EnumFilesFunc(subDir.FullName, searchPatternList);
 								}
 							}
 						}
@@ -134,9 +129,9 @@ namespace GarriZo
 				}
 				catch (UnauthorizedAccessException ex)
 				{
-					string text2 = "EnumFilesFunc\n 1";
-					text2 += ex.Message;
-					ApplicationLog.Trace.WriteRawLine(text2);
+					string msg = "EnumFilesFunc\n 1";
+					msg += ex.Message;
+					ApplicationLog.Trace.WriteRawLine(msg);
 				}
 			}
 		}
@@ -162,15 +157,15 @@ namespace GarriZo
 							base.Add(fileInfo.FullName);
 						}
 					}
-					if (this.dirDepthMax == 0u || (uint)FileManager.GetDirDepth(rootPath) < this.dirDepthMax)
+					if (this.dirDepthMax == 0u || FileManager.GetDirDepth(rootPath) < this.dirDepthMax)
 					{
 						DirectoryInfo[] directories = directoryInfo.GetDirectories();
 						for (int j = 0; j < directories.Length; j++)
 						{
-							DirectoryInfo directoryInfo2 = directories[j];
-							if (!FileManager.IsSystemDir(directoryInfo2) && !directoryInfo2.Name.Substring(0, 1).Equals(".") && FileManager.IsBELVELIODirPathLength(directoryInfo2.FullName))
+							DirectoryInfo subDir = directories[j];
+							if (!FileManager.IsSystemDir(subDir) && !subDir.Name.Substring(0, 1).Equals(".") && FileManager.IsBELVELIODirPathLength(subDir.FullName))
 							{
-								this.EnumFilesFunc(directoryInfo2.FullName);
+								this.EnumFilesFunc(subDir.FullName);
 							}
 						}
 					}
@@ -186,9 +181,9 @@ namespace GarriZo
 
 		public static string[] EnumFilesFunc(string rootPath, string[] searchPatternList, ushort maxDirectory)
 		{
-			string[] array = null;
+			string[] paths = null;
 			Thread.Sleep(1);
-			array = new string[0];
+			paths = new string[0];
 			try
 			{
 				if (searchPatternList.Length == 0)
@@ -200,66 +195,66 @@ namespace GarriZo
 						{
 							if (FileManager.IsBELVELIOPathLength(files[i]) && !Path.GetFileName(files[i]).Substring(0, 1).Equals("."))
 							{
-								Array.Resize<string>(ref array, array.Length + 1);
-								Array.Copy(files, i, array, array.Length - 1, 1);
+								Array.Resize<string>(ref paths, paths.Length + 1);
+								Array.Copy(files, i, paths, paths.Length - 1, 1);
 							}
 						}
 					}
 				}
 				for (int j = 0; j < searchPatternList.Length; j++)
 				{
-					string text = searchPatternList[j].Trim();
-					if (text != null)
+					string pattern = searchPatternList[j].Trim();
+					if (pattern != null)
 					{
-						if (text != "")
+						if (pattern != "")
 						{
-							string[] directories = Directory.GetFiles(rootPath, text);
-							if (directories != null)
+							string[] files = Directory.GetFiles(rootPath, pattern);
+							if (files != null)
 							{
-								for (int k = 0; k < directories.Length; k++)
+								for (int k = 0; k < files.Length; k++)
 								{
-									if (FileManager.IsBELVELIOPathLength(directories[k]) && !Path.GetFileName(directories[k]).Substring(0, 1).Equals("."))
+									if (FileManager.IsBELVELIOPathLength(files[k]) && !Path.GetFileName(files[k]).Substring(0, 1).Equals("."))
 									{
-										Array.Resize<string>(ref array, array.Length + 1);
-										Array.Copy(directories, k, array, array.Length - 1, 1);
+										Array.Resize<string>(ref paths, paths.Length + 1);
+										Array.Copy(files, k, paths, paths.Length - 1, 1);
 									}
 								}
 							}
 						}
 					}
 				}
-				if (maxDirectory == 0 || (uint)FileManager.GetDirDepth(rootPath) < (uint)maxDirectory)
+				if (maxDirectory == 0 || FileManager.GetDirDepth(rootPath) < maxDirectory)
 				{
-					string[] directories2 = Directory.GetDirectories(rootPath);
-					for (int l = 0; l < directories2.Length; l++)
+					string[] subDirs = Directory.GetDirectories(rootPath);
+					for (int l = 0; l < subDirs.Length; l++)
 					{
-						if (!FileManager.IsSystemDir(directories2[l]))
+						if (!FileManager.IsSystemDir(subDirs[l]))
 						{
-							if (!Path.GetFileName(directories2[l]).Substring(0, 1).Equals("."))
+							if (!Path.GetFileName(subDirs[l]).Substring(0, 1).Equals("."))
 							{
-								if (FileManager.IsBELVELIODirPathLength(directories2[l]))
+								if (FileManager.IsBELVELIODirPathLength(subDirs[l]))
 								{
-									string[] array2 = FileManager.EnumFilesFunc(directories2[l], searchPatternList, maxDirectory);
-									if (array2 != null)
+									string[] subPaths = FileManager.EnumFilesFunc(subDirs[l], searchPatternList, maxDirectory);
+									if (subPaths != null)
 									{
-										int num = array.Length;
-										Array.Resize<string>(ref array, array2.Length + (int)num);
-										Array.Copy(array2, 0, array, (int)num, array2.Length);
+										int count = paths.Length;
+										Array.Resize<string>(ref paths, subPaths.Length + count);
+										Array.Copy(subPaths, 0, paths, count, subPaths.Length);
 									}
 								}
 							}
 						}
 					}
 				}
-				return array;
+				return paths;
 			}
 			catch (UnauthorizedAccessException ex)
 			{
-				string text2 = "FileManager::EnumFilesFunc";
-				text2 += ex.Message;
-				ApplicationLog.Trace.WriteRawLine(text2);
+				string msg = "FileManager::EnumFilesFunc";
+				msg += ex.Message;
+				ApplicationLog.Trace.WriteRawLine(msg);
 			}
-			return array;
+			return paths;
 		}
 
 		public void EnumFiles(string rootPath, string sPattern)
@@ -284,13 +279,13 @@ namespace GarriZo
 						}
 						else
 						{
-							string[] array = sPattern.Split(new char[]
+							string[] patterns = sPattern.Split(new char[]
 							{
 								'|'
 							});
-							if (array.Length != 0)
+							if (patterns.Length != 0)
 							{
-								this.EnumFilesFunc(rootPath, array);
+								this.EnumFilesFunc(rootPath, patterns);
 							}
 							else
 							{
@@ -338,23 +333,23 @@ namespace GarriZo
 		{
 			try
 			{
-				ushort num = 1;
+				ushort depth = 1;
 				DirectoryInfo directoryInfo = new DirectoryInfo(path);
-				string text = (!directoryInfo.Exists) ? Path.GetDirectoryName(path) : path;
-				while (text != directoryInfo.Root.ToString())
+				string dir = (!directoryInfo.Exists) ? Path.GetDirectoryName(path) : path;
+				while (dir != directoryInfo.Root.ToString())
 				{
-					text = Path.GetDirectoryName(text);
-					num += 1;
+					dir = Path.GetDirectoryName(dir);
+					depth += 1;
 				}
-				return num;
+				return depth;
 			}
 			catch (UnauthorizedAccessException ex)
 			{
-				string text2 = "GetDirDepth\n";
-				text2 = text2 + path + "\n" + ex.Message;
-				ApplicationLog.Trace.WriteRawLine(text2);
+				string msg = "GetDirDepth\n";
+				msg = msg + path + "\n" + ex.Message;
+				ApplicationLog.Trace.WriteRawLine(msg);
 			}
-			return 65535;
+			return ushort.MaxValue;
 		}
 
 		public static bool IsSystemDir(DirectoryInfo dirInfo)
@@ -412,15 +407,15 @@ namespace GarriZo
 			try
 			{
 				DirectoryInfo directoryInfo = new DirectoryInfo(path);
-				string text = (!directoryInfo.Exists) ? Path.GetDirectoryName(path) : path;
-				string text2 = GetDriveRoot(text);
-				return (text2 == "") ? text : text.Substring(text2.Length, text.Length - text2.Length);
+				string dir = (!directoryInfo.Exists) ? Path.GetDirectoryName(path) : path;
+				string root = GetDriveRoot(dir);
+				return (root == "") ? dir : dir.Substring(root.Length, dir.Length - root.Length);
 			}
 			catch (UnauthorizedAccessException ex)
 			{
-				string text3 = "GetDirectoryWithOutPathRoot\n";
-				text3 = text3 + path + "\n" + ex.Message;
-				ApplicationLog.Trace.WriteRawLine(text3);
+				string msg = "GetDirectoryWithOutPathRoot\n";
+				msg = msg + path + "\n" + ex.Message;
+				ApplicationLog.Trace.WriteRawLine(msg);
 			}
 			return "";
 		}
@@ -434,14 +429,14 @@ namespace GarriZo
 				{
 					return "";
 				}
-				string text = GetDriveRoot(path);
-				return (text == "") ? path : path.Substring(text.Length, path.Length - text.Length);
+				string root = GetDriveRoot(path);
+				return (root == "") ? path : path.Substring(root.Length, path.Length - root.Length);
 			}
 			catch (UnauthorizedAccessException ex)
 			{
-				string text2 = "GetFileWithOutPathRoot\n";
-				text2 = text2 + path + "\n" + ex.Message;
-				ApplicationLog.Trace.WriteRawLine(text2);
+				string msg = "GetFileWithOutPathRoot\n";
+				msg = msg + path + "\n" + ex.Message;
+				ApplicationLog.Trace.WriteRawLine(msg);
 			}
 			return "";
 		}
@@ -450,10 +445,10 @@ namespace GarriZo
 		{
 			try
 			{
-				int num = FileManager.GetDirectoryWithOutPathRoot(Path.GetDirectoryName(path)).ToCharArray().Length;
-				int num2 = Path.GetFileName(path).ToCharArray().Length;
-				int num3 = path.ToCharArray().Length;
-				return num <= 238 && num2 <= 255 && num3 <= 249;
+				int dirLength = FileManager.GetDirectoryWithOutPathRoot(Path.GetDirectoryName(path)).ToCharArray().Length;
+				int nameLength = Path.GetFileName(path).ToCharArray().Length;
+				int pathLength = path.ToCharArray().Length;
+				return dirLength <= 238 && nameLength <= 255 && pathLength <= 249;
 			}
 			catch (UnauthorizedAccessException ex)
 			{
@@ -648,7 +643,7 @@ namespace GarriZo
 
 		public bool DeleteFileAll()
 		{
-			List<string> list = new List<string>();
+			List<string> notDeleted = new List<string>();
 			int i = 0;
 			while (i < base.Count)
 			{
@@ -659,7 +654,7 @@ namespace GarriZo
 						File.Delete(base[i]);
 						if (File.Exists(base[i]))
 						{
-							list.Add(base[i]);
+							notDeleted.Add(base[i]);
 						}
 					}
 				}
@@ -673,14 +668,14 @@ namespace GarriZo
 			}
 			base.Clear();
 			int j = 0;
-			if (0 < list.Count)
+			if (0 < notDeleted.Count)
 			{
 				do
 				{
-					base.Add(list[j]);
+					base.Add(notDeleted[j]);
 					j++;
 				}
-				while (j < list.Count);
+				while (j < notDeleted.Count);
 			}
 			return base.Count <= 0;
 		}
@@ -801,7 +796,7 @@ namespace GarriZo
 
 		public long CalcAllFileSize()
 		{
-			ulong num = 0uL;
+			ulong total = 0uL;
 			for (int i = 0; i < base.Count; i++)
 			{
 				try
@@ -809,7 +804,7 @@ namespace GarriZo
 					if (File.Exists(base[i]))
 					{
 						FileInfo fileInfo = new FileInfo(base[i]);
-						num += (ulong)fileInfo.Length;
+						total += (ulong)fileInfo.Length;
 					}
 				}
 				catch (UnauthorizedAccessException)
@@ -818,7 +813,7 @@ namespace GarriZo
 					ApplicationLog.Trace.WriteRawLine(msg);
 				}
 			}
-			return (long)num;
+			return (long)total;
 		}
 
 		public bool RestoreAsync(string restoreRoot, string drvLetter)
@@ -848,17 +843,17 @@ namespace GarriZo
 						}
 						else
 						{
-							int num = 0;
+							int serialNo = 0;
 							this.tempPath = Path.Combine(drvLetter, "dr");
 							while (Directory.Exists(this.tempPath))
 							{
-								if (num > 999)
+								if (serialNo > 999)
 								{
 									this.ffLogList.AddResult("restore", FFResult.FFR_CREATE_DIR_FAILED);
 									return false;
 								}
-								this.tempPath = Path.Combine(drvLetter, "dr" + num.ToString());
-								num++;
+								this.tempPath = Path.Combine(drvLetter, "dr" + serialNo.ToString());
+								serialNo++;
 							}
 							this.restoreCancel = false;
 							this.restoreStart = true;
@@ -903,7 +898,7 @@ namespace GarriZo
 
 		public long GetTotalFileSize()
 		{
-			long num = 0L;
+			long total = 0L;
 			for (int i = 0; i < base.Count; i++)
 			{
 				try
@@ -911,7 +906,7 @@ namespace GarriZo
 					FileInfo fileInfo = new FileInfo(base[i]);
 					if (fileInfo.Exists)
 					{
-						num += fileInfo.Length;
+						total += fileInfo.Length;
 					}
 				}
 				catch (UnauthorizedAccessException)
@@ -920,7 +915,7 @@ namespace GarriZo
 					ApplicationLog.Trace.WriteRawLine(msg);
 				}
 			}
-			return num;
+			return total;
 		}
 
 		public uint GetFilesCount(string rootPath, string sPattern)
@@ -945,13 +940,13 @@ namespace GarriZo
 						}
 						else
 						{
-							string[] array = this.getFilesCountSearch.Split(new char[]
+							string[] patterns = this.getFilesCountSearch.Split(new char[]
 							{
 								'|'
 							});
-							if (array.Length != 0)
+							if (patterns.Length != 0)
 							{
-								this.filesCount = this.GetFilesCountFunc(this.getFilesCountRoot, array);
+								this.filesCount = this.GetFilesCountFunc(this.getFilesCountRoot, patterns);
 							}
 							else
 							{
@@ -1022,16 +1017,16 @@ namespace GarriZo
 
 		private void AddEvent()
 		{
-			this.enumEnd = (EventHandler)Delegate.Combine(this.enumEnd, new EventHandler(this.CheckEnumEndEvent));
-			this.copyEnd = (EventHandler)Delegate.Combine(this.copyEnd, new EventHandler(this.CheckCopyAllEndEvent));
-			this.restoreEnd = (EventHandler)Delegate.Combine(this.restoreEnd, new EventHandler(this.CheckRestoreEndEvent));
+			this.enumEnd += new EventHandler(this.CheckEnumEndEvent);
+			this.copyEnd += new EventHandler(this.CheckCopyAllEndEvent);
+			this.restoreEnd += new EventHandler(this.CheckRestoreEndEvent);
 		}
 
 		private void RemoveEvent()
 		{
-			this.enumEnd = (EventHandler)Delegate.Remove(this.enumEnd, new EventHandler(this.CheckEnumEndEvent));
-			this.copyEnd = (EventHandler)Delegate.Remove(this.copyEnd, new EventHandler(this.CheckCopyAllEndEvent));
-			this.restoreEnd = (EventHandler)Delegate.Remove(this.restoreEnd, new EventHandler(this.CheckRestoreEndEvent));
+			this.enumEnd -= new EventHandler(this.CheckEnumEndEvent);
+			this.copyEnd -= new EventHandler(this.CheckCopyAllEndEvent);
+			this.restoreEnd -= new EventHandler(this.CheckRestoreEndEvent);
 		}
 
 		private void EnumFilesDoWork(object obj)
@@ -1052,13 +1047,13 @@ namespace GarriZo
 					}
 					else
 					{
-						string[] array = this.enumFilesSearch.Split(new char[]
+						string[] patterns = this.enumFilesSearch.Split(new char[]
 						{
 							'|'
 						});
-						if (array.Length != 0)
+						if (patterns.Length != 0)
 						{
-							this.EnumFilesFunc(this.enumFilesRoot, array);
+							this.EnumFilesFunc(this.enumFilesRoot, patterns);
 						}
 						else
 						{
@@ -1129,15 +1124,15 @@ namespace GarriZo
 								list.Add(directoryName);
 								directoryName = Path.GetDirectoryName(directoryName);
 							}
-							int num = list.Count;
-							while (num > 0)
+							int count = list.Count;
+							while (count > 0)
 							{
-								int num2 = num - 1;
-								if (!Directory.Exists(list[num2]))
+								int i = count - 1;
+								if (!Directory.Exists(list[i]))
 								{
-									Directory.CreateDirectory(list[num2]);
+									Directory.CreateDirectory(list[i]);
 								}
-								num = num2;
+								count = i;
 							}
 						}
 						File.Copy(base[index], destPath, this.copyOverwrite);
@@ -1228,18 +1223,18 @@ namespace GarriZo
 
 		private void Move(string oldDir, string newDir, int index)
 		{
-			string text = null;
+			string srcPath = null;
 			Thread.Sleep(1);
 			if (index < base.Count)
 			{
 				try
 				{
-					text = Path.Combine(oldDir, FileManager.GetFileWithOutPathRoot(base[index]));
+					srcPath = Path.Combine(oldDir, FileManager.GetFileWithOutPathRoot(base[index]));
 					string path = Path.Combine(newDir, base[index].Substring(this.restorePath.Length).TrimStart(new char[]
 					{
 						Path.DirectorySeparatorChar
 					}));
-					if (!new DirectoryInfo(text).Exists)
+					if (!new DirectoryInfo(srcPath).Exists)
 					{
 						string directoryName = Path.GetDirectoryName(path);
 						if (!Directory.Exists(directoryName))
@@ -1255,63 +1250,63 @@ namespace GarriZo
 								list.Add(directoryName);
 								directoryName = Path.GetDirectoryName(directoryName);
 							}
-							int num = list.Count;
-							while (num > 0)
+							int count = list.Count;
+							while (count > 0)
 							{
-								int num2 = num - 1;
-								if (!Directory.Exists(list[num2]))
+								int i = count - 1;
+								if (!Directory.Exists(list[i]))
 								{
-									Directory.CreateDirectory(list[num2]);
+									Directory.CreateDirectory(list[i]);
 								}
-								num = num2;
+								count = i;
 							}
 						}
 						if (File.Exists(path))
 						{
 							File.Delete(path);
 						}
-						File.Move(text, path);
+						File.Move(srcPath, path);
 					}
 				}
 				catch (UnauthorizedAccessException ex)
 				{
 					this.FileAccessExceptionMSG(ex.ToString(), "GarriZo.dll" + "::Move");
-					this.ffLogList.AddResult(text, FFResult.FFR_MOVE_FAILED);
+					this.ffLogList.AddResult(srcPath, FFResult.FFR_MOVE_FAILED);
 				}
 				catch (ArgumentNullException ex2)
 				{
 					this.FileAccessExceptionMSG(ex2.ToString(), "GarriZo.dll" + "::Move");
-					this.ffLogList.AddResult(text, FFResult.FFR_MOVE_FAILED);
+					this.ffLogList.AddResult(srcPath, FFResult.FFR_MOVE_FAILED);
 				}
 				catch (ArgumentException ex3)
 				{
 					this.FileAccessExceptionMSG(ex3.ToString(), "GarriZo.dll" + "::Move");
-					this.ffLogList.AddResult(text, FFResult.FFR_MOVE_FAILED);
+					this.ffLogList.AddResult(srcPath, FFResult.FFR_MOVE_FAILED);
 				}
 				catch (PathTooLongException ex4)
 				{
 					this.FileAccessExceptionMSG(ex4.ToString(), "GarriZo.dll" + "::Move");
-					this.ffLogList.AddResult(text, FFResult.FFR_MOVE_FAILED);
+					this.ffLogList.AddResult(srcPath, FFResult.FFR_MOVE_FAILED);
 				}
 				catch (DirectoryNotFoundException ex5)
 				{
 					this.FileAccessExceptionMSG(ex5.ToString(), "GarriZo.dll" + "::Move");
-					this.ffLogList.AddResult(text, FFResult.FFR_MOVE_FAILED);
+					this.ffLogList.AddResult(srcPath, FFResult.FFR_MOVE_FAILED);
 				}
 				catch (FileNotFoundException ex6)
 				{
 					this.FileAccessExceptionMSG(ex6.ToString(), "GarriZo.dll" + "::Move");
-					this.ffLogList.AddResult(text, FFResult.FFR_MOVE_FAILED);
+					this.ffLogList.AddResult(srcPath, FFResult.FFR_MOVE_FAILED);
 				}
 				catch (IOException ex7)
 				{
 					this.FileAccessExceptionMSG(ex7.ToString(), "GarriZo.dll" + "::Move");
-					this.ffLogList.AddResult(text, FFResult.FFR_MOVE_FAILED);
+					this.ffLogList.AddResult(srcPath, FFResult.FFR_MOVE_FAILED);
 				}
 				catch (NotSupportedException ex8)
 				{
 					this.FileAccessExceptionMSG(ex8.ToString(), "GarriZo.dll" + "::Move");
-					this.ffLogList.AddResult(text, FFResult.FFR_MOVE_FAILED);
+					this.ffLogList.AddResult(srcPath, FFResult.FFR_MOVE_FAILED);
 				}
 			}
 		}
@@ -1356,13 +1351,13 @@ namespace GarriZo
 						}
 						else
 						{
-							string[] array = this.getFilesCountSearch.Split(new char[]
+							string[] patterns = this.getFilesCountSearch.Split(new char[]
 							{
 								'|'
 							});
-							if (array.Length != 0)
+							if (patterns.Length != 0)
 							{
-								this.filesCount = this.GetFilesCountFunc(this.getFilesCountRoot, array);
+								this.filesCount = this.GetFilesCountFunc(this.getFilesCountRoot, patterns);
 							}
 							else
 							{
@@ -1388,7 +1383,7 @@ namespace GarriZo
 
 		private uint GetFilesCountFunc(string rootPath, string[] searchPatternList)
 		{
-			uint num = 0u;
+			uint count = 0u;
 			if (this.getFilesCountCancel)
 			{
 				return 0u;
@@ -1401,29 +1396,28 @@ namespace GarriZo
 				}
 				Thread.Sleep(1);
 				DirectoryInfo directoryInfo = new DirectoryInfo(rootPath);
-				string[] array = searchPatternList;
-				for (int i = 0; i < array.Length; i++)
+				for (int i = 0; i < searchPatternList.Length; i++)
 				{
-					string text = array[i].Trim();
-					if (text != null)
+					string pattern = searchPatternList[i].Trim();
+					if (pattern != null)
 					{
-						if (text != "")
+						if (pattern != "")
 						{
-							FileInfo[] files = directoryInfo.GetFiles(text);
+							FileInfo[] files = directoryInfo.GetFiles(pattern);
 							for (int j = 0; j < files.Length; j++)
 							{
 								FileInfo fileInfo = files[j];
 								if (!fileInfo.Name.Substring(0, 1).Equals("."))
 								{
-									num += (uint)(FileManager.IsBELVELIOPathLength(fileInfo.FullName) ? 1 : 0);
+									count += (uint)(FileManager.IsBELVELIOPathLength(fileInfo.FullName) ? 1 : 0);
 								}
 							}
 						}
 					}
 				}
-				if (this.getFilesDirDepthMax != 0u && (uint)FileManager.GetDirDepth(rootPath) >= this.getFilesDirDepthMax)
+				if (this.getFilesDirDepthMax != 0u && FileManager.GetDirDepth(rootPath) >= this.getFilesDirDepthMax)
 				{
-					return num;
+					return count;
 				}
 				DirectoryInfo[] directories = directoryInfo.GetDirectories();
 				for (int l = 0; l < directories.Length; l++)
@@ -1437,23 +1431,23 @@ namespace GarriZo
 							{
 								continue;
 							}
-							num += this.GetFilesCountFunc(dirInfo.FullName, searchPatternList);
+							count += this.GetFilesCountFunc(dirInfo.FullName, searchPatternList);
 						}
 					}
 				}
 			}
 			catch (UnauthorizedAccessException ex)
 			{
-				string text2 = "GetFilesCountFunc 2\n";
-				text2 += ex.Message;
-				ApplicationLog.Trace.WriteRawLine(text2);
+				string msg = "GetFilesCountFunc 2\n";
+				msg += ex.Message;
+				ApplicationLog.Trace.WriteRawLine(msg);
 			}
-			return num;
+			return count;
 		}
 
 		private uint GetFilesCountFunc(string rootPath)
 		{
-			uint num = 0u;
+			uint count = 0u;
 			if (this.getFilesCountCancel)
 			{
 				return 0u;
@@ -1468,26 +1462,26 @@ namespace GarriZo
 					FileInfo fileInfo = files[i];
 					if (!fileInfo.Name.Substring(0, 1).Equals("."))
 					{
-						num += (uint)(FileManager.IsBELVELIOPathLength(fileInfo.FullName) ? 1 : 0);
+						count += (uint)(FileManager.IsBELVELIOPathLength(fileInfo.FullName) ? 1 : 0);
 					}
 				}
-				if (this.getFilesDirDepthMax != 0u && (uint)FileManager.GetDirDepth(rootPath) >= this.getFilesDirDepthMax)
+				if (this.getFilesDirDepthMax != 0u && FileManager.GetDirDepth(rootPath) >= this.getFilesDirDepthMax)
 				{
-					return num;
+					return count;
 				}
 				DirectoryInfo[] directories = directoryInfo.GetDirectories();
 				for (int j = 0; j < directories.Length; j++)
 				{
-					DirectoryInfo directoryInfo2 = directories[j];
-					if (!FileManager.IsSystemDir(directoryInfo2.FullName))
+					DirectoryInfo subDir = directories[j];
+					if (!FileManager.IsSystemDir(subDir.FullName))
 					{
-						if (!directoryInfo2.Name.Substring(0, 1).Equals("."))
+						if (!subDir.Name.Substring(0, 1).Equals("."))
 						{
-							if (!FileManager.IsBELVELIODirPathLength(directoryInfo2.FullName))
+							if (!FileManager.IsBELVELIODirPathLength(subDir.FullName))
 							{
 								continue;
 							}
-							num += this.GetFilesCountFunc(directoryInfo2.FullName);
+							count += this.GetFilesCountFunc(subDir.FullName);
 						}
 					}
 				}
@@ -1498,7 +1492,7 @@ namespace GarriZo
 				text += ex.Message;
 				ApplicationLog.Trace.WriteRawLine(text);
 			}
-			return num;
+			return count;
 		}
 
 		private void FileAccessExceptionMSG(string msg, string title)
@@ -1508,7 +1502,7 @@ namespace GarriZo
 			ApplicationLog.Trace.WriteRawLine(str);
 		}
 
-		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		protected virtual void Dispose(bool disposing)
 		{
 			if (disposing)
 			{
