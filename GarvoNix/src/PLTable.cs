@@ -278,7 +278,7 @@ namespace GarvoNix
 		/// <returns>移動後のIndexを返す(後ろへの移動ではDstIDの1つ前)</returns>
 		public ushort MoveContent(ushort _destID, ushort _srcID)
 		{
-			PLItem srcItem = (PLItem)table[_srcID];
+			PLItem srcItem = table[_srcID];
 
 			if(_destID < _srcID){
 				// Srcが下に移動する場合
@@ -303,10 +303,8 @@ namespace GarvoNix
 		public ushort GetContents(ContentsManager _contentsManager)
 		{
 			Content contentInfo;
-			PLItem item;
 
-			foreach( PLItem item2 in table){
-				item = item2;
+			foreach( PLItem item in table){
 				contentInfo = new Content("", "");
 				contentInfo.masterID = item.masterID;
 				_contentsManager.Add(contentInfo);
