@@ -27,7 +27,7 @@ namespace GarvoNix
 	///     <td></td>
 	///   </tr>
 	///   <tr>
-	///     <th>dh</th>
+	///     <th>Destroy</th>
 	///     <td>デストラクタ</td>
 	///     <td></td>
 	///   </tr>
@@ -135,7 +135,7 @@ namespace GarvoNix
 		/// <summary>
 		/// デストラクタ　何もしない
 		/// </summary>
-		private void dh()
+		private void Destroy()
 		{
 			// 何もしない
 		}
@@ -345,7 +345,7 @@ namespace GarvoNix
 		{
 		}
 
-		// プレイリストのテーブルは Disposeしないとリークになるがここでテーブル削除(dh)するのはリークの元になるので
+		// プレイリストのテーブルは Disposeしないとリークになるがここでテーブル削除(Destroy)するのはリークの元になるので
 		// プレイリストのnewからDisposeすること。
 		public void Dispose()
 		{

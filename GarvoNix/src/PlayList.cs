@@ -29,7 +29,7 @@ namespace GarvoNix
 	///     <td></td>
 	///   </tr>
 	///   <tr>
-	///     <th>dh</th>
+	///     <th>Destroy</th>
 	///     <td>デストラクタ</td>
 	///     <td></td>
 	///   </tr>
@@ -131,7 +131,7 @@ namespace GarvoNix
 		/// <summary>
 		/// デストラクタ
 		/// </summary>
-		private void di()
+		private void Destroy()
 		{
 			if(playListTable != null){
 				playListTable.Dispose();
