@@ -182,10 +182,10 @@ namespace GarvoNix
 			table.Clear();
 			itemCnt = 0;
 
-			int num = (int) Endian.Convert(_br.ReadUInt32());
-			if(num > 0){
+			int fileItemCnt = (int) Endian.Convert(_br.ReadUInt32());
+			if(fileItemCnt > 0){
 
-				for(count = (uint)num;count>0;--count){
+				for(count = (uint)fileItemCnt;count>0;--count){
 					
 					PLItem item = new PLItem();
 					
