@@ -241,8 +241,8 @@ namespace GarvoNix
 
 			this.fileName = System.IO.Path.Combine(_drive, plPath + _plInfo.fileName.GetString() + ".dpf");
 			this.tempFileName = System.IO.Path.Combine(_drive, tempPath + _plInfo.fileName.GetString() + ".tmp");
-			byte[] tmp = null;
-			ByteString strTemp = null;
+			byte[] categoryBytes = null;
+			ByteString category = null;
 			Exception err = null;
 
 			try{
@@ -256,13 +256,13 @@ namespace GarvoNix
 
 				version = (int) Endian.Convert(br.ReadUInt32());
 				type = (int) Endian.Convert(br.ReadUInt32());
-				tmp = new byte[239];
+				categoryBytes = new byte[239];
 				for(int count=0;count<50;++count)
 				{
-					tmp[count] = br.ReadByte();
+					categoryBytes[count] = br.ReadByte();
 				}
-				strTemp = new ByteString(50);
-				strTemp.SetStringEx(tmp, 50);
+				category = new ByteString(50);
+				category.SetStringEx(categoryBytes, 50);
 
 				byte dummy = br.ReadByte();
 				dummy = br.ReadByte();
@@ -270,7 +270,7 @@ namespace GarvoNix
 				playListTable.Import(br, _cm);
 				Save(this.fileName, this.resetFlg);
 
-				_plInfo.category = strTemp;
+				_plInfo.category = category;
 				return _plInfo;
 
 			}catch(Exception _ex){
@@ -307,7 +307,7 @@ namespace GarvoNix
 
 			this.fileName = System.IO.Path.Combine(_drive, plPath + _plInfo.fileName.GetString() + ".dpf");
 			this.tempFileName = System.IO.Path.Combine(_drive, tempPath + _plInfo.fileName.GetString() + ".tmp");
-			byte[] tmp = null;
+			byte[] categoryBytes = null;
 			Exception err = null;
 
 			try{
@@ -324,12 +324,12 @@ namespace GarvoNix
 				bw.Write(Endian.Convert(version));
 				bw.Write(Endian.Convert(type));
 				// カテゴリ長は48文字制限なんだけど 1文字文減らして 49文字を渡している
-				tmp = _plInfo.category.GetByteString();
+				categoryBytes = _plInfo.category.GetByteString();
 				for(int count=0;count<49;++count)
 				{
-					if(count < tmp.Length)
+					if(count < categoryBytes.Length)
 					{
-						bw.Write(tmp[count]);
+						bw.Write(categoryBytes[count]);
 					}
 					else
 					{
