@@ -100,7 +100,7 @@ namespace GarvoNixPrinter
             try
             {
                 PageSettings setUpPageSettings = null;
-                BeginPrint += new PrintEventHandler(this.PlayListprinter_BeginPrint);
+                BeginPrint += new PrintEventHandler(this.PlayListPrinter_BeginPrint);
                 QueryPageSettings += new QueryPageSettingsEventHandler(PlayListPrinter_QueryPageSettings);
                 PrintPage += new PrintPageEventHandler(this.PlayListPrinter_PrintPage);
                 EndPrint += new PrintEventHandler(PlayListPrinter_EndPrint);
@@ -786,7 +786,7 @@ namespace GarvoNixPrinter
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void PlayListprinter_BeginPrint(object sender, PrintEventArgs e)
+        private void PlayListPrinter_BeginPrint(object sender, PrintEventArgs e)
         {
             this.BeginPrintProc(sender, e);
         }
