@@ -366,7 +366,7 @@ namespace GarvoNixPrinter
             {
                 float heigth = playListFont.GetHeight(g) + 2.160f;
 
-                contentsNum = (int)(((float)245 - (footerFont.GetHeight(g) + 4)) / heigth);
+                contentsNum = (int)((245 - (footerFont.GetHeight(g) + 4)) / heigth);
                 int tmp = contentsNum;
                 allPage = (printContents.Count - 1) / Math.Max(tmp - 1, 1) + 1;
                 contentsNum = tmp - 1;
@@ -418,8 +418,8 @@ namespace GarvoNixPrinter
 
             Rectangle headerRect = margin;
 
-            float posx = (float)margin.Right;
-            float bitmapWidth = (float)logoImg.Width * 25.4f;
+            float posx = margin.Right;
+            float bitmapWidth = logoImg.Width * 25.4f;
             float logoPos_x = (float)((double)posx - (double)bitmapWidth / (double)logoImg.HorizontalResolution);
 
             headerRect.Width = (int)(logoPos_x - 15) - margin.Left - 10;
@@ -435,8 +435,7 @@ namespace GarvoNixPrinter
                 if (!string.IsNullOrEmpty(categoryName))
                     name = name + " | " + categoryName;
 
-                RectangleF rect = (RectangleF)headerRect;
-                DrawString(name, g, headerFont, headerBrush, null, rect, false, false);
+                DrawString(name, g, headerFont, headerBrush, null, headerRect, false, false);
 
                 margin_x = (int)TextWidth(g, name, headerFont) + 6;
 
@@ -451,7 +450,7 @@ namespace GarvoNixPrinter
                 g.DrawLine(headerPen, margin.Left, margin.Top,
                                       margin.Left, margin.Bottom);
 
-                float left = (float)(margin.Left + margin_x);
+                float left = margin.Left + margin_x;
 
                 g.DrawLine(headerPen, margin.Left, margin.Top,
                                       left, margin.Top);
@@ -466,13 +465,13 @@ namespace GarvoNixPrinter
                 }
 
 
-                float height = (float)headerFont.GetHeight(g);
+                float height = headerFont.GetHeight(g);
                 float hu_top = margin.Top + height + 6;
                 
                 g.DrawLine(headerPen, left, margin.Top,
                                       margin.Left + lineHorizontal_margin, hu_top);
 
-                g.DrawLine(headerPen, (float)margin.Left + (float)lineHorizontal_margin, hu_top,
+                g.DrawLine(headerPen, margin.Left + lineHorizontal_margin, hu_top,
                                       margin.Right, hu_top);
 
                 g.DrawLine(headerPen, margin.Right, hu_top,
@@ -524,7 +523,7 @@ namespace GarvoNixPrinter
                     int contentDuration = (int)(content.Duration / 75);
 
                     cell_Area.X = margin.Left + diff_x;
-                    cell_Area.Y = (float)((margin.Top + 14) + (cell_Area.Height * ((cnt % contentsNum) + 1)));
+                    cell_Area.Y = (margin.Top + 14) + (cell_Area.Height * ((cnt % contentsNum) + 1));
                     
                     string[] datas = { (cnt + 1).ToString(), 
                                          content.MusicName.GetString(),
@@ -566,8 +565,7 @@ namespace GarvoNixPrinter
             dispRect.Y = margin.Bottom + height;
             dispRect.Height = margin.Bottom - dispRect.Y;
 
-            RectangleF rect = (RectangleF)dispRect;
-            DrawString(footerStr, g, font, footerBrush, null, rect, false, true);
+            DrawString(footerStr, g, font, footerBrush, null, dispRect, false, true);
             footerBrush.Dispose();
         }
 
@@ -591,8 +589,8 @@ namespace GarvoNixPrinter
                 
                 headerCell_Rect.Height = cl_Height;
                 headerCell_Rect.Width = 8;
-                headerCell_Rect.X = (float)(margin.Left + stPos_x);
-                headerCell_Rect.Y = (float)(margin.Top + 14);
+                headerCell_Rect.X = margin.Left + stPos_x;
+                headerCell_Rect.Y = margin.Top + 14;
 
                 DrawString(cellDatas[0], g, rowFont, brush, pen, headerCell_Rect, true, true);
 
