@@ -364,12 +364,12 @@ namespace GarvoNixPrinter
 
             if (allPage == 0)
             {
-                float heigth = playListFont.GetHeight(g) + 2.160f;
+                float height = playListFont.GetHeight(g) + 2.160f;
 
-                contentsNum = (int)((245 - (footerFont.GetHeight(g) + 4)) / heigth);
-                int tmp = contentsNum;
-                allPage = (printContents.Count - 1) / Math.Max(tmp - 1, 1) + 1;
-                contentsNum = tmp - 1;
+                contentsNum = (int)((245 - (footerFont.GetHeight(g) + 4)) / height);
+                int rows = contentsNum;
+                allPage = (printContents.Count - 1) / Math.Max(rows - 1, 1) + 1;
+                contentsNum = rows - 1;
             }
 
             if (!cancel_Flg)
@@ -505,7 +505,7 @@ namespace GarvoNixPrinter
             float height = font.GetHeight(g);
             cell_Area.Height = height + 2.160f;
 
-            int tmp = (page_Cnt + 1) * contentsNum;
+            int pageEnd = (page_Cnt + 1) * contentsNum;
 
             string[] columnHeaders = { "#", "Title", "Artist", "Time", "Genre", "BPM" };
 
@@ -516,7 +516,7 @@ namespace GarvoNixPrinter
 
             if (cnt < printContents.Count)
             {
-                while (cnt < tmp && !cancel_Flg)
+                while (cnt < pageEnd && !cancel_Flg)
                 {
                     Content content = printContents[cnt];
 
