@@ -705,16 +705,16 @@ namespace GarvoNixPrinter
                 RectangleF rec = rect;
                 if (center_Flg)
                 {
-                    double diff;
-                    diff = TextWidth(g, str, font);
+                    double width;
+                    width = TextWidth(g, str, font);
 
-                    if (diff >= rect.Width)
+                    if (width >= rect.Width)
                     {
                         do
                         {
                             str = str.Substring(0, str.Length - 1);
-                            diff = TextWidth(g, str, font);
-                        } while (diff >= rect.Width);
+                            width = TextWidth(g, str, font);
+                        } while (width >= rect.Width);
                     }
 
                     double dispHori;
