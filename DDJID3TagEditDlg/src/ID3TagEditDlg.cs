@@ -560,7 +560,7 @@ namespace DDJID3TagEditDlg
                             fBpm = 60.0;
                         }
 
-                        content.Bpm = (int)((uint)(fBpm * 10.0d));
+                        content.Bpm = (int)(fBpm * 10.0d);
                     }
                     else
                     {
@@ -695,13 +695,13 @@ namespace DDJID3TagEditDlg
         private void button1_Click(object sender, EventArgs e)
         {
             byte tmpEnable = (byte)((buttonOK.Enabled) ? 0 : 1);
-            buttonOK.Enabled = (tmpEnable == (byte)1) ? true : false;
+            buttonOK.Enabled = (tmpEnable == 1) ? true : false;
             tmpEnable = (byte)((buttonCancel.Enabled) ? 0 : 1);
-            buttonCancel.Enabled = (tmpEnable == (byte)1) ? true : false;
+            buttonCancel.Enabled = (tmpEnable == 1) ? true : false;
             tmpEnable = (byte)((buttonNext.Enabled) ? 0 : 1);
-            buttonNext.Enabled = (tmpEnable == (byte)1) ? true : false;
+            buttonNext.Enabled = (tmpEnable == 1) ? true : false;
             tmpEnable = (byte)((buttonPrev.Enabled) ? 0 : 1);
-            buttonPrev.Enabled = (tmpEnable == (byte)1) ? true : false;
+            buttonPrev.Enabled = (tmpEnable == 1) ? true : false;
         }
 
         private void buttonChangeIME_Click(object sender, EventArgs e)
