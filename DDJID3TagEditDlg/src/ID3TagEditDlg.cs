@@ -33,7 +33,7 @@ namespace DDJID3TagEditDlg
         private System.Windows.Forms.ImageList imageListOK;
         private System.Windows.Forms.ImageList imageListPrev;
         private System.Windows.Forms.ImageList imageListNext;
-        private System.Windows.Forms.Button button1;
+        private System.Windows.Forms.Button buttonChangeEnabled;
         public System.Windows.Forms.Button buttonCancel;
         public System.Windows.Forms.Button buttonOK;
         public System.Windows.Forms.Button buttonNext;
@@ -81,7 +81,7 @@ namespace DDJID3TagEditDlg
             this.imageListOK = new System.Windows.Forms.ImageList(this.components);
             this.imageListPrev = new System.Windows.Forms.ImageList(this.components);
             this.imageListNext = new System.Windows.Forms.ImageList(this.components);
-            this.button1 = new System.Windows.Forms.Button();
+            this.buttonChangeEnabled = new System.Windows.Forms.Button();
             this.buttonCancel = new System.Windows.Forms.Button();
             this.buttonOK = new System.Windows.Forms.Button();
             this.buttonNext = new System.Windows.Forms.Button();
@@ -247,16 +247,16 @@ namespace DDJID3TagEditDlg
             this.imageListNext.Images.SetKeyName(3, "NextBtn_down.bmp");
             this.imageListNext.Images.SetKeyName(4, "Focus104x28.png");
             // 
-            // button1
+            // buttonChangeEnabled
             // 
-            this.button1.Location = new System.Drawing.Point(16, 157);
-            this.button1.Name = "button1";
-            this.button1.Size = new System.Drawing.Size(54, 18);
-            this.button1.TabIndex = 25;
-            this.button1.TabStop = false;
-            this.button1.Text = "Enabled";
-            this.button1.UseVisualStyleBackColor = true;
-            this.button1.Click += new System.EventHandler(this.button1_Click);
+            this.buttonChangeEnabled.Location = new System.Drawing.Point(16, 157);
+            this.buttonChangeEnabled.Name = "buttonChangeEnabled";
+            this.buttonChangeEnabled.Size = new System.Drawing.Size(54, 18);
+            this.buttonChangeEnabled.TabIndex = 25;
+            this.buttonChangeEnabled.TabStop = false;
+            this.buttonChangeEnabled.Text = "Enabled";
+            this.buttonChangeEnabled.UseVisualStyleBackColor = true;
+            this.buttonChangeEnabled.Click += new System.EventHandler(this.buttonChangeEnabled_Click);
             // 
             // buttonCancel
             // 
@@ -342,7 +342,7 @@ namespace DDJID3TagEditDlg
             this.Controls.Add(this.buttonNext);
             this.Controls.Add(this.buttonOK);
             this.Controls.Add(this.buttonCancel);
-            this.Controls.Add(this.button1);
+            this.Controls.Add(this.buttonChangeEnabled);
             this.Controls.Add(this.comboBoxGenre);
             this.Controls.Add(this.labelRecYear);
             this.Controls.Add(this.textBoxRecYear);
@@ -610,7 +610,7 @@ namespace DDJID3TagEditDlg
             maskedTextBoxBPM.TextChanged += ChangeOKButtonState;
 
             // 起動時にはエンドユーザーには見せるべきでない機能を隠しておく
-            button1.Visible = false;
+            buttonChangeEnabled.Visible = false;
             buttonChangeIME.Visible = false;
         }
 
@@ -692,7 +692,7 @@ namespace DDJID3TagEditDlg
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void button1_Click(object sender, EventArgs e)
+        private void buttonChangeEnabled_Click(object sender, EventArgs e)
         {
             byte tmpEnable = (byte)((buttonOK.Enabled) ? 0 : 1);
             buttonOK.Enabled = (tmpEnable == 1) ? true : false;
