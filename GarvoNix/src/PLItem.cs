@@ -56,10 +56,10 @@ namespace GarvoNix
 		/// プレイリストアイテムのセーブ
 		/// </summary>
 		/// <param name="_bw">プレイリストファイルストリームライター</param>
-		/// <param name="_reseetFlg">登録時に古いファイルの削除を行う場合はtrue（予約エリアを0にする）</param>
-		public void Save(System.IO.BinaryWriter _bw, bool _reseetFlg)
+		/// <param name="_resetFlg">登録時に古いファイルの削除を行う場合はtrue（予約エリアを0にする）</param>
+		public void Save(System.IO.BinaryWriter _bw, bool _resetFlg)
 		{
-			if(_reseetFlg){
+			if(_resetFlg){
 				reserved = 0;
 			}
 			_bw.Write(Endian.Convert(masterID));

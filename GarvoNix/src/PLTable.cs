@@ -160,12 +160,12 @@ namespace GarvoNix
 		/// プレイリストテーブルのセーブメソッド
 		/// </summary>
 		/// <param name="_bw">プレイリストファイルストリームライター</param>
-		/// <param name="_reseetFlg">登録時に古いファイルの削除を行う場合はtrue</param>
-		public void Save(System.IO.BinaryWriter _bw, bool _reseetFlg)
+		/// <param name="_resetFlg">登録時に古いファイルの削除を行う場合はtrue</param>
+		public void Save(System.IO.BinaryWriter _bw, bool _resetFlg)
 		{
 			_bw.Write(Endian.Convert(itemCnt));
 			foreach( PLItem info in table){
-				info.Save(_bw, _reseetFlg);
+				info.Save(_bw, _resetFlg);
 			}
 		}
 
