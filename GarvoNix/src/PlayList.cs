@@ -243,7 +243,6 @@ namespace GarvoNix
 			this.tempFileName = System.IO.Path.Combine(_drive, tempPath + _plInfo.fileName.GetString() + ".tmp");
 			byte[] categoryBytes = null;
 			ByteString category = null;
-			Exception err = null;
 
 			try{
 
@@ -274,7 +273,6 @@ namespace GarvoNix
 				return _plInfo;
 
 			}catch(Exception _ex){
-				err = _ex;
 				string message = "A fatal error occurred.\n";
 				message += _ex.Message;
 				System.Windows.Forms.MessageBox.Show(
@@ -308,7 +306,6 @@ namespace GarvoNix
 			this.fileName = System.IO.Path.Combine(_drive, plPath + _plInfo.fileName.GetString() + ".dpf");
 			this.tempFileName = System.IO.Path.Combine(_drive, tempPath + _plInfo.fileName.GetString() + ".tmp");
 			byte[] categoryBytes = null;
-			Exception err = null;
 
 			try{
 
@@ -344,7 +341,6 @@ namespace GarvoNix
 				playListTable.Export(bw, _cm);
 
 			}catch(Exception _ex){
-				err = _ex;
 				string message = "A fatal error occurred.\n";
 				message += _ex.Message;
 				System.Windows.Forms.MessageBox.Show(
