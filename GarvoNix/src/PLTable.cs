@@ -27,7 +27,7 @@ namespace GarvoNix
 	///     <td></td>
 	///   </tr>
 	///   <tr>
-	///     <th>dh</th>
+	///     <th>Destroy</th>
 	///     <td>デストラクタ</td>
 	///     <td></td>
 	///   </tr>
@@ -135,7 +135,7 @@ namespace GarvoNix
 		/// <summary>
 		/// デストラクタ　何もしない
 		/// </summary>
-		private void dh()
+		private void Destroy()
 		{
 			// 何もしない
 		}
@@ -160,12 +160,12 @@ namespace GarvoNix
 		/// プレイリストテーブルのセーブメソッド
 		/// </summary>
 		/// <param name="_bw">プレイリストファイルストリームライター</param>
-		/// <param name="_reseetFlg">登録時に古いファイルの削除を行う場合はtrue</param>
-		public void Save(System.IO.BinaryWriter _bw, bool _reseetFlg)
+		/// <param name="_resetFlg">登録時に古いファイルの削除を行う場合はtrue</param>
+		public void Save(System.IO.BinaryWriter _bw, bool _resetFlg)
 		{
 			_bw.Write(Endian.Convert(itemCnt));
 			foreach( PLItem info in table){
-				info.Save(_bw, _reseetFlg);
+				info.Save(_bw, _resetFlg);
 			}
 		}
 
@@ -182,10 +182,10 @@ namespace GarvoNix
 			table.Clear();
 			itemCnt = 0;
 
-			int num = (int) Endian.Convert(_br.ReadUInt32());
-			if(num > 0){
+			int fileItemCnt = (int) Endian.Convert(_br.ReadUInt32());
+			if(fileItemCnt > 0){
 
-				for(count = (uint)num;count>0;--count){
+				for(count = (uint)fileItemCnt;count>0;--count){
 					
 					PLItem item = new PLItem();
 					
@@ -278,7 +278,7 @@ namespace GarvoNix
 		/// <returns>移動後のIndexを返す(後ろへの移動ではDstIDの1つ前)</returns>
 		public ushort MoveContent(ushort _destID, ushort _srcID)
 		{
-			PLItem srcItem = (PLItem)table[_srcID];
+			PLItem srcItem = table[_srcID];
 
 			if(_destID < _srcID){
 				// Srcが下に移動する場合
@@ -303,10 +303,8 @@ namespace GarvoNix
 		public ushort GetContents(ContentsManager _contentsManager)
 		{
 			Content contentInfo;
-			PLItem item;
 
-			foreach( PLItem item2 in table){
-				item = item2;
+			foreach( PLItem item in table){
 				contentInfo = new Content("", "");
 				contentInfo.masterID = item.masterID;
 				_contentsManager.Add(contentInfo);
@@ -347,7 +345,7 @@ namespace GarvoNix
 		{
 		}
 
-		// プレイリストのテーブルは Disposeしないとリークになるがここでテーブル削除(dh)するのはリークの元になるので
+		// プレイリストのテーブルは Disposeしないとリークになるがここでテーブル削除(Destroy)するのはリークの元になるので
 		// プレイリストのnewからDisposeすること。
 		public void Dispose()
 		{

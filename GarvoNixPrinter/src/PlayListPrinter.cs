@@ -100,7 +100,7 @@ namespace GarvoNixPrinter
             try
             {
                 PageSettings setUpPageSettings = null;
-                BeginPrint += new PrintEventHandler(this.PlayListprinter_BeginPrint);
+                BeginPrint += new PrintEventHandler(this.PlayListPrinter_BeginPrint);
                 QueryPageSettings += new QueryPageSettingsEventHandler(PlayListPrinter_QueryPageSettings);
                 PrintPage += new PrintPageEventHandler(this.PlayListPrinter_PrintPage);
                 EndPrint += new PrintEventHandler(PlayListPrinter_EndPrint);
@@ -364,12 +364,12 @@ namespace GarvoNixPrinter
 
             if (allPage == 0)
             {
-                float heigth = playListFont.GetHeight(g) + 2.160f;
+                float height = playListFont.GetHeight(g) + 2.160f;
 
-                contentsNum = (int)(((float)245 - (footerFont.GetHeight(g) + 4)) / heigth);
-                int tmp = contentsNum;
-                allPage = (printContents.Count - 1) / Math.Max(tmp - 1, 1) + 1;
-                contentsNum = tmp - 1;
+                contentsNum = (int)((245 - (footerFont.GetHeight(g) + 4)) / height);
+                int rows = contentsNum;
+                allPage = (printContents.Count - 1) / Math.Max(rows - 1, 1) + 1;
+                contentsNum = rows - 1;
             }
 
             if (!cancel_Flg)
@@ -418,8 +418,8 @@ namespace GarvoNixPrinter
 
             Rectangle headerRect = margin;
 
-            float posx = (float)margin.Right;
-            float bitmapWidth = (float)logoImg.Width * 25.4f;
+            float posx = margin.Right;
+            float bitmapWidth = logoImg.Width * 25.4f;
             float logoPos_x = (float)((double)posx - (double)bitmapWidth / (double)logoImg.HorizontalResolution);
 
             headerRect.Width = (int)(logoPos_x - 15) - margin.Left - 10;
@@ -435,8 +435,7 @@ namespace GarvoNixPrinter
                 if (!string.IsNullOrEmpty(categoryName))
                     name = name + " | " + categoryName;
 
-                RectangleF rect = (RectangleF)headerRect;
-                DrawString(name, g, headerFont, headerBrush, null, rect, false, false);
+                DrawString(name, g, headerFont, headerBrush, null, headerRect, false, false);
 
                 margin_x = (int)TextWidth(g, name, headerFont) + 6;
 
@@ -451,7 +450,7 @@ namespace GarvoNixPrinter
                 g.DrawLine(headerPen, margin.Left, margin.Top,
                                       margin.Left, margin.Bottom);
 
-                float left = (float)(margin.Left + margin_x);
+                float left = margin.Left + margin_x;
 
                 g.DrawLine(headerPen, margin.Left, margin.Top,
                                       left, margin.Top);
@@ -466,13 +465,13 @@ namespace GarvoNixPrinter
                 }
 
 
-                float height = (float)headerFont.GetHeight(g);
+                float height = headerFont.GetHeight(g);
                 float hu_top = margin.Top + height + 6;
                 
                 g.DrawLine(headerPen, left, margin.Top,
                                       margin.Left + lineHorizontal_margin, hu_top);
 
-                g.DrawLine(headerPen, (float)margin.Left + (float)lineHorizontal_margin, hu_top,
+                g.DrawLine(headerPen, margin.Left + lineHorizontal_margin, hu_top,
                                       margin.Right, hu_top);
 
                 g.DrawLine(headerPen, margin.Right, hu_top,
@@ -506,7 +505,7 @@ namespace GarvoNixPrinter
             float height = font.GetHeight(g);
             cell_Area.Height = height + 2.160f;
 
-            int tmp = (page_Cnt + 1) * contentsNum;
+            int pageEnd = (page_Cnt + 1) * contentsNum;
 
             string[] columnHeaders = { "#", "Title", "Artist", "Time", "Genre", "BPM" };
 
@@ -517,14 +516,14 @@ namespace GarvoNixPrinter
 
             if (cnt < printContents.Count)
             {
-                while (cnt < tmp && !cancel_Flg)
+                while (cnt < pageEnd && !cancel_Flg)
                 {
                     Content content = printContents[cnt];
 
                     int contentDuration = (int)(content.Duration / 75);
 
                     cell_Area.X = margin.Left + diff_x;
-                    cell_Area.Y = (float)((margin.Top + 14) + (cell_Area.Height * ((cnt % contentsNum) + 1)));
+                    cell_Area.Y = (margin.Top + 14) + (cell_Area.Height * ((cnt % contentsNum) + 1));
                     
                     string[] datas = { (cnt + 1).ToString(), 
                                          content.MusicName.GetString(),
@@ -566,8 +565,7 @@ namespace GarvoNixPrinter
             dispRect.Y = margin.Bottom + height;
             dispRect.Height = margin.Bottom - dispRect.Y;
 
-            RectangleF rect = (RectangleF)dispRect;
-            DrawString(footerStr, g, font, footerBrush, null, rect, false, true);
+            DrawString(footerStr, g, font, footerBrush, null, dispRect, false, true);
             footerBrush.Dispose();
         }
 
@@ -591,8 +589,8 @@ namespace GarvoNixPrinter
                 
                 headerCell_Rect.Height = cl_Height;
                 headerCell_Rect.Width = 8;
-                headerCell_Rect.X = (float)(margin.Left + stPos_x);
-                headerCell_Rect.Y = (float)(margin.Top + 14);
+                headerCell_Rect.X = margin.Left + stPos_x;
+                headerCell_Rect.Y = margin.Top + 14;
 
                 DrawString(cellDatas[0], g, rowFont, brush, pen, headerCell_Rect, true, true);
 
@@ -707,16 +705,16 @@ namespace GarvoNixPrinter
                 RectangleF rec = rect;
                 if (center_Flg)
                 {
-                    double diff;
-                    diff = TextWidth(g, str, font);
+                    double width;
+                    width = TextWidth(g, str, font);
 
-                    if (diff >= rect.Width)
+                    if (width >= rect.Width)
                     {
                         do
                         {
                             str = str.Substring(0, str.Length - 1);
-                            diff = TextWidth(g, str, font);
-                        } while (diff >= rect.Width);
+                            width = TextWidth(g, str, font);
+                        } while (width >= rect.Width);
                     }
 
                     double dispHori;
@@ -786,7 +784,7 @@ namespace GarvoNixPrinter
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void PlayListprinter_BeginPrint(object sender, PrintEventArgs e)
+        private void PlayListPrinter_BeginPrint(object sender, PrintEventArgs e)
         {
             this.BeginPrintProc(sender, e);
         }
