@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.IO;
 using System.Resources;
-using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
 using DDJContents;
@@ -323,7 +322,6 @@ namespace NorreZo {
             this.animationMode = mode;
         }
 
-        [return: MarshalAs(UnmanagedType.U1)]
         public bool IsPlaying() {
             return this.ddj.IsPlaying();
         }
@@ -1198,7 +1196,7 @@ namespace NorreZo {
             return Rectangle.Empty;
         }
 
-        private double optimizeBpm(string @string, [MarshalAs(UnmanagedType.U1)] bool shape) {
+        private double optimizeBpm(string @string, bool shape) {
             try {
                 double result;
                 double.TryParse(@string, out result);
@@ -1694,7 +1692,7 @@ namespace NorreZo {
             }
         }
 
-        private void mute([MarshalAs(UnmanagedType.U1)] bool value) {
+        private void mute(bool value) {
             try {
                 this.isMute = value;
                 this.ddj.Mute(value);
@@ -1715,7 +1713,6 @@ namespace NorreZo {
             return this.ddj.GetPosition();
         }
 
-        [return: MarshalAs(UnmanagedType.U1)]
         private bool Seek(int _time) {
             return this.ddj.Seek(_time);
         }
@@ -2209,7 +2206,7 @@ namespace NorreZo {
             this.labelButtonPaint(sender, e);
         }
 
-        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing) {
+        protected override void Dispose(bool disposing) {
             if (disposing) {
                 try {
                     this.releaseResources();
