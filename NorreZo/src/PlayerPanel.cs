@@ -290,7 +290,6 @@ namespace NorreZo {
 
         public void SetContent(string rootPath, Content content, int TrackNo, string PlayListName) {
             string contentPath = null;
-            Exception ex = null;
             try {
                 contentPath = Path.Combine(rootPath, content.pathName) + "/" + content.fileName;
                 if (File.Exists(contentPath)) {
@@ -308,8 +307,7 @@ namespace NorreZo {
                     this.open(contentPath);
                 }
             }
-            catch (Exception ex2) {
-                ex = ex2;
+            catch (Exception ex) {
                 BrameVo.BELVELIOMessageDialog.Exception(ex.Message);
             }
         }
@@ -1390,7 +1388,6 @@ namespace NorreZo {
         }
 
         private void initPanelContentInfo() {
-            Exception ex = null;
             try {
                 this.timer_panelContentInfo_animation.Enabled = false;
                 this.setPanelContentInfoLabel("None", this.label_title_value, this.label_title_value2, this.panel_title, ref this.acceptLabelTitleAnimation);
@@ -1398,8 +1395,7 @@ namespace NorreZo {
                 this.setPanelContentInfoLabel("None", this.label_album_value, this.label_album_value2, this.panel_album, ref this.acceptLabelAlbumAnimation);
                 this.setPanelContentInfoLabel(string.Empty, this.label_playList_value, this.label_playList_value2, this.panel_playList, ref this.acceptLabelPlayListAnimation);
             }
-            catch (Exception ex2) {
-                ex = ex2;
+            catch (Exception ex) {
                 BrameVo.BELVELIOMessageDialog.Exception(ex.Message);
             }
         }
@@ -1432,7 +1428,6 @@ namespace NorreZo {
         }
 
         private void setSampleRate() {
-            Exception ex = null;
             try {
                 if (this.GetInfo().frequency <= 0) {
                     this.label_sampleRate_value.Text = string.Empty;
@@ -1444,14 +1439,12 @@ namespace NorreZo {
                     this.label_sampleRate_khz.Visible = true;
                 }
             }
-            catch (Exception ex2) {
-                ex = ex2;
+            catch (Exception ex) {
                 BrameVo.BELVELIOMessageDialog.Exception(ex.Message);
             }
         }
 
         private void setBitRate() {
-            Exception ex = null;
             try {
                 MusicHeaderInfo info = this.GetInfo();
                 int fileType = info.filetype;
@@ -1475,8 +1468,7 @@ namespace NorreZo {
                     this.label_bitRate_kbps.Visible = false;
                 }
             }
-            catch (Exception ex2) {
-                ex = ex2;
+            catch (Exception ex) {
                 BrameVo.BELVELIOMessageDialog.Exception(ex.Message);
             }
         }
@@ -1577,7 +1569,6 @@ namespace NorreZo {
         }
 
         private void setPanelContentInfoLabel(string @string, Label label, Label label2, Panel panel, ref bool acceptAnimation) {
-            Exception ex = null;
             try {
                 label.Left = 3;
                 label.Text = "";
@@ -1594,8 +1585,7 @@ namespace NorreZo {
                     acceptAnimation = false;
                 }
             }
-            catch (Exception ex2) {
-                ex = ex2;
+            catch (Exception ex) {
                 BrameVo.BELVELIOMessageDialog.Exception(ex.Message);
             }
         }
