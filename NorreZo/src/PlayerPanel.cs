@@ -256,7 +256,7 @@ namespace NorreZo {
             this.bpmBuffer = null;
             this.bpmBufAddCnt = 0;
             this.oldAvg = 0.0;
-            bool flag = false;
+            bool success = false;
             try {
                 this.InitializeComponent();
                 this.CorrectLabelSize();
@@ -271,10 +271,10 @@ namespace NorreZo {
                 this.label_volume.BringToFront();
                 this.init();
                 this.initLabelVolume();
-                flag = true;
+                success = true;
             }
             finally {
-                if (!flag) {
+                if (!success) {
                     base.Dispose(true);
                 }
             }
@@ -1142,41 +1142,41 @@ namespace NorreZo {
 
         private void CorrectLabelSize() {
             Graphics graphics = base.CreateGraphics();
-            float height = graphics.DpiX;
+            float dpi = graphics.DpiX;
             graphics.Dispose();
-            float num = (float)(792.0 / (double)height);
-            this.label_sampleRate_value.Font = new Font("Arial", num, FontStyle.Regular, GraphicsUnit.Point, 0);
-            this.label_bitRate_value.Font = new Font("Arial", num, FontStyle.Regular, GraphicsUnit.Point, 0);
-            float emSize = (float)(1800.0 / (double)height);
-            this.label_currentIndex_value.Font = new Font("Arial", emSize, FontStyle.Regular, GraphicsUnit.Point, 0);
-            float emSize2 = (float)(648.0 / (double)height);
-            this.label_M.Font = new Font("Arial", emSize2, FontStyle.Regular, GraphicsUnit.Point, 0);
-            this.label_S.Font = new Font("Arial", emSize2, FontStyle.Regular, GraphicsUnit.Point, 0);
-            this.label_F.Font = new Font("Arial", emSize2, FontStyle.Regular, GraphicsUnit.Point, 0);
-            float emSize3 = (float)(2520.0 / (double)height);
-            this.label_currentTime_min.Font = new Font("Arial", emSize3, FontStyle.Regular, GraphicsUnit.Point, 0);
-            this.label_currentTime_colon1.Font = new Font("Arial", emSize3, FontStyle.Regular, GraphicsUnit.Point, 0);
-            this.label_currentTime_sec.Font = new Font("Arial", emSize3, FontStyle.Regular, GraphicsUnit.Point, 0);
-            this.label_currentTime_colon2.Font = new Font("Arial", emSize3, FontStyle.Regular, GraphicsUnit.Point, 0);
-            this.label_currentTime_frame.Font = new Font("Arial", emSize3, FontStyle.Regular, GraphicsUnit.Point, 0);
-            this.label_bpm_value_int.Font = new Font("Arial", emSize, FontStyle.Regular, GraphicsUnit.Point, 0);
-            float emSize4 = (float)(864.0 / (double)height);
-            this.label_bpm2.Font = new Font("Arial", emSize4, FontStyle.Regular, GraphicsUnit.Point, 0);
-            this.label_title.Font = new Font("Arial", emSize4, FontStyle.Regular, GraphicsUnit.Point, 0);
-            this.label_title_value.Font = new Font("Arial", emSize4, FontStyle.Regular, GraphicsUnit.Point, 0);
-            this.label_title_value2.Font = new Font("Arial", emSize4, FontStyle.Regular, GraphicsUnit.Point, 0);
-            this.label_artist.Font = new Font("Arial", emSize4, FontStyle.Regular, GraphicsUnit.Point, 0);
-            this.label_artist_value.Font = new Font("Arial", emSize4, FontStyle.Regular, GraphicsUnit.Point, 0);
-            this.label_artist_value2.Font = new Font("Arial", emSize4, FontStyle.Regular, GraphicsUnit.Point, 0);
-            this.label_album.Font = new Font("Arial", emSize4, FontStyle.Regular, GraphicsUnit.Point, 0);
-            this.label_album_value.Font = new Font("Arial", emSize4, FontStyle.Regular, GraphicsUnit.Point, 0);
-            this.label_album_value2.Font = new Font("Arial", emSize4, FontStyle.Regular, GraphicsUnit.Point, 0);
-            this.label_playList.Font = new Font("Arial", emSize4, FontStyle.Regular, GraphicsUnit.Point, 0);
-            this.label_playList_value.Font = new Font("Arial", emSize4, FontStyle.Regular, GraphicsUnit.Point, 0);
-            this.label_playList_value2.Font = new Font("Arial", emSize4, FontStyle.Regular, GraphicsUnit.Point, 0);
-            this.maskedTextBox_bpm_value.Font = new Font("Arial", emSize4, FontStyle.Regular, GraphicsUnit.Point, 0);
+            float infoSize = (float)(792.0 / dpi);
+            this.label_sampleRate_value.Font = new Font("Arial", infoSize, FontStyle.Regular, GraphicsUnit.Point, 0);
+            this.label_bitRate_value.Font = new Font("Arial", infoSize, FontStyle.Regular, GraphicsUnit.Point, 0);
+            float largeSize = (float)(1800.0 / dpi);
+            this.label_currentIndex_value.Font = new Font("Arial", largeSize, FontStyle.Regular, GraphicsUnit.Point, 0);
+            float unitSize = (float)(648.0 / dpi);
+            this.label_M.Font = new Font("Arial", unitSize, FontStyle.Regular, GraphicsUnit.Point, 0);
+            this.label_S.Font = new Font("Arial", unitSize, FontStyle.Regular, GraphicsUnit.Point, 0);
+            this.label_F.Font = new Font("Arial", unitSize, FontStyle.Regular, GraphicsUnit.Point, 0);
+            float timeSize = (float)(2520.0 / dpi);
+            this.label_currentTime_min.Font = new Font("Arial", timeSize, FontStyle.Regular, GraphicsUnit.Point, 0);
+            this.label_currentTime_colon1.Font = new Font("Arial", timeSize, FontStyle.Regular, GraphicsUnit.Point, 0);
+            this.label_currentTime_sec.Font = new Font("Arial", timeSize, FontStyle.Regular, GraphicsUnit.Point, 0);
+            this.label_currentTime_colon2.Font = new Font("Arial", timeSize, FontStyle.Regular, GraphicsUnit.Point, 0);
+            this.label_currentTime_frame.Font = new Font("Arial", timeSize, FontStyle.Regular, GraphicsUnit.Point, 0);
+            this.label_bpm_value_int.Font = new Font("Arial", largeSize, FontStyle.Regular, GraphicsUnit.Point, 0);
+            float textSize = (float)(864.0 / dpi);
+            this.label_bpm2.Font = new Font("Arial", textSize, FontStyle.Regular, GraphicsUnit.Point, 0);
+            this.label_title.Font = new Font("Arial", textSize, FontStyle.Regular, GraphicsUnit.Point, 0);
+            this.label_title_value.Font = new Font("Arial", textSize, FontStyle.Regular, GraphicsUnit.Point, 0);
+            this.label_title_value2.Font = new Font("Arial", textSize, FontStyle.Regular, GraphicsUnit.Point, 0);
+            this.label_artist.Font = new Font("Arial", textSize, FontStyle.Regular, GraphicsUnit.Point, 0);
+            this.label_artist_value.Font = new Font("Arial", textSize, FontStyle.Regular, GraphicsUnit.Point, 0);
+            this.label_artist_value2.Font = new Font("Arial", textSize, FontStyle.Regular, GraphicsUnit.Point, 0);
+            this.label_album.Font = new Font("Arial", textSize, FontStyle.Regular, GraphicsUnit.Point, 0);
+            this.label_album_value.Font = new Font("Arial", textSize, FontStyle.Regular, GraphicsUnit.Point, 0);
+            this.label_album_value2.Font = new Font("Arial", textSize, FontStyle.Regular, GraphicsUnit.Point, 0);
+            this.label_playList.Font = new Font("Arial", textSize, FontStyle.Regular, GraphicsUnit.Point, 0);
+            this.label_playList_value.Font = new Font("Arial", textSize, FontStyle.Regular, GraphicsUnit.Point, 0);
+            this.label_playList_value2.Font = new Font("Arial", textSize, FontStyle.Regular, GraphicsUnit.Point, 0);
+            this.maskedTextBox_bpm_value.Font = new Font("Arial", textSize, FontStyle.Regular, GraphicsUnit.Point, 0);
             this.maskedTextBox_bpm_value.Text = "0000";
-            this.label_bpm.Font = new Font("Arial", emSize4, FontStyle.Regular, GraphicsUnit.Point, 0);
+            this.label_bpm.Font = new Font("Arial", textSize, FontStyle.Regular, GraphicsUnit.Point, 0);
         }
 
         private int getBpmBufCurPos() {
