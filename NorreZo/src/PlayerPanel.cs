@@ -1194,10 +1194,10 @@ namespace NorreZo {
             return Rectangle.Empty;
         }
 
-        private double optimizeBpm(string @string, bool shape) {
+        private double optimizeBpm(string text, bool shape) {
             try {
                 double result;
-                double.TryParse(@string, out result);
+                double.TryParse(text, out result);
                 if (shape) {
                     return this.optimizeBpm(result);
                 }
@@ -1434,8 +1434,8 @@ namespace NorreZo {
                     this.label_sampleRate_khz.Visible = false;
                 }
                 else {
-                    double num = this.GetInfo().frequency / 1000.0;
-                    this.label_sampleRate_value.Text = num.ToString();
+                    double kiloHertz = this.GetInfo().frequency / 1000.0;
+                    this.label_sampleRate_value.Text = kiloHertz.ToString();
                     this.label_sampleRate_khz.Visible = true;
                 }
             }
@@ -1542,21 +1542,21 @@ namespace NorreZo {
         }
 
         private void setLabelCurrentIndex(int value) {
-            int num = value - value / 100 * 100;
-            this.label_currentIndex_value.Text = num.ToString("00");
+            int index = value - value / 100 * 100;
+            this.label_currentIndex_value.Text = index.ToString("00");
         }
 
         private void setLabelCurrentTime(int value) {
             try {
-                int num = value * 75 / 1000;
+                int totalFrames = value * 75 / 1000;
                 int totalSeconds = value / 1000;
-                int num2 = totalSeconds / 60;
-                int num3 = num2 - num2 / 100 * 100;
-                this.label_currentTime_min.Text = num3.ToString("00");
-                int num4 = totalSeconds - num2 * 60;
-                this.label_currentTime_sec.Text = num4.ToString("00");
-                int num5 = num - num / 75 * 75;
-                this.label_currentTime_frame.Text = num5.ToString("00");
+                int totalMinutes = totalSeconds / 60;
+                int minutes = totalMinutes - totalMinutes / 100 * 100;
+                this.label_currentTime_min.Text = minutes.ToString("00");
+                int seconds = totalSeconds - totalMinutes * 60;
+                this.label_currentTime_sec.Text = seconds.ToString("00");
+                int frames = totalFrames - totalFrames / 75 * 75;
+                this.label_currentTime_frame.Text = frames.ToString("00");
             }
             catch (Exception ex) {
                 BrameVo.BELVELIOMessageDialog.Exception(ex.Message);
@@ -1564,16 +1564,16 @@ namespace NorreZo {
         }
 
         private void setLabelBpmValue(double value) {
-            int num = (int)value;
-            this.label_bpm_value_int.Text = num.ToString("000");
+            int bpm = (int)value;
+            this.label_bpm_value_int.Text = bpm.ToString("000");
         }
 
-        private void setPanelContentInfoLabel(string @string, Label label, Label label2, Panel panel, ref bool acceptAnimation) {
+        private void setPanelContentInfoLabel(string text, Label label, Label label2, Panel panel, ref bool acceptAnimation) {
             try {
                 label.Left = 3;
                 label.Text = "";
                 label.Invalidate();
-                label.Text = @string;
+                label.Text = text;
                 if (label.Width > panel.Width) {
                     label2.Text = label.Text;
                     label2.Left = label.Right + 10;
@@ -1614,10 +1614,10 @@ namespace NorreZo {
         private void setLabelVolume(int value) {
             try {
                 this.drawLabelVolume(value);
-                int num = value * 100 / this.rectLabelVolumeMaxWidth;
-                this.volume = num;
+                int percent = value * 100 / this.rectLabelVolumeMaxWidth;
+                this.volume = percent;
                 if (!this.isMute) {
-                    this.SetVolume(num);
+                    this.SetVolume(percent);
                 }
             }
             catch (Exception ex) {
@@ -1800,11 +1800,11 @@ namespace NorreZo {
 
         private void label_track_MouseUp(object sender, MouseEventArgs e) {
             if (this.mState != 3 && e.Button == MouseButtons.Left) {
-                int num;
-                if ((num = e.Location.X) < 0) {
-                    num = 0;
+                int x;
+                if ((x = e.Location.X) < 0) {
+                    x = 0;
                 }
-                this.Seek((int)((double)this.GetLength() / (double)this.rectLabelTrackMaxWidth * (double)num));
+                this.Seek((int)((double)this.GetLength() / this.rectLabelTrackMaxWidth * x));
                 if (this.IsPlaying()) {
                     this.allowAutoDrawTrack = true;
                 }
@@ -1853,34 +1853,33 @@ namespace NorreZo {
                     return;
                 }
                 int tickCount = Environment.TickCount;
-                double[] array = this.bpmBuffer;
-                array[this.getBpmBufCurPos()] = (double)(tickCount - this.buttonTapClickedTime);
+                this.bpmBuffer[this.getBpmBufCurPos()] = tickCount - this.buttonTapClickedTime;
                 int addCount = this.bpmBufAddCnt;
-                if (addCount < array.Length) {
+                if (addCount < this.bpmBuffer.Length) {
                     this.bpmBufAddCnt = addCount + 1;
                 }
-                double num = 0.0;
+                double average = 0.0;
                 int count = this.bpmBufAddCnt;
                 for (int i = 0; i < count; i++) {
-                    num += array[i];
+                    average += this.bpmBuffer[i];
                 }
-                num /= (double)count;
+                average /= count;
                 if (count > 1) {
-                    double num2 = Math.Abs(num - this.oldAvg);
-                    if (num2 <= 5.0) {
-                        num = this.oldAvg;
+                    double difference = Math.Abs(average - this.oldAvg);
+                    if (difference <= 5.0) {
+                        average = this.oldAvg;
                     }
-                    else if (num2 <= 15.0) {
-                        num = (this.oldAvg + num) * 0.5;
+                    else if (difference <= 15.0) {
+                        average = (this.oldAvg + average) * 0.5;
                     }
                 }
-                this.oldAvg = num;
+                this.oldAvg = average;
                 if (this.getBpmBufCurPos() == 0) {
-                    for (int j = 0; j < array.Length; j++) {
-                        array[j] = num;
+                    for (int j = 0; j < this.bpmBuffer.Length; j++) {
+                        this.bpmBuffer[j] = average;
                     }
                 }
-                double value = this.optimizeBpm(60000.0 / num);
+                double value = this.optimizeBpm(60000.0 / average);
                 this.setPanelBpm(value);
                 this.buttonTapClickedTime = tickCount;
             }
