@@ -21,7 +21,7 @@ namespace NorreZo {
                 this.setLabelTrack(0);
                 double bpm = 0.0;
                 if (this.mBpm > 0) {
-                    bpm = this.optimizeBpm((double)this.mBpm / 10.0);
+                    bpm = this.optimizeBpm(this.mBpm / 10.0);
                 }
                 this.setLabelBpmValue(bpm);
                 this.acceptBpm = false;

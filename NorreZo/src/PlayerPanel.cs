@@ -1185,8 +1185,7 @@ namespace NorreZo {
 
         private Rectangle getLeftoverRectangle(Rectangle smallRect, int largeRectWidth) {
             try {
-                Rectangle result = new Rectangle(smallRect.X + smallRect.Width, smallRect.Y, largeRectWidth - smallRect.Width, smallRect.Height);
-                return result;
+                return new Rectangle(smallRect.X + smallRect.Width, smallRect.Y, largeRectWidth - smallRect.Width, smallRect.Height);
             }
             catch (Exception ex) {
                 BrameVo.BELVELIOMessageDialog.Exception(ex.Message);
@@ -1218,11 +1217,9 @@ namespace NorreZo {
                 else {
                     result = value;
                 }
-                value = result;
                 if (result < 60.0) {
                     result = 60.0;
                 }
-                value = result;
                 return result;
             }
             catch (Exception ex) {
@@ -1246,9 +1243,7 @@ namespace NorreZo {
 
         private void labelButtonPaint(object sender, PaintEventArgs e) {
             Label label = (Label)sender;
-            Size labelSize = label.Size;
-            Size size = label.Size;
-            e.Graphics.DrawImage(label.Image, 0, 0, labelSize.Width, size.Height);
+            e.Graphics.DrawImage(label.Image, 0, 0, label.Size.Width, label.Size.Height);
         }
 
         private void animationPanelContentInfo(ref bool acceptAnimation, Label label, Label label2) {
@@ -1325,12 +1320,11 @@ namespace NorreZo {
                         this.rectLabelVolume.Width = 0;
                     }
                     else {
-                        int num = this.rectLabelVolumeMaxWidth;
-                        if (_value < num) {
+                        if (_value < this.rectLabelVolumeMaxWidth) {
                             this.rectLabelVolume.Width = _value;
                         }
                         else {
-                            this.rectLabelVolume.Width = num;
+                            this.rectLabelVolume.Width = this.rectLabelVolumeMaxWidth;
                         }
                     }
                     if (brush != null) {
@@ -1458,8 +1452,7 @@ namespace NorreZo {
                         this.label_bitRate_kbps.Visible = false;
                     }
                     else {
-                        int bitrate = info.bitrate;
-                        this.label_bitRate_value.Text = bitrate.ToString("000");
+                        this.label_bitRate_value.Text = info.bitrate.ToString("000");
                         this.label_bitRate_kbps.Visible = true;
                     }
                 }
@@ -1516,10 +1509,9 @@ namespace NorreZo {
         private void setLabelCurrentState(int value) {
             try {
                 this.mState = value;
-                int state = value;
-                if (state != 0) {
-                    if (state != 1) {
-                        if (state != 2) {
+                if (value != 0) {
+                    if (value != 1) {
+                        if (value != 2) {
                             this.label_currentState.Visible = false;
                         }
                         else {
@@ -1596,12 +1588,11 @@ namespace NorreZo {
                     this.rectLabelTrack.Width = 0;
                 }
                 else {
-                    int num = this.rectLabelTrackMaxWidth;
-                    if (value < num) {
+                    if (value < this.rectLabelTrackMaxWidth) {
                         this.rectLabelTrack.Width = value;
                     }
                     else {
-                        this.rectLabelTrack.Width = num;
+                        this.rectLabelTrack.Width = this.rectLabelTrackMaxWidth;
                     }
                 }
                 this.drawLabelTrack();
@@ -1626,8 +1617,7 @@ namespace NorreZo {
         }
 
         private void setPanelBpm(double value) {
-            double value2 = value;
-            this.maskedTextBox_bpm_value.Text = value2.ToString("000.0");
+            this.maskedTextBox_bpm_value.Text = value.ToString("000.0");
         }
 
         private void init() {
@@ -1659,7 +1649,6 @@ namespace NorreZo {
                 this.oldAvg = 0.0;
                 this.bpmBufAddCnt = 0;
                 if (this.bpmBuffer != null) {
-                    this.bpmBuffer = null;
                     this.bpmBuffer = null;
                 }
                 this.animationMode = 2;
@@ -1723,9 +1712,8 @@ namespace NorreZo {
         }
 
         private void timer_panelContentInfo_animation_Tick(object sender, EventArgs e) {
-            int mode = this.animationMode;
-            if (mode != 1) {
-                if (mode == 2) {
+            if (this.animationMode != 1) {
+                if (this.animationMode == 2) {
                     this.animationPanelContentInfo(ref this.acceptLabelTitleAnimation, this.label_title_value, this.label_title_value2);
                     this.animationPanelContentInfo(ref this.acceptLabelArtistAnimation, this.label_artist_value, this.label_artist_value2);
                     this.animationPanelContentInfo(ref this.acceptLabelAlbumAnimation, this.label_album_value, this.label_album_value2);
@@ -1746,8 +1734,7 @@ namespace NorreZo {
                     this.setLabelCurrentTime(this.GetPosition());
                     int value;
                     if (this.GetLength() != 0) {
-                        double num = (double)this.GetPosition();
-                        value = (int)(num / (double)this.GetLength() * (double)this.rectLabelTrackMaxWidth);
+                        value = (int)((double)this.GetPosition() / this.GetLength() * this.rectLabelTrackMaxWidth);
                     }
                     else {
                         value = 0;
@@ -1758,9 +1745,8 @@ namespace NorreZo {
             }
             else {
                 if (this.IsPlaying() && this.GetPosition() >= this.GetLength() && this.GetState() == 3) {
-                    PlayModeType mode = this.playMode;
-                    if (mode != PlayModeType.PLAY_MODE_SINGLE) {
-                        if (mode != PlayModeType.PLAY_MODE_CONTINUOUS) {
+                    if (this.playMode != PlayModeType.PLAY_MODE_SINGLE) {
+                        if (this.playMode != PlayModeType.PLAY_MODE_CONTINUOUS) {
                             return;
                         }
                         this.button_forward.PerformClick();
@@ -1780,8 +1766,7 @@ namespace NorreZo {
                     this.allowAutoDrawTrack = false;
                 }
                 this.setLabelTrack(e.Location.X);
-                double num = (double)this.rectLabelTrack.Width;
-                this.setLabelCurrentTime((int)((double)this.GetLength() / (double)this.rectLabelTrackMaxWidth * num));
+                this.setLabelCurrentTime((int)((double)this.GetLength() / this.rectLabelTrackMaxWidth * this.rectLabelTrack.Width));
             }
         }
 
@@ -1792,8 +1777,7 @@ namespace NorreZo {
                         this.allowAutoDrawTrack = false;
                     }
                     this.setLabelTrack(e.Location.X);
-                    double num = (double)this.rectLabelTrack.Width;
-                    this.setLabelCurrentTime((int)((double)this.GetLength() / (double)this.rectLabelTrackMaxWidth * num));
+                    this.setLabelCurrentTime((int)((double)this.GetLength() / this.rectLabelTrackMaxWidth * this.rectLabelTrack.Width));
                 }
             }
         }
@@ -2069,8 +2053,7 @@ namespace NorreZo {
 
         public void label_tap_MouseUp(object sender, MouseEventArgs e) {
             if (e.Button == MouseButtons.Left) {
-                Point pos = Cursor.Position;
-                Point point = this.label_tap.PointToClient(pos);
+                Point point = this.label_tap.PointToClient(Cursor.Position);
                 if (point.X >= 0 && point.Y >= 0 && point.X <= this.label_tap.Width && point.Y <= this.label_tap.Height) {
                     if (this.opened) {
                         this.label_tap.ImageIndex = 2;
@@ -2109,7 +2092,7 @@ namespace NorreZo {
                     this.setPanelBpm(this.optimizeBpm(this.maskedTextBox_bpm_value.Text, true));
                     this.mrContent.Bpm = (short)(int)(this.optimizeBpm(this.maskedTextBox_bpm_value.Text, false) * 10.0);
                     this.labelLockClicked++;
-                    this.setLabelBpmValue(this.optimizeBpm((double)this.mrContent.Bpm / 10.0));
+                    this.setLabelBpmValue(this.optimizeBpm(this.mrContent.Bpm / 10.0));
                 }
                 this.button_lock.PerformClick();
             }
