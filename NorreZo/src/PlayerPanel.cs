@@ -1442,8 +1442,8 @@ namespace NorreZo {
             try {
                 MusicHeaderInfo info = this.GetInfo();
                 int fileType = info.filetype;
-                if (fileType != 1) {
-                    if (fileType != 2) {
+                if (fileType != (int)FileType.FILETYPE_WAV_PCM) {
+                    if (fileType != (int)FileType.FILETYPE_MP3) {
                         this.label_bitRate_value.Text = string.Empty;
                         this.label_bitRate_kbps.Visible = false;
                     }
@@ -1470,8 +1470,8 @@ namespace NorreZo {
             try {
                 MusicHeaderInfo info = this.GetInfo();
                 int fileType = info.filetype;
-                if (fileType != 1) {
-                    if (fileType != 2) {
+                if (fileType != (int)FileType.FILETYPE_WAV_PCM) {
+                    if (fileType != (int)FileType.FILETYPE_MP3) {
                         this.label_type_mp3.Visible = false;
                         this.label_type_wav.Visible = false;
                     }
@@ -1744,7 +1744,7 @@ namespace NorreZo {
                 }
             }
             else {
-                if (this.IsPlaying() && this.GetPosition() >= this.GetLength() && this.GetState() == 3) {
+                if (this.IsPlaying() && this.GetPosition() >= this.GetLength() && this.GetState() == (int)State.STATE_ENDED) {
                     if (this.playMode != PlayModeType.PLAY_MODE_SINGLE) {
                         if (this.playMode != PlayModeType.PLAY_MODE_CONTINUOUS) {
                             return;
@@ -1799,7 +1799,7 @@ namespace NorreZo {
             if (e.Button == MouseButtons.Left) {
                 this.setLabelVolume(e.Location.X);
                 if (this.isMute) {
-                    this.label_mute.ImageIndex = 1;
+                    this.label_mute.ImageIndex = (int)MuteButtonImageIndex.NORMAL;
                     this.mute(false);
                 }
             }
@@ -1809,7 +1809,7 @@ namespace NorreZo {
             if (Control.MouseButtons == MouseButtons.Left) {
                 this.setLabelVolume(e.Location.X);
                 if (this.isMute) {
-                    this.label_mute.ImageIndex = 1;
+                    this.label_mute.ImageIndex = (int)MuteButtonImageIndex.NORMAL;
                     this.mute(false);
                 }
             }
@@ -1977,37 +1977,37 @@ namespace NorreZo {
         private void label_mute_MouseDown(object sender, MouseEventArgs e) {
             if (e.Button == MouseButtons.Left) {
                 if (!this.isMute) {
-                    this.label_mute.ImageIndex = 3;
+                    this.label_mute.ImageIndex = (int)MuteButtonImageIndex.DOWN;
                     return;
                 }
-                this.label_mute.ImageIndex = 6;
+                this.label_mute.ImageIndex = (int)MuteButtonImageIndex.MUTE_ON_DOWN;
             }
         }
 
         private void label_mute_MouseEnter(object sender, EventArgs e) {
             if (!this.isMute) {
-                this.label_mute.ImageIndex = 2;
+                this.label_mute.ImageIndex = (int)MuteButtonImageIndex.OVER;
                 return;
             }
-            this.label_mute.ImageIndex = 5;
+            this.label_mute.ImageIndex = (int)MuteButtonImageIndex.MUTE_ON_OVER;
         }
 
         private void label_mute_MouseLeave(object sender, EventArgs e) {
             if (!this.isMute) {
-                this.label_mute.ImageIndex = 1;
+                this.label_mute.ImageIndex = (int)MuteButtonImageIndex.NORMAL;
                 return;
             }
-            this.label_mute.ImageIndex = 4;
+            this.label_mute.ImageIndex = (int)MuteButtonImageIndex.MUTE_ON_NORMAL;
         }
 
         private void label_mute_MouseUp(object sender, MouseEventArgs e) {
             Label label = (Label)sender;
-            if ((label.ImageIndex == 3 || label.ImageIndex == 6) && e.Button == MouseButtons.Left && e.Location.X >= 0 && e.Location.Y >= 0 && e.Location.X <= label.Width && e.Location.Y <= label.Height) {
+            if ((label.ImageIndex == (int)MuteButtonImageIndex.DOWN || label.ImageIndex == (int)MuteButtonImageIndex.MUTE_ON_DOWN) && e.Button == MouseButtons.Left && e.Location.X >= 0 && e.Location.Y >= 0 && e.Location.X <= label.Width && e.Location.Y <= label.Height) {
                 if (!this.isMute) {
-                    label.ImageIndex = 5;
+                    label.ImageIndex = (int)MuteButtonImageIndex.MUTE_ON_OVER;
                 }
                 else {
-                    label.ImageIndex = 2;
+                    label.ImageIndex = (int)MuteButtonImageIndex.OVER;
                 }
                 this.mute(!this.isMute);
             }
@@ -2105,14 +2105,14 @@ namespace NorreZo {
         private void label_mute_EnabledChanged(object sender, EventArgs e) {
             Label label = (Label)sender;
             if (!this.label_mute.Enabled) {
-                this.label_mute.ImageIndex = 0;
+                this.label_mute.ImageIndex = (int)MuteButtonImageIndex.GRAY;
             }
             else {
                 if (!this.isMute) {
-                    this.label_mute.ImageIndex = 1;
+                    this.label_mute.ImageIndex = (int)MuteButtonImageIndex.NORMAL;
                 }
                 else {
-                    this.label_mute.ImageIndex = 4;
+                    this.label_mute.ImageIndex = (int)MuteButtonImageIndex.MUTE_ON_NORMAL;
                 }
             }
             label.Invalidate();
