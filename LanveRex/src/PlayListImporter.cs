@@ -70,7 +70,7 @@ namespace LanveRex
 
                 sr = new System.IO.StreamReader(filePath);
 
-                string stLines = sr.ReadLine();
+                string firstLine = sr.ReadLine();
 
 
                 //iTunesのライブラリファイルを渡された時のみ、iTunesXMLImporter()で読み込み
@@ -82,9 +82,9 @@ namespace LanveRex
                 {
                     //winampで作成したm3uフォーマットなら#EXTM3Uから始まっている
                     //拡張子だけ同じでフォーマットが違う場合もあるので
-                    if (stLines != null)
+                    if (firstLine != null)
                     {
-                        if (stLines.IndexOf("#EXTM3U") == 0)
+                        if (firstLine.IndexOf("#EXTM3U") == 0)
                         {
                             pathList = new Winampm3uImporter();
                         }

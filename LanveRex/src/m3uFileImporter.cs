@@ -10,7 +10,7 @@ namespace LanveRex
         /// <summary> 
         /// ファイルパスからフルパスを作成します。 
         /// </summary> 
-        /// <param name="filePath">ファイル名</param> 
+        /// <param name="musicFilePath">ファイル名</param> 
         protected string CreateFullPath(string musicFilePath)
         {
             if (!String.IsNullOrEmpty(playListPath) && !String.IsNullOrEmpty(musicFilePath))
