@@ -100,7 +100,6 @@ namespace LanveRex
                 }
                 else
                 {
-                    BrameVo.DLG_LanveRex.ReturnMSG(BrameVo.MSG_LanveRex.FILETYPE_ERROR2);
                     BrameVo.BELVELIOMessageDialog.Error(BrameVo.DLG_LanveRex.ReturnMSG(BrameVo.MSG_LanveRex.FILETYPE_ERROR2));
                     return null;
                 }
@@ -428,7 +427,7 @@ namespace LanveRex
             {
                 if (f != null)
                 {
-                    ((IDisposable)f).Dispose();
+                    f.Dispose();
                 }
             }
         }
