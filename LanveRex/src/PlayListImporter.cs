@@ -63,13 +63,11 @@ namespace LanveRex
 
                 if (existPathList != null)
                 {
-                    (existPathList as IDisposable)?.Dispose();
                     existPathList = null;
                 }
 
                 if (notExistPathList != null)
                 {
-                    (notExistPathList as IDisposable)?.Dispose();
                     notExistPathList = null;
                 }
 
@@ -159,12 +157,10 @@ namespace LanveRex
                 }
                 if (existPathList != null)
                 {
-                    (existPathList as IDisposable)?.Dispose();
                     existPathList = null;
                 }
                 if (notExistPathList != null)
                 {
-                    (notExistPathList as IDisposable)?.Dispose();
                     notExistPathList = null;
                 }
 
@@ -184,12 +180,10 @@ namespace LanveRex
                 }
                 if (existPathList != null)
                 {
-                    (existPathList as IDisposable)?.Dispose();
                     existPathList = null;
                 }
                 if (notExistPathList != null)
                 {
-                    (notExistPathList as IDisposable)?.Dispose();
                     notExistPathList = null;
                 }
 
