@@ -1,3 +1,8 @@
+//--*++**************************************************************************--
+//  PlayListImporter.cs                                               ClassSource
+//      PlayListファイルの読み込みを行うクラスをまとめて呼び出します
+//
+//--*--**************************************************************************--
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
@@ -58,19 +63,17 @@ namespace LanveRex
 
                 if (existPathList != null)
                 {
-                    (existPathList as IDisposable)?.Dispose();
                     existPathList = null;
                 }
 
                 if (notExistPathList != null)
                 {
-                    (notExistPathList as IDisposable)?.Dispose();
                     notExistPathList = null;
                 }
 
                 sr = new System.IO.StreamReader(filePath);
 
-                string stLines = sr.ReadLine();
+                string firstLine = sr.ReadLine();
 
 
                 //iTunesのライブラリファイルを渡された時のみ、iTunesXMLImporter()で読み込み
@@ -82,9 +85,9 @@ namespace LanveRex
                 {
                     //winampで作成したm3uフォーマットなら#EXTM3Uから始まっている
                     //拡張子だけ同じでフォーマットが違う場合もあるので
-                    if (stLines != null)
+                    if (firstLine != null)
                     {
-                        if (stLines.IndexOf("#EXTM3U") == 0)
+                        if (firstLine.IndexOf("#EXTM3U") == 0)
                         {
                             pathList = new Winampm3uImporter();
                         }
@@ -100,7 +103,6 @@ namespace LanveRex
                 }
                 else
                 {
-                    BrameVo.DLG_LanveRex.ReturnMSG(BrameVo.MSG_LanveRex.FILETYPE_ERROR2);
                     BrameVo.BELVELIOMessageDialog.Error(BrameVo.DLG_LanveRex.ReturnMSG(BrameVo.MSG_LanveRex.FILETYPE_ERROR2));
                     return null;
                 }
@@ -155,12 +157,10 @@ namespace LanveRex
                 }
                 if (existPathList != null)
                 {
-                    (existPathList as IDisposable)?.Dispose();
                     existPathList = null;
                 }
                 if (notExistPathList != null)
                 {
-                    (notExistPathList as IDisposable)?.Dispose();
                     notExistPathList = null;
                 }
 
@@ -180,12 +180,10 @@ namespace LanveRex
                 }
                 if (existPathList != null)
                 {
-                    (existPathList as IDisposable)?.Dispose();
                     existPathList = null;
                 }
                 if (notExistPathList != null)
                 {
-                    (notExistPathList as IDisposable)?.Dispose();
                     notExistPathList = null;
                 }
 
@@ -428,7 +426,7 @@ namespace LanveRex
             {
                 if (f != null)
                 {
-                    ((IDisposable)f).Dispose();
+                    f.Dispose();
                 }
             }
         }
@@ -459,11 +457,3 @@ namespace LanveRex
 
     }
 }
-
-
-
-//--*++**************************************************************************--
-//  PlayListImporter.cs                                               ClassSource
-//      PlayListファイルの読み込みを行うクラスをまとめて呼び出します
-//
-//--*--**************************************************************************--

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.IO;
 using System.Resources;
-using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
 using DDJContents;
@@ -257,7 +256,7 @@ namespace NorreZo {
             this.bpmBuffer = null;
             this.bpmBufAddCnt = 0;
             this.oldAvg = 0.0;
-            bool flag = false;
+            bool success = false;
             try {
                 this.InitializeComponent();
                 this.CorrectLabelSize();
@@ -272,10 +271,10 @@ namespace NorreZo {
                 this.label_volume.BringToFront();
                 this.init();
                 this.initLabelVolume();
-                flag = true;
+                success = true;
             }
             finally {
-                if (!flag) {
+                if (!success) {
                     base.Dispose(true);
                 }
             }
@@ -291,7 +290,6 @@ namespace NorreZo {
 
         public void SetContent(string rootPath, Content content, int TrackNo, string PlayListName) {
             string contentPath = null;
-            Exception ex = null;
             try {
                 contentPath = Path.Combine(rootPath, content.pathName) + "/" + content.fileName;
                 if (File.Exists(contentPath)) {
@@ -309,8 +307,7 @@ namespace NorreZo {
                     this.open(contentPath);
                 }
             }
-            catch (Exception ex2) {
-                ex = ex2;
+            catch (Exception ex) {
                 BrameVo.BELVELIOMessageDialog.Exception(ex.Message);
             }
         }
@@ -323,7 +320,6 @@ namespace NorreZo {
             this.animationMode = mode;
         }
 
-        [return: MarshalAs(UnmanagedType.U1)]
         public bool IsPlaying() {
             return this.ddj.IsPlaying();
         }
@@ -1146,41 +1142,41 @@ namespace NorreZo {
 
         private void CorrectLabelSize() {
             Graphics graphics = base.CreateGraphics();
-            float height = graphics.DpiX;
+            float dpi = graphics.DpiX;
             graphics.Dispose();
-            float num = (float)(792.0 / (double)height);
-            this.label_sampleRate_value.Font = new Font("Arial", num, FontStyle.Regular, GraphicsUnit.Point, 0);
-            this.label_bitRate_value.Font = new Font("Arial", num, FontStyle.Regular, GraphicsUnit.Point, 0);
-            float emSize = (float)(1800.0 / (double)height);
-            this.label_currentIndex_value.Font = new Font("Arial", emSize, FontStyle.Regular, GraphicsUnit.Point, 0);
-            float emSize2 = (float)(648.0 / (double)height);
-            this.label_M.Font = new Font("Arial", emSize2, FontStyle.Regular, GraphicsUnit.Point, 0);
-            this.label_S.Font = new Font("Arial", emSize2, FontStyle.Regular, GraphicsUnit.Point, 0);
-            this.label_F.Font = new Font("Arial", emSize2, FontStyle.Regular, GraphicsUnit.Point, 0);
-            float emSize3 = (float)(2520.0 / (double)height);
-            this.label_currentTime_min.Font = new Font("Arial", emSize3, FontStyle.Regular, GraphicsUnit.Point, 0);
-            this.label_currentTime_colon1.Font = new Font("Arial", emSize3, FontStyle.Regular, GraphicsUnit.Point, 0);
-            this.label_currentTime_sec.Font = new Font("Arial", emSize3, FontStyle.Regular, GraphicsUnit.Point, 0);
-            this.label_currentTime_colon2.Font = new Font("Arial", emSize3, FontStyle.Regular, GraphicsUnit.Point, 0);
-            this.label_currentTime_frame.Font = new Font("Arial", emSize3, FontStyle.Regular, GraphicsUnit.Point, 0);
-            this.label_bpm_value_int.Font = new Font("Arial", emSize, FontStyle.Regular, GraphicsUnit.Point, 0);
-            float emSize4 = (float)(864.0 / (double)height);
-            this.label_bpm2.Font = new Font("Arial", emSize4, FontStyle.Regular, GraphicsUnit.Point, 0);
-            this.label_title.Font = new Font("Arial", emSize4, FontStyle.Regular, GraphicsUnit.Point, 0);
-            this.label_title_value.Font = new Font("Arial", emSize4, FontStyle.Regular, GraphicsUnit.Point, 0);
-            this.label_title_value2.Font = new Font("Arial", emSize4, FontStyle.Regular, GraphicsUnit.Point, 0);
-            this.label_artist.Font = new Font("Arial", emSize4, FontStyle.Regular, GraphicsUnit.Point, 0);
-            this.label_artist_value.Font = new Font("Arial", emSize4, FontStyle.Regular, GraphicsUnit.Point, 0);
-            this.label_artist_value2.Font = new Font("Arial", emSize4, FontStyle.Regular, GraphicsUnit.Point, 0);
-            this.label_album.Font = new Font("Arial", emSize4, FontStyle.Regular, GraphicsUnit.Point, 0);
-            this.label_album_value.Font = new Font("Arial", emSize4, FontStyle.Regular, GraphicsUnit.Point, 0);
-            this.label_album_value2.Font = new Font("Arial", emSize4, FontStyle.Regular, GraphicsUnit.Point, 0);
-            this.label_playList.Font = new Font("Arial", emSize4, FontStyle.Regular, GraphicsUnit.Point, 0);
-            this.label_playList_value.Font = new Font("Arial", emSize4, FontStyle.Regular, GraphicsUnit.Point, 0);
-            this.label_playList_value2.Font = new Font("Arial", emSize4, FontStyle.Regular, GraphicsUnit.Point, 0);
-            this.maskedTextBox_bpm_value.Font = new Font("Arial", emSize4, FontStyle.Regular, GraphicsUnit.Point, 0);
+            float infoSize = (float)(792.0 / dpi);
+            this.label_sampleRate_value.Font = new Font("Arial", infoSize, FontStyle.Regular, GraphicsUnit.Point, 0);
+            this.label_bitRate_value.Font = new Font("Arial", infoSize, FontStyle.Regular, GraphicsUnit.Point, 0);
+            float largeSize = (float)(1800.0 / dpi);
+            this.label_currentIndex_value.Font = new Font("Arial", largeSize, FontStyle.Regular, GraphicsUnit.Point, 0);
+            float unitSize = (float)(648.0 / dpi);
+            this.label_M.Font = new Font("Arial", unitSize, FontStyle.Regular, GraphicsUnit.Point, 0);
+            this.label_S.Font = new Font("Arial", unitSize, FontStyle.Regular, GraphicsUnit.Point, 0);
+            this.label_F.Font = new Font("Arial", unitSize, FontStyle.Regular, GraphicsUnit.Point, 0);
+            float timeSize = (float)(2520.0 / dpi);
+            this.label_currentTime_min.Font = new Font("Arial", timeSize, FontStyle.Regular, GraphicsUnit.Point, 0);
+            this.label_currentTime_colon1.Font = new Font("Arial", timeSize, FontStyle.Regular, GraphicsUnit.Point, 0);
+            this.label_currentTime_sec.Font = new Font("Arial", timeSize, FontStyle.Regular, GraphicsUnit.Point, 0);
+            this.label_currentTime_colon2.Font = new Font("Arial", timeSize, FontStyle.Regular, GraphicsUnit.Point, 0);
+            this.label_currentTime_frame.Font = new Font("Arial", timeSize, FontStyle.Regular, GraphicsUnit.Point, 0);
+            this.label_bpm_value_int.Font = new Font("Arial", largeSize, FontStyle.Regular, GraphicsUnit.Point, 0);
+            float textSize = (float)(864.0 / dpi);
+            this.label_bpm2.Font = new Font("Arial", textSize, FontStyle.Regular, GraphicsUnit.Point, 0);
+            this.label_title.Font = new Font("Arial", textSize, FontStyle.Regular, GraphicsUnit.Point, 0);
+            this.label_title_value.Font = new Font("Arial", textSize, FontStyle.Regular, GraphicsUnit.Point, 0);
+            this.label_title_value2.Font = new Font("Arial", textSize, FontStyle.Regular, GraphicsUnit.Point, 0);
+            this.label_artist.Font = new Font("Arial", textSize, FontStyle.Regular, GraphicsUnit.Point, 0);
+            this.label_artist_value.Font = new Font("Arial", textSize, FontStyle.Regular, GraphicsUnit.Point, 0);
+            this.label_artist_value2.Font = new Font("Arial", textSize, FontStyle.Regular, GraphicsUnit.Point, 0);
+            this.label_album.Font = new Font("Arial", textSize, FontStyle.Regular, GraphicsUnit.Point, 0);
+            this.label_album_value.Font = new Font("Arial", textSize, FontStyle.Regular, GraphicsUnit.Point, 0);
+            this.label_album_value2.Font = new Font("Arial", textSize, FontStyle.Regular, GraphicsUnit.Point, 0);
+            this.label_playList.Font = new Font("Arial", textSize, FontStyle.Regular, GraphicsUnit.Point, 0);
+            this.label_playList_value.Font = new Font("Arial", textSize, FontStyle.Regular, GraphicsUnit.Point, 0);
+            this.label_playList_value2.Font = new Font("Arial", textSize, FontStyle.Regular, GraphicsUnit.Point, 0);
+            this.maskedTextBox_bpm_value.Font = new Font("Arial", textSize, FontStyle.Regular, GraphicsUnit.Point, 0);
             this.maskedTextBox_bpm_value.Text = "0000";
-            this.label_bpm.Font = new Font("Arial", emSize4, FontStyle.Regular, GraphicsUnit.Point, 0);
+            this.label_bpm.Font = new Font("Arial", textSize, FontStyle.Regular, GraphicsUnit.Point, 0);
         }
 
         private int getBpmBufCurPos() {
@@ -1189,8 +1185,7 @@ namespace NorreZo {
 
         private Rectangle getLeftoverRectangle(Rectangle smallRect, int largeRectWidth) {
             try {
-                Rectangle result = new Rectangle(smallRect.X + smallRect.Width, smallRect.Y, largeRectWidth - smallRect.Width, smallRect.Height);
-                return result;
+                return new Rectangle(smallRect.X + smallRect.Width, smallRect.Y, largeRectWidth - smallRect.Width, smallRect.Height);
             }
             catch (Exception ex) {
                 BrameVo.BELVELIOMessageDialog.Exception(ex.Message);
@@ -1198,10 +1193,10 @@ namespace NorreZo {
             return Rectangle.Empty;
         }
 
-        private double optimizeBpm(string @string, [MarshalAs(UnmanagedType.U1)] bool shape) {
+        private double optimizeBpm(string text, bool shape) {
             try {
                 double result;
-                double.TryParse(@string, out result);
+                double.TryParse(text, out result);
                 if (shape) {
                     return this.optimizeBpm(result);
                 }
@@ -1222,11 +1217,9 @@ namespace NorreZo {
                 else {
                     result = value;
                 }
-                value = result;
                 if (result < 60.0) {
                     result = 60.0;
                 }
-                value = result;
                 return result;
             }
             catch (Exception ex) {
@@ -1250,9 +1243,7 @@ namespace NorreZo {
 
         private void labelButtonPaint(object sender, PaintEventArgs e) {
             Label label = (Label)sender;
-            Size labelSize = label.Size;
-            Size size = label.Size;
-            e.Graphics.DrawImage(label.Image, 0, 0, labelSize.Width, size.Height);
+            e.Graphics.DrawImage(label.Image, 0, 0, label.Size.Width, label.Size.Height);
         }
 
         private void animationPanelContentInfo(ref bool acceptAnimation, Label label, Label label2) {
@@ -1329,12 +1320,11 @@ namespace NorreZo {
                         this.rectLabelVolume.Width = 0;
                     }
                     else {
-                        int num = this.rectLabelVolumeMaxWidth;
-                        if (_value < num) {
+                        if (_value < this.rectLabelVolumeMaxWidth) {
                             this.rectLabelVolume.Width = _value;
                         }
                         else {
-                            this.rectLabelVolume.Width = num;
+                            this.rectLabelVolume.Width = this.rectLabelVolumeMaxWidth;
                         }
                     }
                     if (brush != null) {
@@ -1392,7 +1382,6 @@ namespace NorreZo {
         }
 
         private void initPanelContentInfo() {
-            Exception ex = null;
             try {
                 this.timer_panelContentInfo_animation.Enabled = false;
                 this.setPanelContentInfoLabel("None", this.label_title_value, this.label_title_value2, this.panel_title, ref this.acceptLabelTitleAnimation);
@@ -1400,8 +1389,7 @@ namespace NorreZo {
                 this.setPanelContentInfoLabel("None", this.label_album_value, this.label_album_value2, this.panel_album, ref this.acceptLabelAlbumAnimation);
                 this.setPanelContentInfoLabel(string.Empty, this.label_playList_value, this.label_playList_value2, this.panel_playList, ref this.acceptLabelPlayListAnimation);
             }
-            catch (Exception ex2) {
-                ex = ex2;
+            catch (Exception ex) {
                 BrameVo.BELVELIOMessageDialog.Exception(ex.Message);
             }
         }
@@ -1434,31 +1422,28 @@ namespace NorreZo {
         }
 
         private void setSampleRate() {
-            Exception ex = null;
             try {
                 if (this.GetInfo().frequency <= 0) {
                     this.label_sampleRate_value.Text = string.Empty;
                     this.label_sampleRate_khz.Visible = false;
                 }
                 else {
-                    double num = this.GetInfo().frequency / 1000.0;
-                    this.label_sampleRate_value.Text = num.ToString();
+                    double kiloHertz = this.GetInfo().frequency / 1000.0;
+                    this.label_sampleRate_value.Text = kiloHertz.ToString();
                     this.label_sampleRate_khz.Visible = true;
                 }
             }
-            catch (Exception ex2) {
-                ex = ex2;
+            catch (Exception ex) {
                 BrameVo.BELVELIOMessageDialog.Exception(ex.Message);
             }
         }
 
         private void setBitRate() {
-            Exception ex = null;
             try {
                 MusicHeaderInfo info = this.GetInfo();
                 int fileType = info.filetype;
-                if (fileType != 1) {
-                    if (fileType != 2) {
+                if (fileType != (int)FileType.FILETYPE_WAV_PCM) {
+                    if (fileType != (int)FileType.FILETYPE_MP3) {
                         this.label_bitRate_value.Text = string.Empty;
                         this.label_bitRate_kbps.Visible = false;
                     }
@@ -1467,8 +1452,7 @@ namespace NorreZo {
                         this.label_bitRate_kbps.Visible = false;
                     }
                     else {
-                        int bitrate = info.bitrate;
-                        this.label_bitRate_value.Text = bitrate.ToString("000");
+                        this.label_bitRate_value.Text = info.bitrate.ToString("000");
                         this.label_bitRate_kbps.Visible = true;
                     }
                 }
@@ -1477,8 +1461,7 @@ namespace NorreZo {
                     this.label_bitRate_kbps.Visible = false;
                 }
             }
-            catch (Exception ex2) {
-                ex = ex2;
+            catch (Exception ex) {
                 BrameVo.BELVELIOMessageDialog.Exception(ex.Message);
             }
         }
@@ -1487,8 +1470,8 @@ namespace NorreZo {
             try {
                 MusicHeaderInfo info = this.GetInfo();
                 int fileType = info.filetype;
-                if (fileType != 1) {
-                    if (fileType != 2) {
+                if (fileType != (int)FileType.FILETYPE_WAV_PCM) {
+                    if (fileType != (int)FileType.FILETYPE_MP3) {
                         this.label_type_mp3.Visible = false;
                         this.label_type_wav.Visible = false;
                     }
@@ -1526,10 +1509,9 @@ namespace NorreZo {
         private void setLabelCurrentState(int value) {
             try {
                 this.mState = value;
-                int state = value;
-                if (state != 0) {
-                    if (state != 1) {
-                        if (state != 2) {
+                if (value != 0) {
+                    if (value != 1) {
+                        if (value != 2) {
                             this.label_currentState.Visible = false;
                         }
                         else {
@@ -1552,21 +1534,21 @@ namespace NorreZo {
         }
 
         private void setLabelCurrentIndex(int value) {
-            int num = value - value / 100 * 100;
-            this.label_currentIndex_value.Text = num.ToString("00");
+            int index = value - value / 100 * 100;
+            this.label_currentIndex_value.Text = index.ToString("00");
         }
 
         private void setLabelCurrentTime(int value) {
             try {
-                int num = value * 75 / 1000;
+                int totalFrames = value * 75 / 1000;
                 int totalSeconds = value / 1000;
-                int num2 = totalSeconds / 60;
-                int num3 = num2 - num2 / 100 * 100;
-                this.label_currentTime_min.Text = num3.ToString("00");
-                int num4 = totalSeconds - num2 * 60;
-                this.label_currentTime_sec.Text = num4.ToString("00");
-                int num5 = num - num / 75 * 75;
-                this.label_currentTime_frame.Text = num5.ToString("00");
+                int totalMinutes = totalSeconds / 60;
+                int minutes = totalMinutes - totalMinutes / 100 * 100;
+                this.label_currentTime_min.Text = minutes.ToString("00");
+                int seconds = totalSeconds - totalMinutes * 60;
+                this.label_currentTime_sec.Text = seconds.ToString("00");
+                int frames = totalFrames - totalFrames / 75 * 75;
+                this.label_currentTime_frame.Text = frames.ToString("00");
             }
             catch (Exception ex) {
                 BrameVo.BELVELIOMessageDialog.Exception(ex.Message);
@@ -1574,17 +1556,16 @@ namespace NorreZo {
         }
 
         private void setLabelBpmValue(double value) {
-            int num = (int)value;
-            this.label_bpm_value_int.Text = num.ToString("000");
+            int bpm = (int)value;
+            this.label_bpm_value_int.Text = bpm.ToString("000");
         }
 
-        private void setPanelContentInfoLabel(string @string, Label label, Label label2, Panel panel, ref bool acceptAnimation) {
-            Exception ex = null;
+        private void setPanelContentInfoLabel(string text, Label label, Label label2, Panel panel, ref bool acceptAnimation) {
             try {
                 label.Left = 3;
                 label.Text = "";
                 label.Invalidate();
-                label.Text = @string;
+                label.Text = text;
                 if (label.Width > panel.Width) {
                     label2.Text = label.Text;
                     label2.Left = label.Right + 10;
@@ -1596,8 +1577,7 @@ namespace NorreZo {
                     acceptAnimation = false;
                 }
             }
-            catch (Exception ex2) {
-                ex = ex2;
+            catch (Exception ex) {
                 BrameVo.BELVELIOMessageDialog.Exception(ex.Message);
             }
         }
@@ -1608,12 +1588,11 @@ namespace NorreZo {
                     this.rectLabelTrack.Width = 0;
                 }
                 else {
-                    int num = this.rectLabelTrackMaxWidth;
-                    if (value < num) {
+                    if (value < this.rectLabelTrackMaxWidth) {
                         this.rectLabelTrack.Width = value;
                     }
                     else {
-                        this.rectLabelTrack.Width = num;
+                        this.rectLabelTrack.Width = this.rectLabelTrackMaxWidth;
                     }
                 }
                 this.drawLabelTrack();
@@ -1626,10 +1605,10 @@ namespace NorreZo {
         private void setLabelVolume(int value) {
             try {
                 this.drawLabelVolume(value);
-                int num = value * 100 / this.rectLabelVolumeMaxWidth;
-                this.volume = num;
+                int percent = value * 100 / this.rectLabelVolumeMaxWidth;
+                this.volume = percent;
                 if (!this.isMute) {
-                    this.SetVolume(num);
+                    this.SetVolume(percent);
                 }
             }
             catch (Exception ex) {
@@ -1638,8 +1617,7 @@ namespace NorreZo {
         }
 
         private void setPanelBpm(double value) {
-            double value2 = value;
-            this.maskedTextBox_bpm_value.Text = value2.ToString("000.0");
+            this.maskedTextBox_bpm_value.Text = value.ToString("000.0");
         }
 
         private void init() {
@@ -1672,7 +1650,6 @@ namespace NorreZo {
                 this.bpmBufAddCnt = 0;
                 if (this.bpmBuffer != null) {
                     this.bpmBuffer = null;
-                    this.bpmBuffer = null;
                 }
                 this.animationMode = 2;
                 this.labelLockClicked = 0;
@@ -1694,7 +1671,7 @@ namespace NorreZo {
             }
         }
 
-        private void mute([MarshalAs(UnmanagedType.U1)] bool value) {
+        private void mute(bool value) {
             try {
                 this.isMute = value;
                 this.ddj.Mute(value);
@@ -1715,7 +1692,6 @@ namespace NorreZo {
             return this.ddj.GetPosition();
         }
 
-        [return: MarshalAs(UnmanagedType.U1)]
         private bool Seek(int _time) {
             return this.ddj.Seek(_time);
         }
@@ -1736,9 +1712,8 @@ namespace NorreZo {
         }
 
         private void timer_panelContentInfo_animation_Tick(object sender, EventArgs e) {
-            int mode = this.animationMode;
-            if (mode != 1) {
-                if (mode == 2) {
+            if (this.animationMode != 1) {
+                if (this.animationMode == 2) {
                     this.animationPanelContentInfo(ref this.acceptLabelTitleAnimation, this.label_title_value, this.label_title_value2);
                     this.animationPanelContentInfo(ref this.acceptLabelArtistAnimation, this.label_artist_value, this.label_artist_value2);
                     this.animationPanelContentInfo(ref this.acceptLabelAlbumAnimation, this.label_album_value, this.label_album_value2);
@@ -1759,8 +1734,7 @@ namespace NorreZo {
                     this.setLabelCurrentTime(this.GetPosition());
                     int value;
                     if (this.GetLength() != 0) {
-                        double num = (double)this.GetPosition();
-                        value = (int)(num / (double)this.GetLength() * (double)this.rectLabelTrackMaxWidth);
+                        value = (int)((double)this.GetPosition() / this.GetLength() * this.rectLabelTrackMaxWidth);
                     }
                     else {
                         value = 0;
@@ -1770,10 +1744,9 @@ namespace NorreZo {
                 }
             }
             else {
-                if (this.IsPlaying() && this.GetPosition() >= this.GetLength() && this.GetState() == 3) {
-                    PlayModeType mode = this.playMode;
-                    if (mode != PlayModeType.PLAY_MODE_SINGLE) {
-                        if (mode != PlayModeType.PLAY_MODE_CONTINUOUS) {
+                if (this.IsPlaying() && this.GetPosition() >= this.GetLength() && this.GetState() == (int)State.STATE_ENDED) {
+                    if (this.playMode != PlayModeType.PLAY_MODE_SINGLE) {
+                        if (this.playMode != PlayModeType.PLAY_MODE_CONTINUOUS) {
                             return;
                         }
                         this.button_forward.PerformClick();
@@ -1793,8 +1766,7 @@ namespace NorreZo {
                     this.allowAutoDrawTrack = false;
                 }
                 this.setLabelTrack(e.Location.X);
-                double num = (double)this.rectLabelTrack.Width;
-                this.setLabelCurrentTime((int)((double)this.GetLength() / (double)this.rectLabelTrackMaxWidth * num));
+                this.setLabelCurrentTime((int)((double)this.GetLength() / this.rectLabelTrackMaxWidth * this.rectLabelTrack.Width));
             }
         }
 
@@ -1805,19 +1777,18 @@ namespace NorreZo {
                         this.allowAutoDrawTrack = false;
                     }
                     this.setLabelTrack(e.Location.X);
-                    double num = (double)this.rectLabelTrack.Width;
-                    this.setLabelCurrentTime((int)((double)this.GetLength() / (double)this.rectLabelTrackMaxWidth * num));
+                    this.setLabelCurrentTime((int)((double)this.GetLength() / this.rectLabelTrackMaxWidth * this.rectLabelTrack.Width));
                 }
             }
         }
 
         private void label_track_MouseUp(object sender, MouseEventArgs e) {
             if (this.mState != 3 && e.Button == MouseButtons.Left) {
-                int num;
-                if ((num = e.Location.X) < 0) {
-                    num = 0;
+                int x;
+                if ((x = e.Location.X) < 0) {
+                    x = 0;
                 }
-                this.Seek((int)((double)this.GetLength() / (double)this.rectLabelTrackMaxWidth * (double)num));
+                this.Seek((int)((double)this.GetLength() / this.rectLabelTrackMaxWidth * x));
                 if (this.IsPlaying()) {
                     this.allowAutoDrawTrack = true;
                 }
@@ -1828,7 +1799,7 @@ namespace NorreZo {
             if (e.Button == MouseButtons.Left) {
                 this.setLabelVolume(e.Location.X);
                 if (this.isMute) {
-                    this.label_mute.ImageIndex = 1;
+                    this.label_mute.ImageIndex = (int)MuteButtonImageIndex.NORMAL;
                     this.mute(false);
                 }
             }
@@ -1838,7 +1809,7 @@ namespace NorreZo {
             if (Control.MouseButtons == MouseButtons.Left) {
                 this.setLabelVolume(e.Location.X);
                 if (this.isMute) {
-                    this.label_mute.ImageIndex = 1;
+                    this.label_mute.ImageIndex = (int)MuteButtonImageIndex.NORMAL;
                     this.mute(false);
                 }
             }
@@ -1866,34 +1837,33 @@ namespace NorreZo {
                     return;
                 }
                 int tickCount = Environment.TickCount;
-                double[] array = this.bpmBuffer;
-                array[this.getBpmBufCurPos()] = (double)(tickCount - this.buttonTapClickedTime);
+                this.bpmBuffer[this.getBpmBufCurPos()] = tickCount - this.buttonTapClickedTime;
                 int addCount = this.bpmBufAddCnt;
-                if (addCount < array.Length) {
+                if (addCount < this.bpmBuffer.Length) {
                     this.bpmBufAddCnt = addCount + 1;
                 }
-                double num = 0.0;
+                double average = 0.0;
                 int count = this.bpmBufAddCnt;
                 for (int i = 0; i < count; i++) {
-                    num += array[i];
+                    average += this.bpmBuffer[i];
                 }
-                num /= (double)count;
+                average /= count;
                 if (count > 1) {
-                    double num2 = Math.Abs(num - this.oldAvg);
-                    if (num2 <= 5.0) {
-                        num = this.oldAvg;
+                    double difference = Math.Abs(average - this.oldAvg);
+                    if (difference <= 5.0) {
+                        average = this.oldAvg;
                     }
-                    else if (num2 <= 15.0) {
-                        num = (this.oldAvg + num) * 0.5;
+                    else if (difference <= 15.0) {
+                        average = (this.oldAvg + average) * 0.5;
                     }
                 }
-                this.oldAvg = num;
+                this.oldAvg = average;
                 if (this.getBpmBufCurPos() == 0) {
-                    for (int j = 0; j < array.Length; j++) {
-                        array[j] = num;
+                    for (int j = 0; j < this.bpmBuffer.Length; j++) {
+                        this.bpmBuffer[j] = average;
                     }
                 }
-                double value = this.optimizeBpm(60000.0 / num);
+                double value = this.optimizeBpm(60000.0 / average);
                 this.setPanelBpm(value);
                 this.buttonTapClickedTime = tickCount;
             }
@@ -2007,37 +1977,37 @@ namespace NorreZo {
         private void label_mute_MouseDown(object sender, MouseEventArgs e) {
             if (e.Button == MouseButtons.Left) {
                 if (!this.isMute) {
-                    this.label_mute.ImageIndex = 3;
+                    this.label_mute.ImageIndex = (int)MuteButtonImageIndex.DOWN;
                     return;
                 }
-                this.label_mute.ImageIndex = 6;
+                this.label_mute.ImageIndex = (int)MuteButtonImageIndex.MUTE_ON_DOWN;
             }
         }
 
         private void label_mute_MouseEnter(object sender, EventArgs e) {
             if (!this.isMute) {
-                this.label_mute.ImageIndex = 2;
+                this.label_mute.ImageIndex = (int)MuteButtonImageIndex.OVER;
                 return;
             }
-            this.label_mute.ImageIndex = 5;
+            this.label_mute.ImageIndex = (int)MuteButtonImageIndex.MUTE_ON_OVER;
         }
 
         private void label_mute_MouseLeave(object sender, EventArgs e) {
             if (!this.isMute) {
-                this.label_mute.ImageIndex = 1;
+                this.label_mute.ImageIndex = (int)MuteButtonImageIndex.NORMAL;
                 return;
             }
-            this.label_mute.ImageIndex = 4;
+            this.label_mute.ImageIndex = (int)MuteButtonImageIndex.MUTE_ON_NORMAL;
         }
 
         private void label_mute_MouseUp(object sender, MouseEventArgs e) {
             Label label = (Label)sender;
-            if ((label.ImageIndex == 3 || label.ImageIndex == 6) && e.Button == MouseButtons.Left && e.Location.X >= 0 && e.Location.Y >= 0 && e.Location.X <= label.Width && e.Location.Y <= label.Height) {
+            if ((label.ImageIndex == (int)MuteButtonImageIndex.DOWN || label.ImageIndex == (int)MuteButtonImageIndex.MUTE_ON_DOWN) && e.Button == MouseButtons.Left && e.Location.X >= 0 && e.Location.Y >= 0 && e.Location.X <= label.Width && e.Location.Y <= label.Height) {
                 if (!this.isMute) {
-                    label.ImageIndex = 5;
+                    label.ImageIndex = (int)MuteButtonImageIndex.MUTE_ON_OVER;
                 }
                 else {
-                    label.ImageIndex = 2;
+                    label.ImageIndex = (int)MuteButtonImageIndex.OVER;
                 }
                 this.mute(!this.isMute);
             }
@@ -2083,8 +2053,7 @@ namespace NorreZo {
 
         public void label_tap_MouseUp(object sender, MouseEventArgs e) {
             if (e.Button == MouseButtons.Left) {
-                Point pos = Cursor.Position;
-                Point point = this.label_tap.PointToClient(pos);
+                Point point = this.label_tap.PointToClient(Cursor.Position);
                 if (point.X >= 0 && point.Y >= 0 && point.X <= this.label_tap.Width && point.Y <= this.label_tap.Height) {
                     if (this.opened) {
                         this.label_tap.ImageIndex = 2;
@@ -2123,7 +2092,7 @@ namespace NorreZo {
                     this.setPanelBpm(this.optimizeBpm(this.maskedTextBox_bpm_value.Text, true));
                     this.mrContent.Bpm = (short)(int)(this.optimizeBpm(this.maskedTextBox_bpm_value.Text, false) * 10.0);
                     this.labelLockClicked++;
-                    this.setLabelBpmValue(this.optimizeBpm((double)this.mrContent.Bpm / 10.0));
+                    this.setLabelBpmValue(this.optimizeBpm(this.mrContent.Bpm / 10.0));
                 }
                 this.button_lock.PerformClick();
             }
@@ -2136,14 +2105,14 @@ namespace NorreZo {
         private void label_mute_EnabledChanged(object sender, EventArgs e) {
             Label label = (Label)sender;
             if (!this.label_mute.Enabled) {
-                this.label_mute.ImageIndex = 0;
+                this.label_mute.ImageIndex = (int)MuteButtonImageIndex.GRAY;
             }
             else {
                 if (!this.isMute) {
-                    this.label_mute.ImageIndex = 1;
+                    this.label_mute.ImageIndex = (int)MuteButtonImageIndex.NORMAL;
                 }
                 else {
-                    this.label_mute.ImageIndex = 4;
+                    this.label_mute.ImageIndex = (int)MuteButtonImageIndex.MUTE_ON_NORMAL;
                 }
             }
             label.Invalidate();
@@ -2209,7 +2178,7 @@ namespace NorreZo {
             this.labelButtonPaint(sender, e);
         }
 
-        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing) {
+        protected override void Dispose(bool disposing) {
             if (disposing) {
                 try {
                     this.releaseResources();
