@@ -6,7 +6,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Reflection;
 using System.Resources;
-using System.Runtime.InteropServices;
 using System.Security.Permissions;
 using System.Data;
 using System.Web.UI.Design.WebControls;
@@ -151,7 +150,7 @@ namespace RENNORIO
             this.contextDeviceUpdate_Click(sender, e);
         }
 
-        public void CreateSystemFolder(string driveDest, [MarshalAs(UnmanagedType.U1)] bool forceSave)
+        public void CreateSystemFolder(string driveDest, bool forceSave)
         {
             string pathRalralix = Path.Combine(driveDest, "RALRALIX_DJ");
 
@@ -184,7 +183,6 @@ namespace RENNORIO
             this.CreatePlayListFavTop40(pathRalralix, forceSave);
         }
 
-        [return: MarshalAs(UnmanagedType.U1)]
         public bool SaveDatabase(Database dB, String drivePath)
         {
             string pathDB = Path.Combine(Path.Combine(drivePath, "RALRALIX_DJ"), "DDJ_DTBS.ddb");
@@ -204,7 +202,6 @@ namespace RENNORIO
             return false;
         }
 
-        [return: MarshalAs(UnmanagedType.U1)]
         public bool LoadDatabase(Database dB, string drivePath)
         {
             string pathDB = Path.Combine(Path.Combine(drivePath, "RALRALIX_DJ"), "DDJ_DTBS.ddb");
@@ -823,7 +820,6 @@ namespace RENNORIO
             }
         }
 
-        [return: MarshalAs(UnmanagedType.U1)]
         private bool PfmCreateDatabaseClear(string pathSystem, string pathDB)
         {
             string pathMasterInfo = Path.Combine(pathSystem, "154E5000");
@@ -884,7 +880,6 @@ namespace RENNORIO
             return true;
         }
 
-        [return: MarshalAs(UnmanagedType.U1)]
         private bool PfmCreateDatabaseConfirm()
         {
             int num0;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
-using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using Microsoft.VisualBasic;
@@ -405,7 +404,6 @@ namespace RENNORIO
          * 引数：row 削除対象の行\n
          * 返数：bool型、コンテンツリストから削除した場合true\n
          */
-        [return: MarshalAsAttribute(UnmanagedType.U1)]
         private bool PfmDeleteContentWithRelDelete(System.Data.DataRow row)
         {
             bool retDel = false;
@@ -430,7 +428,6 @@ namespace RENNORIO
          * 引数：numContentOld 削除前のコンテンツ数\n
          * 返数：bool型、コンテンツ数が変化した場合true\n
          */
-        [return: MarshalAsAttribute(UnmanagedType.U1)] 
         private bool DeleteContentWithRelationPost(int numContentOld)
         {
             bool isButtonEnable = false;
@@ -574,7 +571,7 @@ namespace RENNORIO
          *\n
          */
         protected override void Dispose(
-            [MarshalAsAttribute(UnmanagedType.U1)] bool disposing)
+            bool disposing)
         {
             if (disposing)
             {
