@@ -12,7 +12,6 @@ namespace RENNORIO
     using DDJProgressDlg;
     using JalreLor;
     using BrameVo;
-    using Microsoft.VisualBasic.CompilerServices;
     using System;
     using System.Collections;
     using System.Collections.Generic;
@@ -28,15 +27,7 @@ namespace RENNORIO
     {
         public bool OperateProgressDialog(string caption, string message, Delegate method1, object[] args1, Delegate method2, object[] args2, Delegate method3, object[] args3)
         {
-            bool flag;
-            object[] parameters;
-            object[] objArray;
-            object[] objArray2;
-            object[] objArray3;
-            object[] objArray4;
-            object[] objArray5;
-            object[] args;
-            flag = false;
+            bool result = false;
             try
             {
                 this.progressAborting = false;
@@ -56,7 +47,7 @@ namespace RENNORIO
                 progressDlg.ProgressStyle = ProgressBarStyle.Marquee;
                 if (method1 != null)
                 {
-                    this.progressMax = Conversions.ToInteger(base.Invoke(method1, args1));
+                    this.progressMax = (int)base.Invoke(method1, args1);
                 }
             }
             catch (DBFatalException)
@@ -72,7 +63,7 @@ namespace RENNORIO
             catch (Exception exception)
             {
                 this.PfmOperateProgressDlgAbort();
-                flag = false;
+                result = false;
                 ApplicationLog.Trace.WriteLine(exception.Message);
             }
             try
@@ -80,19 +71,14 @@ namespace RENNORIO
                 if (!this.progressAborting)
                 {
                     this.progressCurVal = 0;
-                    objArray3 = new object[] { "Processing files..." };
-                    progressDlg.Invoke(this.setProgressMessageDelegate, objArray3);
-                    objArray4 = new object[] { ProgressBarStyle.Continuous };
-                    progressDlg.Invoke(this.setProgressStyleDelegate, objArray4);
-                    objArray5 = new object[] { this.progressMax };
-                    progressDlg.Invoke(this.setProgressMaxDelegate, objArray5);
-                    args = new object[] { this.progressCurVal };
-                    progressDlg.Invoke(this.setProgressMinDelegate, args);
-                    parameters = new object[] { this.progressCurVal };
-                    progressDlg.Invoke(this.setProgressValueDelegate, parameters);
+                    progressDlg.Invoke(this.setProgressMessageDelegate, new object[] { "Processing files..." });
+                    progressDlg.Invoke(this.setProgressStyleDelegate, new object[] { ProgressBarStyle.Continuous });
+                    progressDlg.Invoke(this.setProgressMaxDelegate, new object[] { this.progressMax });
+                    progressDlg.Invoke(this.setProgressMinDelegate, new object[] { this.progressCurVal });
+                    progressDlg.Invoke(this.setProgressValueDelegate, new object[] { this.progressCurVal });
                     if (method2 != null)
                     {
-                        flag = Conversions.ToBoolean(base.Invoke(method2, args2));
+                        result = (bool)base.Invoke(method2, args2);
                     }
                 }
             }
@@ -109,17 +95,15 @@ namespace RENNORIO
             catch (Exception exception)
             {
                 this.PfmOperateProgressDlgAbort();
-                flag = false;
+                result = false;
                 ApplicationLog.Trace.WriteLine(exception.Message);
             }
             try
             {
                 if (!this.allowCloseProgress)
                 {
-                    objArray2 = new object[] { "Saving database..." };
-                    progressDlg.Invoke(this.setProgressMessageDelegate, objArray2);
-                    objArray = new object[] { ProgressBarStyle.Marquee };
-                    progressDlg.Invoke(this.setProgressStyleDelegate, objArray);
+                    progressDlg.Invoke(this.setProgressMessageDelegate, new object[] { "Saving database..." });
+                    progressDlg.Invoke(this.setProgressStyleDelegate, new object[] { ProgressBarStyle.Marquee });
                 }
                 if (method3 != null)
                 {
@@ -139,7 +123,7 @@ namespace RENNORIO
             catch (Exception exception)
             {
                 this.PfmOperateProgressDlgAbort();
-                flag = false;
+                result = false;
                 ApplicationLog.Trace.WriteLine(exception.Message);
             }
             this.allowCloseProgress = true;
@@ -147,7 +131,7 @@ namespace RENNORIO
             {
                 progressDlg.Invoke(this.closeProgressDelegate);
             }
-            return flag;
+            return result;
         }
 
         public void PfmOperateProgressDlgAbort()
@@ -162,15 +146,12 @@ namespace RENNORIO
 
         public bool PfmAddContentsEnum(Database dB, ContentsManager mngr, string driveDest)
         {
-            bool flag;
-            int i;
-            int totalCount = mngr.Count;
+            bool result = false;
             int tagCountup = 0;
-            flag = false;
             try
             {
                 this.CreateSystemFolder(driveDest, false);
-                for (i = 0; i < this.fileManager.Count; i++)
+                for (int i = 0; i < this.fileManager.Count; i++)
                 {
                     if (!this.OperateProgressAbortHook(MSG_RENNORIO.DB_CREATE_CONT_ABORT))
                     {
@@ -189,7 +170,7 @@ namespace RENNORIO
                             Application.DoEvents();
                         }
                     }
-                    else if (mngr.Count >= 0xc350)
+                    else if (mngr.Count >= 50000)
                     {
                         DDJMessageDialog.Error(progressDlg, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.CONT_OVER_MAX));
                         break;
@@ -206,24 +187,21 @@ namespace RENNORIO
             }
             if (!this.progressAborting)
             {
-                flag = true;
+                result = true;
             }
             this.SaveDatabase(dB, driveDest);
             this.DisplayErrorMsg();
-            return flag;
+            return result;
         }
 
         public bool PfmAddContentsEnumEx(Database dB, ContentsManager mngr, string driveDest)
         {
-            bool flag;
-            int i;
-            int totalCount = mngr.Count;
+            bool result = false;
             int tagCountup = 0;
-            flag = false;
             try
             {
                 this.CreateSystemFolder(driveDest, false);
-                for (i = 0; i < this.fileManager.Count; i++)
+                for (int i = 0; i < this.fileManager.Count; i++)
                 {
                     if (!this.OperateProgressAbortHook(MSG_RENNORIO.DB_CREATE_CONT_ABORT))
                     {
@@ -242,7 +220,7 @@ namespace RENNORIO
                             Application.DoEvents();
                         }
                     }
-                    else if (mngr.Count >= 0xc350)
+                    else if (mngr.Count >= 50000)
                     {
                         DDJMessageDialog.Error(progressDlg, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.CONT_OVER_MAX));
                         break;
@@ -259,10 +237,10 @@ namespace RENNORIO
             }
             if (!this.progressAborting)
             {
-                flag = true;
+                result = true;
             }
             this.DisplayErrorMsg();
-            return flag;
+            return result;
         }
 
         public int UpdateRelation(Database dB, string driveDest)
@@ -363,36 +341,28 @@ namespace RENNORIO
 
         public bool SelectRowPlayList(string fileName)
         {
-            IEnumerator enumerator;
-            DataGridViewRow current;
-            bool flag = false;
+            bool found = false;
             if (fileName != null)
             {
-                enumerator = ((IEnumerable)this.dataGridPlayList.Rows).GetEnumerator();
-                while (enumerator.MoveNext())
+                foreach (DataGridViewRow current in this.dataGridPlayList.Rows)
                 {
-                    current = (DataGridViewRow)enumerator.Current;
                     if (current.Cells["Name"].Value.ToString().Equals(fileName, StringComparison.OrdinalIgnoreCase))
                     {
                         this.dataGridPlayList.CurrentCell = current.Cells["Name"];
-                        flag = true;
+                        found = true;
                         break;
                     }
                 }
             }
-            return flag;
+            return found;
         }
 
         public DataGridViewRow GetRowPlayList(string fileName)
         {
-            IEnumerator enumerator;
-            DataGridViewRow current;
             if (fileName != null)
             {
-                enumerator = ((IEnumerable)this.dataGridPlayList.Rows).GetEnumerator();
-                while (enumerator.MoveNext())
+                foreach (DataGridViewRow current in this.dataGridPlayList.Rows)
                 {
-                    current = (DataGridViewRow)enumerator.Current;
                     if (current.Cells["Name"].Value.ToString().Equals(fileName, StringComparison.OrdinalIgnoreCase))
                     {
                         return current;
@@ -404,11 +374,8 @@ namespace RENNORIO
 
         public bool ImportTemporaryPlayList()
         {
-            object[] objArray2;
-            object[] args = new object[0];
-            objArray2 = new object[0];
             this.progressAbortHook = true;
-            return this.OperateProgressDialog("Recover Playlists", "Recovering Playlists...", this.pfmImportTempPLReturnCountDelegate, args, this.pfmImportTempPLImportDelegate, objArray2, null, null);
+            return this.OperateProgressDialog("Recover Playlists", "Recovering Playlists...", this.pfmImportTempPLReturnCountDelegate, new object[0], this.pfmImportTempPLImportDelegate, new object[0], null, null);
         }
 
         public int PfmImportTempPLReturnCount()
@@ -418,39 +385,35 @@ namespace RENNORIO
 
         public bool PfmImportTempPLImport()
         {
-            PlayListInfo current;
             PlayList list;
-            IEnumerator enumerator;
             try
             {
                 string drivePath = this.selectedDevice.DrivePath;
-                int num = 0;
+                int count = 0;
                 PlayListInfo info = new PlayListInfo();
                 info.playListID = 0xffff;
-                enumerator = this.listPLInfo.GetEnumerator();
-                while (enumerator.MoveNext())
+                foreach (PlayListInfo infoSaved in this.listPLInfo)
                 {
-                    current = (PlayListInfo)enumerator.Current;
                     if (!this.OperateProgressAbortHook(MSG_RENNORIO.DB_CREATE_PL_I_ABORT))
                     {
                         this.SaveDatabase(this.database, drivePath);
                         return false;
                     }
-                    num++;
-                    this.UpdateProgressValue(num, current.fileName.GetString());
+                    count++;
+                    this.UpdateProgressValue(count, infoSaved.fileName.GetString());
                     Application.DoEvents();
-                    list = new PlayList(0x63);
-                    current = list.Import(drivePath, current, this.contentMngrWhole);
-                    this.PfmAddPlayListRow(this.database, this.PfmAddPlayList(this.database, current.fileName.GetString(), current.category.GetString()));
+                    list = new PlayList(99);
+                    PlayListInfo infoImported = list.Import(drivePath, infoSaved, this.contentMngrWhole);
+                    this.PfmAddPlayListRow(this.database, this.PfmAddPlayList(this.database, infoImported.fileName.GetString(), infoImported.category.GetString()));
                 }
                 if (!this.OperateProgressAbortHook(MSG_RENNORIO.DB_CREATE_PL_I_ABORT))
                 {
                     this.SaveDatabase(this.database, drivePath);
                     return false;
                 }
-                this.UpdateProgressValue(num, "Favorites");
+                this.UpdateProgressValue(count, "Favorites");
                 Application.DoEvents();
-                list = new PlayList(0x63);
+                list = new PlayList(99);
                 info.fileName.SetString("Favorites");
                 info = list.Import(drivePath, info, this.contentMngrWhole);
                 if (!this.OperateProgressAbortHook(MSG_RENNORIO.DB_CREATE_PL_I_ABORT))
@@ -458,7 +421,7 @@ namespace RENNORIO
                     this.SaveDatabase(this.database, drivePath);
                     return false;
                 }
-                this.UpdateProgressValue(num, "Top 40");
+                this.UpdateProgressValue(count, "Top 40");
                 Application.DoEvents();
                 list = new PlayList(40);
                 info.fileName.SetString("Top 40");
@@ -501,18 +464,14 @@ namespace RENNORIO
 
         public bool ExportTemporaryPlayList()
         {
-            bool flag = false;
-            bool flag2;
+            bool proceed = false;
             string path = Path.Combine(this.selectedDevice.DrivePath, PlayList.tempPath);
-            object[] objArray2;
-            object[] args = new object[0];
-            objArray2 = new object[0];
             DialogResult result = DDJMessageDialog.YesNoCancel(this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.DB_CREATE_MAINTAIN_PL));
             if (result != DialogResult.Yes)
             {
                 if (result == DialogResult.No)
                 {
-                    flag = true;
+                    proceed = true;
                 }
             }
             else
@@ -523,10 +482,9 @@ namespace RENNORIO
                     Directory.CreateDirectory(path);
                 }
                 this.progressAbortHook = true;
-                flag = flag2 = this.OperateProgressDialog("Maintain Playlists", "Maintaining Playlists...", this.pfmExportTempPLDelNotExistDelegate, args, this.pfmExportTempPLExportDelegate, objArray2, null, null);
-                this.exportPLSucceed = flag2;
+                proceed = this.exportPLSucceed = this.OperateProgressDialog("Maintain Playlists", "Maintaining Playlists...", this.pfmExportTempPLDelNotExistDelegate, new object[0], this.pfmExportTempPLExportDelegate, new object[0], null, null);
             }
-            return flag;
+            return proceed;
         }
 
         public int PfmExportTempPLDelNotExist()
@@ -539,38 +497,34 @@ namespace RENNORIO
         public bool PfmExportTempPLExport()
         {
             PlayList list;
-            PlayListInfo info2;
-            IEnumerator enumerator;
             try
             {
                 string drivePath = this.selectedDevice.DrivePath;
-                int num = 0;
+                int count = 0;
                 PlayListInfo info = new PlayListInfo();
                 info.playListID = 0xffff;
-                enumerator = this.playListMngrWhole.GetEnumerator();
-                while (enumerator.MoveNext())
+                foreach (PlayListInfo infoSaved in this.playListMngrWhole)
                 {
-                    info2 = (PlayListInfo)enumerator.Current;
                     if (!this.OperateProgressAbortHook(MSG_RENNORIO.DB_CREATE_PL_E_ABORT))
                     {
                         this.createDBAddAllFiles = false;
                         return false;
                     }
-                    num++;
-                    this.UpdateProgressValue(num, info2.fileName.GetString());
+                    count++;
+                    this.UpdateProgressValue(count, infoSaved.fileName.GetString());
                     Application.DoEvents();
-                    list = new PlayList(0x63);
-                    list.Export(drivePath, info2, this.contentMngrWhole);
-                    this.listPLInfo.Add(info2);
+                    list = new PlayList(99);
+                    list.Export(drivePath, infoSaved, this.contentMngrWhole);
+                    this.listPLInfo.Add(infoSaved);
                 }
                 if (!this.OperateProgressAbortHook(MSG_RENNORIO.DB_CREATE_PL_E_ABORT))
                 {
                     this.createDBAddAllFiles = false;
                     return false;
                 }
-                this.UpdateProgressValue(num, "Favorites");
+                this.UpdateProgressValue(count, "Favorites");
                 Application.DoEvents();
-                list = new PlayList(0x63);
+                list = new PlayList(99);
                 info.fileName.SetString("Favorites");
                 list.Export(drivePath, info, this.contentMngrWhole);
                 if (!this.OperateProgressAbortHook(MSG_RENNORIO.DB_CREATE_PL_E_ABORT))
@@ -578,7 +532,7 @@ namespace RENNORIO
                     this.createDBAddAllFiles = false;
                     return false;
                 }
-                this.UpdateProgressValue(num, "Top 40");
+                this.UpdateProgressValue(count, "Top 40");
                 Application.DoEvents();
                 list = new PlayList(40);
                 info.fileName.SetString("Top 40");
@@ -624,32 +578,29 @@ namespace RENNORIO
 
         public bool ImportPlayList()
         {
-            int num2;
-            string[] strArray;
-            bool flag = false;
+            string[] filePaths;
+            bool imported = false;
             if (this.OperatePLIgnoreMsg())
             {
                 int count = this.dataViewPlayList.Table.Rows.Count;
-                if (count < 0x3e8)
+                if (count < 1000)
                 {
-                    if (this.database.GetNextContentID() <= 0xc34f)
+                    if (this.database.GetNextContentID() <= 49999)
                     {
-                        strArray = this.ShowFileOpenDialog("Import PlayList", false, "XML Files(*.xml)|*.xml|M3U Files(*.m3u)|*.m3u", 0);
-                        if (strArray != null)
+                        filePaths = this.ShowFileOpenDialog("Import PlayList", false, "XML Files(*.xml)|*.xml|M3U Files(*.m3u)|*.m3u", 0);
+                        if (filePaths != null)
                         {
-                            num2 = 0;
+                            int index = 0;
                             this.m_PathsLastAdded = new List<string>();
                             this.m_IDsLastAdded = new List<int>();
-                            while (num2 < strArray.Length)
+                            while (index < filePaths.Length)
                             {
-                                bool flag2;
-                                string filePath = strArray[num2];
-                                PlayList list = new PlayList(0x63);
+                                string filePath = filePaths[index];
+                                PlayList list = new PlayList(99);
                                 PlayListImporter importer = new PlayListImporter();
-                                int num = this.contentMngrWhole.Count;
-                                flag2 = this.PfmImportPlayList(list, this.selectedDevice.DrivePath, filePath, importer);
-                                flag |= flag2;
-                                if (flag2)
+                                bool importedOne = this.PfmImportPlayList(list, this.selectedDevice.DrivePath, filePath, importer);
+                                imported |= importedOne;
+                                if (importedOne)
                                 {
                                     this.SelectRowPlayList(Path.GetFileNameWithoutExtension(filePath));
                                 }
@@ -657,9 +608,9 @@ namespace RENNORIO
                                 {
                                     break;
                                 }
-                                num2++;
+                                index++;
                             }
-                            if (flag)
+                            if (imported)
                             {
                                 this.UpdateContentLabelPanel(true);
                                 this.SaveDatabase(this.database, this.selectedDevice.DrivePath);
@@ -668,7 +619,7 @@ namespace RENNORIO
                             this.dataSetPlayList.Tables["PlayListList"].AcceptChanges();
                             this.playListSorting = false;
                             this.dataSetPlayListItem.Tables["PlayListItemList"].AcceptChanges();
-                            if (this.progressMax >= 0x63)
+                            if (this.progressMax >= 99)
                             {
                                 switch (this.selectedPLTab)
                                 {
@@ -695,30 +646,25 @@ namespace RENNORIO
                     DDJMessageDialog.Error(this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.PL_OVER_MAX));
                 }
             }
-            return flag;
+            return imported;
         }
 
         private bool PfmImportPlayList(PlayList list, string driveDest, string filePath, PlayListImporter importer)
         {
-            object[] objArray;
-            string lastError;
-            object[] objArray2;
-            bool flag = false;
-            DriveInfo info = new DriveInfo(driveDest);
-            FileInfo info2 = new FileInfo(filePath);
-            if (info2.Length <= info.AvailableFreeSpace)
+            bool imported = false;
+            DriveInfo drive = new DriveInfo(driveDest);
+            FileInfo file = new FileInfo(filePath);
+            if (file.Length <= drive.AvailableFreeSpace)
             {
-                lastError = importer.ReadPlayList(filePath);
-                if (!string.IsNullOrEmpty(lastError))
+                string playListName = importer.ReadPlayList(filePath);
+                if (!string.IsNullOrEmpty(playListName))
                 {
-                    if (!File.Exists(this.GetPlayListCopyPath(driveDest, lastError)))
+                    if (!File.Exists(this.GetPlayListCopyPath(driveDest, playListName)))
                     {
                         this.CreateSystemFolder(driveDest, false);
                         this.DetachDataSourceContent();
-                        objArray2 = new object[] { importer };
-                        objArray = new object[] { list, importer, lastError };
                         this.progressAbortHook = false;
-                        flag = this.OperateProgressDialog("Import PlayList", "", this.pfmReturnImportContentCountDelegate, objArray2, this.pfmAddImportedPlayListDelegate, objArray, null, null);
+                        imported = this.OperateProgressDialog("Import PlayList", "", this.pfmReturnImportContentCountDelegate, new object[] { importer }, this.pfmAddImportedPlayListDelegate, new object[] { list, importer, playListName }, null, null);
                         this.AttachDataSourceContent();
                         if (importer.NotExistFileCount > 0)
                         {
@@ -735,74 +681,66 @@ namespace RENNORIO
             {
                 DDJMessageDialog.Error(this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.PL_IMP_BLANK_AREA));
             }
-            return flag;
+            return imported;
         }
 
         public bool TransportPlayList(string driveDest)
         {
-            Database database;
             DataGridViewCellCollection cells;
-            string str;
-            string str2;
-            IEnumerator enumerator;
-            bool flag = false;
-            database = new Database();
+            string name;
+            string category;
+            bool transported = false;
+            Database dbDest = new Database();
             ContentsManager manager = new ContentsManager();
-            this.LoadDatabase(database, driveDest);
-            database.GetContents(manager);
+            this.LoadDatabase(dbDest, driveDest);
+            dbDest.GetContents(manager);
             this.m_PathsLastAdded = new List<string>();
             this.m_IDsLastAdded = new List<int>();
-            enumerator = this.dataGridPlayList.SelectedRows.GetEnumerator();
-            while (enumerator.MoveNext())
+            foreach (DataGridViewRow row in this.dataGridPlayList.SelectedRows)
             {
-                cells = ((DataGridViewRow)enumerator.Current).Cells;
+                cells = row.Cells;
                 if (cells["Name"].Value.GetType() == typeof(DBNull))
                 {
-                    str = "";
+                    name = "";
                 }
                 else
                 {
-                    str = (string)cells["Name"].Value;
+                    name = (string)cells["Name"].Value;
                 }
                 if (cells["CategoryFull"].Value.GetType() == typeof(DBNull))
                 {
-                    str2 = "";
+                    category = "";
                 }
                 else
                 {
-                    str2 = (string)cells["CategoryFull"].Value;
+                    category = (string)cells["CategoryFull"].Value;
                 }
-                string category = str2;
-                flag = this.PfmTransportPlayList(database, driveDest, this.GetPlayListCopyPath(this.selectedDevice.DrivePath, str), category) | flag;
+                transported = this.PfmTransportPlayList(dbDest, driveDest, this.GetPlayListCopyPath(this.selectedDevice.DrivePath, name), category) | transported;
             }
             this.DisplayErrorMsg();
-            if (database != null)
+            if (dbDest != null)
             {
-                database.Dispose();
+                dbDest.Dispose();
             }
-            return flag;
+            return transported;
         }
 
         private bool PfmTransportPlayList(Database dB, string driveDest, string filePath, string category)
         {
-            object[] objArray;
             string fileNameWithoutExtension = Path.GetFileNameWithoutExtension(filePath);
-            object[] objArray2;
-            DriveInfo info = new DriveInfo(driveDest);
-            FileInfo info2 = new FileInfo(filePath);
-            string str = this.GetPlayListCopyPath(this.selectedDevice.DrivePath, fileNameWithoutExtension);
-            string path = this.GetPlayListCopyPath(driveDest, fileNameWithoutExtension);
-            if (File.Exists(str))
+            DriveInfo drive = new DriveInfo(driveDest);
+            FileInfo file = new FileInfo(filePath);
+            string pathSrc = this.GetPlayListCopyPath(this.selectedDevice.DrivePath, fileNameWithoutExtension);
+            string pathDest = this.GetPlayListCopyPath(driveDest, fileNameWithoutExtension);
+            if (File.Exists(pathSrc))
             {
-                if (info2.Length <= info.AvailableFreeSpace)
+                if (file.Length <= drive.AvailableFreeSpace)
                 {
-                    if (!File.Exists(path))
+                    if (!File.Exists(pathDest))
                     {
                         this.CreateSystemFolder(driveDest, false);
-                        objArray2 = new object[] { this.playList };
-                        objArray = new object[] { dB, this.playList, driveDest, fileNameWithoutExtension, category };
                         this.progressAbortHook = false;
-                        return this.OperateProgressDialog("Transport PlayList", "", this.pfmReturnTransportContentCountDelegate, objArray2, this.pfmAddTransportedPlayListDelegate, objArray, null, null);
+                        return this.OperateProgressDialog("Transport PlayList", "", this.pfmReturnTransportContentCountDelegate, new object[] { this.playList }, this.pfmAddTransportedPlayListDelegate, new object[] { dB, this.playList, driveDest, fileNameWithoutExtension, category }, null, null);
                     }
                     DDJMessageDialog.Error(this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.PL_TRANS_ALREADY));
                 }
