@@ -6,7 +6,6 @@ using System.Threading;
 using System.Diagnostics;
 
 using System.Data;
-using Microsoft.VisualBasic;
 using Contents = DDJContents;
 using Database = DDJDatabase;
 using Player = NorreZo;

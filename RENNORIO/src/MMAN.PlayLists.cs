@@ -14,7 +14,6 @@ using GarvoNix;
 using DDJProgressDlg;
 using System.IO;
 using System.Collections.Generic;
-using Microsoft.VisualBasic;
 using JalreLor;
 using DDJMessageDialog = BrameVo.BELVELIOMessageDialog;
 

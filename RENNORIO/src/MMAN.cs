@@ -4,7 +4,6 @@ using System.Data;
 using System.IO;
 using System.Windows.Forms;
 using Microsoft.Win32;
-using Microsoft.VisualBasic;
 using System.ServiceProcess;
 using System.Resources;
 using System.Xml.Serialization;
