@@ -420,11 +420,9 @@ namespace RENNORIO {
 
         // Returns the content which was already added or null
         public Content IsAlreadyAdded(ContentsManager mngr, String path) {
-            Content iterContent;
             string drive = Path.GetPathRoot(path);
             string path_wo_drive = path.Substring(drive.Length);
-            foreach (Content iterTmpContent in mngr) {
-                iterContent = iterTmpContent;
+            foreach (Content iterContent in mngr) {
                 if (path_wo_drive.Equals(Path.Combine(iterContent.pathName, iterContent.fileName), StringComparison.OrdinalIgnoreCase)) {
                     return iterContent;
                 }
@@ -564,7 +562,7 @@ namespace RENNORIO {
 
         public string PfmCopyAddContCopyAdd(Database dB, ContentsManager mngr, string pathSrc, string pathDest) {
             string pathReturn=null;
-            bool fileNotCreated = pathDest == (string)null;
+            bool fileNotCreated = pathDest == null;
             string pathShort=null;
             string fileShort=null;
 

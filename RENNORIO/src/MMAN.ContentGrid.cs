@@ -223,8 +223,6 @@ namespace RENNORIO
 
 		private void dataGridContent_SelectionChanged( Object sender, EventArgs e )
 		{
-			DataGridView dg = ( DataGridView )sender;
-
 			if( rowDeleting || rowSorting || contentAdding || BPMAnalyzing )
 			{
 				UpdateButtonEnableState();
@@ -244,7 +242,6 @@ namespace RENNORIO
 
 		private void dataGridContent_CurrentCellChanged( Object sender, EventArgs e )
 		{
-			int	selectedRowCount = dataGridContent.SelectedRows.Count;
 		}
 
 		private void dataGridContent_CellValueChanged( Object sender, DataGridViewCellEventArgs e )
@@ -335,7 +332,6 @@ namespace RENNORIO
 
 		private void dataGridContent_CurrentCellDirtyStateChanged( Object sender, EventArgs e )
 		{
-			DataGridView dg = ( DataGridView )sender;
 		}
 
 		private void dataGridContent_CellMouseDown( Object sender, DataGridViewCellMouseEventArgs e )
@@ -444,8 +440,7 @@ namespace RENNORIO
 
 		private void dataGridContent_DragEnter( Object sender, DragEventArgs e )
 		{
-			DDJDevice.Device device = selectedDevice;
-			if( null == device || device.Valid == false )
+			if( null == selectedDevice || selectedDevice.Valid == false )
 				return;
 
 			if( true == CheckValidDrag( e.Data ) )
@@ -958,7 +953,6 @@ namespace RENNORIO
 		// A negative indexColumn copies all columns of the row
 		public bool SaveRowDBDataSet( int indexColumn, bool save )
 		{
-			DataRow		drow;
 			bool		result = false;
 
 			if( save )
@@ -967,9 +961,8 @@ namespace RENNORIO
 			// Locate data row of the previous selected content and set new values
 			// and read the changed values from dg ( dataGridContent.CurrentRow.Cells[n] )
 			int MT_DB_ID = ( int )dataGridContent.CurrentRow.Cells["MT_DB_ID"].Value;
-			foreach( DataRow	d in dataSetContent.Tables["ContentList"].Rows )
+			foreach( DataRow	drow in dataSetContent.Tables["ContentList"].Rows )
 			{
-				drow = d;
 				if( ( int )drow["MT_DB_ID"] == MT_DB_ID )
 				{
 					if( 0 <= indexColumn )

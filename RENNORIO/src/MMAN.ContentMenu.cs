@@ -31,8 +31,6 @@ namespace RENNORIO
     {
         private void CreatePlayListFavTop40(string pathSystem, Boolean execute)
         {
-            string PathPlayList = Path.Combine(pathSystem, "PLAYLISTS");
-
             if (execute) // createNew -> create all PLs
             {
                 SavePlayList(new PlayList(99), selectedDevice.DrivePath, "Favorites", true);
@@ -82,7 +80,6 @@ namespace RENNORIO
             errorMsgBorder = 300;
 
             //----- prepare for flush and refresh -----
-            string.Copy(sortKeyContent);
             dataViewContent.Sort = "";
             DetachDataSourceContent();
 
@@ -306,14 +303,12 @@ namespace RENNORIO
             DataRow dataRow;
             Content content;
             int masterID;
-            DataGridViewRow row;
             Boolean fileDel;
             int totalBeforeCount = dataSetContent.Tables["ContentList"].Rows.Count;
 
             type = SelectedType.SELECTED_NONE;
-            foreach (DataGridViewRow temp in dataGridContent.SelectedRows)
+            foreach (DataGridViewRow row in dataGridContent.SelectedRows)
             {
-                row = temp;
                 dataRow = ((DataRowView)row.DataBoundItem).Row;
                 masterID = (int)(dataRow["MT_DB_ID"]);
                 content = contentMngrWhole.GetContentByMT_DB_ID((ushort)masterID);
@@ -337,7 +332,7 @@ namespace RENNORIO
 
                                 type = dialog.selectedType;
                             }
-                            finally { if (dialog != null) ((IDisposable)dialog).Dispose(); }
+                            finally { if (dialog != null) dialog.Dispose(); }
                         }
                         break;
                 }
@@ -502,7 +497,7 @@ namespace RENNORIO
                     iD3TagDlg.buttonPrev.Click += new EventHandler(dialogID3TagEditPrev_Click);
 
                     Boolean notUpdate;
-                    switch ((int)playerPanel.GetState())
+                    switch (playerPanel.GetState())
                     {
                         case (int)State.STATE_PAUSED:
                         case (int)State.STATE_ENDED:

@@ -503,11 +503,11 @@ namespace RENNORIO
 		//===========================================================================
 		public void PreparePlayerPanel() {
 			playerPanel.Location = new Point(0, 0);
-			((Control)playerPanel).Anchor = (AnchorStyles.Top | AnchorStyles.Left);
-			((Control)playerPanel).Name = "playerPanel";
-			((Control)playerPanel).Size = new Size(760, 240);
-			((Control)playerPanel).TabIndex = 1;
-			((Panel)playerPanel).Text = "playerPanel";
+			playerPanel.Anchor = (AnchorStyles.Top | AnchorStyles.Left);
+			playerPanel.Name = "playerPanel";
+			playerPanel.Size = new Size(760, 240);
+			playerPanel.TabIndex = 1;
+			playerPanel.Text = "playerPanel";
 			// ADD methods Click event on toolbar button
 			// always
 			playerPanel.button_stop.Click += playerPanelStop_Click;

@@ -523,7 +523,7 @@ namespace RENNORIO
                 );
 
                 UpdateDeviceInfo();
-                ret = fileManager.Count > 0 ? true : false;
+                ret = fileManager.Count > 0;
             }
 
            return ret;
@@ -962,7 +962,7 @@ namespace RENNORIO
 
         private bool PrepareDataGridContent()
         {
-            bool setedDataSource = dataGridContent.DataSource != null ? true : false;
+            bool setedDataSource = dataGridContent.DataSource != null;
 
             if (setedDataSource)
             {
@@ -995,7 +995,7 @@ namespace RENNORIO
 
         private bool PrepareDataGridPlayList()
         {
-            bool setedDataSource = dataGridPlayList.DataSource != null ? true : false;
+            bool setedDataSource = dataGridPlayList.DataSource != null;
 
             object[] data = new object[dataViewPlayList.Table.Columns.Count];
 

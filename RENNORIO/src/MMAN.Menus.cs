@@ -32,8 +32,7 @@ namespace RENNORIO
         {
             if (namePlayTrack.Length == 0 && contentPlayTrack != null)
             {
-                Device device = this.selectedDevice;
-                if (device != null && device.Valid)
+                if (this.selectedDevice != null && this.selectedDevice.Valid)
                 {
                     DataRowView viewPlaybackContent = this.GetRowByContent(this.contentPlayTrack);
                     if (viewPlaybackContent != null && !this.DeleteNotExistContent(viewPlaybackContent.Row))
@@ -55,7 +54,7 @@ namespace RENNORIO
             if (contentPlayTrack != null)
             {
                 DataRow rowContent = null;
-                contentPlayTrack.Bpm = (int)((short)(playerPanel.GetPanelBpm() * 10));
+                contentPlayTrack.Bpm = (short)(playerPanel.GetPanelBpm() * 10);
                 // find row corresponding to playing content
                 foreach (DataRow row in dataSetContent.Tables["ContentList"].Rows)
                 {
@@ -291,8 +290,7 @@ namespace RENNORIO
             ((Label)sender).ImageIndex = 2;   // labelTabPressed
 
             // load playlist
-            Device device = this.selectedDevice;
-            if (device != null && device.Valid)
+            if (this.selectedDevice != null && this.selectedDevice.Valid)
             {
                 switch (this.selectedPLTab)
                 {
@@ -482,8 +480,7 @@ namespace RENNORIO
 
         private void contextDeviceUpdate_Click(object sender, EventArgs e)
         {
-            Device device = this.selectedDevice;
-            if (device != null && device.Valid)
+            if (this.selectedDevice != null && this.selectedDevice.Valid)
             {
                 this.rowSorting = true;
                 if (!((string)this.dataGridDevice.CurrentRow.Cells["BlankArea"].Value).Equals("--"))
@@ -506,8 +503,7 @@ namespace RENNORIO
 
         private void contextDeviceBackup_Click(object sender, EventArgs e)
         {
-            Device device = this.selectedDevice;
-            if (device != null && device.Valid)
+            if (this.selectedDevice != null && this.selectedDevice.Valid)
             {
                 this.BackupDevice(this.selectedDevice.DrivePath);
             }
@@ -517,8 +513,7 @@ namespace RENNORIO
         {
             if (this.selectedDevice != null && this.RestoreDevice(this.selectedDevice.DrivePath))
             {
-                Device device = this.selectedDevice;
-                if (device != null && !device.Valid)
+                if (this.selectedDevice != null && !this.selectedDevice.Valid)
                 {
                     object[] values = this.MakeDeviceRow(new DriveInfo(this.selectedDevice.DrivePath));
                     this.dataGridDevice.CurrentRow.Cells["Icon"].Value = values[1];
@@ -534,8 +529,7 @@ namespace RENNORIO
 
         private void contextPlayListCreate_Click(object sender, EventArgs e)
         {
-            Device device = this.selectedDevice;
-            if (device != null && device.Valid)
+            if (this.selectedDevice != null && this.selectedDevice.Valid)
             {
                 if (this.PfmCreatePlayList())
                 {
@@ -552,8 +546,7 @@ namespace RENNORIO
 
         private void contextPlayListImport_Click(object sender, EventArgs e)
         {
-            Device device = this.selectedDevice;
-            if (device != null && device.Valid)
+            if (this.selectedDevice != null && this.selectedDevice.Valid)
             {
                 this.rowSorting = true;
                 this.playListImporting = true;
@@ -577,8 +570,7 @@ namespace RENNORIO
         private void contextPlayListTransport_Click(object sender, EventArgs e)
         {
             DeviceSelectDialog dialog;
-            Device device = this.selectedDevice;
-            if (device != null && device.Valid && this.selectedPLTab == TYPE_PLAYLIST_TAB.PLAY_LIST && this.dataGridPlayList.SelectedRows.Count > 0)
+            if (this.selectedDevice != null && this.selectedDevice.Valid && this.selectedPLTab == TYPE_PLAYLIST_TAB.PLAY_LIST && this.dataGridPlayList.SelectedRows.Count > 0)
             {
                 dialog = new DeviceSelectDialog(this.selectedDevice.DrivePath, this.deviceManager, false, false);
 
@@ -772,7 +764,7 @@ namespace RENNORIO
                 {
                     if (this.createDBAddAllFiles)
                     {
-                        this.AddAllFiles(true, "Create Database", this.playListMaintaining && this.exportPLSucceed ? true : false);
+                        this.AddAllFiles(true, "Create Database", this.playListMaintaining && this.exportPLSucceed);
                     }
                     else
                     {

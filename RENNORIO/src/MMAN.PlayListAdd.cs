@@ -273,8 +273,7 @@ namespace RENNORIO
 
 		public void SearchPlayList()
 		{
-			DDJDevice.Device device = selectedDevice;
-			if (device == null || !device.Valid || playListSorting)
+			if (selectedDevice == null || !selectedDevice.Valid || playListSorting)
 			{
 				return;
 			}
@@ -422,8 +421,7 @@ namespace RENNORIO
 
 		private void buttonPLItemSave_Click(object sender, System.EventArgs e)
 		{
-			DDJDevice.Device device = selectedDevice;
-			if (device == null || !device.Valid)
+			if (selectedDevice == null || !selectedDevice.Valid)
 			{
 				return;
 			}
@@ -465,8 +463,7 @@ namespace RENNORIO
 
 		private void buttonSearchExec_Click(object sender, System.EventArgs e)
 		{
-			DDJDevice.Device device = selectedDevice;
-			if (device == null || !device.Valid)
+			if (selectedDevice == null || !selectedDevice.Valid)
 			{
 				return;
 			}
@@ -512,8 +509,7 @@ namespace RENNORIO
 
 		private void buttonSearchClear_Click(object sender, System.EventArgs e)
 		{
-			DDJDevice.Device device = selectedDevice;
-			if (device == null || !device.Valid || dataViewContent.Count >= dataSetContent.Tables["ContentList"].Rows.Count)
+			if (selectedDevice == null || !selectedDevice.Valid || dataViewContent.Count >= dataSetContent.Tables["ContentList"].Rows.Count)
 			{
 				return;
 			}

@@ -278,7 +278,6 @@ namespace RENNORIO
 
 		private void dataGridPlayList_CurrentCellChanged(object sender, System.EventArgs e)
 		{
-			int selectedCount = dataGridPlayList.SelectedRows.Count;
 		}
 		#endregion
 
@@ -913,8 +912,7 @@ namespace RENNORIO
 
 		private void dataGridPlayListItem_DragEnter(object sender, System.Windows.Forms.DragEventArgs e)
 		{
-			Device dvce = selectedDevice;
-			if (dvce != null ? dvce.Valid : false)
+			if (selectedDevice != null && selectedDevice.Valid)
 			{
 				if (dataGridPlayList.SelectedRows.Count > 0 || selectedPLTab == TYPE_PLAYLIST_TAB.FAVORITES || selectedPLTab == TYPE_PLAYLIST_TAB.TOP40)
 				{

@@ -21,7 +21,6 @@ namespace RENNORIO
             bool isDBRowInCTCount = dataSetContent.Tables["ContentList"].Rows.Count < 50000;
             // check playlist rows limit count
             bool isRowInPLCount = false;
-            int plCount = dataGridPlayList.Rows.Count;
             switch (selectedPLTab)
             {
                 case TYPE_PLAYLIST_TAB.TAB_PLAYLIST:
@@ -91,7 +90,7 @@ namespace RENNORIO
             this.buttonPLItemUp.Enabled = isPLItemMoveUp;
             this.buttonPLItemDown.Enabled = isPLItemMoveDown;
             this.buttonPLItemAddToPL.Enabled = isPLAddEnable;
-            this.buttonPLItemSave.Enabled = (isPLRowsCheck && playListModifying) ? (true) : (false);
+            this.buttonPLItemSave.Enabled = isPLRowsCheck && playListModifying;
             this.buttonPLItemPrint.Enabled = isPLRowsCheck;
             this.buttonPLItemDelete.Enabled = isPLIRowsCheck;
         }
