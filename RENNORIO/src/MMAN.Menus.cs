@@ -217,9 +217,9 @@ namespace RENNORIO
             {
                 throw ex;
             }
-            catch (Exception exception1)
+            catch (Exception exception)
             {
-                BELVELIOMessageDialog.Error(this, exception1.Message);
+                BELVELIOMessageDialog.Error(this, exception.Message);
             }
             return false;
         }
@@ -701,11 +701,7 @@ namespace RENNORIO
             string drivePath = null;
             string pathSystem;
             string pathDatabase = null;
-            string pathTempPlayList;
-            string tempPLFull = null;
 
-            DBFatalException exception1 = null;
-            Exception exception = null;
             DriveInfo drive = null;
             string temp = null;
             try
@@ -722,7 +718,6 @@ namespace RENNORIO
                     return;
                 }
 
-                tempPLFull = drivePath;
                 DialogResult result = BELVELIOMessageDialog.YesNoCancel(this, (DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.DB_CREATE_ADD_ALL)));
 
                 if (!this.deviceManager.Select(drivePath).Exist)
@@ -781,10 +776,9 @@ namespace RENNORIO
 
                 this.DisplayErrorMsg();
             }
-            catch (DBFatalException exception3)
+            catch (DBFatalException ex)
             {
-                exception1 = exception3;
-                throw exception1;
+                throw ex;
             }
             catch (IOException)
             {
@@ -796,9 +790,8 @@ namespace RENNORIO
                     this.rowSorting = false;
                 }
             }
-            catch (Exception exception2)
+            catch (Exception exception)
             {
-                exception = exception2;
                 BELVELIOMessageDialog.Error(this, exception.Message);
             }
             finally
@@ -874,16 +867,16 @@ namespace RENNORIO
 
         private bool PfmCreateDatabaseConfirm()
         {
-            int num0;
+            bool confirmed;
             if (BELVELIOMessageDialog.OKCancel(this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.DB_CREATE_WARNING)) == DialogResult.OK)
             {
-                num0 = 1;
+                confirmed = true;
             }
             else
             {
-                num0 = 0;
+                confirmed = false;
             }
-            return (num0 != 0);
+            return confirmed;
         }
 
     }
