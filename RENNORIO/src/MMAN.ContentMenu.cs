@@ -98,18 +98,17 @@ namespace RENNORIO
 
         public void OperateChangePlayList(CreatePlayList dialog)
         {
-            DataGridView playList = dataGridPlayList;
             DataGridViewCell cell;
             object value;
 
-            cell = playList.CurrentRow.Cells["Name"];
+            cell = dataGridPlayList.CurrentRow.Cells["Name"];
             value = cell.Value;
             if (value.GetType() != typeof(System.DBNull))
             {
                 string name = (string)value;
             }
 
-            int id = (int)playList.CurrentRow.Cells["PLAYLIST_ID"].Value;
+            int id = (int)dataGridPlayList.CurrentRow.Cells["PLAYLIST_ID"].Value;
             PlayListInfo pl_info = null;
             foreach (PlayListInfo temp in playListMngrWhole)
             {
@@ -120,15 +119,15 @@ namespace RENNORIO
                 }
             }
 
-            lastPLName = playList.CurrentRow.Cells["Name"].Value.ToString();
+            lastPLName = dataGridPlayList.CurrentRow.Cells["Name"].Value.ToString();
 
             validText = dialog.fileName;
 
-            playList.CurrentRow.Cells["Name"].Value = dialog.fileName;
-            playList.CurrentRow.Cells["CategoryFull"].Value = dialog.category;
-            playList.CurrentRow.Cells["Category"].Value = DeleteArticle(dialog.category);
+            dataGridPlayList.CurrentRow.Cells["Name"].Value = dialog.fileName;
+            dataGridPlayList.CurrentRow.Cells["CategoryFull"].Value = dialog.category;
+            dataGridPlayList.CurrentRow.Cells["Category"].Value = DeleteArticle(dialog.category);
 
-            PfmSaveUpdatePlayList(playList, pl_info);
+            PfmSaveUpdatePlayList(dataGridPlayList, pl_info);
         }
 
         private void contextPLItemDelete_Click(System.Object sender, System.EventArgs e)
@@ -427,19 +426,18 @@ namespace RENNORIO
 
         private void contextContentAddToPlayList_Click(object sender, EventArgs e)
         {
-            DataGridView content = dataGridContent;
 
-            if (content.SelectedRows.Count > 0)
+            if (dataGridContent.SelectedRows.Count > 0)
             {
                 if (selectedDevice != null && selectedDevice.Valid)
                 {
-                    Boolean ret = DeleteNotExistContent(content.SelectedRows[0]);
+                    Boolean ret = DeleteNotExistContent(dataGridContent.SelectedRows[0]);
                     if (ret == false)
                     {
                         if ((dataGridPlayList.SelectedRows.Count
                                 > 0) || (selectedPLTab == TYPE_PLAYLIST_TAB.TYPE_FAVORITE) || (selectedPLTab == TYPE_PLAYLIST_TAB.TYPE_TOP40))
                         {
-                            AddPlayListItems(playList, content.SelectedRows);
+                            AddPlayListItems(playList, dataGridContent.SelectedRows);
 
                             UpdatePlayListLabel();
                             playList.GetContents(contentMngrPlayList);
@@ -452,18 +450,17 @@ namespace RENNORIO
 
         private void contextContentTransport_Click(object sender, EventArgs e)
         {
-            DataGridView content = dataGridContent;
 
-            if ((selectedDevice != null && selectedDevice.Valid) && (content.SelectedRows.Count > 0))
+            if ((selectedDevice != null && selectedDevice.Valid) && (dataGridContent.SelectedRows.Count > 0))
             {
                 DeviceSelectDialog dialog = new DeviceSelectDialog(this.selectedDevice.DrivePath, deviceManager, false, false);
                 if (dialog.ShowDialog(this) == DialogResult.OK)
                 {
-                    string[] path_list = new string[content.SelectedRows.Count];
+                    string[] path_list = new string[dataGridContent.SelectedRows.Count];
 
-                    for (int i = 0; i < content.SelectedRows.Count; i++)
+                    for (int i = 0; i < dataGridContent.SelectedRows.Count; i++)
                     {
-                        int id = (int)content.SelectedRows[i].Cells["MT_DB_ID"].Value;
+                        int id = (int)dataGridContent.SelectedRows[i].Cells["MT_DB_ID"].Value;
                         Content myContent = contentMngrWhole.GetContentByMT_DB_ID((ushort)id);
                         path_list[i] = Path.GetFullPath(Path.Combine(selectedDevice.DrivePath, Path.Combine(myContent.pathName, myContent.fileNameOrg)));   // the long name, as Windows' GetFullPath gives it (Mono's keeps the 8.3 one): the copy is named by it
                     }
@@ -476,14 +473,13 @@ namespace RENNORIO
 
         private void contextContentID3Edit_Click(System.Object sender, System.EventArgs e)
         {
-            DataGridView content = dataGridContent;
 
-            if (content.SelectedRows.Count > 0)
+            if (dataGridContent.SelectedRows.Count > 0)
             {
-                Boolean ret = DeleteNotExistContent(content.SelectedRows[0]);
+                Boolean ret = DeleteNotExistContent(dataGridContent.SelectedRows[0]);
                 if (ret == false)
                 {
-                    int id = (int)content.SelectedRows[0].Cells["MT_DB_ID"].Value;
+                    int id = (int)dataGridContent.SelectedRows[0].Cells["MT_DB_ID"].Value;
                     Content currentContent = contentMngrWhole.GetContentByMT_DB_ID((ushort)id);
 
                     List<ByteString> genreTable = new List<ByteString>();
@@ -517,9 +513,9 @@ namespace RENNORIO
 
                     iD3TagDlg.LoadState(currentContent, selectedDevice.DrivePath, genreTable, true, !updatableContent);
 
-                    int rowIndex = content.SelectedRows[0].Index;
+                    int rowIndex = dataGridContent.SelectedRows[0].Index;
 
-                    if (rowIndex == content.Rows.Count - 1)
+                    if (rowIndex == dataGridContent.Rows.Count - 1)
                     {
                         iD3TagDlg.buttonNext.Enabled = false;
                     }
@@ -604,8 +600,8 @@ namespace RENNORIO
                         UpdateProgressValue((int)count, content.fileNameOrg);
                         Application.DoEvents();
 
-                        Boolean flg = AnalyzeBPM(aBPM, row, content, path);
-                        if (flg)
+                        Boolean analyzed = AnalyzeBPM(aBPM, row, content, path);
+                        if (analyzed)
                         {
                             count++;
 
@@ -744,7 +740,7 @@ namespace RENNORIO
             Boolean prevEnabled;
             Boolean tempCur;
             DataRow row;
-            int isBPMchange;
+            Boolean bpmChanged;
 
             Cursor.Current = Cursors.WaitCursor;
 
@@ -766,10 +762,10 @@ namespace RENNORIO
                 ret = UpdateContentRow(row, content, false);
 
                 if (lastID3DlgBPM == content.Bpm)
-                    isBPMchange = 0;
+                    bpmChanged = false;
                 else
-                    isBPMchange = 1;
-                ret = ret || (isBPMchange == 1);
+                    bpmChanged = true;
+                ret = ret || bpmChanged;
 
                 if (dialog.buttonOK.Enabled)
                 {
@@ -809,7 +805,7 @@ namespace RENNORIO
             Boolean fileDel;
             Boolean enableEdit;
             Boolean enableLoad;
-            int rel;
+            Boolean playing;
             List<ByteString> genreTable;
             int masterID;
             dialog = (ID3TagEditDlg)((Button)sender).Parent;
@@ -866,17 +862,17 @@ namespace RENNORIO
                 case State.STATE_ENDED:
                 case State.STATE_STOPPED:
                     {
-                        rel = 0;
+                        playing = false;
                         break;
                     }
                 default:
                     {
-                        rel = 1;
+                        playing = true;
                         break;
                     }
             }
 
-            if ((((content != (contentPlayTrack))) || (rel != 0)) && !fileDel)
+            if (((content != contentPlayTrack) || playing) && !fileDel)
             {
                 enableEdit = true;
             }
