@@ -506,10 +506,10 @@ namespace RENNORIO {
                                     }
                                 }
                             } else {    // [controlled error] MD_031
-                                ErrorCode(pathSrc , MSG_RENNORIO.TRANS_BLANK_AREA , 0, 700);
+                                ErrorCode(pathSrc , MSG_RENNORIO.TRANS_BLANK_AREA , ContentTypeErrorEnum.CTE_SUCCESS, 700);
                             }
                         } else {
-                            ErrorCode(pathSrc, MSG_RENNORIO.REG_CONT_NOT_EXIST, 0, 750); //The file is not existed. // [controlled error] MD_048
+                            ErrorCode(pathSrc, MSG_RENNORIO.REG_CONT_NOT_EXIST, ContentTypeErrorEnum.CTE_SUCCESS, 750); //The file is not existed. // [controlled error] MD_048
                         }
                     } else {
                         pathDest = pathSrc;
@@ -519,11 +519,11 @@ namespace RENNORIO {
                                 if(IsAlreadyAdded(mngr, Path.Combine(pathShort, fileShort)) == null) {
                                     pathDest = PfmCopyAddContAddition(dB, mngr, pathSrc);
                                 } else {
-                                    ErrorCode(pathOrg, MSG_RENNORIO.CONT_ADD_ALREADY, 0, 200); // [controlled error] MD_027
+                                    ErrorCode(pathOrg, MSG_RENNORIO.CONT_ADD_ALREADY, ContentTypeErrorEnum.CTE_SUCCESS, 200); // [controlled error] MD_027
                                 }
                             } else {
                                 ApplicationLog.Trace.WriteLine("path empty check: " + pathSrc + "    drive<" + shortPath + "> path<" + pathShort + "> file<" + fileShort + ">");
-                                ErrorCode(pathOrg , MSG_RENNORIO.CONT_FAULT , 0, 900); // [ setting error ] MD_056
+                                ErrorCode(pathOrg , MSG_RENNORIO.CONT_FAULT , ContentTypeErrorEnum.CTE_SUCCESS, 900); // [ setting error ] MD_056
                             }
                             if(pathDest != null && pathsAdded != null) {
                                 pathsAdded.Add(pathSrc);
@@ -534,7 +534,7 @@ namespace RENNORIO {
                         }
                     }
                 } else {
-                    ErrorCode(pathSrc, MSG_RENNORIO.CONT_OVER_MAX, 0, 850); // [controlled error] MD_028
+                    ErrorCode(pathSrc, MSG_RENNORIO.CONT_OVER_MAX, ContentTypeErrorEnum.CTE_SUCCESS, 850); // [controlled error] MD_028
                 }
             } catch( DBFatalException exp ) {
                 throw exp;
@@ -576,10 +576,10 @@ namespace RENNORIO {
                             pathReturn = PfmCopyAddContDeleteFailedFile(false , pathDest);
                         }
                     } else {
-                        ErrorCode(pathSrc, MSG_RENNORIO.CONT_ADD_ALREADY, 0, 200); // [controlled error] MD_027
+                        ErrorCode(pathSrc, MSG_RENNORIO.CONT_ADD_ALREADY, ContentTypeErrorEnum.CTE_SUCCESS, 200); // [controlled error] MD_027
                     }
                 } else {
-                    ErrorCode(pathSrc, MSG_RENNORIO.CONT_FAULT, 0, 400); // [controlled error] MD_015
+                    ErrorCode(pathSrc, MSG_RENNORIO.CONT_FAULT, ContentTypeErrorEnum.CTE_SUCCESS, 400); // [controlled error] MD_015
                 }
             } catch( DBFatalException exp ) {
                 PfmCopyAddContDeleteFailedFile( fileNotCreated , pathDest );
@@ -653,7 +653,7 @@ namespace RENNORIO {
                         pathDest = null;
                     }
                 } else {
-                    ErrorCode(pathSrc, MSG_RENNORIO.CONT_OVER_MAX, 0, 850); // [controlled error] MD_028
+                    ErrorCode(pathSrc, MSG_RENNORIO.CONT_OVER_MAX, ContentTypeErrorEnum.CTE_SUCCESS, 850); // [controlled error] MD_028
                 }
             } catch( DBFatalException exp ) {
                 throw exp;
@@ -730,12 +730,12 @@ namespace RENNORIO {
                             retError = dB.GetErrorCode();
                             if(retError==MSG_RENNORIO.NONE) {  // The system's dB.AddContent   was judged to be an error for some reason in spite of it.
                                 if(this.fileManager.Count > 1) {    // It is same contents already and registered it is.
-                                    ErrorCode(pathSrc, MSG_RENNORIO.CONT_ADD_ALREADY, 0, 100);
+                                    ErrorCode(pathSrc, MSG_RENNORIO.CONT_ADD_ALREADY, ContentTypeErrorEnum.CTE_SUCCESS, 100);
                                 } else {    //This content may be added already.
-                                    ErrorCode(pathSrc, MSG_RENNORIO.CONT_ADD_ALREADY , 0, 50); // [controlled error] MD_008
+                                    ErrorCode(pathSrc, MSG_RENNORIO.CONT_ADD_ALREADY , ContentTypeErrorEnum.CTE_SUCCESS, 50); // [controlled error] MD_008
                                 }
                             } else {
-                                ErrorCode(pathSrc, retError , 0, 450);
+                                ErrorCode(pathSrc, retError , ContentTypeErrorEnum.CTE_SUCCESS, 450);
                             }
                         } else {
                             ThrowTerminateAppFatalError(pathSrc);

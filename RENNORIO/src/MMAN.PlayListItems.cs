@@ -706,7 +706,7 @@ namespace RENNORIO
                     bool ret = PfmDeleteNotExistContent(rows[count], false);
                     if (ret)
                     {
-                        ErrorCode(path, MSG_RENNORIO.CONT_NOT_EXIST, 0, 900);
+                        ErrorCode(path, MSG_RENNORIO.CONT_NOT_EXIST, ContentTypeErrorEnum.CTE_SUCCESS, 900);
                     }
                     dataDeleted = ret || dataDeleted;
                     if (!OperateProgressAbortHook(MSG_RENNORIO.MI_52_LOAD_FILE_INFO))
