@@ -733,7 +733,7 @@ namespace RENNORIO
         {
             if (border >= this.errorMsgBorder)
             {
-                MMANErrorCode errCode = new MMANErrorCode(path, (int)code, codeSub);
+                MMANErrorCode errCode = new MMANErrorCode(path, code, codeSub);
                 errorMsgCodes.Add(errCode);
             }
         }

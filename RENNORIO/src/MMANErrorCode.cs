@@ -1,3 +1,4 @@
+using BrameVo;
 using DDJContents;
 
 namespace RENNORIO
@@ -10,11 +11,11 @@ namespace RENNORIO
         /*! \brief ファイルのフルパス*/
         public string path;
         /*! \brief エラーコード(MSG_RENNORIOの値)*/
-        public int code;
+        public MSG_RENNORIO code;
         /*! \brief コンテンツ種別のエラー*/
         public ContentTypeErrorEnum codeSub;
 
-        public MMANErrorCode(string path, int code, ContentTypeErrorEnum codeSub)
+        public MMANErrorCode(string path, MSG_RENNORIO code, ContentTypeErrorEnum codeSub)
         {
             this.path = path;
             this.code = code;
