@@ -613,18 +613,18 @@ namespace RENNORIO {
 
         public int GetCopyableFolderID(string drivePath, string fileName, int ID) {
             int index;
-            int limit;
-            int iD;
+            int folderID;
+            int folderNum;
             int retVal = -1;
             string folder;
 
             string MT_CONTENTS_DB_DIR = Path.Combine(Path.Combine(drivePath, "RALRALIX_DJ"), "CONTENTS");
 
-            for (index = 0, iD = ID / 1000; index < 50; index++, iD++) {
-                limit = iD % 50;
-                folder = limit.ToString("CONT#0000");
+            for (index = 0, folderNum = ID / 1000; index < 50; index++, folderNum++) {
+                folderID = folderNum % 50;
+                folder = folderID.ToString("CONT#0000");
                 if (!File.Exists(Path.Combine((Path.Combine(MT_CONTENTS_DB_DIR, folder)), fileName))) {
-                    retVal = limit;
+                    retVal = folderID;
                     break;
                 }
             }

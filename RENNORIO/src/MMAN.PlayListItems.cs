@@ -450,8 +450,8 @@ namespace RENNORIO
             for (int i = 0; i < sum; ++i)
             {
                 object[] content = GetRelatedContentData(contentMngrPlayList, i);
-                int surrogate = dataViewPlayListItem.Table.Columns.Count;
-                for (int j = 0; j < surrogate; ++j)
+                int columnCount = dataViewPlayListItem.Table.Columns.Count;
+                for (int j = 0; j < columnCount; ++j)
                 {
                     dataViewPlayListItem.Table.Rows[i][j] = content[j];
                 }

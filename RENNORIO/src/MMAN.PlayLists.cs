@@ -182,11 +182,11 @@ namespace RENNORIO
 						viewPlayTrack = rowView;
 						rowPlayTrackContent = rowView.Row;
 					
-						int pskip = (int)rowView["MT_DB_ID"];
+						int masterID = (int)rowView["MT_DB_ID"];
 
 						for (i = 0; i < rowView.DataView.Count; ++i)
 						{
-							if ((int)rowView.DataView[i]["MT_DB_ID"] == pskip)
+							if ((int)rowView.DataView[i]["MT_DB_ID"] == masterID)
 							{
 								indexPlayTrack = i;
 								break;
