@@ -8,7 +8,6 @@ using System.Reflection;
 using System.Resources;
 using System.Security.Permissions;
 using System.Data;
-using System.Web.UI.Design.WebControls;
 using DDJContents;
 using DDJDatabase;
 using NorreZo;

@@ -13,12 +13,10 @@ namespace RENNORIO
     using JalreLor;
     using BrameVo;
     using System;
-    using System.Collections;
     using System.Collections.Generic;
     using System.ComponentModel;
     using System.Data;
     using System.IO;
-    using System.Runtime.CompilerServices;
     using System.Threading;
     using System.Windows.Forms;
     using DDJMessageDialog = BrameVo.BELVELIOMessageDialog;
