@@ -523,7 +523,7 @@ namespace RENNORIO
                 );
 
                 UpdateDeviceInfo();
-                ret = fileManager.Count > 0 ? true : false;
+                ret = fileManager.Count > 0;
             }
 
            return ret;
@@ -733,7 +733,7 @@ namespace RENNORIO
         {
             if (border >= this.errorMsgBorder)
             {
-                MMANErrorCode errCode = new MMANErrorCode(path, (int)code, codeSub);
+                MMANErrorCode errCode = new MMANErrorCode(path, code, codeSub);
                 errorMsgCodes.Add(errCode);
             }
         }
@@ -962,7 +962,7 @@ namespace RENNORIO
 
         private bool PrepareDataGridContent()
         {
-            bool setedDataSource = dataGridContent.DataSource != null ? true : false;
+            bool setedDataSource = dataGridContent.DataSource != null;
 
             if (setedDataSource)
             {
@@ -995,7 +995,7 @@ namespace RENNORIO
 
         private bool PrepareDataGridPlayList()
         {
-            bool setedDataSource = dataGridPlayList.DataSource != null ? true : false;
+            bool setedDataSource = dataGridPlayList.DataSource != null;
 
             object[] data = new object[dataViewPlayList.Table.Columns.Count];
 

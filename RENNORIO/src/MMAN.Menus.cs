@@ -6,10 +6,8 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Reflection;
 using System.Resources;
-using System.Runtime.InteropServices;
 using System.Security.Permissions;
 using System.Data;
-using System.Web.UI.Design.WebControls;
 using DDJContents;
 using DDJDatabase;
 using NorreZo;
@@ -33,8 +31,7 @@ namespace RENNORIO
         {
             if (namePlayTrack.Length == 0 && contentPlayTrack != null)
             {
-                Device device = this.selectedDevice;
-                if (device != null && device.Valid)
+                if (this.selectedDevice != null && this.selectedDevice.Valid)
                 {
                     DataRowView viewPlaybackContent = this.GetRowByContent(this.contentPlayTrack);
                     if (viewPlaybackContent != null && !this.DeleteNotExistContent(viewPlaybackContent.Row))
@@ -56,7 +53,7 @@ namespace RENNORIO
             if (contentPlayTrack != null)
             {
                 DataRow rowContent = null;
-                contentPlayTrack.Bpm = (int)((short)(playerPanel.GetPanelBpm() * 10));
+                contentPlayTrack.Bpm = (short)(playerPanel.GetPanelBpm() * 10);
                 // find row corresponding to playing content
                 foreach (DataRow row in dataSetContent.Tables["ContentList"].Rows)
                 {
@@ -151,7 +148,7 @@ namespace RENNORIO
             this.contextDeviceUpdate_Click(sender, e);
         }
 
-        public void CreateSystemFolder(string driveDest, [MarshalAs(UnmanagedType.U1)] bool forceSave)
+        public void CreateSystemFolder(string driveDest, bool forceSave)
         {
             string pathRalralix = Path.Combine(driveDest, "RALRALIX_DJ");
 
@@ -184,7 +181,6 @@ namespace RENNORIO
             this.CreatePlayListFavTop40(pathRalralix, forceSave);
         }
 
-        [return: MarshalAs(UnmanagedType.U1)]
         public bool SaveDatabase(Database dB, String drivePath)
         {
             string pathDB = Path.Combine(Path.Combine(drivePath, "RALRALIX_DJ"), "DDJ_DTBS.ddb");
@@ -204,7 +200,6 @@ namespace RENNORIO
             return false;
         }
 
-        [return: MarshalAs(UnmanagedType.U1)]
         public bool LoadDatabase(Database dB, string drivePath)
         {
             string pathDB = Path.Combine(Path.Combine(drivePath, "RALRALIX_DJ"), "DDJ_DTBS.ddb");
@@ -221,9 +216,9 @@ namespace RENNORIO
             {
                 throw ex;
             }
-            catch (Exception exception1)
+            catch (Exception exception)
             {
-                BELVELIOMessageDialog.Error(this, exception1.Message);
+                BELVELIOMessageDialog.Error(this, exception.Message);
             }
             return false;
         }
@@ -294,8 +289,7 @@ namespace RENNORIO
             ((Label)sender).ImageIndex = 2;   // labelTabPressed
 
             // load playlist
-            Device device = this.selectedDevice;
-            if (device != null && device.Valid)
+            if (this.selectedDevice != null && this.selectedDevice.Valid)
             {
                 switch (this.selectedPLTab)
                 {
@@ -485,8 +479,7 @@ namespace RENNORIO
 
         private void contextDeviceUpdate_Click(object sender, EventArgs e)
         {
-            Device device = this.selectedDevice;
-            if (device != null && device.Valid)
+            if (this.selectedDevice != null && this.selectedDevice.Valid)
             {
                 this.rowSorting = true;
                 if (!((string)this.dataGridDevice.CurrentRow.Cells["BlankArea"].Value).Equals("--"))
@@ -509,8 +502,7 @@ namespace RENNORIO
 
         private void contextDeviceBackup_Click(object sender, EventArgs e)
         {
-            Device device = this.selectedDevice;
-            if (device != null && device.Valid)
+            if (this.selectedDevice != null && this.selectedDevice.Valid)
             {
                 this.BackupDevice(this.selectedDevice.DrivePath);
             }
@@ -520,8 +512,7 @@ namespace RENNORIO
         {
             if (this.selectedDevice != null && this.RestoreDevice(this.selectedDevice.DrivePath))
             {
-                Device device = this.selectedDevice;
-                if (device != null && !device.Valid)
+                if (this.selectedDevice != null && !this.selectedDevice.Valid)
                 {
                     object[] values = this.MakeDeviceRow(new DriveInfo(this.selectedDevice.DrivePath));
                     this.dataGridDevice.CurrentRow.Cells["Icon"].Value = values[1];
@@ -537,8 +528,7 @@ namespace RENNORIO
 
         private void contextPlayListCreate_Click(object sender, EventArgs e)
         {
-            Device device = this.selectedDevice;
-            if (device != null && device.Valid)
+            if (this.selectedDevice != null && this.selectedDevice.Valid)
             {
                 if (this.PfmCreatePlayList())
                 {
@@ -555,8 +545,7 @@ namespace RENNORIO
 
         private void contextPlayListImport_Click(object sender, EventArgs e)
         {
-            Device device = this.selectedDevice;
-            if (device != null && device.Valid)
+            if (this.selectedDevice != null && this.selectedDevice.Valid)
             {
                 this.rowSorting = true;
                 this.playListImporting = true;
@@ -580,8 +569,7 @@ namespace RENNORIO
         private void contextPlayListTransport_Click(object sender, EventArgs e)
         {
             DeviceSelectDialog dialog;
-            Device device = this.selectedDevice;
-            if (device != null && device.Valid && this.selectedPLTab == TYPE_PLAYLIST_TAB.PLAY_LIST && this.dataGridPlayList.SelectedRows.Count > 0)
+            if (this.selectedDevice != null && this.selectedDevice.Valid && this.selectedPLTab == TYPE_PLAYLIST_TAB.PLAY_LIST && this.dataGridPlayList.SelectedRows.Count > 0)
             {
                 dialog = new DeviceSelectDialog(this.selectedDevice.DrivePath, this.deviceManager, false, false);
 
@@ -712,11 +700,7 @@ namespace RENNORIO
             string drivePath = null;
             string pathSystem;
             string pathDatabase = null;
-            string pathTempPlayList;
-            string tempPLFull = null;
 
-            DBFatalException exception1 = null;
-            Exception exception = null;
             DriveInfo drive = null;
             string temp = null;
             try
@@ -733,7 +717,6 @@ namespace RENNORIO
                     return;
                 }
 
-                tempPLFull = drivePath;
                 DialogResult result = BELVELIOMessageDialog.YesNoCancel(this, (DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.DB_CREATE_ADD_ALL)));
 
                 if (!this.deviceManager.Select(drivePath).Exist)
@@ -775,7 +758,7 @@ namespace RENNORIO
                 {
                     if (this.createDBAddAllFiles)
                     {
-                        this.AddAllFiles(true, "Create Database", this.playListMaintaining && this.exportPLSucceed ? true : false);
+                        this.AddAllFiles(true, "Create Database", this.playListMaintaining && this.exportPLSucceed);
                     }
                     else
                     {
@@ -792,10 +775,9 @@ namespace RENNORIO
 
                 this.DisplayErrorMsg();
             }
-            catch (DBFatalException exception3)
+            catch (DBFatalException ex)
             {
-                exception1 = exception3;
-                throw exception1;
+                throw ex;
             }
             catch (IOException)
             {
@@ -807,9 +789,8 @@ namespace RENNORIO
                     this.rowSorting = false;
                 }
             }
-            catch (Exception exception2)
+            catch (Exception exception)
             {
-                exception = exception2;
                 BELVELIOMessageDialog.Error(this, exception.Message);
             }
             finally
@@ -823,7 +804,6 @@ namespace RENNORIO
             }
         }
 
-        [return: MarshalAs(UnmanagedType.U1)]
         private bool PfmCreateDatabaseClear(string pathSystem, string pathDB)
         {
             string pathMasterInfo = Path.Combine(pathSystem, "154E5000");
@@ -884,19 +864,18 @@ namespace RENNORIO
             return true;
         }
 
-        [return: MarshalAs(UnmanagedType.U1)]
         private bool PfmCreateDatabaseConfirm()
         {
-            int num0;
+            bool confirmed;
             if (BELVELIOMessageDialog.OKCancel(this, DLG_RENNORIO.ReturnMSG(MSG_RENNORIO.DB_CREATE_WARNING)) == DialogResult.OK)
             {
-                num0 = 1;
+                confirmed = true;
             }
             else
             {
-                num0 = 0;
+                confirmed = false;
             }
-            return (num0 != 0);
+            return confirmed;
         }
 
     }

@@ -14,7 +14,6 @@ using GarvoNix;
 using DDJProgressDlg;
 using System.IO;
 using System.Collections.Generic;
-using Microsoft.VisualBasic;
 using JalreLor;
 using DDJMessageDialog = BrameVo.BELVELIOMessageDialog;
 
@@ -183,11 +182,11 @@ namespace RENNORIO
 						viewPlayTrack = rowView;
 						rowPlayTrackContent = rowView.Row;
 					
-						int pskip = (int)rowView["MT_DB_ID"];
+						int masterID = (int)rowView["MT_DB_ID"];
 
 						for (i = 0; i < rowView.DataView.Count; ++i)
 						{
-							if ((int)rowView.DataView[i]["MT_DB_ID"] == pskip)
+							if ((int)rowView.DataView[i]["MT_DB_ID"] == masterID)
 							{
 								indexPlayTrack = i;
 								break;
@@ -279,7 +278,6 @@ namespace RENNORIO
 
 		private void dataGridPlayList_CurrentCellChanged(object sender, System.EventArgs e)
 		{
-			int selectedCount = dataGridPlayList.SelectedRows.Count;
 		}
 		#endregion
 
@@ -914,8 +912,7 @@ namespace RENNORIO
 
 		private void dataGridPlayListItem_DragEnter(object sender, System.Windows.Forms.DragEventArgs e)
 		{
-			Device dvce = selectedDevice;
-			if (dvce != null ? dvce.Valid : false)
+			if (selectedDevice != null && selectedDevice.Valid)
 			{
 				if (dataGridPlayList.SelectedRows.Count > 0 || selectedPLTab == TYPE_PLAYLIST_TAB.FAVORITES || selectedPLTab == TYPE_PLAYLIST_TAB.TOP40)
 				{

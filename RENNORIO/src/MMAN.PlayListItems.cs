@@ -450,8 +450,8 @@ namespace RENNORIO
             for (int i = 0; i < sum; ++i)
             {
                 object[] content = GetRelatedContentData(contentMngrPlayList, i);
-                int surrogate = dataViewPlayListItem.Table.Columns.Count;
-                for (int j = 0; j < surrogate; ++j)
+                int columnCount = dataViewPlayListItem.Table.Columns.Count;
+                for (int j = 0; j < columnCount; ++j)
                 {
                     dataViewPlayListItem.Table.Rows[i][j] = content[j];
                 }
@@ -706,7 +706,7 @@ namespace RENNORIO
                     bool ret = PfmDeleteNotExistContent(rows[count], false);
                     if (ret)
                     {
-                        ErrorCode(path, MSG_RENNORIO.CONT_NOT_EXIST, 0, 900);
+                        ErrorCode(path, MSG_RENNORIO.CONT_NOT_EXIST, ContentTypeErrorEnum.CTE_SUCCESS, 900);
                     }
                     dataDeleted = ret || dataDeleted;
                     if (!OperateProgressAbortHook(MSG_RENNORIO.MI_52_LOAD_FILE_INFO))
