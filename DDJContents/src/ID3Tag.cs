@@ -784,7 +784,6 @@ namespace DDJContents
 			byte[] bp;
 			try
 			{
-
 				if (framItem.data == null)
 				{
 					return;
@@ -799,7 +798,6 @@ namespace DDJContents
 				}
 
 				size = (uint)sz + (uint)framItem.data.GetLength(0) + 1;
-
 
 				if (this.version > 2)
 				{

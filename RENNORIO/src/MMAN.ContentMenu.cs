@@ -426,7 +426,6 @@ namespace RENNORIO
 
         private void contextContentAddToPlayList_Click(object sender, EventArgs e)
         {
-
             if (dataGridContent.SelectedRows.Count > 0)
             {
                 if (selectedDevice != null && selectedDevice.Valid)
@@ -450,7 +449,6 @@ namespace RENNORIO
 
         private void contextContentTransport_Click(object sender, EventArgs e)
         {
-
             if ((selectedDevice != null && selectedDevice.Valid) && (dataGridContent.SelectedRows.Count > 0))
             {
                 DeviceSelectDialog dialog = new DeviceSelectDialog(this.selectedDevice.DrivePath, deviceManager, false, false);
@@ -473,7 +471,6 @@ namespace RENNORIO
 
         private void contextContentID3Edit_Click(System.Object sender, System.EventArgs e)
         {
-
             if (dataGridContent.SelectedRows.Count > 0)
             {
                 Boolean ret = DeleteNotExistContent(dataGridContent.SelectedRows[0]);

@@ -569,8 +569,7 @@ namespace RENNORIO
         /*! \brief 終了処理\n
          *\n
          */
-        protected override void Dispose(
-            bool disposing)
+        protected override void Dispose(bool disposing)
         {
             if (disposing)
             {
